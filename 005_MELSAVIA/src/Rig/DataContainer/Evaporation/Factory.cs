@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using MELSAVIA.Rig.Generic;
+using Config.Entities;
+
+namespace MELSAVIA.Rig.DataContainer.Evaporation
+{
+    public class Factory : IComponentFactory
+    {
+        /// <summary>
+        /// Drops the first 8 characters ("MELSAVIA") from the namespace, giving
+        /// "Rig.DataContainer.Evaporation".
+        /// </summary>
+        public string ClassName { get { return this.GetType().Namespace.Substring(8); } }
+
+        public override string ToString()
+        {
+            return ClassName;
+        }
+
+        public IComponent DummyComponent()
+        {
+            return new Component();
+        }
+
+        public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
+        {
+            return new Component(cfg);
+        }
+
+        public IComponentCfg DefaultConfig()
+        {
+            // Substring(22) leaves "Evaporation" as the default component name.
+            return new EvaporationCfg(GetType().Namespace.Substring(22), this);
+        }
+
+        /// <summary>
+        /// Create a component configuration from an Component database entity.
+        /// </summary>
+        /// <param name="component">The Component database entity.</param>
+        /// <returns>The new component configuration</returns>
+        public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
+        {
+            return ComponentCfgBase.CreateFromDbEntity(EvaporationCfg.Serializer, component, this);
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using Config.Entities;
+using System.Collections.Generic;
+using MELSAVIA.Rig.Configs.NameOnly;
+using MELSAVIA.Rig;
+
+namespace MELSAVIA.Rig.Dummy.Diverter
+{
+	public class Factory : IComponentFactory
+	{
+		public string ClassName => GetType().Namespace.Substring(8);
+
+		public override string ToString() => ClassName;
+
+		public IComponent DummyComponent() => new Component();
+
+		public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components) => new Component(cfg);
+
+		/// <summary>
+		/// The diverter has no settings of its own, so the name-only TestMethodCfg is used as its
+		/// configuration.
+		/// </summary>
+		public IComponentCfg DefaultConfig() => new TestMethodCfg(GetType().Namespace.Substring(14), this);
+
+		public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component) => ComponentCfgBase.CreateFromDbEntity(TestMethodCfg.Serializer, component, this);
+
+	}
+}

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using MELSAVIA.Rig.Generic;
+
+namespace MELSAVIA.Rig.Dummy.RegValve
+{
+    public class Factory : IComponentFactory
+    {
+        /// <summary>
+        /// The class name comes from the namespace with its first 8 characters removed, so it
+        /// follows a namespace rename.
+        /// </summary>
+        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+
+        public override string ToString()
+        {
+            return ClassName;
+        }
+
+        public IComponent DummyComponent()
+        {
+            return new RegValve();
+        }
+
+        public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
+        {
+            return new RegValve(cfg, components);
+        }
+
+        public IComponentCfg DefaultConfig()
+        {
+            // Every new regulating valve starts with the name "VR"; duplicates are not checked
+            // here.
+            return new RegValveCfg("VR", this);
+        }
+
+        public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
+        {
+            return ComponentCfgBase.CreateFromDbEntity(RegValveCfg.Serializer, component, this);
+        }
+    }
+}

@@ -1,0 +1,29 @@
+namespace MELSAVIA.Rig.Modbus.Common;
+
+public class Factory : IComponentFactory {
+
+  /// <summary>
+  /// Drops the first eight characters of the namespace, "MELSAVIA", so this yields
+  /// ".Rig.Modbus.Common" minus that prefix as the class name.
+  /// </summary>
+  public string ClassName => GetType().Namespace.Substring(8);
+
+  public override string ToString() => ClassName;
+
+  /// <summary>
+  /// A parameterless instance with no configuration.
+  /// </summary>
+  public IComponent DummyComponent() => new Modbus();
+
+  public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components) =>
+    new Modbus(cfg);
+
+  /// <summary>
+  /// New configs start with the name "Modbus", which matches the default ParentName of AmbientCfg.
+  /// </summary>
+  public IComponentCfg DefaultConfig() => new ModbusCfg("Modbus", this);
+
+  public IComponentCfg CmpntCfgFromCmpntEntity(Component component) =>
+    ComponentCfgBase.CreateFromDbEntity(ModbusCfg.Serializer, component, this);
+
+} // class Factory

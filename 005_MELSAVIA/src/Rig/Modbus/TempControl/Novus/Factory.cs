@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using Common;
+using Config;
+using Config.Entities;
+using MELSAVIA.Rig.Generic;
+
+namespace MELSAVIA.Rig.Modbus.TempControl.Novus
+{
+    public class Factory : IComponentFactory
+    {
+        /// <summary>
+        /// Drops the first eight characters of the namespace to form the class name, the same way
+        /// as the meter factory.
+        /// </summary>
+        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public override string ToString() { return ClassName; }
+
+        #region IComponentFactory Members
+        public IComponent DummyComponent() { return new TControl(); }
+        public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
+        {
+            return new TControl(cfg, components);
+        }
+        public IComponentCfg DefaultConfig() { return new TControlCfg(this); }
+        /// <summary>
+        /// Rebuilds the config from its stored entity using the shared XML serializer.
+        /// </summary>
+        public IComponentCfg CmpntCfgFromCmpntEntity(Component component)
+        {
+            return ComponentCfgBase.CreateFromDbEntity(TControlCfg.Serializer, component, this);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using Common.Utilities;
+using MELSAVIA.Rig.Generic;
+
+namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
+{
+    public class Factory : IComponentFactory
+    {
+        /// <summary>
+        /// This drops the first eight characters of the namespace, so it starts at the dot after
+        /// MELSAVIA: ".Rig.Network.Camera.KeyenceIV3G120".
+        /// </summary>
+        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public override string ToString()
+        {
+            return ClassName;
+        }
+        public IComponent DummyComponent()
+        {
+            return new Camera();
+        }
+
+        public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
+        {
+            return new Camera(cfg, components);
+        }
+
+        public IComponentCfg DefaultConfig()
+        {
+            // The default config gets the same class name as ClassName.
+            return new CameraCfg(GetType().Namespace.Substring(8), this);
+        }
+
+        public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
+        {
+            return ComponentCfgBase.CreateFromDbEntity(CameraCfg.Serializer, component, this);
+
+        }
+    }    
+}

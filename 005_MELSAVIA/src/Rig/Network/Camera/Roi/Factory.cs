@@ -1,0 +1,42 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Security.Permissions;
+
+using MELSAVIA.Rig.Generic;
+
+namespace MELSAVIA.Rig.Network.Camera.Roi
+{
+    public class Factory :IComponentFactory
+	{
+        /// <summary>
+        /// Drops the first 8 characters of the namespace. "MELSAVIA.Rig.Network.Camera.Roi" becomes
+        /// "Rig.Network.Camera.Roi".
+        /// </summary>
+        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+		public override string ToString() { return ClassName; }
+
+		// returns dummy component
+		public IComponent DummyComponent()
+		{
+			return new Roi();
+		}
+
+		public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
+		{
+            return new Roi(cfg, components);
+        }
+
+        public IComponentCfg DefaultConfig()
+		{
+			// The default component name is the same string as ClassName.
+			return new RoiCfg(this.GetType().Namespace.Substring(8), this);
+		}
+
+        public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
+		{
+			return ComponentCfgBase.CreateFromDbEntity(RoiCfg.Serializer, component, this);
+		}
+
+
+    }
+}

@@ -1,0 +1,37 @@
+using MELSAVIA.Rig.Generic;
+using Common;
+
+namespace MELSAVIA.Rig.Network.Comet.Ambient
+{
+  public class Factory : IComponentFactory
+  {
+    public string ClassName
+    {
+      // Drops the first 8 characters of the namespace, the length of "MELSAVIA".
+      get { return GetType().Namespace.Substring(8); }
+    }
+    public override string ToString()
+    {
+      return ClassName;
+    }
+
+    public IComponent DummyComponent()
+    {
+      return new Ambient();
+    }
+    public IComponent GetComponent(IComponentCfg cfg, System.Collections.Generic.IList<IComponent> components)
+    {
+      return new Ambient(cfg, components);
+    }
+    public IComponentCfg DefaultConfig()
+    {
+      return new AmbientCfg(GetType().Namespace.Substring(8), this);
+    }
+
+    public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
+    {
+      return ComponentCfgBase.CreateFromDbEntity<AmbientCfg>(AmbientCfg.Serializer, component, this);
+    }
+
+  }
+}

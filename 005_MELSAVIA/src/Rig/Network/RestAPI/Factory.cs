@@ -1,0 +1,49 @@
+using SharedDatabase.Main.Data;
+using SharedDatabase.Main.Data.Entities;
+using System.Collections.Generic;
+using MELSAVIA.Rig.Generic;
+using MELSAVIA.Rig.GenericDevices;
+
+
+namespace MELSAVIA.Rig.Network.RestAPI
+{
+    public class Factory : IComponentFactory
+    {
+        public string ClassName
+        {
+            get
+            {
+                // Substring(8) removes the first 8 chars of the namespace; for
+                // "MELSAVIA.Rig.Network.RestAPI" that gives "Rig.Network.RestAPI".
+                return GetType().Namespace.Substring(8); // Chars "MELSAVIA.Rig.".Length == 8
+            }
+        }
+
+        public override string ToString()
+        {
+            return ClassName;
+        }
+
+        public IComponent DummyComponent()
+        {
+            return new RestAPIAdapter();
+        }
+
+        public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
+        {
+            return new RestAPIAdapter(cfg);
+        }
+
+        public IComponentCfg DefaultConfig()
+        {
+            // The default config name is built the same way as ClassName.
+            return new RestAPIadapterCfg(this.GetType().Namespace.Substring(8), this);
+        }
+
+        public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
+        {
+            return ComponentCfgBase.CreateFromDbEntity(RestAPIadapterCfg.Serializer, component, this);
+        }
+
+    }
+}

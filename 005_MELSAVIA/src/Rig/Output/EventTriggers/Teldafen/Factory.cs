@@ -1,0 +1,30 @@
+using System.ComponentModel.Composition;
+using System.Collections.Generic;
+using MELSAVIA.Rig.Generic;
+using NHibernate;
+using Config;
+using Config.Entities;
+
+namespace MELSAVIA.Rig.Output.EventTriggers.Teldafen
+    {
+    /// <summary>
+    /// Creates the Teldafen trigger and its config.
+    /// </summary>
+    public class Factory : IComponentFactory
+        {
+        /// <summary>
+        /// Drops the first eight characters of the namespace to form the class name.
+        /// </summary>
+        public string ClassName => GetType().Namespace.Substring(8);
+        public override string ToString() { return ClassName; }
+        public IComponent DummyComponent() { return new Trigger(); }
+        public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
+            { return new Trigger(cfg); }
+        public IComponentCfg DefaultConfig()
+            { return new TriggerCfg(GetType().Namespace.Substring(15), this); }
+        public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
+            {
+            return ComponentCfgBase.CreateFromDbEntity(TriggerCfg.Serializer, component, this);
+            }
+        }
+    }

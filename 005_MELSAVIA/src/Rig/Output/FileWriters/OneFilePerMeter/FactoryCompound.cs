@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using MELSAVIA.Rig.Generic;
+using Config.Entities;
+using MELSAVIA.SharedDb;
+
+namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
+{
+	public class FactoryCompound : IComponentFactory
+	{
+		public string ClassName { get
+		{
+			// Drops the first eight characters of the namespace, e.g.
+			// "MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter" gives
+			// "Rig.Output.FileWriters.OneFilePerMeter.Compound"; moving the class to another root
+			// namespace changes this name.
+			return GetType().Namespace.Substring(8) + ".Compound";
+		}}
+
+		public override string ToString() { return this.ClassName; }
+
+		public IComponent DummyComponent()
+		{ return new Writer(); }
+
+		public IComponent GetComponent(IComponentCfg cfg,
+										IList<IComponent> components)
+		{ return new Writer(cfg); }
+
+		public IComponentCfg DefaultConfig()
+		{
+			return new WriterCfg("FileWriter.OneFilePerMeter.Compound",
+				this, Common.MetersKind.Compound);
+		}
+
+		public IComponentCfg CmpntCfgFromCmpntEntity(Component component)
+		{
+			IComponentCfg cfg = ComponentCfgBase.CreateFromDbEntity(
+				WriterCfg.Serializer, component, this);
+			(cfg as WriterCfg).MetersKind = Common.MetersKind.Compound;
+			return cfg;
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using MELSAVIA.Rig.Generic;
+using Common;
+using log4net;
+
+namespace MELSAVIA.Rig.Output.Printers.OnePerMeter
+{
+  /// <summary>
+  /// Factory for printers of heat meters; the default config is named
+  /// "Printer.OnePerMeter.HeatMeters" and carries MetersKind.HeatMeters.
+  /// </summary>
+  public class FactoryHeatMeters : IComponentFactory
+  {
+    public string ClassName { get { return GetType().Namespace.Substring(8) + ".HeatMeters"; } }
+    public override string ToString() { return ClassName; }
+    public IComponent DummyComponent() { return new Printer(); }
+    public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components) { return new Printer(cfg); }
+    public IComponentCfg DefaultConfig() { return new PrinterCfg("Printer.OnePerMeter.HeatMeters", this, MetersKind.HeatMeters); }
+    /// <summary>
+    /// MetersKind is not serialized, so a config rebuilt from the database entity keeps the field's
+    /// default value rather than HeatMeters.
+    /// </summary>
+    public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component) { return ComponentCfgBase.CreateFromDbEntity(PrinterCfg.Serializer, component, this); }
+  }
+}

@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using Common;
+using Config.Entities;
+using MELSAVIA.Rig.Generic;
+
+namespace MELSAVIA.Rig.Output.Printers.Zapiska
+{
+    /// <summary>
+    /// Creates printers whose configuration is marked MetersKind.HeatMeters.
+    /// </summary>
+    public class FactoryHeatMeters : IComponentFactory
+    {
+        public string ClassName
+        {
+            // Drops the first eight characters of the namespace, so the class name is its tail
+            // plus ".HeatMeters".
+            get { return GetType().Namespace.Substring(8) + ".HeatMeters"; }
+        }
+
+        public override string ToString()
+        {
+            return ClassName;
+        }
+
+        public IComponent DummyComponent()
+        {
+            return new Printer();
+        }
+
+        public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
+        {
+            return new Printer(cfg);
+        }
+
+        public IComponentCfg DefaultConfig()
+        {
+            // The default name here is what incoming config changes are matched against.
+            return new PrinterCfg("Printer.Zapiska.HeatMeters", this, MetersKind.HeatMeters);
+        }
+
+        public IComponentCfg CmpntCfgFromCmpntEntity(Component component)
+        {
+            return ComponentCfgBase.CreateFromDbEntity(PrinterCfg.Serializer, component, this);
+        }
+    }
+}

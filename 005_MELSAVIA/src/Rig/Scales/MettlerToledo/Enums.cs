@@ -1,0 +1,9 @@
+namespace MELSAVIA.Rig.Scales.MettlerToledo
+{
+    public enum Protocol { SICS, ID1}
+    /// <summary>
+    /// Scale activity; the operation kinds are mutually exclusive.
+    /// </summary>
+    public enum Activity { Idle, ImmediateMeasurement, RunningOperation}
+    public enum ActionA1D { Zero, Tara, None}
+}

@@ -1,0 +1,16 @@
+using Common;
+using Config.Entities;
+using MELSAVIA.Rig.Generic;
+using MELSAVIA.Rig.Produce;
+
+namespace MELSAVIA.Rig.Sequences
+{
+    public interface IProcedureCameraCollect : ISequence
+    {
+        /// <summary>
+        /// Links the camera collection to the procedure that owns it.
+        /// </summary>
+        void DefineParentProcess( Procedure parentProcedure );
+
+    }
+}

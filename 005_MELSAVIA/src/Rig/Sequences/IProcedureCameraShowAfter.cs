@@ -1,0 +1,16 @@
+using Common;
+using Config.Entities;
+using MELSAVIA.Rig.Generic;
+using MELSAVIA.Rig.Produce;
+
+namespace MELSAVIA.Rig.Sequences
+{
+    public interface IProcedureCameraShowAfter : ISequence
+    {
+        /// <summary>
+        /// Tells whether a component can supply images to be shown.
+        /// </summary>
+        bool IsSupportedCollector(IComponent component);
+
+    }
+}

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using System.Drawing.Design;
+using System.Windows.Forms.Design;
+using Config.Entities;
+using MELSAVIA.Rig.Generic;
+using MELSAVIA.Rig.Configs.NameOnly;
+
+namespace MELSAVIA.Rig.TestMethods.Evacuation
+{
+    /// <summary>
+    /// Builds evacuation components and their configs; the config name is the namespace from
+    /// character 20 on.
+    /// </summary>
+    public class Factory : IComponentFactory
+    {
+        public string ClassName => GetType().Namespace.Substring(8);
+
+        public override string ToString()
+        {
+            return ClassName;
+        }
+
+        #region IComponentFactory Implementation
+
+        public IComponent DummyComponent()
+        {
+            return new Component();
+        }
+
+        public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
+        {
+            return new Component(cfg);
+        }
+
+        public IComponentCfg DefaultConfig()
+        {
+            // Unlike the fixed-start factory, nothing is removed from the name, because this
+            // namespace has no ".Single" part.
+            return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+        }
+
+        public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
+        {
+            return ComponentCfgBase.CreateFromDbEntity(TestMethodCfg.Serializer, component, this);
+        }
+        #endregion
+    }
+}

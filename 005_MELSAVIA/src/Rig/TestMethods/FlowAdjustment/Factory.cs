@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using System.Xml.Serialization;
+using MELSAVIA.Rig.Configs.NameOnly;
+using MELSAVIA.Rig.Generic;
+using static Common.Utils.Xml;
+
+namespace MELSAVIA.Rig.TestMethods.FlowAdjustment
+{
+  public class Factory : IComponentFactory
+  {
+    public string ClassName
+    {
+      // Strips the first 8 characters of the namespace to form the class name.
+      get { return this.GetType().Namespace.Substring(8); }
+    }
+
+    public override string ToString()
+    {
+      return ClassName;
+    }
+
+    public IComponent DummyComponent()
+    {
+      return new Component();
+    }
+
+    public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
+    {
+      return new Component(cfg);
+    }
+
+    public IComponentCfg DefaultConfig()
+    {
+      IComponentFactory dummyFactory = this;
+      // The default config name is the namespace without its first 20 characters, which differs
+      // from ClassName's 8-character cut.
+      return new TestMethodCfg(this.GetType().Namespace.Substring(20), dummyFactory);
+    }
+
+    public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
+    {
+      return ComponentCfgBase.CreateFromDbEntity(TestMethodCfg.Serializer, component, this);
+    }
+  }
+}

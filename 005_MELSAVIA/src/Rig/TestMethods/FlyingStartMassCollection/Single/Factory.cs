@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using Common;
+using Config;
+using Config.Entities;
+using MELSAVIA.Rig.Generic;
+
+namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection.Single
+{
+    public class Factory : IComponentFactory
+    {
+        public string ClassName
+        {
+            // Strips the first 8 characters of the namespace, so the name depends on the namespace
+            // prefix staying the same length.
+            get { return GetType().Namespace.Substring(8); }
+        }
+
+        public override string ToString()
+        {
+            return ClassName;
+        }
+
+        // Factory methods
+        public IComponent DummyComponent()
+        {
+            return new Component();
+        }
+
+        public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
+        {
+            return new Component(cfg);
+        }
+
+        public IComponentCfg DefaultConfig()
+        {
+            // Strips the first 20 characters of the namespace and the ".Single" suffix to form the
+            // default test method name.
+            return new TestMethodCfg(GetType().Namespace.Substring(20).Replace(".Single", ""), this);
+        }
+
+        public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
+        {
+            // Rebuilds the configuration from the stored component using the TestMethodCfg
+            // serializer.
+            return ComponentCfgBase.CreateFromDbEntity(TestMethodCfg.Serializer, component, this);
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using MELSAVIA.Rig.Generic;
+
+namespace MELSAVIA.Rig.TestMethods.LiveStream
+{
+    /// <summary>
+    /// This factory builds the live-stream component and its default config.
+    /// </summary>
+    public class Factory : IComponentFactory
+    {
+        /// <summary>
+        /// The class name is the namespace without its first 8 characters. The default name drops
+        /// the first 20, so both depend on the namespace prefix lengths.
+        /// </summary>
+        public string ClassName => GetType().Namespace.Substring(8);
+
+        public override string ToString() 
+        { 
+            return ClassName; 
+        }
+        public IComponent DummyComponent()
+        {
+            return new Component();
+        }
+        public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
+        {
+            return new Component(cfg);
+        }
+        public IComponentCfg DefaultConfig()
+        {
+            return new LiveStreamCfg(this, GetType().Namespace.Substring(20));
+        }
+        public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
+        {
+            return ComponentCfgBase.CreateFromDbEntity(LiveStreamCfg.Serializer, component, this);
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+
+using Config.Entities;
+
+
+using MELSAVIA.Rig;
+
+using MELSAVIA.Rig.Generic;
+
+namespace MELSAVIA.Rig.TestMethods.SensitivityTest
+{
+    public class Factory : IComponentFactory
+    {
+        /// <summary>
+        /// This drops the first 8 characters of the namespace; the component's name in
+        /// DefaultConfig drops 20, so renaming the namespace changes both.
+        /// </summary>
+        public string ClassName { get { return this.GetType().Namespace.Substring(8); } }
+
+        public override string ToString() { return ClassName; } 
+
+        public IComponent DummyComponent() { return new TestMethod(); }
+
+        public IComponent GetComponent (IComponentCfg cfg, IList<IComponent> components) { return new TestMethod(cfg); }
+
+        public IComponentCfg DefaultConfig()
+        {
+            return new TestMethodCfg(this.GetType().Namespace.Substring(20), this);
+        }
+
+        public IComponentCfg CmpntCfgFromCmpntEntity(Component component)
+        {
+			return ComponentCfgBase.CreateFromDbEntity(TestMethodCfg.Serializer, component, this);
+        }
+
+
+    }
+}

@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+
+
+using MELSAVIA.Rig.Configs.NameOnly;
+using MELSAVIA.Rig.Generic;
+
+namespace MELSAVIA.Rig.TestMethods.StandingStart.Compound
+{
+  public class Factory: IComponentFactory
+  {
+    public string ClassName
+    {
+      // Takes everything from index 8 of the namespace, so renaming the namespace changes the
+      // class name.
+      get { return GetType().Namespace.Substring(8); }
+    }
+
+    public override string ToString()
+    { return ClassName; }
+
+    #region IComponentFactory members
+
+    public IComponent DummyComponent()
+    {
+      return new Component();
+    }
+
+    public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
+    {
+      return new Component(cfg);
+    }
+
+    public IComponentCfg DefaultConfig()
+    {
+      // The default config name is cut from index 20 of the namespace, with no ".Single" stripping
+      // as in the single variant.
+      return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+    }
+
+    public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
+    {
+      return ComponentCfgBase.CreateFromDbEntity(TestMethodCfg.Serializer, component, this);
+    }
+
+    #endregion
+  }
+}

@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+
+
+using MELSAVIA.Rig.Configs.NameOnly;
+using MELSAVIA.Rig.Generic;
+
+namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollWODiv
+{
+  public class Factory: IComponentFactory
+  {
+    public string ClassName
+    {
+      // Takes everything from index 8 of the namespace, so the reported class name follows the
+      // namespace text.
+      get { return GetType().Namespace.Substring(8); }
+    }
+
+    public override string ToString()
+    { return ClassName; }
+
+    #region IComponentFactory members
+
+    public IComponent DummyComponent()
+    {
+      return new Component();
+    }
+
+    public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
+    {
+      return new Component(cfg);
+    }
+
+    public IComponentCfg DefaultConfig()
+    {
+      // The default config name is cut from index 20 of the namespace, so moving the class changes
+      // it.
+      return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+    }
+
+    public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
+    {
+      return ComponentCfgBase.CreateFromDbEntity(TestMethodCfg.Serializer, component, this);
+    }
+
+    #endregion
+  }
+}

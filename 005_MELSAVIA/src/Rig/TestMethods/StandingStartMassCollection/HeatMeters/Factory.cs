@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using MELSAVIA.Rig.Generic;
+
+namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection.HeatMeters
+{
+	/// <summary>
+	/// Factory for the heat-meter variant, which uses this namespace's own TestMethodCfg.
+	/// </summary>
+	public class Factory : IComponentFactory
+	{
+		public string ClassName
+		{
+			get
+			{
+				// Drops the first 8 characters of the namespace to form the class name.
+				return GetType().Namespace.Substring(8);
+			}
+		}
+
+		public override string ToString()
+		{
+			return ClassName;
+		}
+
+        public IComponent DummyComponent()
+		{
+			return new Component();
+		}
+
+		public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
+		{
+			return new Component(cfg);
+		}
+
+		public IComponentCfg DefaultConfig()
+		{
+			// Drops the first 20 characters of the namespace, keeping the ".HeatMeters" suffix in
+			// the default name.
+			return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+		}
+
+        public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
+        {
+            return ComponentCfgBase.CreateFromDbEntity(TestMethodCfg.Serializer, component, this);
+        }
+	}
+}

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using System;
+using MELSAVIA.Rig.Generic;
+using MELSAVIA.Rig.Configs.NameOnly;
+using Config.Entities;
+
+namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvanceCollect.Single
+{
+    public class Factory : IComponentFactory
+    {
+        public string ClassName
+        {
+            // The first eight characters of the namespace are cut off. The result must match the
+            // stored class names, so moving the namespace changes it.
+            get { return this.GetType().Namespace.Substring(8); }
+        }
+        public override string ToString()
+        {
+            return ClassName;
+        }
+        public IComponent DummyComponent()
+        {
+            // Component here resolves to this namespace's type, not Config.Entities.Component,
+            // which is why the method below spells out the full entity type.
+            return new Component();
+        }
+        public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
+        {
+            return new Component(cfg);
+        }
+
+        public IComponentCfg DefaultConfig()
+        {
+            // Cuts the first 20 characters of the namespace and removes ".Single" to form the
+            // default configuration name.
+            return new TestMethodCfg(this.GetType().Namespace.Substring(20).Replace
+                (".Single", ""), this);
+        }
+
+        public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
+        {
+            return ComponentCfgBase.CreateFromDbEntity(TestMethodCfg.Serializer, component, this);
+        }
+    }
+}

@@ -1,0 +1,5 @@
+namespace MELSAVIA.Rig.TestMethods.iPerlCommunication.iPerlHead
+{
+    // For SIRT
+    public enum Command : byte {SetActiveMode=6, SetTestMode=7}
+}

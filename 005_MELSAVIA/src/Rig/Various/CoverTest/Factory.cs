@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using MELSAVIA.Rig.Generic;
+
+namespace MELSAVIA.Rig.Various.CoverTest {
+  public class Factory : IComponentFactory {
+
+    // Provide Class name for component factory form dropdown list
+    public string ClassName {
+      // Strips the first 8 characters of the namespace, so "MELSAVIA.Rig.Various.CoverTest"
+      // becomes "Rig.Various.CoverTest"; the namespace must keep that prefix length.
+      get { return GetType().Namespace.Substring(8); }
+    }
+
+    public override string ToString() { return ClassName; }
+
+    // Dummy Component for Component factory
+    public IComponent DummyComponent() {
+      return new CoverTest();
+    }
+
+    // Construct component from generic component configuration
+    // (typically from the configuration UI)
+    public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components) {
+      return new CoverTest(cfg, components);
+    }
+
+    // Return ICompontntCfg with default configuration for that component
+    public IComponentCfg DefaultConfig() {
+      CoverTestCfg coverTestCfg = new CoverTestCfg(Resources.Strings.Cover, this);
+      return coverTestCfg;
+    }
+
+    // Return ICompontntCfg converted from a component entity (coming from DB)
+    public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component) {
+      // Deserializes the stored entity with CoverTestCfg's XML serializer and binds it to this
+      // factory.
+      return ComponentCfgBase.CreateFromDbEntity(CoverTestCfg.Serializer, component, this);
+    }
+  }
+}

@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using MELSAVIA.Rig.Generic;
+using Config.Entities;
+
+namespace MELSAVIA.Rig.Various.Drawing.Knee
+{
+    public class Factory : IComponentFactory
+    {
+        public string ClassName
+        {
+            // Drops the first eight characters of the namespace, so for this class the name begins
+            // with ".Rig." rather than the full namespace.
+            get { return this.GetType().Namespace.Substring(8); }
+        }
+        public override string ToString()
+        {
+            return ClassName;
+        }
+        public IComponent DummyComponent()
+        {
+            return new Component();
+        }
+        public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
+        {
+            return new Component(cfg);
+        }
+        public IComponentCfg DefaultConfig()
+        {
+            // New knees start with the name "Knee".
+            return new Configuration("Knee", this);
+        }
+        public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
+        {
+            return ComponentCfgBase.CreateFromDbEntity(Configuration.Serializer, component, this);
+        }
+    }
+}
