@@ -11,7 +11,7 @@ namespace Events
     /// <summary>
     /// This class contains members and procedures that relate to database operations.
     /// </summary>
-    public static class DB
+    public static partial class DB
     {
         /// <summary>
         /// The logical identifier for this grouping of events.

@@ -1,4 +1,3 @@
-using SchematicDrawing.Execution;
 using System.Collections.Generic;
 using System.Drawing;
 

@@ -53,6 +53,7 @@ namespace SchematicDrawing
 
         public GNode ExtractMinNode()
         {
+            if (heapSize <= 0) return null;  //heap is empty: every node has been extracted
             GNode foundMinNode = heap[0];
             // The minimum is parked in the slot freed at the end, so after all extractions the
             // array holds the nodes in extraction order.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 
 using Common;
-using Results.User;
 using System.Windows;
 using Results.Entities;
 

@@ -209,7 +209,7 @@ namespace Results
                 int digits;
                 if (Int32.TryParse(precision.Substring(1), out digits))
                 {
-                    precision = Utils.SignificantDigitsToFmt(ve, digits);
+                    precision = Common.Utils.SignificantDigitsToFmt(ve, digits);
                 }
             }
 
@@ -248,7 +248,7 @@ namespace Results
                     // The significant-digit format is worked out from the first value only and
                     // then used for both values. For example, with V3 and the values 1.23 and
                     // 123.4, both are printed with the number of decimals chosen for 1.23.
-                    precision = Utils.SignificantDigitsToFmt(ve, digits);
+                    precision = Common.Utils.SignificantDigitsToFmt(ve, digits);
                 }
             }
 
@@ -644,9 +644,9 @@ namespace Results
             AllItems.Add(new WMeterRsltItemSpec(ItemID.Bench_address5, Strings.Address + " 5", Quantity.None, ItemCategory.Start, delegate(WaterMeter w, string t, Unit u, string f, string p) { return FormatStr(f, String.IsNullOrEmpty(w.Batch.Address5) ? "" : w.Batch.Address5); }));
             AllItems.Add(new WMeterRsltItemSpec(ItemID.Program_version, Strings.Ver, Quantity.None, ItemCategory.Start, delegate(WaterMeter w, string t, Unit u, string f, string p) { return FormatStr(f, w.Batch.ProgramVersion); }));
             AllItems.Add(new WMeterRsltItemSpec(ItemID.User_nr, Strings.User_nr, Quantity.PlainInteger, ItemCategory.Start, delegate(WaterMeter w, string t, Unit u, string f, string p) { return FormatInt(f, w.Batch.UserNumber); }));
-            AllItems.Add(new WMeterRsltItemSpec(ItemID.User_name, Strings.User, Quantity.None, ItemCategory.Start, delegate(WaterMeter w, string t, Unit u, string f, string p) { return FormatStr(f, Utils.EncodedStrToUserName(w.Batch.UserName)); }));
-            AllItems.Add(new WMeterRsltItemSpec(ItemID.User_description, Strings.User_description, Quantity.None, ItemCategory.Start, delegate(WaterMeter w, string t, Unit u, string f, string p) { return FormatStr(f, Utils.EncodedStrToFullName(w.Batch.UserName)); }));
-            AllItems.Add(new WMeterRsltItemSpec(ItemID.Legalizator, Strings.Legalizator, Quantity.None, ItemCategory.Start, delegate(WaterMeter w, string t, Unit u, string f, string p) { return FormatStr(f, Utils.EncodedStrToLegalizator(w.Batch.UserName)); }));
+            AllItems.Add(new WMeterRsltItemSpec(ItemID.User_name, Strings.User, Quantity.None, ItemCategory.Start, delegate(WaterMeter w, string t, Unit u, string f, string p) { return FormatStr(f, Users.Entities.User.EncodedStrToUserName(w.Batch.UserName)); }));
+            AllItems.Add(new WMeterRsltItemSpec(ItemID.User_description, Strings.User_description, Quantity.None, ItemCategory.Start, delegate(WaterMeter w, string t, Unit u, string f, string p) { return FormatStr(f, Users.Entities.User.EncodedStrToFullName(w.Batch.UserName)); }));
+            AllItems.Add(new WMeterRsltItemSpec(ItemID.Legalizator, Strings.Legalizator, Quantity.None, ItemCategory.Start, delegate(WaterMeter w, string t, Unit u, string f, string p) { return FormatStr(f, Users.Entities.User.EncodedStrToLegalizator(w.Batch.UserName)); }));
             AllItems.Add(new WMeterRsltItemSpec(ItemID.Watermeters, Strings.WMs, Quantity.None, ItemCategory.Start, delegate(WaterMeter w, string t, Unit u, string f, string p) { return FormatStr(f, w.Batch.WatermetersStr); }));
             AllItems.Add(new WMeterRsltItemSpec(ItemID.Batch_start_time, Strings.Start, Quantity.DateTime, ItemCategory.Start, delegate(WaterMeter w, string t, Unit u, string f, string p) { return String.IsNullOrEmpty(f) ? w.Batch.StartTime.ToString() : String.Format(f, w.Batch.StartTime); }));
             AllItems.Add(new WMeterRsltItemSpec(ItemID.Batch_end_time, Strings.End, Quantity.DateTime, ItemCategory.Start, delegate(WaterMeter w, string t, Unit u, string f, string p) { return String.IsNullOrEmpty(f) ? w.Batch.EndTime.ToString() : String.Format(f, w.Batch.EndTime); }));

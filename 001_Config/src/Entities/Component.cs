@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Common.Properties;
 using System.Windows.Forms;
 
 namespace Config.Entities

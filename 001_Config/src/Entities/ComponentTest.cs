@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Common.Properties;
 using System.Windows.Forms;
 
 namespace Config.Entities

@@ -236,7 +236,7 @@ namespace Config.Entities
             testInstances = null;
             // The creation stamp is the current user and time; Import and Clone overwrite it with
             // the values from their source.
-            CreationUser = CurrentUser.UserName();
+            CreationUser = Users.CurrentUser.UserName();
             CreationTime = DateTime.Now;
             LastChgUser = CreationUser;
             LastChgTime = CreationTime;

@@ -83,7 +83,7 @@ namespace Config.Entities
             // Tests starts empty rather than null; the creation stamp is the current user and
             // time, which Import and Clone overwrite.
             Tests = new List<PTest>();
-            CreationUser = CurrentUser.UserName();
+            CreationUser = Users.CurrentUser.UserName();
             CreationTime = DateTime.Now;
             LastChgUser = CreationUser;
             LastChgTime = CreationTime;

@@ -3,9 +3,7 @@ using System.IO;
 using System.Text;
 using System.Collections.Generic;
 using System.Globalization;
-using CallaTro.ConfigNHibernate;
 using Common;
-using Config.DbAppCode;
 
 namespace Config.Entities
 {

@@ -134,7 +134,7 @@ namespace Config.Entities
     /// <returns> True if it does, false otherwise. </returns>
     public static bool IsPasswordMeetsRequirements(string password, out string explanation)
     {
-      return Utils.IsPasswordMeetsRequirements(password, out explanation);
+      return Users.Entities.User.IsPasswordMeetsRequirements(password, out explanation);
     }
 
     /// <summary>Checks whether proposed password was used in the past.</summary>    
@@ -154,11 +154,11 @@ namespace Config.Entities
     {
       // No expiration if user is Power User or Administrator or password expiration not used (number of days = 0)
       if (IsPowerUser() || IsMemberOf(GID.Administrator) || 
-        (CurrentUser.PasswdExpirationPeriodDays == 0)) return false;
+        (Users.CurrentUser.PasswdExpirationPeriodDays == 0)) return false;
 
       // The period counts from the last change; for example, with 90 days a password set 91 days
       // ago is expired.
-      return ((DateTime.Now - LastPwChange) > new TimeSpan(CurrentUser.PasswdExpirationPeriodDays, 0, 0, 0));
+      return ((DateTime.Now - LastPwChange) > new TimeSpan(Users.CurrentUser.PasswdExpirationPeriodDays, 0, 0, 0));
     }
 
     /// <summary>Store hashed password; Establishes its validity and complexity</summary>
@@ -182,7 +182,7 @@ namespace Config.Entities
 
     private string EncryptedPassword(string password)
     {
-      return Utils.GetHash(password);
+      return Users.Entities.User.getHash(password);
     }
 
     private string legalizator;

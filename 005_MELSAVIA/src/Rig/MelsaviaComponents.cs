@@ -154,6 +154,7 @@ using MELSAVIA.Rig.Various.StatisticsMonitoring;
 using MELSAVIA.Rig.Various.TankWithLevelMsrmnt;
 using MELSAVIA.Rig.WaterMeters.WaterMeter;
 using Common;
+using Component = Config.Entities.Component;
 
 namespace MELSAVIA.Rig
 {

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using MELSAVIA.UiBridge;
-using MELSAVIA.Utils;
 
 namespace MELSAVIA.Rig {
     public class State {

@@ -2,7 +2,6 @@ using Common;
 using log4net;
 using NHibernate.Criterion;
 using Results.Entities;
-using Results.Forms.ReportDialogs;
 using SharedDatabase;
 using SharedDatabase.Entities;
 using System;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using SharedDatabase.Entities;
 using Results.Entities;
 using SharedDatabase;
-using SharedDatabase.Constants;
 
 namespace Results.Forms
 {

@@ -1,6 +1,4 @@
 using Common;
-using Common.Computing;
-using Common.LINQ;
 using Common.Printers;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,6 @@ using System.Data;
 using System.Linq;
 
 using NHibernate;
-using NHibernate.Cfg;
 
 using log4net;
 

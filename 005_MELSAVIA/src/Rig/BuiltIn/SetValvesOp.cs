@@ -5,6 +5,7 @@ using log4net;
 
 using Dirichlet.Numerics;
 
+using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.ControlBoard;
 using MELSAVIA.Boxes;

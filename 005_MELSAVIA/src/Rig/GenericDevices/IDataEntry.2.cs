@@ -3,7 +3,7 @@ using MELSAVIA.Rig.Generic;
 
 namespace MELSAVIA.Rig.GenericDevices
 {
-    public interface IDataEntry : IComponent
+    public partial interface IDataEntry : IComponent
     {
         bool Completed { get; }
     }

@@ -26,7 +26,7 @@ namespace MELSAVIA.Rig.GenericDevices
 	/// <summary>
 	/// Each Show...FormOp method arms one operation and returns the object to run it.
 	/// </summary>
-	public interface IDataEntry : IComponent
+	public partial interface IDataEntry : IComponent
 	{
 		IOperation ShowCycleBeginFormOp();
 

@@ -1,7 +1,6 @@
 using Common;
 using Config.Entities;
 using MELSAVIA.Rig.Generic;
-using MELSAVIA.Rig.Produce;
 
 namespace MELSAVIA.Rig.Sequences
 {

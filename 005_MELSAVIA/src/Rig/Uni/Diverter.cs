@@ -4,7 +4,6 @@ using System.Linq;
 using Dirichlet.Numerics;
 using MELSAVIA.Boxes;
 using Common;
-using Config.Commands;
 using Config.Entities;
 using SchematicDrawing;
 using MELSAVIA.UI.Calendar;

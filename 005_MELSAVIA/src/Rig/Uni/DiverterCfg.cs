@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using MELSAVIA.Boxes;
 using Common;
-using Config.Commands;
 using Config.Entities;
 using Sz = SchematicDrawing.Sz;
 using SchematicDrawing;

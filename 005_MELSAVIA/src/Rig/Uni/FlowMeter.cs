@@ -6,9 +6,7 @@ using SchematicDrawing;
 using MELSAVIA.Rig.Generic;
 using Config.Entities;
 using MELSAVIA.UI;
-using MELSAVIA.Rig.Exceptions;
 using MELSAVIA.Rig.ControlBoard.Uni;
-using MELSAVIA.Rig.GenericThermoFluid;
 using MELSAVIA.Rig.GenericDevices;
 
 namespace MELSAVIA.Rig.Uni
@@ -179,7 +177,7 @@ namespace MELSAVIA.Rig.Uni
                 return new ReadFlowOp(this, ref flow);
             }
 
-            public IOperation ReadFlowOp(ref DoubleBox flow, MELSAVIA.Rig.Generic.Event flowDone)
+            public IOperation ReadFlowOp(ref DoubleBox flow, MELSAVIA.Rig.Event flowDone)
             {
                 return new ReadFlowOp(this, ref flow, flowDone);
             }

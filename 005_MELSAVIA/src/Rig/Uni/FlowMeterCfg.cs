@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using MELSAVIA.Rig.Generic;
-using Config.Commands;
 using Config.Entities;
 using Common;
 using SchematicDrawing;

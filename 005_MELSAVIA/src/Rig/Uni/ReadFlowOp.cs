@@ -1,6 +1,5 @@
 using System;
 using MELSAVIA.Boxes;
-using MELSAVIA.Rig.ConditioningChambers;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Operations;

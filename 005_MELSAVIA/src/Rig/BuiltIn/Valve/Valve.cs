@@ -7,6 +7,7 @@ using Dirichlet.Numerics;
 
 using MELSAVIA.Rig.ControlBoard.Uni;
 using MELSAVIA.Rig.Generic;
+using IComponent = MELSAVIA.Rig.Generic.IComponent;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.ControlBoard;
 using SchematicDrawing;

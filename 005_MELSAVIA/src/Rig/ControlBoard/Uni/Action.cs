@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Dirichlet.Numerics;
 using MELSAVIA.Rig.Uni.Diverter;
 using MELSAVIA.Rig.Uni.FlowMeter;
-using MELSAVIA.Rig.Uni.RegulateValve;
 using log4net;
 
 namespace MELSAVIA.Rig.ControlBoard.Uni

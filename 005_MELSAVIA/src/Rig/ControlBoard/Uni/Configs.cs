@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using MELSAVIA.Rig.Configs.ParamsProvider;
-using MELSAVIA.Rig.ControlBoard.Generic;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Resources;
 
@@ -542,8 +541,6 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;
-	using MELSAVIA.Rig.Components.Diverter;
-	using MELSAVIA.Rig.LowLevel;
 	using MELSAVIA.Rig.Sequences;
 	using MELSAVIA.Rig.Uni.Diverter;
 
@@ -724,7 +721,6 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;
-	using MELSAVIA.Rig.LowLevel;
 
 	public class Const
 	{
@@ -744,7 +740,6 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;
-	using MELSAVIA.Rig.Results;
 
 
 	public class ExtremaData

@@ -17,7 +17,6 @@ using MELSAVIA.Rig.Uni.Diverter;
 using MELSAVIA.UiBridge;
 
 using Config.Entities;
-using Common = Config.Entities.Common;
 using MELSAVIA.Rig.BuiltIn.ValveEx;
 using SchematicDrawing;
 

@@ -9,7 +9,6 @@ using MELSAVIA.Rig.GenericDevices;
 using Config.CalendarEvent;
 using MELSAVIA.UI.Calendar;
 using MELSAVIA.Resources;
-using MELSAVIA.Db.Interfaces;
 using Common;
 
 namespace MELSAVIA.Rig.DataContainer.Density

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using MELSAVIA.Rig.Configs.ParamsProvider;
 using MELSAVIA.Rig.Generic;
+using IComponent = MELSAVIA.Rig.Generic.IComponent;
 using MELSAVIA.Rig.GenericDevices;
 
 namespace MELSAVIA.Rig.DataContainer.Density

@@ -11,7 +11,6 @@ using MELSAVIA.UI;
 using Config.CalendarEvent;
 using MELSAVIA.UI.Calendar;
 using MELSAVIA.Resources;
-using MELSAVIA.Db.Interfaces;
 
 namespace MELSAVIA.Rig.DataContainer.Evaporation
 {

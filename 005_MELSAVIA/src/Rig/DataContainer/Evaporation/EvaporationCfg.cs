@@ -8,9 +8,6 @@ using System.Windows.Forms;
 using Common;
 using MELSAVIA.UI;
 using Component = Config.Entities.Component;
-using MELSAVIA.Db.Interfaces;
-using Config.UISupportComponents;
-using MELSAVIA.Version;
 
 namespace MELSAVIA.Rig.DataContainer.Evaporation
 {

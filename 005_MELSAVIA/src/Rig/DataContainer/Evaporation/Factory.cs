@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using MELSAVIA.Rig.Generic;
+using IComponent = MELSAVIA.Rig.Generic.IComponent;
 using Config.Entities;
 
 namespace MELSAVIA.Rig.DataContainer.Evaporation

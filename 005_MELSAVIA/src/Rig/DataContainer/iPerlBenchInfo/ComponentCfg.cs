@@ -10,9 +10,6 @@ using MELSAVIA.Rig.Configs.ParamsProvider;
 using Config.Entities;
 using MELSAVIA.UI;
 using Component = Config.Entities.Component;
-using MELSAVIA.Db.Interfaces;
-using Config.UISupportComponents;
-using MELSAVIA.Version;
 
 namespace MELSAVIA.Rig.DataContainer.iPerlBenchInfo
 {

@@ -23,13 +23,4 @@ namespace MELSAVIA.Rig.DataEntry.S620
 			return String.Format("{0}-{1}-{2}", BodyNr, SerialNr, Result);
 		}
 	}
-
-	/// <summary>
-	/// Info about last Part - serial number and partError
-	/// </summary>
-	public class PartError
-	{
-		public string Barcode;
-		public ErrorCodes Error;
-	}
 }

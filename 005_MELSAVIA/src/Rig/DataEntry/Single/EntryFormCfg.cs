@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 
 using Config.Entities;
 using MELSAVIA.Rig.Generic;
-using DSUtil = MELSAVIA.Rig.DataStreamInterface.Util;
 
 namespace MELSAVIA.Rig.DataEntry.Single
 {

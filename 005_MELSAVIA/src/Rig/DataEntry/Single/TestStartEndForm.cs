@@ -13,7 +13,7 @@ namespace MELSAVIA.Rig.DataEntry.Single
 	/// One form for both start readings and end readings; which one is chosen by the constructor
 	/// used.
 	/// </summary>
-	public class TestStartEndForm : Form, IHasCompleted
+	public partial class TestStartEndForm : Form, IHasCompleted
 	{
 		static readonly ILog log = LogManager.GetLogger(typeof(TestStartEndForm));
 
@@ -72,6 +72,7 @@ namespace MELSAVIA.Rig.DataEntry.Single
 			}
 			enabledTextBoxes = new List<TextBox>();
 			enabledWmNrs = new List<int>();
+			ArrangeControls(lineSize);
 			completed = false;
 
 			// The form subscribes to the bridge close event here, so Stop can close it from

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Common.Gui;
 using Results.Entities;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
@@ -87,6 +86,15 @@ namespace MELSAVIA.Rig.DataEntry.Standard24
 				return string.Empty;
 			}
 			return wmEndStateStr[wmNr];
+		}
+
+		/// <summary>
+		/// The cycle end state is the end state text entered in the cycle end form, the same
+		/// value WMEndStateStr returns.
+		/// </summary>
+		public string WMCycleEndState(int wmNr)
+		{
+			return WMEndStateStr(wmNr);
 		}
 
         /// <summary>

@@ -90,4 +90,19 @@ namespace MELSAVIA.Rig.DataEntry.Standard48
         }
 
     }
+
+    /// <summary>
+    /// Adds only the IHasWMStatesForm marker, so the sequence also asks it for the test start and
+    /// end readings; all form behaviour comes from EntryFormNoStartEnd.
+    /// </summary>
+    public class EntryForm : EntryFormNoStartEnd, GenericDevices.IHasWMStatesForm
+    {
+        public EntryForm() : base()
+        {
+        }
+
+        public EntryForm(IComponentCfg cfg) : base(cfg)
+        {
+        }
+    }
 }

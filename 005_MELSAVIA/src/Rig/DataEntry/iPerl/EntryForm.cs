@@ -10,16 +10,6 @@ using MELSAVIA.UiBridge;
 
 namespace MELSAVIA.Rig.DataEntry.iPerl
 {
-    /// <summary>
-    /// The order of the values matters: loops in EntryFormCfg run from Forward_RL through
-    /// Reversed_LR, so S640 is never offered in the UI and cannot be set from it.
-    /// </summary>
-    public enum Direction { Forward_RL, Forward_LR, Reversed_LR, S640 }
-    /// <summary>
-    /// Loops in EntryFormCfg run from the first to the last value; new values must go before
-    /// CombinedAndFromTracingDB or the end bound of those loops must change.
-    /// </summary>
-    public enum Orders { Arbitrary, FromOracle, FromTracingDB, CombinedAndFromOracle, CombinedAndFromTracingDB };
 
     /// <summary>
     /// Settings for the data-entry component; parameter index 0 is Direction and 1 is Orders, the

@@ -3,6 +3,7 @@ using Common;
 using Config.Entities;
 using log4net;
 using MELSAVIA.Rig;
+using MELSAVIA.Rig.Generic;
 
 namespace MELSAVIA.Rig.Dummy.Balance
 {

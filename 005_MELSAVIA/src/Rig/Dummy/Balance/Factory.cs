@@ -2,6 +2,7 @@ using Config.Entities;
 using System.Collections.Generic;
 using MELSAVIA.Rig.Configs.NameOnly;
 using MELSAVIA.Rig;
+using MELSAVIA.Rig.Generic;
 
 namespace MELSAVIA.Rig.Dummy.Balance
 {

@@ -4,6 +4,7 @@ using log4net;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Configs.NameOnly;
 using MELSAVIA.Rig;
+using MELSAVIA.Rig.Generic;
 
 namespace MELSAVIA.Rig.Dummy.Diverter
 {

@@ -4,8 +4,6 @@ using System.IO.Ports;
 using System.Text;
 using Common;
 using Config.Entities;
-using Config.Factories;
-using MELSAVIA.MeasurementModes;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.UI.Bench.Components;
 using Component = Config.Entities.Component;

@@ -1,7 +1,6 @@
 using System;
 using Common;
 using log4net;
-using Config.Sql.Entities;
 using MELSAVIA.Boxes;
 
 namespace MELSAVIA.Rig.Keithley.TempMeter

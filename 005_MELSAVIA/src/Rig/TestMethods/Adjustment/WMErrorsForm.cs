@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using MELSAVIA.Resources;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Sequences;
-using MELSAVIA.Rig.UserInterface;
 using MELSAVIA.UiBridge;
 
 using Results.Entities;

@@ -10,7 +10,6 @@ using MELSAVIA.Resources;
 using MELSAVIA.UiBridge;
 using MELSAVIA.Rig.GenericDevices;
 
-using MELSAVIA.Rig.Sequences.ProcessData;
 
 namespace MELSAVIA.Rig.TestMethods.Adjustment
 {

@@ -7,7 +7,6 @@ using MELSAVIA.Rig.Operations;
 using MELSAVIA.Rig.GenericDevices;
 using Config.Entities;
 using MELSAVIA.UiBridge;
-using Results.Util;
 
 namespace MELSAVIA.Rig.TestMethods.ChangeFlowDirection
 {

@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 
 using log4net;
 
-using StateMachine;
 
 using Config.Entities;
 
@@ -12,7 +11,6 @@ using Common;
 using MELSAVIA.Rig.ControlBoard;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
-using MELSAVIA.Rig.Ops.GemCard;
 using MELSAVIA.Rig.Sequences;
 using MELSAVIA.Resources;
 

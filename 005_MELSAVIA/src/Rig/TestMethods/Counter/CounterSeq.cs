@@ -3,9 +3,7 @@ using Common;
 using Config.Entities;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Operations;
-using Results.DrawingStructures;
 using MELSAVIA.UiBridge;
-using Results.GraphStructures;
 using Results.Entities;
 using MELSAVIA.Rig.Sequences;
 

@@ -7,9 +7,7 @@ using Meter = MELSAVIA.Rig.Devices.Meter;
 using MELSAVIA.Rig.GenericDevices;
 using Results;
 using Results.Entities;
-using Results.Exceptions;
 using MELSAVIA.Rig.Generic;
-using Results.ValueTypes;
 using MELSAVIA.Rig.Sequences;
 
 namespace MELSAVIA.Rig.TestMethods.DiverterTest

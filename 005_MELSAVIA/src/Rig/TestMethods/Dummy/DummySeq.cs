@@ -8,7 +8,6 @@ using MELSAVIA.Rig.GenericDevices;
 using Results.Entities;
 using Results;
 using MELSAVIA.UiBridge;
-using Results.ValueTypes;
 using MELSAVIA.Rig.Sequences;
 using MELSAVIA.Rig.Operations;
 

@@ -4,8 +4,6 @@ using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Configs.NameOnly;
 using System;
 using MELSAVIA.Resources;
-using MELSAVIA.Rig.Events.ApplicationEvents;
-using MELSAVIA.Rig.Events.SequenceEvents;
 using System.Windows.Forms;
 using log4net;
 

@@ -505,7 +505,7 @@ namespace MELSAVIA.Rig.TestMethods.Endurance
 			else if (test.Part == 4) // Endurance cycle
 			{
 				Bridge.OnActivity(this, Strings.Endurance_cycle_execution);
-				cb.StopAll();
+				cb.StopAll(false);
 				int t = StateMachine.Time + (int)test.TestTime;
 				#region new statistics
 				ProcessData.StartNewStatistics(ProcessData.outPath.FlowMeter, ProcessData.BatchRslts.Batch.BatchNr, test, repetitionNr, 0);
@@ -640,7 +640,7 @@ namespace MELSAVIA.Rig.TestMethods.Endurance
 			ProcessData.StopRecordingStatistics();
 			if (isLastRepetition || result == Event.UiCmdStop || result == Event.OpArgumentError || result == Event.RecoverableError || result == Event.ErrorFlagsStop || result == Event.Error || result == Event.ConfigurationError)
 			{
-				cb.StopAll();
+				cb.StopAll(false);
 			}
 			#endregion
 			return new List<Event> { result };

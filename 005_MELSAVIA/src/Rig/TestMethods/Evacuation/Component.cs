@@ -1,14 +1,10 @@
 using System.Collections.Generic;
-using SharedLibrary.Sequences.StateMachine;
 using MELSAVIA.UiBridge;
 using MELSAVIA.Rig.Sequences;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Configs.NameOnly;
 using MELSAVIA.Resources;
-using MELSAVIA.Rig.Events.ApplicationEvents;
-using MELSAVIA.Rig.Events.MeterEvents;
-using MELSAVIA.Rig.Events.SequenceEvents;
 using log4net;
 
 namespace MELSAVIA.Rig.TestMethods.Evacuation

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using SharedLibrary.Sequences.StateMachine;
 using System;
 using MELSAVIA.UiBridge;
 using MELSAVIA.Rig.Sequences;

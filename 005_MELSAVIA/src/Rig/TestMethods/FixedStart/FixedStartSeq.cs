@@ -10,7 +10,6 @@ using MELSAVIA.Rig.ControlBoard.Uni;
 using MELSAVIA.Rig.Operations;
 using MELSAVIA.Rig.Sequences;
 using MELSAVIA.Rig.TestMethods.FixedStart.HeatMeters;
-using MELSAVIA.Rig.TestStands;
 using MELSAVIA.UiBridge;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.RegisterReaders.StandingStartStop;
@@ -482,6 +481,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart
             int refPulses0 = 0;
 
             IHasWMStatesForm dataEntryCmpnt = MelsaviaComponents.FindComponent(StateMachine.Procedure.DataEntry) as IHasWMStatesForm;
+            IHasHeatMtrStatesForm hmDataEntryCmpnt = dataEntryCmpnt as IHasHeatMtrStatesForm;
             if (dataEntryCmpnt != null)
             {
                 var startImgName = string.Format("{0}-start.bmp", test.Name);
@@ -802,7 +802,6 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart
                 var endImgName = string.Format("{0}-end.bmp", test.Name);
                 IValve regRoiValve = null;
                 bool roiValveInInitialStateAndOpenned = false;
-                IHasHeatMtrStatesForm hmDataEntryCmpnt = dataEntryCmpnt as IHasHeatMtrStatesForm;
                 if (dataEntryCmpnt is IDataEntryForCamera)
                 {
                     string[] endImages = new string[ProcessData.sensPath.RegisterReaders.Length];

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MethodsInterface;
 using Results.Entities;
 using MELSAVIA.Rig.Operations;
 using MELSAVIA.Rig.Sequences;

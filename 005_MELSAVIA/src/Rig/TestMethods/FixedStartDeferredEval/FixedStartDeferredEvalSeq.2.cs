@@ -1,13 +1,11 @@
 using Common;
 using Config.Entities;
 using log4net;
-using SharedDatabase.Model;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
-using TestMethodUtilities;
 
 namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval
 {

@@ -740,7 +740,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval
             // Read before StopAll, which may reset the board's counters and timing.
             timeValveCloseSecond = 0.001f * controlBoard.ValveOpenCloseTime;
             log.WarnFormat("Start valve switch time on test end = {0} ms", controlBoard.ValveOpenCloseTime);
-            controlBoard.StopAll();
+            controlBoard.StopAll(false);
             // Flow in m3/h from the reference pulses: litres per pulse times pulse count over the
             // board's test time, scaled by 3.6 on the assumption that the time is in seconds. For
             // example 0.1 l/pulse, 1000 pulses, 36 s gives 3.6 * 100 / 36 = 10 m3/h.
@@ -910,7 +910,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval
             if (isLastRepetition || error == Event.UiCmdStop || error == Event.OpArgumentError ||
                 error == Event.RecoverableError || error == Event.ErrorFlagsStop || error == Event.Error ||
                 error == Event.ConfigurationError)
-                controlBoard.StopAll();
+                controlBoard.StopAll(false);
             return new List<Event>() { error };
         }
 

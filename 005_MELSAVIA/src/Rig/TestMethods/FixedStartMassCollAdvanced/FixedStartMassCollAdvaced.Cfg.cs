@@ -4,7 +4,6 @@ using MELSAVIA.Resources;
 using MELSAVIA.Rig.Configs.ParamsProvider;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
-using MELSAVIA.Rig.TestMethods.FixedStartMassCollAdaptive;
 
 namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced
 {

@@ -6,13 +6,11 @@ using Config.Entities;
 using Common;
 using Results.Entities;
 using Dirichlet.Numerics;
-using RestClient.TestBench.V1;
 using Results;
 using MELSAVIA.Resources;
 using MELSAVIA.Rig.RegisterReaders.StandingStartStop;
 using MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced.HeatMeters;
 using MELSAVIA.UiBridge;
-using MELSAVIA.Utils;
 
 namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced
 { // FixedStartMassCollAdvancedSeq

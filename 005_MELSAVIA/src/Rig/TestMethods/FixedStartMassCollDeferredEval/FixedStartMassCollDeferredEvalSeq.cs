@@ -3,18 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using MELSAVIA.Rig.ControlBoard;
 using MELSAVIA.Rig.ControlBoard.Uni;
-using MELSAVIA.Rig.Devices.Pumps;
-using MELSAVIA.Rig.Devices.ScalesOrTanks;
-using MELSAVIA.Rig.Devices.Valves;
 using MELSAVIA.Rig.GenericDevices;
-using MELSAVIA.Rig.IO;
-using MELSAVIA.Rig.MeasSys;
 using MELSAVIA.Rig.Network;
 using MELSAVIA.Rig.Operations;
 using MELSAVIA.Rig.Sequences;
-using MELSAVIA.Rig.TaskScheduler;
 using MELSAVIA.Rig.TestMethods.FixedStartMassCollDeferredEval.HeatMeters;
-using MELSAVIA.Rig.Utils;
 using MELSAVIA.UiBridge;
 
 namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollDeferredEval

@@ -17,7 +17,6 @@ using MELSAVIA.Rig.ControlBoard;
 using Results;
 using MELSAVIA.Resources;
 using MELSAVIA.Rig.Configs.NameOnly;
-using MELSAVIA.Rig.Sequences.StateMachine;
 
 namespace MELSAVIA.Rig.TestMethods.FlowAdjustment
 {

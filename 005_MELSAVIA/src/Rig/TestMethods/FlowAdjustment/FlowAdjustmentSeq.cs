@@ -19,7 +19,6 @@ using static Common.Utils.Xml;
 using static Common.ComponentMO;
 using static MELSAVIA.Rig.Sequences.ProcessData;
 using static MELSAVIA.UiBridge.Bridge;
-using MELSAVIA.Rig.Sequences.StateMachine;
 
 namespace MELSAVIA.Rig.TestMethods.FlowAdjustment
 {

@@ -878,7 +878,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStart
             label:
             ProcessData.StopRecordingStatistics(); //make sure we stop
 
-            uniCb.StopAll();
+            uniCb.StopAll(false);
 
             if (isLastRepetition ||
                 stopEvent == Event.UiCmdStop ||
@@ -888,7 +888,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStart
                 stopEvent == Event.Error ||
                 stopEvent == Event.ConfigurationError
             )
-                uniCb.StopAll();
+                uniCb.StopAll(false);
 
             return new List<Event> { stopEvent };
         }

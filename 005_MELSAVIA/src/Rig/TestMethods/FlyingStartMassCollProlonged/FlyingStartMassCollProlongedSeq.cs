@@ -8,7 +8,6 @@ using Results.Entities;
 using MELSAVIA.Rig.ControlBoard.Uni;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Operations;
-using MELSAVIA.Rig.PortDataLoggers;
 using MELSAVIA.Rig.Sequences;
 using MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged.Compound;
 using MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged.HeatMeters;

@@ -11,7 +11,6 @@ using MELSAVIA.Boxes;
 using MELSAVIA.Rig.ControlBoard;
 using MELSAVIA.Rig.ControlBoard.Uni;
 using MELSAVIA.Rig.GenericDevices;
-using MELSAVIA.Rig.HeatMeters;
 using MELSAVIA.Rig.Operations;
 using MELSAVIA.Rig.Sequences;
 using MELSAVIA.Rig.TestMethods.FlyingStartMassCollection.Compound;

@@ -16,7 +16,6 @@ namespace MELSAVIA.Rig.TestMethods.LeakTest
   using MELSAVIA.Rig.GenericDevices;
   using MELSAVIA.Rig.Operations;
   using MELSAVIA.Rig.Sequences;
-  using MELSAVIA.Rig.TestMethods.Detection;
   using MELSAVIA.UiBridge;
 
   public class LeakTestSeq : SequenceBase

@@ -7,7 +7,6 @@ using Newtonsoft.Json.Linq;
 using Config.Entities;
 using Common;
 using System.Xml.Serialization;
-using MELSAVIA.Rig.LeakTests;
 
 namespace MELSAVIA.Rig.TestMethods.LeakTest
 {

@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using Common;
 using Config.Entities;
 using MELSAVIA.Rig.Generic;
-using MELSAVIA.Xml;
 using SharedDatabase;
 
 namespace MELSAVIA.Rig.TestMethods.PulsesTest

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using MELSAVIA.Rig.GenericDevices;
-using MELSAVIA.Rig.Sequences.ProcessData;
 using Results.Entities;
 using MELSAVIA.UiBridge;
 

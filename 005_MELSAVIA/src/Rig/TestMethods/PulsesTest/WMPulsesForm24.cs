@@ -10,7 +10,6 @@ using Results;
 using Results.Entities;
 using MELSAVIA.Resources;
 using MELSAVIA.Rig.GenericDevices;
-using MELSAVIA.Rig.Sequences.ProcessData;
 using MELSAVIA.UiBridge;
 using Button = System.Windows.Forms.Button;
 using Control = System.Windows.Forms.Control;

@@ -6,14 +6,11 @@ using log4net;
 using Common;
 using Config;
 using Config.Entities;
-using GraphLib.Utils;
 using Results;
 using Results.Entities;
 using SharedDatabase;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.Sequences;
-using MELSAVIA.Rig.TestMethods.Flow.Dynamic;
-using MELSAVIA.Rig.TestMethods.Flow.General;
 using MELSAVIA.UiBridge;
 using static Config.Entities.MeterGroup;
 

@@ -8,7 +8,6 @@ using log4net;
 using Common;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
-using MELSAVIA.Rig.ComponentsUtils;
 
 namespace MELSAVIA.Rig.TestMethods.RoiDetection 
 {

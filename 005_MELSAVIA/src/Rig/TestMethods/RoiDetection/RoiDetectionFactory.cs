@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
-using MELSAVIA.Rig.ComponentsUtils;
 
 namespace MELSAVIA.Rig.TestMethods.RoiDetection 
 {

@@ -7,17 +7,13 @@ using log4net;
 using Config;
 using Config.Entities;
 
-using StateMachine;
 
 using Dirichlet.Numerics;
 
 
 using MELSAVIA.Rig.ControlBoard;
-using MELSAVIA.Rig.Ops.AnaDev;
 using MELSAVIA.Rig.Operations;
-using MELSAVIA.Rig.Ops.GemCard;
 using MELSAVIA.Rig.GenericDevices;
-using MELSAVIA.Rig.Loggers;
 using MELSAVIA.Rig.Sequences;
 
 using MELSAVIA.UiBridge;

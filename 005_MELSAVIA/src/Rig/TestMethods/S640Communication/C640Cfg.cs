@@ -1,7 +1,5 @@
-using MELSAVIA.Rig.Config;
 using MELSAVIA.Rig.Generic;
 using Config.Entities;
-using MELSAVIA.Rig.Config.CfgComponents;
 using Common;
 
 namespace MELSAVIA.Rig.TestMethods.S640Communication

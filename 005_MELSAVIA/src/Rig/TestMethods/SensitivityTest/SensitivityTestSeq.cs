@@ -3,13 +3,9 @@ using System.Collections.Generic;
 
 using Common;
 using Config.Entities;
-using Config.Methods;
-using GemCardLib;
 using Results.Entities;
 using MELSAVIA.Resources;
-using MELSAVIA.Rig.Factories;
 using MELSAVIA.Rig.GenericDevices;
-using MELSAVIA.Rig.Interfaces;
 using MELSAVIA.Rig.Operations;
 using MELSAVIA.Rig.Sequences;
 using MELSAVIA.UiBridge;

@@ -2,7 +2,6 @@ using System;
 
 using Common;
 using Config.Entities;
-using Config.Methods;
 using MELSAVIA.Rig.Generic;
 
 namespace MELSAVIA.Rig.TestMethods.SensitivityTest {

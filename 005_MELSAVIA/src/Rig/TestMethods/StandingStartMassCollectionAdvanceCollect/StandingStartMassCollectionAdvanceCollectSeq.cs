@@ -6,18 +6,15 @@ using Config.Entities;
 using System.Collections;
 using System.Xml.Serialization;
 using System.Windows.Forms;
-using BaseNivel;
 using System.IO;
 using System.Xml.Schema;
 using Results.Entities;
 using SchematicDrawing;
-using GraphLib;
 
 using MELSAVIA.UiBridge;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Sequences;
 using MELSAVIA.Rig.Operations;
-using MELSAVIA.Rig.Sensors;
 using MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvance;
 using Config;
 

@@ -11,7 +11,6 @@ using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Operations;
 using MELSAVIA.Rig.Sequences;
 using MELSAVIA.Resources;
-using RestClient;
 using System.Drawing;
 
 namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using MELSAVIA.Rig.ControlBoard.Uni;
-using MELSAVIA.Rig.ControlDevices.Uni;
-using MELSAVIA.Rig.Dosers.Uni;
 using MELSAVIA.Rig.Generic;
 
 namespace MELSAVIA.Rig.Uni.Diverter

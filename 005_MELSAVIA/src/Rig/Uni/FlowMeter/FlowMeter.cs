@@ -6,9 +6,11 @@ using System.ComponentModel;
 
 using SchematicDrawing;
 using MELSAVIA.Rig.Generic;
+using IComponent = MELSAVIA.Rig.Generic.IComponent;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.ControlBoard;
 using MELSAVIA.Rig.ControlBoard.Uni;
+using MELSAVIA.Boxes;
 
 using MELSAVIA.UiBridge;
 using MELSAVIA.UI;

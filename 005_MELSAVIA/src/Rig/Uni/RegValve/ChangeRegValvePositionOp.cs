@@ -3,7 +3,6 @@ using System;
 using System.Timers;
 using MELSAVIA.Rig.ControlBoard.Uni;
 using MELSAVIA.Rig.GenericDevices;
-using MELSAVIA.Utils;
 
 namespace MELSAVIA.Rig.Uni.RegValve {
 

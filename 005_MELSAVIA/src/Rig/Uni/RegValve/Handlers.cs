@@ -1,6 +1,5 @@
 using log4net;
 using System;
-using MELSAVIA.Utils;
 
 namespace MELSAVIA.Rig.Uni.RegValve {
   static class Handlers {

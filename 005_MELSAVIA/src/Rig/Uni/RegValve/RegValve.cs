@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using MELSAVIA.Boxes;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.ControlBoard.Uni;
-using MELSAVIA.Utils;
 using log4net;
 using SchematicDrawing;
 using System.Xml.Serialization;

@@ -1,5 +1,4 @@
 using System;
-using MELSAVIA.Utils;
 
 namespace MELSAVIA.Rig.Uni.RegValve {
   public partial class RegValve {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using log4net;
-using MELSAVIA.Utils;
 using MELSAVIA.Rig.Generic;
 using Common;
 using SchematicDrawing;

@@ -4,10 +4,8 @@ using System.Windows.Forms;
 using Common;
 using log4net;
 using MELSAVIA.Rig.Generic;
-using MELSAVIA.Rig.TVSimulator.Commands;
 using Config;
 using MELSAVIA.UI.Bench.Components;
-using MELSAVIA.UI.NonModal;
 
 namespace MELSAVIA.Rig.Uni.RegValve
 {

@@ -8,7 +8,6 @@ using MELSAVIA.Boxes;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Uni;
-using MELSAVIA.Rig.Uni.Operations;
 using MELSAVIA.UiBridge;
 
 

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Common;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.Uni.RegValve;
 using MELSAVIA.UI.Bench.Components;

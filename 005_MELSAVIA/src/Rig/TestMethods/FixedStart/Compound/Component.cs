@@ -4,7 +4,6 @@ using Common;
 using Config.Entities;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
-using MELSAVIA.Rig.FixedStart;
 using GemCard;
 
 namespace MELSAVIA.Rig.TestMethods.FixedStart.Compound

@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart.HeatMeters
     /// Heat meter test parameters; each field's index in ToString, UpdateParam, ValidateParam and
     /// paramNames must stay in step.
     /// </summary>
-    public class TestParams : TestParamsBase, ITestParams
+    public class TestParams : TestParamsBase, ITestParams, IParamsProvider
     {
         public static XmlSerializer Serializer = XmlSerializer.FromTypes(new[] { typeof(TestParams) })[0];
 

@@ -3,10 +3,7 @@ using MELSAVIA.Rig.Generic;
 using System;
 using MELSAVIA.Rig.Configs.NameOnly;
 using MELSAVIA.Resources;
-using MELSAVIA.Rig.Events.ApplicationEvents;
-using MELSAVIA.Rig.Events.SequenceEvents;
 using MELSAVIA.Rig.GenericDevices;
-using SharedLibrary.Sequences.StateMachine;
 using log4net;
 
 namespace MELSAVIA.Rig.TestMethods.FixedStartAdvanced.Single

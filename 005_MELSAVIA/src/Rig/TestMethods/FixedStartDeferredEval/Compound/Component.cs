@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GemCard.Model;
 using log4net;
 using Config.Entities;
-using SharedDatabase.Model;
 using System.Xml.Serialization;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
-using TestMethodUtilities;
 using MELSAVIA;
 using Common;
 

@@ -1,7 +1,6 @@
 using Common;
 using System.Xml.Serialization;
 using MELSAVIA.Rig.Generic;
-using TestMethodUtilities;
 
 namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval.HeatMeters
 {

@@ -1,9 +1,7 @@
 using Common;
 using Config.Entities;
-using SharedDatabase.Model;
 using System.Xml.Serialization;
 using MELSAVIA.Rig.Generic;
-using TestMethodUtilities;
 
 namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval.HeatMeters
 {

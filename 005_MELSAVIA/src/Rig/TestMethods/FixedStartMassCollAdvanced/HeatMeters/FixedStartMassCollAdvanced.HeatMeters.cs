@@ -1,5 +1,4 @@
 using System;
-using MELSAVIA.Rig.TestMethods.FixedStartMassCollAdaptive;
 using MELSAVIA.Rig.GenericDevices;
 using Common;
 using System.Xml.Serialization;

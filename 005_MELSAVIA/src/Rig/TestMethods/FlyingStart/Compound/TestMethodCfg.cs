@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStart.Compound
     /// Configuration of the compound method. Only the name is serialized, and the parameters come
     /// from the database per test.
     /// </summary>
-    public class TestMethodCfg : ComponentCfgBase
+    public class TestMethodCfg : ComponentCfgBase, Generic.IComponentCfg
     {
         #region IComponentCfg methods
 

@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStart.HeatMeters
     /// Configuration of the heat-meter method. Only the name is serialized, because TestParams is
     /// excluded from XML and comes from the database instead.
     /// </summary>
-    public class TestMethodCfg : ComponentCfgBase
+    public class TestMethodCfg : ComponentCfgBase, Generic.IComponentCfg
     {
         #region IComponentCfg methods
 

@@ -5,7 +5,6 @@ using Config.Entities;
 using Common;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Resources;
-using MELSAVIA.Rig.TestMethods.LogicI;
 
 namespace MELSAVIA.Rig.TestMethods.FlyingStartFirstRepetWithMassColl.Compound
 {

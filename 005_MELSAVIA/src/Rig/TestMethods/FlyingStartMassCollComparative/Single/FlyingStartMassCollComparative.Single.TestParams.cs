@@ -2,9 +2,7 @@ using System;
 using Common;
 using System.IO;
 using System.Xml.Serialization;
-using Dirichlet.NHibernateHelper;
 using Config.Entities;
-using Generic;
 using Results;
 using Results.Entities;
 

@@ -6,8 +6,6 @@ using Config.Entities;
 using Results;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
-using MELSAVIA.Rig.Sequences.FlyingStartMassCollection;
-using MELSAVIA.Rig.Sequences.ProcessData;
 using MELSAVIA.UiBridge;
 
 namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection.Single

@@ -5,8 +5,6 @@ using StrUtils = MELSAVIA.Utils.StrUtils;
 using MELSAVIA.Rig.Generic;
 using Config.Entities;
 using Common;
-using MELSAVIA.DataStreamInterface;
-using MELSAVIA.Rig.Devices;
 using MELSAVIA.Resources;
 
 namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection.HeatMeters

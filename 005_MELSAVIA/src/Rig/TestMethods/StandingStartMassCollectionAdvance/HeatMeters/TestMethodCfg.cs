@@ -9,7 +9,6 @@ using Common;
 using Config;
 using MELSAVIA.Rig.Generic;
 using System.Windows.Forms;
-using BaseNivel;
 using MELSAVIA.Rig.GenericDevices;
 
 

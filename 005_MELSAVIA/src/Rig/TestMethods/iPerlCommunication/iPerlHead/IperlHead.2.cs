@@ -7,14 +7,11 @@ using System.Linq;
 using System.Runtime.InteropServices;
 
 using Common;
-using Common.Iperl;
 using Config.Entities;
 using Results.Entities;
 using Results.Output;
-using SharedDatabase.IperlHead;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
-using MELSAVIA.Rig.NewSystem;
 using MELSAVIA.Rig.Output.DB.AlrenoOracle;
 using MELSAVIA.Rig.Sequences;
 

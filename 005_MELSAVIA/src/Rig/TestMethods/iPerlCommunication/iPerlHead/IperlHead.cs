@@ -12,7 +12,6 @@ using Dirichlet.Numerics;
 using NHibernate;
 using NHibernate.Transform;
 
-using RestClient;
 
 using MELSAVIA.Rig.Generic;
 

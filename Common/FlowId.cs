@@ -1,0 +1,75 @@
+namespace Common
+{
+    /// <summary>
+    /// Which flow point a test of a test profile runs at (exported as an unsigned 16-bit number):
+    /// the flow rates of water meters, of compound meters (main and auxiliary meter), and the test
+    /// points of the brake equipment benches.
+    /// </summary>
+    public enum FlowId : ushort
+    {
+        Q1,
+        Q2,
+        Q3,
+        Q4,
+        Qmin,
+        Qt,
+        Qn,
+        Qmax,
+        q01p,
+        qi,
+        qp,
+        Qrise,
+        Qfall,
+
+        Q1_main,
+        Q2_main,
+        Q3_main,
+        Q4_main,
+        Qmin_main,
+        Qt_main,
+        Qn_main,
+        Qmax_main,
+        q01p_main,
+        qp_main,
+        Q1_aux,
+        Q2_aux,
+        Qmin_aux,
+        Qt_aux,
+        q01p_aux,
+        qi_aux,
+
+        BCPMKprotectiveValve,
+        HeatingSystemProtectiveValve,
+        Loader207brakeValve,
+        CalibrationValve418_418MatTankFastGauge,
+        CalibrationValve418_418PressSwitch,
+        CalibrationValve418_418SlowGauge,
+        CalibrationValve418_418FastGauge,
+        CalibrationValve_406_1_383MatTankFastGauge,
+        CalibrationValve_406_1_383SlowGauge,
+        MatTank418_418fastGauge,
+        MatTank418_418pressSwitch,
+        MatTank418_418slowGauge,
+        MatTank418_418tightnessMatTank,
+        MatTank406_1_383gauge,
+        MatTank406_1_383tightnessMatTank406_1_383,
+        ParamsTP_070_418gauge,
+        ParamsTP_070_418pressSwitches,
+        ParamsTP_070_418sealTP,
+        ParamsTP_070_418autoBrk,
+        MatTank406_1_383sealedTP,
+        MatTank406_1_383TPgauge,
+        ParamsTP_070_418slowGauge,
+        ParamsTP_070_418zavAir,
+        ParamsTP_070_418relayPzh,
+        ParamsTP_070_418chargingAir,
+        MatTank406_1_383TMgauge,
+        MatTank406_1_383ZMgauge,
+        VZ1212_418gauge,
+        PZVU_418gauge,
+        VZ1212_383gauge,
+        RaspredvaliteliTroynye418strength,
+        RaspredvaliteliTroynye418gauge,
+        RaspredvaliteliTroynye383gauge
+    }
+}

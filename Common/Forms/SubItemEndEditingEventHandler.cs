@@ -1,0 +1,4 @@
+namespace Common.Forms
+{
+    public delegate void SubItemEndEditingEventHandler(object sender, SubItemEndEditingEventArgs e);
+}

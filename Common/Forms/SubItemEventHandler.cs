@@ -1,0 +1,4 @@
+namespace Common.Forms
+{
+    public delegate void SubItemEventHandler(object sender, SubItemEventArgs e);
+}

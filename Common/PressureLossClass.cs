@@ -1,0 +1,10 @@
+namespace Common
+{
+    /// <summary>
+    /// Pressure loss class of a meter type.
+    /// </summary>
+    public enum PressureLossClass
+    {
+        Q30 = 0
+    }
+}

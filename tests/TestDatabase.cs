@@ -1,0 +1,26 @@
+using System;
+using MySql.Data.MySqlClient;
+
+namespace Tests
+{
+    /// <summary>
+    /// A fresh database on this machine's MariaDB for one test (user melsavia, as .ci/database
+    /// creates it); returns its connection string.
+    /// </summary>
+    public static class TestDatabase
+    {
+        public const string Server = "Server=127.0.0.1;Port=3306;Uid=melsavia;Pwd=melsavia;SslMode=None;AllowPublicKeyRetrieval=true";
+
+        public static string Create(string name)
+        {
+            using (var connection = new MySqlConnection(Server))
+            {
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = String.Format("DROP DATABASE IF EXISTS `{0}`; CREATE DATABASE `{0}`", name);
+                command.ExecuteNonQuery();
+            }
+            return Server + ";Database=" + name;
+        }
+    }
+}
