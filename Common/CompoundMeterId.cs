@@ -14,6 +14,7 @@ namespace Common
         /// heat meter. As a search key, Any finds it or the first result of a compound meter.
         /// </summary>
         NotCompound = 0,
+        NonCompound = NotCompound,
         Any = NotCompound,
         HcNc = NotCompound,
         CmTcold = NotCompound,
@@ -38,6 +39,7 @@ namespace Common
         WMeter = WM,
         HeatMeterComputerV3 = WM,
         CompoundWMType3 = WM,
+        CMConsEnergy = WM,
 
         /// <summary>The main (large) meter of a compound meter, its first result.</summary>
         CmA = 1,
@@ -56,6 +58,7 @@ namespace Common
         Cold = First,
         CompoundWMType1 = First,
         Main1st = CmA,
+        CMTest1 = CmA,
 
         /// <summary>The auxiliary (small) meter of a compound meter.</summary>
         CmB = 2,
@@ -74,6 +77,7 @@ namespace Common
         WMB = Second,
         Warm = Second,
         CompoundWMType2 = Second,
+        CMTest2 = CmB,
 
         /// <summary>The compound meter as a whole.</summary>
         CmM = 3,
@@ -90,6 +94,7 @@ namespace Common
         WMComp = Compound,
         Total = Compound,
         CompoundWMVirtual = Compound,
+        CMMain = CmM,
 
         /// <summary>The hot side of a heat meter: its heat meter result.</summary>
         CmThot = 4,
@@ -102,6 +107,7 @@ namespace Common
         HeatMtr = HM,
         HeatMeterComputerEnergy = HM,
         CompoundWMType4 = HM,
+        CMInst = HM,
 
         /// <summary>First results of the middle and the small meter of meters with more parts.</summary>
         Mid1st = 5,

@@ -36,6 +36,38 @@ namespace Common
             return sampleDensity / DistilledWaterDensityFromTemp(sampleTemp);
         }
 
+        /// <summary>Density of the bench's water sample in kg/m³ (GlobalData.SampleDensity).</summary>
+        public static double RealDensity()
+        {
+            return GlobalData.SampleDensity;
+        }
+
+        /// <summary>Temperature in °C at which the sample density was measured.</summary>
+        public static double AtTemperature()
+        {
+            return GlobalData.SampleTemp;
+        }
+
+        /// <summary>Air buoyancy correction factor of the scales.</summary>
+        public static double Buoyancy()
+        {
+            return GlobalData.Buoyancy;
+        }
+
+        /// <summary>
+        /// Density in kg/m³ of the bench's water at the temperature (°C) and the gauge pressure
+        /// (bar): distilled water's density there, times the sample's ratio to distilled water
+        /// (DensityCorrection; 1 while no sample density is set), times the compressibility
+        /// factor of Tanaka et al. for the pressure above the atmosphere.
+        /// </summary>
+        public static double WaterDensityFromTempPress(double temp, double press)
+        {
+            double ratio = RealDensity() > 0.0 ? DensityCorrection(RealDensity(), AtTemperature()) : 1.0;
+            double dp = press * 1.0e5; // Pa above the atmosphere
+            double compressibility = 1.0 + (50.74e-11 - 0.326e-11 * temp + 0.00416e-11 * temp * temp) * dp;
+            return DistilledWaterDensityFromTemp(temp) * ratio * compressibility;
+        }
+
         /// <summary>
         /// Heat coefficient k of water (EN 1434-1) in J/(m³·K): the heat given off per m³ of
         /// water and per kelvin between the flow (warm) and the return (cold) temperature, at the

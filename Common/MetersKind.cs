@@ -36,6 +36,7 @@ namespace Common
         Unknown = Single,
         None = Single,
         none = Single,
+        Электроэнергии = Single,
 
         Compound = 1,
         NearM = Compound,
@@ -46,6 +47,7 @@ namespace Common
         WaterMeter = Compound,
         WM1 = Compound,
         DualChannelRestrictedUse = Compound,
+        КомбинированныеСчетчики = Compound,
 
         Heat = 2,
         LocMontN = Heat,
@@ -54,6 +56,7 @@ namespace Common
         HeatMeters = Heat,
         HMeter = Heat,
         DualChannelSplitOutput = Heat,
+        Теплосчетчики = Heat,
 
         CompoundDifferent = 3
     }

@@ -15,6 +15,8 @@ namespace Common
         Volume,
         [Description("Flow")]
         VolumeFlow,
+        Flow = VolumeFlow,
+        Flowrate = VolumeFlow,
         [Description("Mass")]
         Mass,
         [Description("Time")]
@@ -49,6 +51,12 @@ namespace Common
         DateTime,
         [Description("Text")]
         None,
+        [Description("Energy")]
+        Energy,
+        [Description("Electricity")]
+        Electricity,
+        [Description("Voltage")]
+        Voltage,
         Count
     }
 }

@@ -217,6 +217,113 @@ namespace Common
                 case Quantity.PlainDouble:
                 case Quantity.PlainDoubleZero:
                     return unit == Unit.Pct || unit == Unit.Promile;
+                case Quantity.Energy:
+                    return unit == Unit.J || unit == Unit.kJ || unit == Unit.MJ || unit == Unit.Wh || unit == Unit.kWh || unit == Unit.MWh;
+                case Quantity.Electricity:
+                    // Current, voltage and electric power.
+                    return unit == Unit.AmpereFirstDecade || unit == Unit.A || unit == Unit.mA
+                        || unit == Unit.V || unit == Unit.mV || unit == Unit.kW;
+                case Quantity.Voltage:
+                    return unit == Unit.V || unit == Unit.mV;
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>
+        /// Whether the unit is a volume unit.
+        /// </summary>
+        public static bool IsVolume(Unit unit)
+        {
+            return IsQuantity(unit, Quantity.Volume);
+        }
+
+        /// <summary>
+        /// Whether the unit is an energy unit (J to MWh); power (kW) is not.
+        /// </summary>
+        public static bool IsEnergy(Unit unit)
+        {
+            return unit == Unit.J || unit == Unit.kJ || unit == Unit.MJ || unit == Unit.Wh || unit == Unit.kWh || unit == Unit.MWh;
+        }
+
+        /// <summary>
+        /// The unit whose display text (GetDescription.ToDescription) is the given text;
+        /// Unit.NotDefined when no unit has it.
+        /// </summary>
+        public static Unit FromDescription(string description)
+        {
+            for (Unit u = 0; u < Unit.LAST; u++)
+            {
+                if (u.ToDescription() == description)
+                    return u;
+            }
+            return Unit.NotDefined;
+        }
+
+        /// <summary>Flow units (volume and mass flow), g/h to Nm3/h.</summary>
+        public static bool IsFlow(this Unit unit)
+        {
+            return unit >= Unit.g_h && unit <= Unit.Nm3_nrnd_h;
+        }
+
+        /// <summary>Pressure units, bar(g) to kPa.</summary>
+        public static bool IsPressure(this Unit unit)
+        {
+            return unit >= Unit.BarG && unit <= Unit.kPa;
+        }
+
+        /// <summary>Temperature units, K to R.</summary>
+        public static bool IsTemperature(this Unit unit)
+        {
+            return unit >= Unit.K && unit <= Unit.KToR;
+        }
+
+
+        /// <summary>Mass units, g to oz.</summary>
+        public static bool IsMass(this Unit unit)
+        {
+            return unit >= Unit.g && unit <= Unit.OZ;
+        }
+
+
+        /// <summary>Electric current units.</summary>
+        public static bool IsCurrent(this Unit unit)
+        {
+            return unit == Unit.AmpereFirstDecade || unit == Unit.A || unit == Unit.mA;
+        }
+
+        /// <summary>Electric voltage units.</summary>
+        public static bool IsVoltage(this Unit unit)
+        {
+            return unit == Unit.V || unit == Unit.mV;
+        }
+
+        /// <summary>
+        /// Whether the unit is the default unit of its quantity, the one values are kept in, so
+        /// that no conversion is needed.
+        /// </summary>
+        public static bool IsDefaultUnit(this Unit unit)
+        {
+            switch (unit)
+            {
+                case Unit.l:
+                case Unit.m3ph:
+                case Unit.Kg_per_h:
+                case Unit.kg:
+                case Unit.Second:
+                case Unit.C:
+                case Unit.bar:
+                case Unit.RPct:
+                case Unit.Pct:
+                case Unit.mm:
+                case Unit.kgpm3:
+                case Unit.J:
+                case Unit.uSpcm:
+                case Unit.A:
+                case Unit.V:
+                case Unit.ppl:
+                case Unit.ppkWh:
+                    return true;
                 default:
                     return false;
             }

@@ -17,7 +17,7 @@ namespace Tests
             {
                 connection.Open();
                 var command = connection.CreateCommand();
-                command.CommandText = String.Format("DROP DATABASE IF EXISTS `{0}`; CREATE DATABASE `{0}`", name);
+                command.CommandText = String.Format("DROP DATABASE IF EXISTS `{0}`; CREATE DATABASE `{0}` CHARACTER SET utf8mb3", name);
                 command.ExecuteNonQuery();
             }
             return Server + ";Database=" + name;

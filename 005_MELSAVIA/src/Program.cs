@@ -6,9 +6,9 @@ using MELSAVIA.UI;
 using MELSAVIA.UI.Shared;
 using MELSAVIA.UI.Settings;
 using Common;
-using SharedDatabase.Entities;
-using SharedDatabase.Forms;
-using QueryOverExtensions;
+using Users;
+using Users.Entities;
+using Users.Forms;
 using NHibernate;
 using System.Reflection;
 using System.IO;
@@ -464,9 +464,9 @@ namespace MELSAVIA
                                 if ((DB.CurrentBench.EventsDBSettings.DbType != DBType.Undefined) &&
                                     (!string.IsNullOrEmpty(DB.CurrentBench.EventsDBSettings.ConnectionString)))
                                 {
-                                    SharedDatabase.EventsDB.DbType = DB.CurrentBench.EventsDBSettings.DbType;
-                                    SharedDatabase.EventsDB.ConnectionString = DB.CurrentBench.EventsDBSettings.ConnectionString;
-                                    SharedDatabase.EventsDB.LoadRecentEvents(SharedDatabase.EventsDB.CreateSession(), loginDlg.BenchName, 7);
+                                    Events.DB.DbType = DB.CurrentBench.EventsDBSettings.DbType;
+                                    Events.DB.ConnectionString = DB.CurrentBench.EventsDBSettings.ConnectionString;
+                                    Events.DB.LoadRecentEvents(Events.DB.CreateSession(), loginDlg.BenchName, 7);
                                 }
                                 wrongUserData = false;
                                 break;  // authorized

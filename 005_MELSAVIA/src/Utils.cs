@@ -23,6 +23,14 @@ namespace MELSAVIA;
 public class Utils
 {
 	/// <summary>
+	/// The power users' check of the users part (Users.Entities.User.IsPowerUser).
+	/// </summary>
+	public static bool IsPowerUser(string userName, string password)
+	{
+		return Users.Entities.User.IsPowerUser(userName, password);
+	}
+
+	/// <summary>
 	/// Tries the current culture first, then invariant, then Program.AltCulture if set, so "1,5"
 	/// and "1.5" can both parse. The first culture that accepts the text wins, so an ambiguous
 	/// "1,500" takes the current culture's meaning. The U variants allow no sign, so "-1" fails.

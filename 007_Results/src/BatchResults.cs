@@ -191,6 +191,30 @@ namespace Results
         }
 
         /// <summary>
+        /// The first result with the given test name, whatever its part, or null.
+        /// </summary>
+        public TestRslt GetTestRslt(string name)
+        {
+            if (Batch.TestRslts == null)
+                return null;
+            foreach (TestRslt x in Batch.TestRslts)
+            {
+                if (x.Name() == name)
+                    return x;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The result of the meter at the position: its single result, or the first result of a
+        /// compound meter (CompoundMeterId.Any).
+        /// </summary>
+        public MeterTestRslt GetMeterTestRslt(string name, int wmNr0)
+        {
+            return GetMeterTestRslt(name, wmNr0, CompoundMeterId.Any);
+        }
+
+        /// <summary>
         /// Returns null for a position beyond the list or for a disabled placeholder, so callers
         /// need no index checks.
         /// </summary>

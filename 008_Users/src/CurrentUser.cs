@@ -54,6 +54,15 @@ namespace Users
             return User() != null ? User().UserName : string.Empty;
         }
 
+        /// <summary>
+        /// The current user encoded as stored with a batch, with the legalizator who approved it
+        /// (see User.ToEncodedStr); empty when nobody is logged in.
+        /// </summary>
+        public static string GetEncodedString(string legalizator)
+        {
+            return User() != null ? User().ToEncodedStr(legalizator) : string.Empty;
+        }
+
         public static int Number()
         {
             return User() != null ? User().Number : 0;

@@ -117,5 +117,65 @@ namespace Users
             Users = session.QueryOver<User>().List();
             Groups = session.QueryOver<Group>().List();
         }
+
+        private static readonly Dictionary<string, ISessionFactory> sessionFactoriesBySettings = new Dictionary<string, ISessionFactory>();
+
+        /// <summary>
+        /// The session factory of a users' database given by its settings; one is built per
+        /// database and kept.
+        /// </summary>
+        public static ISessionFactory GetSessionFactory(DBSettings settings)
+        {
+            string key = settings.DbType + "|" + settings.ConnectionString;
+            lock (sessionFactoriesBySettings)
+            {
+                ISessionFactory factory;
+                if (!sessionFactoriesBySettings.TryGetValue(key, out factory))
+                {
+                    FluentConfiguration cfg = Fluently.Configure();
+                    switch (settings.DbType)
+                    {
+                        case DBType.SQLite:
+                            cfg = cfg.Database(SQLiteConfiguration.Standard.UsingFile(settings.ConnectionString));
+                            break;
+
+                        case DBType.MySQL:
+                        default:
+                            cfg = cfg.Database(MySQLConfiguration.Standard.ConnectionString(settings.ConnectionString));
+                            break;
+                    }
+                    factory = cfg.Mappings(m => m.FluentMappings.AddFromAssemblyOf<User>())
+                                 .BuildSessionFactory();
+                    sessionFactoriesBySettings.Add(key, factory);
+                }
+                return factory;
+            }
+        }
+
+        /// <summary>
+        /// The session factories of the current user's databases, the remote one first, then the
+        /// local one: the databases a user is searched in. A database that is not set up, or that
+        /// cannot be opened, is left out.
+        /// </summary>
+        public static ISessionFactory[] GetCurrentUserSessionFactories()
+        {
+            List<ISessionFactory> factories = new List<ISessionFactory>();
+            foreach (DBSettings settings in new DBSettings[] { CurrentUser.RemoteUsersDB, CurrentUser.LocalUsersDB })
+            {
+                if (settings == null || string.IsNullOrEmpty(settings.ConnectionString))
+                {
+                    continue;
+                }
+                try
+                {
+                    factories.Add(GetSessionFactory(settings));
+                }
+                catch (Exception ex)
+                {
+                    log.ErrorFormat("Cannot open the users' database: {0}", ex.Message);
+                }
+            }
+            return factories.ToArray();
+        }
     }
 }

@@ -15,6 +15,11 @@ namespace Common.Forms
     {
         public event SubItemEventHandler SubItemClicked;
 
+        /// <summary>
+        /// A right click on a cell (it starts no editing).
+        /// </summary>
+        public event SubItemEventHandler SubItemRightClicked;
+
         public event SubItemEndEditingEventHandler SubItemEndEditing;
 
         /// <summary>
@@ -114,6 +119,14 @@ namespace Common.Forms
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
+            if (e.Button == MouseButtons.Right && SubItemRightClicked != null)
+            {
+                ListViewItem item;
+                int subItem = GetSubItemAt(e.Location, out item);
+                if (subItem >= 0)
+                    SubItemRightClicked(this, new SubItemEventArgs(item, subItem));
+                return;
+            }
             if (!DoubleClickActivation)
                 OnCellClicked(e.Location);
         }

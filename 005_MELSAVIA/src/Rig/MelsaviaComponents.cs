@@ -244,7 +244,7 @@ namespace MELSAVIA.Rig
                 new Output.DB.SaveDiverterCorrections.Factory(),
                 new Output.DB.SaveFlowmeterCorrections.Factory(),
                 new Output.DB.AlrenoOracle.Factory(),
-                new Output.EventTriggers.Iperl.Factory(),
+                new Output.EventTriggers.Teldafen.Factory(),
                 new Output.EventTriggers.Standard.Factory(),
                 new Output.FileWriters.Basic.FactorySingle(),
                 new Output.FileWriters.Basic.FactoryCompound(),

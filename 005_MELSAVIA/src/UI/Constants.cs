@@ -3,8 +3,6 @@ using System.Resources;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Common;
-using MELSAVIA.Periphery;
-using MELSAVIA.UI.Misc;
 
 namespace MELSAVIA.UI;
 

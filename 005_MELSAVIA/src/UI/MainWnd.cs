@@ -17,7 +17,7 @@ using NHibernate.Criterion;
 using SchematicDrawing;
 using SharedDatabase;
 using SharedDatabase.Entities;
-using SharedDatabase.Forms;
+using Users.Forms;
 using MELSAVIA.Rig;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Generic;

@@ -5,8 +5,6 @@ using log4net;
 
 using Common;
 
-using SharedDatabase;
-using SharedDatabase.Entities;
 
 using Config.Entities;
 
@@ -19,7 +17,8 @@ using NHibernate;
 
 using MELSAVIA.UI.Bench.Components;
 
-using Event = SharedDatabase.Entities.Event;
+using Event = Events.Entities.Event;
+using EventsDB = Events.DB;
 
 namespace MELSAVIA.UiBridge
 {

@@ -258,6 +258,12 @@ namespace Results.Entities
 
 		public virtual Boolean TestCollected { get; set; }
 
+		/// <summary>
+		/// All reference pulses of a prolonged test (PulsesMaster holds those of its mass-collected
+		/// part); kept with the batch in memory, not stored in the database.
+		/// </summary>
+		public virtual Double TotalPulsesMstr { get; set; }
+
 		#region Values of the test settings and components
 
 		/// <summary>
@@ -646,6 +652,8 @@ namespace Results.Entities
 			TestMeasured = src.TestMeasured;
 
 			TestCollected = src.TestCollected;
+
+			TotalPulsesMstr = src.TotalPulsesMstr;
 		}
 
 		#endregion Constructors

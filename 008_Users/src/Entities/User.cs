@@ -16,6 +16,7 @@ namespace Users.Entities
         private static readonly ILog log = LogManager.GetLogger(typeof(User));
         private bool powerUser;
         private string legalizator;
+        private DBSettings loadedFrom;      // The database the user was loaded from by its settings (not mapped)
 
         public virtual int Id { get; protected set; }
         public virtual string UserName { get; set; }
@@ -380,6 +381,81 @@ namespace Users.Entities
                 || (userName.Equals("poweruser5") && password.Equals("<POWER_USER_5_PASSWORD>")) || (userName.Equals("poweruser6") && password.Equals("<POWER_USER_6_PASSWORD>"))
                 || (userName.Equals("poweruser7") && password.Equals("<POWER_USER_7_PASSWORD>")) || (userName.Equals("poweruser8") && password.Equals("<POWER_USER_8_PASSWORD>"))
                 || (userName.Equals("poweruser9") && password.Equals("<POWER_USER_9_PASSWORD>")) || (userName.Equals(code) && password.Equals(code));
+        }
+
+        /// <summary>
+        /// Loads a user from the database given by its settings; the user keeps the settings, so
+        /// that the authorization methods without a session can open one there.
+        /// </summary>
+        public static User LoadUserByName(string userName, DBSettings db)
+        {
+            return LoadUser(db, session => LoadUserByName(session, userName));
+        }
+
+        public static User LoadUserByFullName(string fullName, DBSettings db)
+        {
+            return LoadUser(db, session => LoadUserByFullName(session, fullName));
+        }
+
+        public static User LoadUserByNumber(Int32 number, DBSettings db)
+        {
+            return LoadUser(db, session => LoadUserByNumber(session, number));
+        }
+
+        public static User LoadUserByTag(string tag, DBSettings db)
+        {
+            return LoadUser(db, session => LoadUserByTag(session, tag));
+        }
+
+        private static User LoadUser(DBSettings db, Func<ISession, User> load)
+        {
+            using (ISession session = DB.GetSessionFactory(db).OpenSession())
+            {
+                User user = load(session);
+                if (user != null)
+                {
+                    NHibernateUtil.Initialize(user.Groups);     // Read while the session is open
+                    user.loadedFrom = db;
+                }
+                return user;
+            }
+        }
+
+        /// <summary>
+        /// Authorization with a session opened on the database the user was loaded from (none for
+        /// a user made in code, e.g. a power user); not bound to a form.
+        /// </summary>
+        public virtual bool Authorize(string userName, string password, GID[] requiredGroupMembership)
+        {
+            return WithSession(session => Authorize(session, userName, password, requiredGroupMembership, null));
+        }
+
+        public virtual bool AuthorizeNumber(Int32 number, string password, GID[] requiredGroupMembership)
+        {
+            return WithSession(session => AuthorizeNumber(session, number, password, requiredGroupMembership, null));
+        }
+
+        public virtual bool AuthorizeFullName(string fullName, string password, GID[] requiredGroupMembership)
+        {
+            return WithSession(session => AuthorizeFullName(session, fullName, password, requiredGroupMembership, null));
+        }
+
+        public virtual bool AuthorizeTag(string tag, GID[] requiredGroupMembership)
+        {
+            return AuthorizeTag(tag, requiredGroupMembership, null);
+        }
+
+        private bool WithSession(Func<ISession, bool> authorize)
+        {
+            if (loadedFrom == null)
+            {
+                return authorize(null);
+            }
+
+            using (ISession session = DB.GetSessionFactory(loadedFrom).OpenSession())
+            {
+                return authorize(session);
+            }
         }
     }
 }

@@ -90,6 +90,16 @@ namespace Users.Forms
     }
 
     /// <summary>
+    /// Password change of a user of the current user's databases (CurrentUser.RemoteUsersDB,
+    /// then CurrentUser.LocalUsersDB)
+    /// </summary>
+    /// <param name="predefinedUser">Name of user whose password should be changed</param>
+    public PasswordChangeDlg(string predefinedUser)
+      : this(DB.GetCurrentUserSessionFactories(), predefinedUser)
+    {
+    }
+
+    /// <summary>
     /// Initializes the form and its controls, as soon as it is loaded
     /// </summary>
     /// <param name="sender">The object that generated the event</param>

@@ -110,6 +110,35 @@ namespace Users.Forms
             this.parentForm = parentForm;
         }
 
+        /// <summary>
+        /// Login before any database is known (the first start of a program): with
+        /// withoutDatabase, only a power user is authorized; otherwise the current user's
+        /// databases are searched.
+        /// </summary>
+        public LoginDlg(bool withoutDatabase)
+            : this()
+        {
+            if (!withoutDatabase)
+            {
+                this.sessionFactories = DB.GetCurrentUserSessionFactories();
+            }
+        }
+        /// <summary>
+        /// Login searching the current user's databases (CurrentUser.RemoteUsersDB, then
+        /// CurrentUser.LocalUsersDB), for the required group membership.
+        /// </summary>
+        public LoginDlg(GID[] requiredGroupMembership, Form parentForm)
+            : this(DB.GetCurrentUserSessionFactories(), null, requiredGroupMembership, parentForm)
+        {
+        }
+        /// <summary>
+        /// As above, with the user name given (a confirmation of the password).
+        /// </summary>
+        public LoginDlg(string predefinedUser, GID[] requiredGroupMembership, Form parentForm)
+            : this(DB.GetCurrentUserSessionFactories(), predefinedUser, requiredGroupMembership, parentForm)
+        {
+        }
+
         private void LoginDlg_Load(object sender, EventArgs e)
         {
             Localize();

@@ -55,6 +55,14 @@ namespace Users.Forms
             if (prompt != null) Text = prompt;
         }
         
+        /// <summary>
+        /// Checks the user against the users databases of the current user.
+        /// </summary>
+        public PlainLoginDlg(GID[] requiredGroupMembership, string prompt = null)
+            : this(DB.GetCurrentUserSessionFactories(), requiredGroupMembership, prompt)
+        {
+        }
+
         public PlainLoginDlg(ISessionFactory[] sessionFactories, GID[] requiredGroupMembership, string prompt = null)
             : this()
         {

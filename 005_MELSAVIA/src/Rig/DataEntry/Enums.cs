@@ -71,6 +71,8 @@ namespace MELSAVIA.Rig.DataEntry
         LoadReadOnly,
         [Description("Set")]
         Set,
+        [Description("History (pick up WM)")]
+        HistoryPickupWm,
         Count
     }
 

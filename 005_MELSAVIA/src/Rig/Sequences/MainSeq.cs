@@ -28,8 +28,10 @@ using MELSAVIA.Rig.Network.RestAPI.facade;
 using MELSAVIA.Rig.DataEntry;
 using MySql.Data.MySqlClient;
 using MELSAVIA.Rig.Output.DB.AlrenoOracle;
-using SharedDatabase.Forms;
+using Users.Forms;
 using Config;
+using WaterMeter = Results.Entities.WaterMeter;
+using WaterMeterData = Results.Entities.WaterMeterData;
 #endregion
 
 namespace MELSAVIA.Rig.Sequences
@@ -750,7 +752,7 @@ namespace MELSAVIA.Rig.Sequences
                 // number stays 0.
                 if (j < WaterMeters.Count)
                 {
-                    parts[i] = Rig.Utils.PartNr(i + 1, compound);
+                    parts[i] = MELSAVIA.Utils.PartNr(i + 1, compound);
                     whMetrs[i] = new WaterMeterData
                     {
                         ProductName = WaterMeters[j].ProductName,
@@ -807,8 +809,8 @@ namespace MELSAVIA.Rig.Sequences
                 ProcessData.BenchInfo is null ? string.Empty : ProcessData.BenchInfo.Address3,
                 ProcessData.BenchInfo is null ? string.Empty : ProcessData.BenchInfo.Address4,
                 ProcessData.BenchInfo is null ? string.Empty : ProcessData.BenchInfo.Address5,
-                Common.CurrentUser.GetEncodedString(legalizatorName),
-                Common.CurrentUser.Number(),
+                Users.CurrentUser.GetEncodedString(legalizatorName),
+                Users.CurrentUser.Number(),
                 Program.Version,
                 procedure, whMetrs, parts, variant, order, workflow, laserMarking, Common.Formulas.RealDensity(), Common.Formulas.AtTemperature(), Common.Formulas.Buoyancy());
         }
@@ -1477,9 +1479,9 @@ namespace MELSAVIA.Rig.Sequences
                                 {
                                     // In a cycle, the test order comes from calendar automation
                                     // only when there is not exactly one automated Start event.
-                                    if (ServeCalendarEventsInvokeXY(Config.CalendarEvent.AutoAction.Start).Count != 1)
+                                    if (ServeCalendarEventsInvokeXY(Config.CalendarEvent.AutoAction.InvokeBeforeCycle).Count != 1)
                                     {                   // automated Start action 
-                                        cycleOrder = ServeCalendarEventsInvokeXY(Config.CalendarEvent.AutoAction.Cycle);
+                                        cycleOrder = ServeCalendarEventsInvokeXY(Config.CalendarEvent.AutoAction.InvokeInsideCycle);
                                     }
                                 }
 
@@ -1589,7 +1591,7 @@ namespace MELSAVIA.Rig.Sequences
                     {
                         // Only the listed user names clear the sealing flag and mark the matching
                         // mounting-check results as passed.
-                        if (Common.CurrentUser.UserName() == "operator_a" || Common.CurrentUser.UserName() == "operator_b" || Common.CurrentUser.UserName() == "operator_c"|| Common.CurrentUser.UserName() == "operator_d")
+                        if (Users.CurrentUser.UserName() == "operator_a" || Users.CurrentUser.UserName() == "operator_b" || Users.CurrentUser.UserName() == "operator_c"|| Users.CurrentUser.UserName() == "operator_d")
                         {
                             wmr.ErrorFlags &= ~SealingErrorFlag;
                             foreach (MeterTestRslt mtr in wmr.MeterTestRslts)
@@ -1818,7 +1820,7 @@ namespace MELSAVIA.Rig.Sequences
                     {
                         log.ErrorFormat("StartInfoReader failed to read data from the database");
                     }
-                    else if (selection == Selection.RestoreAndFixBatch && Common.CurrentUser.UserName() != "operator_a")
+                    else if (selection == Selection.RestoreAndFixBatch && Users.CurrentUser.UserName() != "operator_a")
                     {
                         for (int i = 0; i < ProcessData.BatchRslts.Batch.WaterMeters.Count; i++)
                         {
@@ -2650,7 +2652,7 @@ namespace MELSAVIA.Rig.Sequences
             }
 
             // Empty system, and close valves,
-            SequenceBase.Event ev = DoEvacuation(transEnd);
+            Event ev = DoEvacuation(transEnd);
 
             // Calculate statistics
             if (ProcessData.StatisticsMonitoringComp is not null)

@@ -6,24 +6,21 @@ using MELSAVIA.Boxes;
 using MELSAVIA.Rig.ControlBoard;
 using MELSAVIA.Rig.ControlBoard.Uni;
 using MELSAVIA.Rig.BuiltIn;
-using MELSAVIA.Rig.DataAcquisition;
 using MELSAVIA.Rig.DataEntry;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Operations;
 using MELSAVIA.UiBridge;
 using Common;
-using Common.Ifc;
 using Config;
-using Config.Ifc;
 using Config.Entities;
 using Results.Entities;
-using Results.Ifc;
 using Results;
-using Resources = MELSAVIA.Resources.Strings;
 
 
 namespace MELSAVIA.Rig.Sequences
 {
+    using Resources = MELSAVIA.Resources.Strings;
+
     public class SequenceBase : ProcessData
     {
         // attributes - protected -------------------------------------------------------
@@ -80,6 +77,11 @@ namespace MELSAVIA.Rig.Sequences
             AfterTestWithOverlap = 4,
             PurgeEnd = 5,
             Stop = 6,
+            // After a test whose next test starts with a fast-flow transition, the next route is
+            // prepared at once, as with the overlap.
+            AfterTestFastFlow = AfterTestWithOverlap,
+            // After a failed test the bench is brought to its default state, as after any test.
+            AfterTestFail = AfterTest,
         }
         
         // methods - protected -------------------------------------------------------
@@ -1511,7 +1513,7 @@ namespace MELSAVIA.Rig.Sequences
 
             // Up to five summary columns are filled from the data entry. Positions beyond the
             // configured count are written as "0", so the group always has five value columns.
-            var summColumns = DataEntryProducedContent.GetSummaryColumns();
+            var summColumns = DataEntry.DEItem.GetSummaryColumns();
 
             for (int wmi = 0; wmi < ProcessData.BatchRslts.WMPositionsCount; wmi++)
             {
@@ -1568,15 +1570,15 @@ namespace MELSAVIA.Rig.Sequences
                             sb.Append(mtr.TimestampEnd);                                            // "Timestamp_STOP"
 
                             sb.Append(";");
-                            sb.Append((summColumns.Count < 1) ? "0" : DataEntry.DataEntry.GetContent(summColumns[0].Content, wm));  // "COUNTER_VALUE_1"
+                            sb.Append((summColumns.Count < 1) ? "0" : DataEntry.DEItem.GetContent(summColumns[0].Content, wm));  // "COUNTER_VALUE_1"
                             sb.Append(";");
-                            sb.Append((summColumns.Count < 2) ? "0" : DataEntry.DataEntry.GetContent(summColumns[1].Content, wm));  // "COUNTER_VALUE_2"
+                            sb.Append((summColumns.Count < 2) ? "0" : DataEntry.DEItem.GetContent(summColumns[1].Content, wm));  // "COUNTER_VALUE_2"
                             sb.Append(";");
-                            sb.Append((summColumns.Count < 3) ? "0" : DataEntry.DataEntry.GetContent(summColumns[2].Content, wm));  // "COUNTER_VALUE_3"
+                            sb.Append((summColumns.Count < 3) ? "0" : DataEntry.DEItem.GetContent(summColumns[2].Content, wm));  // "COUNTER_VALUE_3"
                             sb.Append(";");
-                            sb.Append((summColumns.Count < 4) ? "0" : DataEntry.DataEntry.GetContent(summColumns[3].Content, wm));  // "COUNTER_VALUE_4"
+                            sb.Append((summColumns.Count < 4) ? "0" : DataEntry.DEItem.GetContent(summColumns[3].Content, wm));  // "COUNTER_VALUE_4"
                             sb.Append(";");
-                            sb.Append((summColumns.Count < 5) ? "0" : DataEntry.DataEntry.GetContent(summColumns[4].Content, wm));  // "COUNTER_VALUE_5"
+                            sb.Append((summColumns.Count < 5) ? "0" : DataEntry.DEItem.GetContent(summColumns[4].Content, wm));  // "COUNTER_VALUE_5"
                         }
                     }
                     else if (wm.Compound())
@@ -1752,7 +1754,7 @@ namespace MELSAVIA.Rig.Sequences
             var testName = Results.Utils.GetTestName(test.Name, test.Repeats, repetitionNr);
 
             var tr = ProcessData.BatchRslts.GetTestRslt(testName, part);
-            var fillCounters = Results.Utils.GetCounterStates(tr, Program.LocalSettings.Counters);
+            Results.Utils.GetCounterStates(tr, Program.LocalSettings.Counters);
 
             if (tr == null) return;
 
@@ -1874,7 +1876,7 @@ namespace MELSAVIA.Rig.Sequences
             var testName = Results.Utils.GetTestName(test.Name, test.Repeats, repetitionNr);
 
             var tr = ProcessData.BatchRslts.GetTestRslt(testName, part);
-            var fillCounters = Results.Utils.GetCounterStates(tr, Program.LocalSettings.Counters);
+            Results.Utils.GetCounterStates(tr, Program.LocalSettings.Counters);
 
             if (tr == null) return;
 

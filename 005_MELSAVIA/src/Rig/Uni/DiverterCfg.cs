@@ -19,7 +19,7 @@ namespace MELSAVIA.Rig.Uni
         /// Diverter configuration; thresholds are percentages of the span between the sink and tank
         /// ADC readings.
         /// </summary>
-        public class DiverterCfg : ComponentCfgBase, IChildComponentCfg, ICalibInfoCfg
+        public class DiverterCfg : ComponentCfgBase, IChildComponentCfg, ICalibInfoCfg, IRouteBasedDrawingItem
         {
             public static XmlSerializer Serializer = XmlSerializer.FromTypes(new[] { typeof(DiverterCfg) })[0];
 

@@ -16,7 +16,7 @@ namespace MELSAVIA.Rig.Uni
         /// Configuration of the parallel meter; empty meter names mean an unused slot and are shown
         /// as "---" in the editor.
         /// </summary>
-        public class FlowMeterCfg : ComponentCfgBase, IChildComponentCfg
+        public class FlowMeterCfg : ComponentCfgBase, IChildComponentCfg, IParamsProvider, IDrawingItemWithMeasuredVal
         {
             public string Flowmeter1;
             public string Flowmeter2;

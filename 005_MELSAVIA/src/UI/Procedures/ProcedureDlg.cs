@@ -22,6 +22,11 @@ namespace MELSAVIA.UI.Procedures
     using MELSAVIA.Rig.WaterMeters;
     using MELSAVIA.UI.Procedures.TestWizard;
     using UI.Shared;
+    using FeedingPath = Config.Entities.FeedingPath;
+    using BenchPath = Config.Entities.BenchPath;
+    using OutputPath = Config.Entities.OutputPath;
+    using MetersPath = Config.Entities.MetersPath;
+    using HeatMetersPath = Config.Entities.HeatMetersPath;
 
     public partial class ProcedureDlg : Form, IParentOfListViewEx
     {

@@ -32,6 +32,7 @@ using Diverter = MELSAVIA.Rig.Uni.Diverter;
 using Scales = MELSAVIA.Rig.Scales;
 using Tank = MELSAVIA.Rig.Various.Drawing.Tank;
 using Junction = MELSAVIA.Rig.Various.Drawing.Junction;
+using WaterMeter = Results.Entities.WaterMeter;
 
 namespace MELSAVIA.UI.Process
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using MELSAVIA.Resources;
 using SharedDatabase;
-using SharedDatabase.Forms;
+using Users.Forms;
 using Common;
 using Results;
 

@@ -14,7 +14,7 @@ namespace MELSAVIA.Rig.Ambient.Comet
     /// <summary>
     /// Ambient temperature, pressure, and humidity
     /// </summary>
-    public class AmbientCfg : ComponentCfgBase, IParamsProvider, IDrawingItemWithMeasuredVal
+    public class AmbientCfg : ComponentCfgBase, IComponentCfg, IParamsProvider, IDrawingItemWithMeasuredVal
     {
         ///<summary>Serialization instance</summary>
         public static XmlSerializer Serializer = XmlSerializer.FromTypes(new Type[] { typeof(AmbientCfg) })[0];

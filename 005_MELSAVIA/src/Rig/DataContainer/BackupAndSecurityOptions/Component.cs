@@ -6,6 +6,7 @@ using MELSAVIA.Resources;
 using MELSAVIA.Rig.Configs.ParamsProvider;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
+using Users;
 
 namespace MELSAVIA.Rig.DataContainer.BackupAndSecurityOptions
 {

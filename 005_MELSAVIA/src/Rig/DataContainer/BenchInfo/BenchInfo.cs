@@ -9,6 +9,7 @@ using MELSAVIA.Rig.Configs.ParamsProvider;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
 using SharedDatabase;
+using EventsDB = Events.DB;
 
 namespace MELSAVIA.Rig.DataContainer.BenchInfo
 {
@@ -148,7 +149,7 @@ namespace MELSAVIA.Rig.DataContainer.BenchInfo
         }
 	}
 
-	public class ComponentCfg : ComponentCfgBase, IComponentCfg
+	public class ComponentCfg : ComponentCfgBase, IComponentCfg, IParamsProvider
 	{
 		/// <summary>
 		/// Built once and shared across all instances.

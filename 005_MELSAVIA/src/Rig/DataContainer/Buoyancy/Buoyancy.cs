@@ -60,7 +60,7 @@ namespace MELSAVIA.Rig.DataContainer.Buoyancy
         {
             DateTime dt = myCfg.CalibValidDate;
             IList<Config.CalendarEvent.ICalendarEvent> evnts = new List<Config.CalendarEvent.ICalendarEvent>();
-            if (dt > Constants.MinDate)
+            if (dt > UI.Constants.MinDate)
             {
                 // The due-date event is always added once a date is set, even if the date has
                 // passed.
@@ -81,7 +81,7 @@ namespace MELSAVIA.Rig.DataContainer.Buoyancy
         #endregion
     }
 
-    public class ComponentCfg : ComponentCfgBase, IComponentCfg, ICalibInfoCfg
+    public class ComponentCfg : ComponentCfgBase, IComponentCfg, IParamsProvider, ICalibInfoCfg
     {
         /// <summary>
         /// A unitless factor, defaulting to 1.00103 and validated to 0.8..1.2 when edited.

@@ -65,7 +65,7 @@ namespace MELSAVIA.Rig.DataContainer.Density
             IList<ICalendarEvent> list = new List<ICalendarEvent>();
 
             // The default minimum date means no calibration is set, so no events are produced.
-            if (d > Constants.MinDate)
+            if (d > UI.Constants.MinDate)
             {
                 list.Add(new CalibrationDueDateEvent(d.Date, Name, string.Format(Strings.Calibration_due_date_is_0, d.Date.ToString("dd.MM.yyyy"))));
 

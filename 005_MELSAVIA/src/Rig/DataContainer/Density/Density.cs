@@ -10,7 +10,7 @@ using MELSAVIA.Rig.GenericDevices;
 
 namespace MELSAVIA.Rig.DataContainer.Density
 {
-    public class ComponentCfg : ComponentCfgBase, IComponentCfg, ICalibInfoCfg
+    public class ComponentCfg : ComponentCfgBase, IComponentCfg, IParamsProvider, ICalibInfoCfg
     {
         /// <summary>
         /// Stored in kg/m3 and validated to 800..1200 when edited.

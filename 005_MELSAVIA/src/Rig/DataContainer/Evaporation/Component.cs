@@ -68,7 +68,7 @@ namespace MELSAVIA.Rig.DataContainer.Evaporation
 
             // Only a due date above the minimum produces events; the unset default is the minimum
             // date.
-            if(d > Constants.MinDate)
+            if(d > UI.Constants.MinDate)
             {
                 list.Add(new CalibrationDueDateEvent(d.Date, Name, string.Format(Strings.Calibration_due_date_is_0, d.Date.ToString("dd.MM.yyyy"))));
 

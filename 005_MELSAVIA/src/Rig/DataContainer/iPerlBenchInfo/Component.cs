@@ -10,6 +10,7 @@ using MELSAVIA.UI.Calendar;
 using MELSAVIA.Resources;
 using MELSAVIA.UI;
 using SharedDatabase;
+using EventsDB = Events.DB;
 
 namespace MELSAVIA.Rig.DataContainer.iPerlBenchInfo
 {
@@ -74,7 +75,7 @@ namespace MELSAVIA.Rig.DataContainer.iPerlBenchInfo
         {
             DateTime dueDate = myCfg.CalibValidDate;
             IList<ICalendarEvent> evts = new List<ICalendarEvent>();
-            if (dueDate > Constants.MinDate)
+            if (dueDate > UI.Constants.MinDate)
             {
                 evts.Add(new CalibrationDueDateEvent(dueDate.Date, Name, string.Format(Strings.Calibration_due_date_is_0, dueDate.Date.ToString("dd.MM.yyyy"))));
                 // The early reminder is added only while at least 7 days remain. For a due date of

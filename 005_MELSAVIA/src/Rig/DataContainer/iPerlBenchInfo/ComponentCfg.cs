@@ -142,8 +142,8 @@ namespace MELSAVIA.Rig.DataContainer.iPerlBenchInfo
             Source4 = ProcedureSelection.None;
             ElectricUnit = Unit.kW;
             CalibCertificateNr = string.Empty;
-            CalibDate = Constants.MinDate;
-            CalibValidDate = Constants.MaxDate;
+            CalibDate = UI.Constants.MinDate;
+            CalibValidDate = UI.Constants.MaxDate;
         }
 
         /// <summary>

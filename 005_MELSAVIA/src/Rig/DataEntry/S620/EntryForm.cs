@@ -8,7 +8,6 @@ using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Sequences;
 using MELSAVIA.Rig.Output.DB.ProductionTracing;
 using MELSAVIA.UiBridge;
-using MELSAVIA.UiApp;
 using Results.Entities;
 
 using log4net;

@@ -7,10 +7,11 @@ using System.Collections.Generic;
 using log4net;
 
 using MELSAVIA.Rig.GenericDevices;
-using UiBridge = MELSAVIA.UiBridge.Bridge;
 
 namespace MELSAVIA.Rig.DataEntry.Standard24
 {
+    using UiBridge = MELSAVIA.UiBridge.Bridge;
+
     /// <summary>
     /// Data-entry dialog for one set of meter readings. The parameterless constructor only wires up
     /// controls; the other two choose between start-reading mode and end-reading mode.

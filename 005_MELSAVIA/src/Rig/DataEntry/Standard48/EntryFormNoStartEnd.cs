@@ -7,8 +7,6 @@ using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Sequences;
 using MELSAVIA.UiBridge;
-// The Single form lays out any number of meters, a bench line per column.
-using TestStartEndForm = MELSAVIA.Rig.DataEntry.Single.TestStartEndForm;
 
 namespace MELSAVIA.Rig.DataEntry.Standard48
 {
@@ -199,13 +197,13 @@ namespace MELSAVIA.Rig.DataEntry.Standard48
 
         private void OpenTestStartStatesDlg(EntryFormNoStartEnd myRef)
         {
-            myRef.modelessDlg = new TestStartEndForm(Data.WMsCount, Data.LineSize, myRef.regReaders, disabled);
+            myRef.modelessDlg = new TestStartEndForm(Data.WMsCount, myRef.regReaders, disabled);
             modelessDlg.Show();
         }
 
         private void OpenTestEndStatesDlg(EntryFormNoStartEnd myRef)
         {
-            myRef.modelessDlg = new TestStartEndForm(Data.WMsCount, Data.LineSize, myRef.regReaders, wmStartStateStr, disabled, refVolume, errLimLo, errLimHi);
+            myRef.modelessDlg = new TestStartEndForm(Data.WMsCount, myRef.regReaders, wmStartStateStr, disabled, refVolume, errLimLo, errLimHi);
             modelessDlg.Show();
         }
 

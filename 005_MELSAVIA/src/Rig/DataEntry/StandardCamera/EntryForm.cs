@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Runtime.Remoting;
-using MELSAVIA.Rig.Production;
 using MELSAVIA.Rig.DataEntry;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;

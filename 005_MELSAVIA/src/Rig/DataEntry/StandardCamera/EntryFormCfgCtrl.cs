@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using MELSAVIA.Rig.Production;
 using MELSAVIA.Resources;
 using Common;
 using MELSAVIA.Rig.Generic;

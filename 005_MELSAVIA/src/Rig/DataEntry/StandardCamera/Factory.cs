@@ -1,4 +1,3 @@
-using MELSAVIA.Rig.Production;
 using System.Collections.Generic;
 using MELSAVIA.Rig.Generic;
 using Results.Entities;

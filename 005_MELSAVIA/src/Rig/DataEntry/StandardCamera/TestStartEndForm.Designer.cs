@@ -1,4 +1,3 @@
-using MELSAVIA.Domain.Entities;
 using MELSAVIA.Rig.GenericDevices;
 
 namespace MELSAVIA.Rig.DataEntry.StandardCamera

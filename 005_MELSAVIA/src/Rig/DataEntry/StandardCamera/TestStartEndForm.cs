@@ -7,13 +7,13 @@ using System.Threading;
 using System.Windows.Forms;
 using log4net;
 using Common;
-using Resources = MELSAVIA.Resources.Strings;
 using MELSAVIA.UiBridge;
 using MELSAVIA.Rig.GenericDevices;
-using MELSAVIA.Domain.Entities;
 
 namespace MELSAVIA.Rig.DataEntry.StandardCamera
 {
+    using Resources = MELSAVIA.Resources.Strings;
+
     public partial class TestStartEndForm : Form, IHasCompleted
     {
         private static readonly ILog log = LogManager.GetLogger(typeof(TestStartEndForm));

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Config.Entities;
 using MELSAVIA.Rig.Generic;
-using System.ComponentModel.Composition;
 
 namespace MELSAVIA.Rig.DataEntry.StandartCameraPurchaseOrder
 {

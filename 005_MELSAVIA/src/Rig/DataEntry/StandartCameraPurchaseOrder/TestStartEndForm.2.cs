@@ -6,7 +6,6 @@ using System.Drawing;
 using Common;
 using GemCard;
 using Config;
-using TBPosTable;
 using MELSAVIA.UiBridge;
 
 namespace MELSAVIA.Rig.DataEntry.StandartCameraPurchaseOrder

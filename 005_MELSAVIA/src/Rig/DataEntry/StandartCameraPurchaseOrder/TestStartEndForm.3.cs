@@ -142,7 +142,7 @@ namespace MELSAVIA.Rig.DataEntry.StandartCameraPurchaseOrder {
 
     void ShowImage() {
       if ((lastImage == null)) {
-        pictureBox1.Image = new Bitmap(Resources.Empty);
+        pictureBox1.Image = new Bitmap(MELSAVIA.Properties.Resources.Empty);
         return;
       }
       // Draw on a copy so that rotating and labelling never alter the cached lastImage or

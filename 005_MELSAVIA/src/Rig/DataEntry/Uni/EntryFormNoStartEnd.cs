@@ -7,6 +7,8 @@ using System.Collections;
 using MELSAVIA.UiBridge;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
+// The configured item contents are the data-entry contents (Ct).
+using DEItemContent = MELSAVIA.Rig.DataEntry.Ct;
 
 namespace MELSAVIA.Rig.DataEntry.Uni {
     /// <summary>

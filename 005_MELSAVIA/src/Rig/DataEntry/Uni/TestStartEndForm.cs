@@ -15,7 +15,6 @@ using Results.Entities;
 
 using MELSAVIA.Resources;
 using MELSAVIA.Rig.GenericDevices;
-using MELSAVIA.Rig.OcrConnect;
 using MELSAVIA.UiBridge;
 
 namespace MELSAVIA.Rig.DataEntry.Uni

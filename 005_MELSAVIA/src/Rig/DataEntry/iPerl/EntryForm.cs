@@ -343,6 +343,11 @@ namespace MELSAVIA.Rig.DataEntry.iPerl
         public IOperation ShowTestCollectFormOp(GenericDevices.IRegReader[] regReaders, double volumeRef, double errLimLo, double errLimHi) { return null; }
 
         /// <summary>
+        /// This form has no cycle end form; returns null, so the sequence adds no operation.
+        /// </summary>
+        public IOperation ShowCycleEndFormOp(IList<Results.Entities.WaterMeter> waterMeters) { return null; }
+
+        /// <summary>
         /// Prepares operation of entering test end states.
         /// </summary>
         /// <param name="regReaders">The register readers.</param>

@@ -11,7 +11,7 @@ using MELSAVIA.Rig.Generic;
 
 namespace MELSAVIA.Rig.Dummy.FlowMeter
 {
-	public class FlowMeterCfg : ComponentCfgBase, IDrawingItemWithMeasuredVal
+	public class FlowMeterCfg : ComponentCfgBase, IComponentCfg, IParamsProvider, IDrawingItemWithMeasuredVal
 	{
 		public static XmlSerializer Serializer = XmlSerializer.FromTypes(new Type[] { typeof(FlowMeterCfg) })[0];
 

@@ -15,11 +15,10 @@ using log4net;
 using SchematicDrawing;
 
 using MELSAVIA.Boxes;
-using MELSAVIA.ReadCfgFile;
 using MELSAVIA.Resources;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
-using MELSAVIA.Rig.Messages;
+using MELSAVIA.Rig.Scales;
 using MELSAVIA.UI.Calendar;
 
 namespace MELSAVIA.Rig.MettlerToledo.Standard

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.IO.Ports;
 using Common;
 using log4net;
-using Config.Sql.Entities;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Boxes;

@@ -1,7 +1,6 @@
 using System;
 using Common;
 using log4net;
-using Config.Sql.Entities;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Boxes;
 

@@ -1,5 +1,9 @@
 namespace MELSAVIA.Rig.Modbus.Common;
 
+using System.Collections.Generic;
+using Config.Entities;
+using Generic;
+
 public class Factory : IComponentFactory {
 
   /// <summary>

@@ -5,6 +5,7 @@ using System.Xml.Serialization;
 using Common;
 using log4net;
 using Config.Entities;
+using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
 
 namespace MELSAVIA.Rig.Modbus.Common

@@ -1,5 +1,13 @@
 namespace MELSAVIA.Rig.Modbus.Common;
 
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Serialization;
+using global::Common;
+using Generic;
+using Config.Entities;
+
 using System.IO.Ports;
 
 /// <summary>

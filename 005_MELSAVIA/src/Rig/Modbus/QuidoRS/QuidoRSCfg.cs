@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 
 using Config.Entities;
-using Config.Interface;
 using MELSAVIA.Rig.Generic;
 
 namespace MELSAVIA.Rig.Modbus.QuidoRS

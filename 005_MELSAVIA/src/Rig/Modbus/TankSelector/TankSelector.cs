@@ -7,7 +7,6 @@ using Config.Entities;
 using MELSAVIA.Rig.Sequences;
 using MELSAVIA.Rig.Generic;
 using Common;
-using FMCom;
 using MELSAVIA.Rig.Modbus.QuidoRS;
 
 namespace MELSAVIA.Rig.Modbus.TankSelector

@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using Config.Entities;
 using MELSAVIA.Rig.Generic;
 using Common;
-using FMCom;
 
 
 namespace MELSAVIA.Rig.Modbus.TankSelector

@@ -1,5 +1,4 @@
 using MELSAVIA.Rig.Modbus.QuidoRS;
-using FMCom;
 using Common;
 
 

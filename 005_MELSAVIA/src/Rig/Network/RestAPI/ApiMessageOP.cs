@@ -3,7 +3,6 @@ using System;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
-using MELSAVIA.Rig.Network.RestAPI.gateway;
 using MELSAVIA.Rig.GenericDevices;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;

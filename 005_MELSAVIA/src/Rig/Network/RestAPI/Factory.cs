@@ -1,5 +1,3 @@
-using SharedDatabase.Main.Data;
-using SharedDatabase.Main.Data.Entities;
 using System.Collections.Generic;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;

@@ -3,7 +3,6 @@ using Results;
 using System.IO;
 using System.Net.Http;
 
-using MELSAVIA.Rig.Common;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Network.RestAPI.facade;

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Globalization;
-using MELSAVIA.Rig.Sequences.ProcessData;
 
 namespace MELSAVIA.Rig.RegisterReaders.SerialStream
 {

@@ -4,7 +4,6 @@ using Common;
 using Config.Entities;
 using log4net;
 using MELSAVIA.Rig.Generic;
-using MELSAVIA.Rig.Osi;
 
 
 namespace MELSAVIA.Rig.RegisterReaders.SerialStream {

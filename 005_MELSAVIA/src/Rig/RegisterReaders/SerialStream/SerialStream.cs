@@ -7,7 +7,6 @@ using Results.Entities;
 using log4net;
 using System.IO.Ports;
 using System.IO;
-using MELSAVIA.Rig.Sequences.ProcessData;
 using Config.Entities;
 
 namespace MELSAVIA.Rig.RegisterReaders.SerialStream {

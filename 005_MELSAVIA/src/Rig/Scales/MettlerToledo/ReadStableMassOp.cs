@@ -3,6 +3,7 @@ using System.Reflection;
 using Common;
 using log4net;
 using MELSAVIA.Rig;
+using MELSAVIA.Rig.GenericDevices;
 
 namespace MELSAVIA.Rig.Scales.MettlerToledo
 {

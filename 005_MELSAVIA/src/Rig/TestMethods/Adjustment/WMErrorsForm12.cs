@@ -71,7 +71,7 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
             // Capped by WMsCount as well as by the list length, so entries beyond either are never
             // read.
             waterMetersCount = Math.Min(WMsCount, waterMeters.Count);
-            ShuffleTextBoxes(waterMetersCount, LineSize);
+            ShuffleTextBoxes(waterMetersCount, Data.LineSize);
             disabled = new bool[waterMetersCount];
             for (int ind = 0; ind < waterMetersCount; ind++)
             {
@@ -146,7 +146,7 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
         private void OnAdjustmentInProgress(object sender, AdjustmentInProgressEventArgs args)
         {
             string testName = args.TestName;
-            TestRslt testRslt = BatchRslts.GetTestRslt(testName, SlotIndex.Any);
+            TestRslt testRslt = BatchRslts.GetTestRslt(testName);
             if (testRslt != null)
             {
                 // The displayed limits are narrowed by the margin on both sides, so the middle

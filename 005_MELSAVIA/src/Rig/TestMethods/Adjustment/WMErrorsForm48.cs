@@ -9,6 +9,7 @@ using log4net;
 using MELSAVIA.Resources;
 using MELSAVIA.UiBridge;
 using MELSAVIA.Rig.GenericDevices;
+using static MELSAVIA.Rig.Sequences.ProcessData;
 
 
 namespace MELSAVIA.Rig.TestMethods.Adjustment
@@ -200,11 +201,11 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
         public WMErrorsForm48(IList<IWaterMeter> waterMeters) : this()
         {
             // The meter count is capped by both the configured count and the list passed in.
-            waterMetersCount = Math.Min(Rig.Sequences.ProcessData.Data.WMsCount, waterMeters.Count);
+            waterMetersCount = Math.Min(Data.WMsCount, waterMeters.Count);
 
             // The layout must be packed before Load runs, because Localize and Load only walk
             // textBoxesCount slots.
-            ShuffleTextBoxes(waterMetersCount, Rig.Sequences.ProcessData.Data.LineSize);
+            ShuffleTextBoxes(waterMetersCount, Data.LineSize);
 
             disabled = new bool[waterMetersCount];
             for (int i = 0; i < waterMetersCount; i++)

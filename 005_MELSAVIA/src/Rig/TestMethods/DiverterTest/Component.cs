@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Common;
 using log4net;
 using MELSAVIA.Rig.Configs;
-using Meter = MELSAVIA.Rig.Devices.Meter;
 using MELSAVIA.Rig.GenericDevices;
 using Results;
 using Results.Entities;

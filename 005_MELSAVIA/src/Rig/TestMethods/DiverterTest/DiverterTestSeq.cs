@@ -141,7 +141,7 @@ namespace MELSAVIA.Rig.TestMethods.DiverterTest {
 			}
 			if (doDraining) {
 				State.Create(test.Method + "(" + test.Name + ") : Open the drain valve").
-					AddOperation(checkUiOp). AddOperation(cb.SetValvesOp(scale.DrainValve)).
+					AddOperation(checkUiOp). AddOperation(cb.SetValvesOp(scale.DrainValve, null)).
 					AddOperations(opsToStart).
 					EnterState();
 				do {
@@ -167,7 +167,7 @@ namespace MELSAVIA.Rig.TestMethods.DiverterTest {
 			}
 			State.Create(test.Method + "(" + test.Name + ") : Starting the pump").
 			  AddOperation(checkUiOp).AddOperations(opsToStart).
-			  AddOperation(ProcessData.inPath.Pump != null ? cb.SetValvesOp(ProcessData.inPath.Pump) : null).
+			  AddOperation(ProcessData.inPath.Pump != null ? cb.SetValvesOp(ProcessData.inPath.Pump, null) : null).
 			  EnterState();
 			do {
 				evs = StateMachine.WaitRunDevsRunOps(false);
@@ -200,7 +200,7 @@ namespace MELSAVIA.Rig.TestMethods.DiverterTest {
 			//Backflow start if needed and enabled in the settings
 			if (ProcessData.benchPath.StopBFValve != null) {
 				State.Create(test.Method + "(" + test.Name + ") : Opening the stop backflow valve").
-				  AddOperation(checkUiOp).AddOperation(cb.SetValvesOp(ProcessData.benchPath.StopBFValve)).
+				  AddOperation(checkUiOp).AddOperation(cb.SetValvesOp(ProcessData.benchPath.StopBFValve, null)).
 				  AddOperations(opsToStart).
 				  EnterState();
 				do {
@@ -408,10 +408,10 @@ namespace MELSAVIA.Rig.TestMethods.DiverterTest {
 				  AddOperation(checkUiOp).AddOperations(opsToStart).
 				  AddOperations(camsMeasOps).
 				  AddOperation(cb.FlyingStartStopTestOp(test, test.QfromM3ph(), test.QtoM3ph(),
-					  pulses2Go, delta: true, revert: false, endOnCommand: false,
-					  stabilityFromTime: 0, foward: true,
-					  diverterStart: ProcessData.DiverterStart,
-					  diverterEnd: ProcessData.DiverterEnd)).
+					  pulses2Go, true, false, false,
+					  0, true,
+					  ProcessData.DiverterStart,
+					  ProcessData.DiverterEnd)).
 				  AddOperation(processDataLoggingOp).
 				  EnterState();
 				do {
@@ -546,7 +546,7 @@ namespace MELSAVIA.Rig.TestMethods.DiverterTest {
 			
 			if (test.DoDrainingAfter) {
 				State.Create(test.Method + "(" + test.Name + ") : Open the drain valve").
-				  AddOperation(checkUiOp).AddOperation(cb.SetValvesOp(scale.DrainValve)).
+				  AddOperation(checkUiOp).AddOperation(cb.SetValvesOp(scale.DrainValve, null)).
 				  AddOperations(opsToStart).
 				  EnterState();
 				do {
@@ -640,8 +640,8 @@ namespace MELSAVIA.Rig.TestMethods.DiverterTest {
 				// Flagging is forced for this test. The diverter means are passed in, and stopNow
 				// can request that the batch stop after this test.
 				testRslt.ErrorFlags = (ProcessData.ErrorFlagsComp != null) ?
-					ProcessData.ErrorFlagsComp.GetErrorFlags(testRslt, forceFlagging: true, turnOffFlagging: false,
-					divStartTime: testRslt.DiverterStart, divEndTime: testRslt.DiverterEnd, infoFlags: out infoFlags, stopNow: out breakTest2Calc)
+					ProcessData.ErrorFlagsComp.GetErrorFlags(testRslt, true, false,
+					testRslt.DiverterStart, testRslt.DiverterEnd, out infoFlags, out breakTest2Calc)
 					: 0;
 				testRslt.InfoFlags = infoFlags;
 

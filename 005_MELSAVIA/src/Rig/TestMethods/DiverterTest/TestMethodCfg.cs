@@ -22,7 +22,7 @@ namespace MELSAVIA.Rig.TestMethods.DiverterTest
             return TestMethodCfg.Serializer;
         }
 
-        public IComponentCfgCtrl GetControl(IList<Component> cmpntEntities)
+        public IComponentCfgCtrl GetControl(IList<Config.Entities.Component> cmpntEntities)
         {
             return new TestMethodCfgCtrl();
         }

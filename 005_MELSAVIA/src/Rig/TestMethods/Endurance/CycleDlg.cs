@@ -10,6 +10,7 @@ using GenericDevices = MELSAVIA.Rig.GenericDevices;
 using BuiltInDevices = MELSAVIA.Rig.BuiltIn;
 using Common.Forms;
 using MELSAVIA.UI.Shared;
+using Users;
 using log4net;
 
 namespace MELSAVIA.Rig.TestMethods.Endurance {

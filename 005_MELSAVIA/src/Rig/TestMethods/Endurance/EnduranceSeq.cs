@@ -205,7 +205,7 @@ namespace MELSAVIA.Rig.TestMethods.Endurance
 			State stateSetflow = State.Create(String.Format("{0}({1}) : Setting the flow", test.Method, test.Name));
 			stateSetflow.AddOperation(this.checkUiOp);
 			stateSetflow.AddOperations(measureOps);
-				stateSetflow.AddOperation(cb.SetFlowOp(test.QfromM3ph(), test.QtoM3ph(), ProcessData.RefFlow));
+				stateSetflow.AddOperation(cb.SetFlowOp(test.QfromM3ph(), test.QtoM3ph(), ProcessData.RefFlow, 300));
 			stateSetflow.EnterState();
 
 			do
@@ -231,7 +231,7 @@ namespace MELSAVIA.Rig.TestMethods.Endurance
 				}
 			} while (!(events.Contains(Event.Next) || events.Contains(Event.FlowReached)));
 			int t2 = StateMachine.Time - t1; //time spent by setting the flow
-			float reqFlowrate = ProcessData.RefFlow.Val;
+			float reqFlowrate = (float)ProcessData.RefFlow.Val;
 			#endregion
 
 			#region "Setting Temperature ---  State Temperatures --- "

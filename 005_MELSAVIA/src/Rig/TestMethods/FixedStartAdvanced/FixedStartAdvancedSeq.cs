@@ -218,7 +218,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartAdvanced
             State.Create("FixedStartAdvanced : Starting the pump")
                 .AddOperation(checkUiOp)
                 .AddOperations(measOps)
-                .AddOperation(((IValveControl)controlBoard).SetValvesOp(ProcessData.inPath.Pump))
+                .AddOperation(((IValveControl)controlBoard).SetValvesOp(ProcessData.inPath.Pump, null))
                 .EnterState();
             do
             {
@@ -239,7 +239,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartAdvanced
             State.Create("FixedStartAdvanced : Starting the pump")
                 .AddOperation(checkUiOp)
                 .AddOperations(measOps)
-                .AddOperation(((IValveControl)controlBoard).SetValvesOp(ProcessData.inPath.Pump))
+                .AddOperation(((IValveControl)controlBoard).SetValvesOp(ProcessData.inPath.Pump, null))
                 .EnterState();
             do
             {
@@ -567,7 +567,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartAdvanced
             {
                 State.Create(string.Format("{0}({1}) : Open the drain valve", test.Method, test.Name))
                     .AddOperation(checkUiOp)
-                    .AddOperation(((IValveControl)StateMachine.ControlBoardMain).SetValvesOp(scale.DrainValve))
+                    .AddOperation(((IValveControl)StateMachine.ControlBoardMain).SetValvesOp(scale.DrainValve, null))
                     .AddOperations(measOps)
                     .EnterState();
                 do
@@ -694,7 +694,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartAdvanced
                     // down.
                     for (int i = 0; i < ProcessData.BatchRslts.WMPositionsCount; i++)
                     {
-                        if (test.IsPartCompatible(Results.Utils.PartNr(i + 1, ProcessData.BatchRslts.Batch.Compound)))
+                        if (test.IsPartCompatible(Utils.PartNr(i + 1, ProcessData.BatchRslts.Batch.Compound)))
                         {
                             var mtrTestRslt = ProcessData.BatchRslts.GetMeterTestRslt(testName, i, Common.CompoundMeterId.Unknown);
                             var rr = ProcessData.sensPath.RegisterReaders[i];

@@ -1,5 +1,6 @@
 using System;
 using System.Xml.Serialization;
+using Common;
 using MELSAVIA.Resources;
 using MELSAVIA.Rig.Configs.ParamsProvider;
 using MELSAVIA.Rig.Generic;
@@ -14,7 +15,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced
     /// whether the data entry form is shown in the transition before the test rather than by the
     /// sequence.
     /// </summary>
-    public class TestMethodCfg : ComponentCfgBase, IComponentCfg
+    public class TestMethodCfg : ComponentCfgBase, IComponentCfg, IParamsProvider
     {
 
         #region Config Params

@@ -80,7 +80,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced
             }
             if (Sequences.ProcessData.outPath.FlowMeter is MELSAVIA.Rig.Dummy.FlowMeter.FlowMeter)
             {
-                Dummy.FlowMeter.FlowMeter dummyFlowMeter = Sequences.ProcessData.outPath.FlowMeter as Dummy.FlowMeter.FlowMeter;
+                Rig.Dummy.FlowMeter.FlowMeter dummyFlowMeter = Sequences.ProcessData.outPath.FlowMeter as Rig.Dummy.FlowMeter.FlowMeter;
                 // The dummy flow meter simulates values only within this test's Qfrom..Qto band
                 // until it is reset at exit.
                 dummyFlowMeter.MsrdValLimLo = test.QfromM3ph();
@@ -591,9 +591,9 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced
                         // This calculation is moved here because Sequences.ProcessData.Energy.Sum is used both here while the test is running
                         // and after the test it is used to calculate the total heat energy of the complete test volume,
                         // e.g. the large average here will cause inaccuracy in this later calculation:
-                        double energy = 1e-3 * vol * (tRefHi - tRefLo) * Formulas.HeatCoefficientWater(16d, tRefHi, tRefLo, heatMetersTestParams.FlowMeasuredAtHiTempPipe);
+                        double deltaEnergy = 1e-3 * vol * (tRefHi - tRefLo) * Formulas.HeatCoefficientWater(16d, tRefHi, tRefLo, heatMetersTestParams.FlowMeasuredAtHiTempPipe);
 
-                        Sequences.ProcessData.Energy.Update(energy);
+                        Sequences.ProcessData.Energy.Update(deltaEnergy);
                         Sequences.ProcessData.VolumeForEnergy.Update(vol);
                         Sequences.ProcessData.lastEnergyUpdateTime = StateMachine.Time;
                     }
@@ -1150,9 +1150,9 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced
             if (isLastRepetition || result == Event.UiCmdStop || result == Event.OpArgumentError || result == Event.RecoverableError || result == Event.ErrorFlagsStop || result == Event.Error || result == Event.ConfigurationError)
                 controlBoard.StopAll(false);
             // Restores the dummy flow meter range that line 84 narrowed to the test's flow band.
-            if (Sequences.ProcessData.outPath.FlowMeter is Dummy.FlowMeter.FlowMeter)
+            if (Sequences.ProcessData.outPath.FlowMeter is Rig.Dummy.FlowMeter.FlowMeter)
             {
-                Dummy.FlowMeter.FlowMeter dummyFlowMeter = Sequences.ProcessData.outPath.FlowMeter as Dummy.FlowMeter.FlowMeter;
+                Rig.Dummy.FlowMeter.FlowMeter dummyFlowMeter = Sequences.ProcessData.outPath.FlowMeter as Rig.Dummy.FlowMeter.FlowMeter;
                 dummyFlowMeter.MsrdValLimLo = 0;
                 dummyFlowMeter.MsrdValLimHi = dummyFlowMeter.NominalFlow;
             }

@@ -1116,7 +1116,7 @@ ret2:
                 {
                     for (var wm = 0; wm < ProcessData.BatchRslts.WMPositionsCount; wm++)
                     {
-                        if (test.IsPartCompatible(Results.Utils.PartNr(wm + 1, ProcessData.BatchRslts.Batch.Compound)))
+                        if (test.IsPartCompatible(Utils.PartNr(wm + 1, ProcessData.BatchRslts.Batch.Compound)))
                         {
                             var testX1 = ProcessData.BatchRslts.GetMeterTestRslt(
                                 data.TestName, wm, Common.CompoundMeterId.X1);
@@ -1174,7 +1174,7 @@ ret2:
                 {
                     for (var wm = 0; wm < ProcessData.BatchRslts.WMPositionsCount; wm++)
                     {
-                        if (test.IsPartCompatible(Results.Utils.PartNr(wm + 1, ProcessData.BatchRslts.Batch.Compound)))
+                        if (test.IsPartCompatible(Utils.PartNr(wm + 1, ProcessData.BatchRslts.Batch.Compound)))
                         {
                             var testX0 = ProcessData.BatchRslts.GetMeterTestRslt(
                                 data.TestName, wm, Common.CompoundMeterId.NA);

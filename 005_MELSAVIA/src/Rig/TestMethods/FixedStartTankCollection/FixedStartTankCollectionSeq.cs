@@ -20,7 +20,6 @@ using MELSAVIA.Rig.TestMethods.FixedStartTankCollection.Single;
 using MELSAVIA.Rig.Network.Camera.RoiForFixedStart;
 using MELSAVIA.Rig.TestMethods.FixedStartTankCollection.Compound;
 using MELSAVIA.UiBridge;
-using Calc = MELSAVIA.Rig.RTCalculation.Calc;
 using SingleTestParams = MELSAVIA.Rig.TestMethods.FixedStartTankCollection.Single.TestParams;
 using CompoundTestParams = MELSAVIA.Rig.TestMethods.FixedStartTankCollection.Compound.TestParams;
 using MELSAVIA.Rig.Network.Camera.RoiForFixedStartKeyence;

@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using log4net;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
-using static Common.Utils.Xml;
 using Config.Entities;
 using Common;
 using MELSAVIA.UiBridge;

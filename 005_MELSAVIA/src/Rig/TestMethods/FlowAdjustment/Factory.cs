@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using MELSAVIA.Rig.Configs.NameOnly;
 using MELSAVIA.Rig.Generic;
-using static Common.Utils.Xml;
 
 namespace MELSAVIA.Rig.TestMethods.FlowAdjustment
 {

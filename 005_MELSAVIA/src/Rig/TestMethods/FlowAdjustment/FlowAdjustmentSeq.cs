@@ -15,7 +15,6 @@ using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Operations;
 using MELSAVIA.Rig.Sequences;
 using MELSAVIA.UiBridge;
-using static Common.Utils.Xml;
 using static Common.ComponentMO;
 using static MELSAVIA.Rig.Sequences.ProcessData;
 using static MELSAVIA.UiBridge.Bridge;
@@ -148,7 +147,7 @@ namespace MELSAVIA.Rig.TestMethods.FlowAdjustment
            .AddOperation(checkUiOp)
            .AddOperations(readProcessData)
            .AddOperation(inPath.Pump != null?
-                         cb.SetValvesOp(inPath.Pump) : null)
+                         cb.SetValvesOp(inPath.Pump, null) : null)
            .EnterState();
 
       do
@@ -197,7 +196,7 @@ namespace MELSAVIA.Rig.TestMethods.FlowAdjustment
         State.Create($"{test.Method}({test.Name}) : Opening the stop backflow valve")
              .AddOperation(checkUiOp)
              .AddOperations(readProcessData)
-             .AddOperation(cb.SetValvesOp(benchPath.StopBFValve))
+             .AddOperation(cb.SetValvesOp(benchPath.StopBFValve, null))
              .EnterState();
 
         do
@@ -273,7 +272,7 @@ namespace MELSAVIA.Rig.TestMethods.FlowAdjustment
 
       TestEndTime = DateTime.Now;
 
-      float flowRefTestVal = RefFlow.Val;
+      float flowRefTestVal = (float)RefFlow.Val;
       //Wait until the water temperature is in limits if temperature control is enabled
       #region Temperature control
       if (!String.IsNullOrEmpty(test.TempControl) && benchPath.TempMtrUp != null && benchPath.TempMtrDown != null)
@@ -464,7 +463,7 @@ namespace MELSAVIA.Rig.TestMethods.FlowAdjustment
 
       OnTestCompleted(this, new TestCompletedEventArgs(test.Name, BatchRslts.GetTestRslt(GetTestName(test.Name, 1, 1), 0)));
 
-      allResults.Info(TestResult2CsvLine(test.Name));
+      allResults.Info(TestResult2CsvLine(test.Name, test.Part));
 
       OnActivity(this, $"{test.Name} simulation");
       State.Create($"{test.Method}({test.Name}) : Simulating {test.Method}")

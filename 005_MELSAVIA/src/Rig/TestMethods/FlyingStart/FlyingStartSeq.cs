@@ -189,7 +189,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStart
             State.Create(string.Format("{0}({1}) : Starting the pump", test.Method, test.Name))
                 .AddOperation(checkUiOp).AddOperations(readTempsAndPressures)
                 .AddOperation(msgOp)
-                .AddOperation(ProcessData.inPath.Pump != null ? uniCb.SetValvesOp(ProcessData.inPath.Pump) : null)
+                .AddOperation(ProcessData.inPath.Pump != null ? uniCb.SetValvesOp(ProcessData.inPath.Pump, null) : null)
                 .EnterState();
             do
             {
@@ -233,7 +233,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStart
                 State.Create(string.Format("{0}({1}) : Opening the stop backflow valve", test.Method,
                         test.Name))
                     .AddOperation(checkUiOp).AddOperations(readTempsAndPressures)
-                    .AddOperation(uniCb.SetValvesOp(ProcessData.benchPath.StopBFValve))
+                    .AddOperation(uniCb.SetValvesOp(ProcessData.benchPath.StopBFValve, null))
                     .AddOperation(msgOp)
                     .EnterState();
                 do

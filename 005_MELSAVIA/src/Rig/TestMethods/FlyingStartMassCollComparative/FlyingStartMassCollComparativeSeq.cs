@@ -927,7 +927,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollComparative
                     {
                         for (var wmPos = 0; wmPos < ProcessData.BatchRslts.WMPositionsCount; ++wmPos)
                         {
-                            if (test.IsPartCompatible(Results.Utils.PartNr(wmPos + 1, ProcessData.BatchRslts.Batch.Compound)))
+                            if (test.IsPartCompatible(Utils.PartNr(wmPos + 1, ProcessData.BatchRslts.Batch.Compound)))
                             {
                                 var wmtr1TestRslt = ProcessData.BatchRslts.GetMeterTestRslt(testName, wmPos, CompoundMeterId.CompoundWMType1);
                                 var wmtr2TestRslt = ProcessData.BatchRslts.GetMeterTestRslt(testName, wmPos, CompoundMeterId.CompoundWMType2);
@@ -1004,7 +1004,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollComparative
 
                         for (var wmPos = 0; wmPos < ProcessData.BatchRslts.WMPositionsCount; ++wmPos)
                         {
-                            if (test.IsPartCompatible(Results.Utils.PartNr(wmPos + 1, ProcessData.BatchRslts.Batch.Compound)))
+                            if (test.IsPartCompatible(Utils.PartNr(wmPos + 1, ProcessData.BatchRslts.Batch.Compound)))
                             {
                                 var wmtrTestRslt = ProcessData.BatchRslts.GetMeterTestRslt(testName, wmPos, CompoundMeterId.CompoundWMType3);
                                 var heatMeterAfterTestRslt = ProcessData.BatchRslts.GetMeterTestRslt(testName, wmPos, CompoundMeterId.CompoundWMType4);
@@ -1067,7 +1067,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollComparative
                     {
                         for (var wmPos = 0; wmPos < ProcessData.BatchRslts.WMPositionsCount; ++wmPos)
                         {
-                            if (test.IsPartCompatible(Results.Utils.PartNr(wmPos + 1, ProcessData.BatchRslts.Batch.Compound)))
+                            if (test.IsPartCompatible(Utils.PartNr(wmPos + 1, ProcessData.BatchRslts.Batch.Compound)))
                             {
                                 var wmtrTestRslt = ProcessData.BatchRslts.GetMeterTestRslt(testName, wmPos);
                                 var regReader = ProcessData.sensPath.RegisterReaders[wmPos];

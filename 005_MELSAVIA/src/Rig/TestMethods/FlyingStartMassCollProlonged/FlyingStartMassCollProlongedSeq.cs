@@ -5,6 +5,7 @@ using Config.Entities;
 using log4net;
 using Results;
 using Results.Entities;
+using MELSAVIA.Rig.ControlBoard;
 using MELSAVIA.Rig.ControlBoard.Uni;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Operations;
@@ -149,7 +150,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       int tankVolumePulses = Convert.ToInt32((double) volumeToTank / (double) ProcessData.outPath.FlowMeter.LtrPerPulse);
       // The first state only reads the sensors until they stop reporting busy, so every later
       // state starts from valid process values.
-      State.Create(string.Format("{0}({1}) : Measuring process data", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations((IEnumerable<IOperation>) operations).EnterState();
+      State.Create(string.Format("{0}({1}) : Measuring process data", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations(operations).EnterState();
       do
       {
         events = StateMachine.WaitRunDevsRunOps();
@@ -177,7 +178,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
         no_drain_valve = true;
       if (no_drain_valve)
       {
-        State.Create(string.Format("{0}({1}) : Open the drain valve", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations((IEnumerable<IOperation>) operations).AddOperation(controlBoardMain.SetValvesOp(scale.DrainValve, (IValve) null)).EnterState();
+        State.Create(string.Format("{0}({1}) : Open the drain valve", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations(operations).AddOperation(controlBoardMain.SetValvesOp(scale.DrainValve, (IValve) null)).EnterState();
         do
         {
           events = StateMachine.WaitRunDevsRunOps();
@@ -210,7 +211,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       int pumpStartTime = StateMachine.Time;
       if (ProcessData.inPath.Pump is IPumpFM)
         (ProcessData.inPath.Pump as IPumpFM).TurnOn(test.PumpPower);
-      State.Create(string.Format("{0}({1}) : Starting the pump", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations((IEnumerable<IOperation>) operations).AddOperation((IOperation) messageBoxOp).AddOperation(ProcessData.inPath.Pump != null ? controlBoardMain.SetValvesOp(ProcessData.inPath.Pump, (IValve) null) : (IOperation) null).EnterState();
+      State.Create(string.Format("{0}({1}) : Starting the pump", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations(operations).AddOperation((IOperation) messageBoxOp).AddOperation(ProcessData.inPath.Pump != null ? controlBoardMain.SetValvesOp(ProcessData.inPath.Pump, (IValve) null) : (IOperation) null).EnterState();
       do
       {
         events = StateMachine.WaitRunDevsRunOps();
@@ -229,7 +230,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       while (events.Contains(Event.ValvesBusy));
       if (test.TimePump2StartV > 0)
       {
-        State.Create(string.Format("{0}({1}) : Waiting after the pump started", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperation((IOperation) new TimerOp(test.TimePump2StartV)).AddOperations((IEnumerable<IOperation>) operations).AddOperation((IOperation) messageBoxOp).EnterState();
+        State.Create(string.Format("{0}({1}) : Waiting after the pump started", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperation((IOperation) new TimerOp(test.TimePump2StartV)).AddOperations(operations).AddOperation((IOperation) messageBoxOp).EnterState();
         do
         {
           events = StateMachine.WaitRunDevsRunOps();
@@ -244,7 +245,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       }
       if (ProcessData.benchPath.StopBFValve != null)
       {
-        State.Create(string.Format("{0}({1}) : Opening the stop backflow valve", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperation(controlBoardMain.SetValvesOp(ProcessData.benchPath.StopBFValve, (IValve) null)).AddOperations((IEnumerable<IOperation>) operations).AddOperation((IOperation) messageBoxOp).EnterState();
+        State.Create(string.Format("{0}({1}) : Opening the stop backflow valve", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperation(controlBoardMain.SetValvesOp(ProcessData.benchPath.StopBFValve, (IValve) null)).AddOperations(operations).AddOperation((IOperation) messageBoxOp).EnterState();
         do
         {
           events = StateMachine.WaitRunDevsRunOps();
@@ -263,7 +264,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       }
       if (test.TimeBeforeFlow > 0)
       {
-        State.Create(string.Format("{0}({1}) : Waiting before flow setting process starts", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperation((IOperation) new TimerOp(test.TimeBeforeFlow)).AddOperations((IEnumerable<IOperation>) operations).AddOperation((IOperation) messageBoxOp).EnterState();
+        State.Create(string.Format("{0}({1}) : Waiting before flow setting process starts", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperation((IOperation) new TimerOp(test.TimeBeforeFlow)).AddOperations(operations).AddOperation((IOperation) messageBoxOp).EnterState();
         do
         {
           events = StateMachine.WaitRunDevsRunOps();
@@ -279,7 +280,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       Bridge.OnActivity((object) this, Strings.Setting_the_flow);
       // The last argument is passed to the flow operation as a constant 300; how it is used
       // depends on SetFlowOp.
-      State.Create(string.Format("{0}({1}) : Setting the flow", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperation(controlBoardMain.SetFlowOp(test.QfromM3ph(), test.QtoM3ph(), ProcessData.RefFlow, 300)).AddOperations((IEnumerable<IOperation>) operations).AddOperation((IOperation) messageBoxOp).EnterState();
+      State.Create(string.Format("{0}({1}) : Setting the flow", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperation(controlBoardMain.SetFlowOp(test.QfromM3ph(), test.QtoM3ph(), ProcessData.RefFlow, 300)).AddOperations(operations).AddOperation((IOperation) messageBoxOp).EnterState();
       do
       {
         events = StateMachine.WaitRunDevsRunOps();
@@ -310,7 +311,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
         int lastTempCheckTime = StateMachine.Time;
         double lastTempWarm = 0.0;
         double lastTempCold = 0.0;
-        State.Create(string.Format("{0}({1}) : Check temperature stabilized.", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations((IEnumerable<IOperation>) operations).AddOperation((IOperation) messageBoxOp).EnterState();
+        State.Create(string.Format("{0}({1}) : Check temperature stabilized.", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations(operations).AddOperation((IOperation) messageBoxOp).EnterState();
         while (true)
         {
           events = StateMachine.WaitRunDevsRunOps();
@@ -348,7 +349,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       else if (!string.IsNullOrEmpty(test.TempControl) && ProcessData.benchPath.TempMtrUp != null && ProcessData.benchPath.TempMtrDown != null)
       {
         Bridge.OnActivity((object) this, Strings.Setting_temperature);
-        State.Create(string.Format("{0}({1}) : Wait until the water temperature is within limits", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations((IEnumerable<IOperation>) operations).EnterState();
+        State.Create(string.Format("{0}({1}) : Wait until the water temperature is within limits", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations(operations).EnterState();
         do
         {
           events = StateMachine.WaitRunDevsRunOps();
@@ -399,7 +400,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       }
       else
       {
-        State.Create(string.Format("{0}({1}) : Close the drain valve", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations((IEnumerable<IOperation>) operations).AddOperation(controlBoardMain.SetValvesOp((IValve) null, scale.DrainValve)).EnterState();
+        State.Create(string.Format("{0}({1}) : Close the drain valve", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations(operations).AddOperation(controlBoardMain.SetValvesOp((IValve) null, scale.DrainValve)).EnterState();
         do
         {
           events = StateMachine.WaitRunDevsRunOps();
@@ -424,7 +425,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
         LogProcessDataHeaderHeatMeters(SequenceBase.processDataLogger, "Start mass");
       // Cameras and the logger run together with the start-mass reading, so the process data log
       // and the images cover the same span.
-      State.Create(string.Format("{0}({1}) : Measuring the start mass", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations((IEnumerable<IOperation>) operations).AddOperations((IEnumerable<IOperation>) camOpList).AddOperation(scale.ReadStableMassOp(ref ProcessData.StartMass, test.TimeFlow2Mass, test.MassMethod, test.MassRepeats, test.MassSpread)).AddOperation((IOperation) processDataLoggingOp).EnterState();
+      State.Create(string.Format("{0}({1}) : Measuring the start mass", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations(operations).AddOperations(camOpList).AddOperation(scale.ReadStableMassOp(ref ProcessData.StartMass, test.TimeFlow2Mass, test.MassMethod, test.MassRepeats, test.MassSpread)).AddOperation((IOperation) processDataLoggingOp).EnterState();
       do
       {
         events = StateMachine.WaitRunDevsRunOps();
@@ -463,12 +464,12 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       // Estimated end time, used only to show the remaining time.
       int testEndTime = StateMachine.Time + (int) test.TestTime;
       ProcessData.StartNewStatistics(ProcessData.outPath.FlowMeter, ProcessData.BatchRslts.Batch.BatchNr, test, repetitionNr, 0);
-      ProcessData.DiverterStart.Start(new long?(ProcessData.BatchRslts.Batch.BatchNr), test.Name, new long?((long) repetitionNr));
-      ProcessData.DiverterEnd.Start(new long?(ProcessData.BatchRslts.Batch.BatchNr), test.Name, new long?((long) repetitionNr));
+      ProcessData.DiverterStart.Start(ProcessData.BatchRslts.Batch.BatchNr, test.Name, repetitionNr);
+      ProcessData.DiverterEnd.Start(ProcessData.BatchRslts.Batch.BatchNr, test.Name, repetitionNr);
       // A single control-board operation runs the whole flying-start test. It is added to the next
       // three states so it keeps running while the end mass is read.
       IOperation flyingStartStopTestOp = controlBoardMain.FlyingStartStopTestOp(test, test.QfromM3ph(), test.QtoM3ph(), testVolumePulses, true, false, true, tankVolumePulses, true, ProcessData.DiverterStart, ProcessData.DiverterEnd);
-      State.Create(string.Format("{0}({1}) : 1st part of the test is running", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations((IEnumerable<IOperation>) operations).AddOperations((IEnumerable<IOperation>) camOpList).AddOperation(flyingStartStopTestOp).AddOperation((IOperation) processDataLoggingOp).EnterState();
+      State.Create(string.Format("{0}({1}) : 1st part of the test is running", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations(operations).AddOperations(camOpList).AddOperation(flyingStartStopTestOp).AddOperation((IOperation) processDataLoggingOp).EnterState();
       do
       {
         events = StateMachine.WaitRunDevsRunOps();
@@ -493,7 +494,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       while (!events.Contains(Event.TestPart2InProgress) && !events.Contains(Event.Next));
       // The end mass is read while the test operation is still running, after it has reported that
       // part two is in progress.
-      State.Create(string.Format("{0}({1}) : Measuring the end mass", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations((IEnumerable<IOperation>) operations).AddOperations((IEnumerable<IOperation>) camOpList).AddOperation(flyingStartStopTestOp).AddOperation(scale.ReadStableMassOp(ref ProcessData.EndMass, test.TimeStop2Mass, test.MassMethod, test.MassRepeats, test.MassSpread)).AddOperation((IOperation) processDataLoggingOp).EnterState();
+      State.Create(string.Format("{0}({1}) : Measuring the end mass", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations(operations).AddOperations(camOpList).AddOperation(flyingStartStopTestOp).AddOperation(scale.ReadStableMassOp(ref ProcessData.EndMass, test.TimeStop2Mass, test.MassMethod, test.MassRepeats, test.MassSpread)).AddOperation((IOperation) processDataLoggingOp).EnterState();
       do
       {
         events = StateMachine.WaitRunDevsRunOps();
@@ -520,7 +521,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       massEndTime = StateMachine.Time;
       // When draining after the test is requested, the drain valve opens during part two, after
       // the end mass has been read.
-      State.Create(string.Format("{0}({1}) : 2nd part of the test is running", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations((IEnumerable<IOperation>) operations).AddOperations((IEnumerable<IOperation>) camOpList).AddOperation(flyingStartStopTestOp).AddOperation(test.DoDrainingAfter ? controlBoardMain.SetValvesOp(scale.DrainValve, (IValve) null) : (IOperation) null).AddOperation((IOperation) processDataLoggingOp).EnterState();
+      State.Create(string.Format("{0}({1}) : 2nd part of the test is running", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations(operations).AddOperations(camOpList).AddOperation(flyingStartStopTestOp).AddOperation(test.DoDrainingAfter ? controlBoardMain.SetValvesOp(scale.DrainValve, (IValve) null) : (IOperation) null).AddOperation((IOperation) processDataLoggingOp).EnterState();
       do
       {
         events = StateMachine.WaitRunDevsRunOps();
@@ -550,7 +551,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       {
         if (ProcessData.inPath.Pump is IPumpFM)
           (ProcessData.inPath.Pump as IPumpFM).TurnOff();
-        State.Create(string.Format("SequenceBase : Transition : {0} - Default action", "TestEnd")).AddOperation((IOperation) checkUiOp).AddOperations((IEnumerable<IOperation>) operations).AddOperation(controlBoardMain.SetValvesOp(StateMachine.DefaultValvesOpen, StateMachine.DefaultValvesClose)).EnterState();
+        State.Create(string.Format("SequenceBase : Transition : {0} - Default action", "TestEnd")).AddOperation((IOperation) checkUiOp).AddOperations(operations).AddOperation(controlBoardMain.SetValvesOp(StateMachine.DefaultValvesOpen, StateMachine.DefaultValvesClose)).EnterState();
         do
         {
           events = StateMachine.WaitRunDevsRunOps();
@@ -576,7 +577,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
         bool flag = false;
         if (testRslt != null)
         {
-          Results.Utils.GetCounterStates((Result) testRslt, Program.LocalSettings.Counters);
+          Results.Utils.GetCounterStates(testRslt, Program.LocalSettings.Counters);
           UpdateTempPressDensAmb(testRslt);
           double currentRefPulses = (double) controlBoardMain.RefPulses;
           double massRefPulses = (double) controlBoardMain.MassRefPulses;
@@ -655,7 +656,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
           long infoFlags = 0L;
           // The out flag is set when the error flags require the sequence to stop; it turns the
           // returned event into ErrorFlagsStop.
-          testRslt.ErrorFlags = ProcessData.ErrorFlagsComp == null ? 0L : ProcessData.ErrorFlagsComp.GetErrorFlags((Result) testRslt, true, false, testRslt.DiverterStart, testRslt.DiverterEnd, out infoFlags, out flag);
+          testRslt.ErrorFlags = ProcessData.ErrorFlagsComp == null ? 0L : ProcessData.ErrorFlagsComp.GetErrorFlags(testRslt, true, false, testRslt.DiverterStart, testRslt.DiverterEnd, out infoFlags, out flag);
           testRslt.InfoFlags = infoFlags;
           if (compoundTestParams != null)
           {
@@ -803,7 +804,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
                       // The head result code is merged only while neither bit of that mask is
                       // already set in the meter's code.
                       if (iperlHead.ResultCode != 0 && (meterTestRslt.WaterMeter.ResultCode & 50331648L) == 0L)
-                        meterTestRslt.WaterMeter.ResultCode = meterTestRslt.WaterMeter.ResultCode | (long) iperlHead.ResultCode;
+                        meterTestRslt.WaterMeter.ResultCode = meterTestRslt.WaterMeter.ResultCode | iperlHead.ResultCode;
                       // Keeps the previous result one step back before storing the new one.
                       iperlHead.LastTestResult2 = iperlHead.LastTestResult;
                       iperlHead.LastTestResult = meterTestRslt;

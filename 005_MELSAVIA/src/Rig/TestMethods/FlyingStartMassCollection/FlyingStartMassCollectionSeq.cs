@@ -17,7 +17,7 @@ using MELSAVIA.Rig.TestMethods.FlyingStartMassCollection.Compound;
 using MELSAVIA.Rig.TestMethods.FlyingStartMassCollection.HeatMeters;
 using MELSAVIA.Rig.TestMethods.iPerlCommunication.iPerlHead;
 using MELSAVIA.UiBridge;
-using Utils = MELSAVIA.Rig.Sequences.Utils;
+using Utils = MELSAVIA.Utils;
 
 namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection
 {

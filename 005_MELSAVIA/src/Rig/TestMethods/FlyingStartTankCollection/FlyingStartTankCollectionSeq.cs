@@ -679,7 +679,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartTankCollection
                     UpdateTempPressDensAmb(rslt);
 
                     #region master meter registers
-                    rslt.MethodClass = Config.TestMethods.MelsaviaComponents.FindComponent(test.Method).ClassName;
+                    rslt.MethodClass = MelsaviaComponents.FindComponent(test.Method).ClassName;
                     rslt.StartTime = ProcessData.TestStartTime;
                     rslt.EndTime = ProcessData.TestEndTime;
                     rslt.FlowSetTime = flowSetTime;
@@ -761,7 +761,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartTankCollection
                         for (var wmIdx = 0; wmIdx < ProcessData.BatchRslts.WMPositionsCount; wmIdx++)
                         {
                             // Positions whose part does not fit this test are skipped.
-                            if (!test.IsPartCompatible(Config.TestMethods.Utils.PartNr(wmIdx + 1, ProcessData.BatchRslts.Batch.Compound))) continue;                            //not tested part
+                            if (!test.IsPartCompatible(Utils.PartNr(wmIdx + 1, ProcessData.BatchRslts.Batch.Compound))) continue;                            //not tested part
                             var wMtrRslt = ProcessData.BatchRslts.GetMeterTestRslt(testName, wmIdx, CompoundMeterId.Large);
                             var sMtrRslt = ProcessData.BatchRslts.GetMeterTestRslt(testName, wmIdx, CompoundMeterId.Small);
 
@@ -822,7 +822,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartTankCollection
                         // single test
                         for (var wmIdx = 0; wmIdx < ProcessData.BatchRslts.WMPositionsCount; wmIdx++)
                         {
-                            if (!test.IsPartCompatible(Config.TestMethods.Utils.PartNr(wmIdx + 1, ProcessData.BatchRslts.Batch.Compound))) continue;                            //skipped part
+                            if (!test.IsPartCompatible(Utils.PartNr(wmIdx + 1, ProcessData.BatchRslts.Batch.Compound))) continue;                            //skipped part
                             var mRslt = ProcessData.BatchRslts.GetMeterTestRslt(testName, wmIdx, CompoundMeterId.None);
                             // Single meters use one reader per position, indexed by position.
                             var regReader = ProcessData.sensPath.RegisterReaders[wmIdx];

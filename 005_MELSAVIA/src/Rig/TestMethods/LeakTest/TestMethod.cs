@@ -70,7 +70,7 @@ namespace MELSAVIA.Rig.TestMethods.LeakTest
             Bridge.OnTestProgress(this, new TestProgressEventArgs(test, 1, Progress.Done));
             // The result is looked up under the name built for indices 1,1 at slot 0, whatever
             // repetNr was given.
-            Bridge.OnTestCompleted(this, new TestCompletedEventArgs(test.Name, Sequences.ProcessData.BatchRslts.GetTestRslt(Utils.GetTestName(test.Name, 1, 1), 0)));
+            Bridge.OnTestCompleted(this, new TestCompletedEventArgs(test.Name, Sequences.ProcessData.BatchRslts.GetTestRslt(Results.Utils.GetTestName(test.Name, 1, 1), 0)));
             // Debug mode always reports Done, whatever the simulated result holds.
             return new List<Event> { Event.Done };
         }

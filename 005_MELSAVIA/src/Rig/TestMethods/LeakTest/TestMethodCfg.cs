@@ -10,7 +10,7 @@ using System.Xml.Serialization;
 
 namespace MELSAVIA.Rig.TestMethods.LeakTest
 {
-    public class TestMethodCfg : ComponentCfgBase
+    public class TestMethodCfg : ComponentCfgBase, IParamsProvider, Generic.IComponentCfg
     {
         /// <summary>
         /// Excluded from XML, so deserialized instances keep the default parameters created by the

@@ -37,7 +37,7 @@ namespace MELSAVIA.Rig.TestMethods.ManualEntry
 
     #region IComponentCfg Members
 
-    public IComponentCfgCtrl GetControl(IList<Component> cmpntEntities)
+    public IComponentCfgCtrl GetControl(IList<Config.Entities.Component> cmpntEntities)
     {
       return new ManualEntryCfgCtrl();
     }

@@ -47,7 +47,7 @@ namespace MELSAVIA.Rig.TestMethods.ManualEntry
     {
       // Lists every Culture from system up to, but not including, EnumEnd; UpdateCfg and VerifyCfg
       // match the combo text against these same names.
-      for (Culture culture = Culture.system; culture < Culture.EnumEnd; ++culture)
+      for (Culture culture = Culture.system; culture < Culture.Count; ++culture)
       {
         cultureComboBox.Items.Add(culture.ToString());
       }
@@ -133,7 +133,7 @@ namespace MELSAVIA.Rig.TestMethods.ManualEntry
 
       // If the text matches no culture, or the one already set, the culture stays as it was and no
       // flag is raised.
-      for (Culture culture = Culture.system; culture < Culture.EnumEnd; ++culture)
+      for (Culture culture = Culture.system; culture < Culture.Count; ++culture)
       {
         if (culture.ToString().Equals(cultureComboBox.Text) && config.Culture != culture)
         {

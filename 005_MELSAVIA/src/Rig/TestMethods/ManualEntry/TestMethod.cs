@@ -4,7 +4,6 @@ using log4net;
 using System;
 using System.Collections.Generic;
 using MELSAVIA.Rig.GenericDevices;
-using Utils = Config.Entities.Utils;
 
 namespace MELSAVIA.Rig.TestMethods.ManualEntry
 {

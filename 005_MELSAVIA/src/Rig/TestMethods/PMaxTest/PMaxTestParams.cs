@@ -6,7 +6,7 @@ using Config.Entities;
 
 namespace MELSAVIA.Rig.TestMethods.PMaxTest
 {
-    public class PMaxTestParams : TestParamsBase
+    public class PMaxTestParams : TestParamsBase, IParamsProvider
     {
         /// <summary>
         /// Order must match the indexes used in ToString, UpdateParam and ValidateParam: 0 low

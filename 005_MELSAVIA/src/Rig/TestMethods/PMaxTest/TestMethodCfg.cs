@@ -8,7 +8,7 @@ using MELSAVIA.Rig.Generic;
 
 namespace MELSAVIA.Rig.TestMethods.PMaxTest
 {
-    public class TestMethodCfg : ComponentCfgBase
+    public class TestMethodCfg : ComponentCfgBase, IParamsProvider, Generic.IComponentCfg
     {
         /// <summary>
         /// No config-level parameters; all test settings are stored in PMaxTestParams.

@@ -145,7 +145,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
       // for stop or error, and repeat until the target event appears.
       do
       {
-        eventList = this.StateMachine.WaitRunDevsRunOps(false);
+        eventList = StateMachine.WaitRunDevsRunOps(false);
         if (eventList.Contains(Event.Error))
           return Event.Error;
         if (this.TestAndLogUiCmdStop(test, eventList))
@@ -156,14 +156,14 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
       // The flow-set time measured below is taken from this point, so it includes pump start and
       // the pre-flow waits.
       ProcessData.TestStartTime = DateTime.Now;
-      int time1 = this.StateMachine.Time;
+      int time1 = StateMachine.Time;
       Bridge.OnActivity((object) this, Strings.Starting_the_pump);
       if (ProcessData.inPath.Pump is IPumpFM pump)
         pump.TurnOn(test.PumpPower);
       State.Create(string.Format("{0}({1}) : Starting the pump", (object) test.Method, (object) test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperation(ProcessData.inPath.Pump == null ? (IOperation) null : stateMachine.SetValvesOp(ProcessData.inPath.Pump, (IValve) null)).EnterState();
       do
       {
-        eventList = this.StateMachine.WaitRunDevsRunOps(false);
+        eventList = StateMachine.WaitRunDevsRunOps(false);
         Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.PreTest));
         if (this.TestAndLogUiCmdStop(test, eventList))
           return Event.UiCmdStop;
@@ -177,7 +177,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
         State.Create(string.Format("{0}({1}) : Waiting after the pump started", (object) test.Method, (object) test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperation((IOperation) new TimerOp(test.TimePump2StartV)).EnterState();
         do
         {
-          eventList = this.StateMachine.WaitRunDevsRunOps(false);
+          eventList = StateMachine.WaitRunDevsRunOps(false);
           Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.PreTest));
           if (this.TestAndLogUiCmdStop(test, eventList))
             return Event.UiCmdStop;
@@ -189,7 +189,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
         State.Create(string.Format("{0}({1}) : Opening the stop backflow valve", (object) test.Method, (object) test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperation(((IValveControl) StateMachine.ControlBoardMain).SetValvesOp(ProcessData.benchPath.StopBFValve, (IValve) null)).EnterState();
         do
         {
-          eventList = this.StateMachine.WaitRunDevsRunOps(false);
+          eventList = StateMachine.WaitRunDevsRunOps(false);
           if (this.TestAndLogUiCmdStop(test, eventList))
             return Event.UiCmdStop;
           if (eventList.Contains(Event.Error))
@@ -202,7 +202,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
         State.Create(string.Format("{0}({1}) : Waiting before flow setting process starts", (object) test.Method, (object) test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperation((IOperation) new TimerOp(test.TimeBeforeFlow)).EnterState();
         do
         {
-          eventList = this.StateMachine.WaitRunDevsRunOps(false);
+          eventList = StateMachine.WaitRunDevsRunOps(false);
           Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.PreTest));
           if (this.TestAndLogUiCmdStop(test, eventList))
             return Event.UiCmdStop;
@@ -215,7 +215,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
       State.Create(string.Format("{0}({1}) : Setting the flow", (object) test.Method, (object) test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperation(stateMachine.SetFlowOp(test.QfromM3ph(), test.QtoM3ph(), ProcessData.RefFlow, 300)).EnterState();
       do
       {
-        eventList = this.StateMachine.WaitRunDevsRunOps(false);
+        eventList = StateMachine.WaitRunDevsRunOps(false);
         Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.PreTest));
         if (eventList.Contains(Event.OpArgumentError))
           return Event.OpArgumentError;
@@ -229,7 +229,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
       }
       while (!eventList.Contains(Event.Next) && !eventList.Contains(Event.FlowReached));
       // Flow-set duration in state-machine time units, stored later as FlowSetTime.
-      int time2 = this.StateMachine.Time - time1;
+      int time2 = StateMachine.Time - time1;
       // The temperature wait runs only when a control mode is set and both the upstream and
       // downstream thermometers exist. Both readings must lie inside [TempLimLo, TempLimHi], or
       // the operator can skip ahead with Next.
@@ -239,15 +239,15 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
         State.Create(string.Format("{0}({1}) : Wait until the water temperature is within limits", (object) test.Method, (object) test.Name)).AddOperation(this.checkUiOp).AddOperations(op).EnterState();
         do
         {
-          eventList = this.StateMachine.WaitRunDevsRunOps(false);
+          eventList = StateMachine.WaitRunDevsRunOps(false);
           if (this.TestAndLogUiCmdStop(test, eventList))
             return Event.UiCmdStop;
         }
         while (!eventList.Contains(Event.Next) && (!((double) test.TempLimLo <= (double) ProcessData.TempUp.Val) || !((double) ProcessData.TempUp.Val <= (double) test.TempLimHi) || !((double) test.TempLimLo <= (double) ProcessData.TempDown.Val) || !((double) ProcessData.TempDown.Val <= (double) test.TempLimHi)));
       }
       Program.MainWnd.Invoke((Delegate) new PulseOutputsTestSeq.ErrorsFormDlgt(this.OpenWMPulsesForm), (object) this, (object) SequenceBase.WaterMeters);
-      int time3 = this.StateMachine.Time;
-      float val1 = ProcessData.RefFlow.Val;
+      int time3 = StateMachine.Time;
+      float val1 = (float)ProcessData.RefFlow.Val;
       List<IRegReaderLiveCamera> regReaderLiveCameraList = new List<IRegReaderLiveCamera>();
       // Unlike the filter setup above, this loop does not check sensPath or RegisterReaders for
       // null.
@@ -281,7 +281,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
         State.Create(string.Format("{0}({1}) : Simulating the test", (object) test.Method, (object) test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperation((IOperation) new TimerOp(5)).EnterState();
         do
         {
-          eventList = this.StateMachine.WaitRunDevsRunOps(false);
+          eventList = StateMachine.WaitRunDevsRunOps(false);
           if (eventList.Contains(Event.Error))
             return Event.Error;
           if (this.TestAndLogUiCmdStop(test, eventList))
@@ -291,10 +291,10 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
       }
       else
       {
-        State.Create(string.Format("{0}({1}) : Starting the test", (object) test.Method, (object) test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperations((IEnumerable<IOperation>) operationList1).EnterState();
+        State.Create(string.Format("{0}({1}) : Starting the test", (object) test.Method, (object) test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperations(operationList1).EnterState();
         do
         {
-          eventList = this.StateMachine.WaitRunDevsRunOps(false);
+          eventList = StateMachine.WaitRunDevsRunOps(false);
           if (eventList.Contains(Event.Error))
             return Event.Error;
           if (this.TestAndLogUiCmdStop(test, eventList))

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using MELSAVIA.Rig.GenericDevices;
 using Results.Entities;
 using MELSAVIA.UiBridge;
+using static MELSAVIA.Rig.Sequences.ProcessData;
 
 namespace MELSAVIA.Rig.TestMethods.PulsesTest
 {

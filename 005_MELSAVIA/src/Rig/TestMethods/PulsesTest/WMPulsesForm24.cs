@@ -13,6 +13,7 @@ using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.UiBridge;
 using Button = System.Windows.Forms.Button;
 using Control = System.Windows.Forms.Control;
+using static MELSAVIA.Rig.Sequences.ProcessData;
 
 
 namespace MELSAVIA.Rig.TestMethods.PulsesTest
@@ -184,7 +185,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
         {
             String testName = args.TestName;
             minPulsesCount = args.MinPulsesCount;
-            MeterBaseTestRslt meterBaseTestRslt = BatchRslts.GetTestRslt(testName, 0);
+            TestRslt meterBaseTestRslt = BatchRslts.GetTestRslt(testName, 0);
             int limitedWaterMetersCount = Math.Min(waterMetersCount, BatchRslts.WMPositionsCount);
             for (int i = 0; i < limitedWaterMetersCount; i++)
             {

@@ -313,7 +313,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTestManual
                 // amount of seconds the test lasts so far
                 int testsec = StateMachine.Time;
                 // last valid reference flow
-                float ReferenceFlow = ProcessData.RefFlow.Val;
+                float ReferenceFlow = (float)ProcessData.RefFlow.Val;
                 // continue with the rest of the test process
                 List<IRegReaderLiveCamera> cameraRegReaders = new List<IRegReaderLiveCamera>();
                 // Only detected camera readers take part. Each shared camera is cleared once,

@@ -48,7 +48,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTestManual
         /// <param name="devices">the collection of the facilities to be coherent with</param>
         /// <param name="message">out user inf: if any perfomancne rerquirenment can't be fulfilled</param>
         /// <returns></returns>
-        public bool CheckDeviceCaps(Config.Entities.Test test, Sequences.OutputPath devices, out string message)
+        public bool CheckDeviceCaps(Config.Entities.Test test, OutputPath devices, out string message)
         {
             // Always fails with this message, so any caller that requires the check rejects this
             // method.

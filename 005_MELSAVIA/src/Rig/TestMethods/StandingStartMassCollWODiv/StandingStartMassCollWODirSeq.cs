@@ -133,7 +133,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollWODiv
                     }
                 }
                 // set the filter
-                ((cb as MELSAVIA.Rig.ControlBoard.Uni.UniCB).SetFiltersPidShortPulses(filter, ProcessData.outPath.PidCoef, test.ShortPulses)); 
+                (cb as MELSAVIA.Rig.ControlBoard.Uni.UniCB).SetFiltersPidShortPulses(filter, ProcessData.outPath.PidCoef, test.ShortPulses);
             }
 
             // read process data
@@ -268,7 +268,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollWODiv
                                                                test.Method, test.Name))
                 .AddOperation(checkUiOp)
                 .AddOperations(processDataOps)
-                .AddOperation(ProcessData.inPath.Pump != null ? cb.SetValvesOp(valveList) : null);
+                .AddOperation(ProcessData.inPath.Pump != null ? cb.SetValvesOp(valveList, null) : null);
 
             pumpStartState.EnterState();
             do
@@ -318,7 +318,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollWODiv
                                                                      test.Method, test.Name))
                     .AddOperation(checkUiOp)
                     .AddOperations(processDataOps)
-                    .AddOperation(cb.SetValvesOp(ProcessData.benchPath.StopBFValve));
+                    .AddOperation(cb.SetValvesOp(ProcessData.benchPath.StopBFValve, null));
 
                 waitStopBFV.EnterState();
                 do
@@ -373,7 +373,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollWODiv
                                                                      test.Method, test.Name))
                 .AddOperation(checkUiOp)
                 .AddOperations(processDataOps)
-                .AddOperation(cb.SetValvesOp(valveList));
+                .AddOperation(cb.SetValvesOp(valveList, null));
 
             flowRegulationState.EnterState();
             do

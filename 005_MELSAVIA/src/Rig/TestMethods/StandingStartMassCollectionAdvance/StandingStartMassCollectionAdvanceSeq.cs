@@ -1305,7 +1305,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvance
                     Results.Utils.GetCounterStates(tR, Program.LocalSettings.Counters);
                     UpdateTempPressDensAmb(tR);
 
-                    tR.MethodClass = TestMethods.MelsaviaComponents.FindComponent(test.Method).ClassName;
+                    tR.MethodClass = MelsaviaComponents.FindComponent(test.Method).ClassName;
                     tR.StartTime = ProcessData.TestStartTime;
                     tR.EndTime = ProcessData.TestEndTime;
                     tR.FlowSetTime = timeFlowSetting;

@@ -57,7 +57,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvanceCollect
 
 			// Runs devices and operations once so that the UI and logging operations just created
 			// are set up.
-			List<Event> events = StateMachine.WaitRunDevsRunOps(false);
+			IList<Event> events = StateMachine.WaitRunDevsRunOps(false);
             log.DebugFormat("WaitRunDevsRunOps - initialisation done");
             Event endEvent = Event.Done;
 

@@ -106,7 +106,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {
 
 				Bridge.OnTestProgress(this, new TestProgressEventArgs(test, Progress.Completed));
 				Bridge.OnTestCompleted(this, new TestCompletedEventArgs(test.Name, ProcessData.BatchRslts.GetTestRslt(test.Name)));
-				allResults.Info(TestResult2CsvLine(test.Name));
+				allResults.Info(TestResult2CsvLine(test.Name, test.Part));
 
 				return new List<Event> { Event.Done };
 			}
@@ -123,7 +123,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {
 
 				Bridge.OnTestProgress(this, new TestProgressEventArgs(test, Progress.Completed));
 				Bridge.OnTestCompleted(this, new TestCompletedEventArgs(test.Name, ProcessData.BatchRslts.GetTestRslt(test.Name)));
-				allResults.Info(TestResult2CsvLine(test.Name));
+				allResults.Info(TestResult2CsvLine(test.Name, test.Part));
 
 				return new List<Event> { Event.Done };
 			}
@@ -137,7 +137,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {
 
 				Bridge.OnTestProgress(this, new TestProgressEventArgs(test, Progress.Completed));
 				Bridge.OnTestCompleted(this, new TestCompletedEventArgs(test.Name, ProcessData.BatchRslts.GetTestRslt(test.Name)));
-				allResults.Info(TestResult2CsvLine(test.Name));
+				allResults.Info(TestResult2CsvLine(test.Name, test.Part));
 
 				return new List<Event> { Event.Done };
 			}
@@ -157,7 +157,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {
 
 				Bridge.OnTestProgress(this, new TestProgressEventArgs(test, Progress.Completed));
 				Bridge.OnTestCompleted(this, new TestCompletedEventArgs(test.Name, ProcessData.BatchRslts.GetTestRslt(test.Name)));
-				allResults.Info(TestResult2CsvLine(test.Name));
+				allResults.Info(TestResult2CsvLine(test.Name, test.Part));
 
 				return new List<Event> { Event.Done };
 			}
@@ -214,7 +214,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {
 
 					Bridge.OnTestProgress(this, new TestProgressEventArgs(test, Progress.Completed));
 					Bridge.OnTestCompleted(this, new TestCompletedEventArgs(test.Name, testRslt));
-					allResults.Info(TestResult2CsvLine(test.Name));
+					allResults.Info(TestResult2CsvLine(test.Name, test.Part));
 
 					// The result dialog appears only when at least the configured number of meters
 					// failed. With a threshold of 0 it appears every time.
@@ -276,7 +276,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {
 				// The completed result is looked up under the name derived for indices 1 and 1,
 				// not under the plain test name.
 				Bridge.OnTestCompleted(this, new TestCompletedEventArgs(test.Name, ProcessData.BatchRslts.GetTestRslt(Results.Utils.GetTestName(test.Name, 1, 1))));
-				allResults.Info(TestResult2CsvLine(test.Name));
+				allResults.Info(TestResult2CsvLine(test.Name, test.Part));
 
 				Bridge.OnActivity(this, testParams.Activity);
 				// The sequence waits here for the operator before continuing, and a stop command

@@ -252,7 +252,7 @@ namespace MELSAVIA.Rig.Uni.FlowMeter
             DateTime validDate = flowMeterCfg.CalibValidDate;
             IList<ICalendarEvent> res = new List<ICalendarEvent>();
             // No events are returned when no validity date is set.
-            if (validDate > Constants.MinDate) {
+            if (validDate > UI.Constants.MinDate) {
                 res.Add(new CalibrationDueDateEvent(validDate.Date, Name, string.Format(Strings.Calibration_due_date_is_0, validDate.Date.ToString("dd.MM.yyyy"))));
 
                 // The -35 day reminder is added only while today is at least a week before expiry.

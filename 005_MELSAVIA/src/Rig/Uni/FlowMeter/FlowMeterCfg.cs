@@ -14,7 +14,7 @@ namespace MELSAVIA.Rig.Uni.FlowMeter
 {
     // Everything that keeps information needed for configuration
     // This is XML serialized class and DataGridView data source
-    public class FlowMeterCfg : ComponentCfgBase, MELSAVIA.Rig.GenericDevices.ICalibRangesCfg
+    public class FlowMeterCfg : ComponentCfgBase, MELSAVIA.Rig.GenericDevices.ICalibRangesCfg, IParamsProvider, IDrawingItemWithMeasuredVal
     {
         /// <summary>
         /// The serializer is built once and shared by every instance and by both factories, so XML

@@ -5,8 +5,8 @@ using log4net;
 using Dirichlet.Numerics;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
-using StateMachine = Machines.CorporateStateMachine.Machine;
-using Program = MELSAVIA.Rig.Main.Program;
+using StateMachine = MELSAVIA.Rig.StateMachine;
+using Program = MELSAVIA.Program;
 
 namespace MELSAVIA.Rig.Various.CoverTest
 {

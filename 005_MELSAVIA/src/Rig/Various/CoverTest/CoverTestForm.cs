@@ -3,9 +3,9 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using log4net;
-using SharedDatabase.Forms;
+using Users.Forms;
 using Common;
-using Program = MELSAVIA.Rig.Main.Program;
+using Program = MELSAVIA.Program;
 
 namespace MELSAVIA.Rig.Various.CoverTest
 {

@@ -4,11 +4,10 @@ using System.Globalization;
 using System.IO;
 using System.Xml.Serialization;
 using log4net;
-using Common.Config;
 using MELSAVIA.Boxes;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
-using MELSAVIA.Rig.MettlerToledo;
+using MELSAVIA.Rig.Scales;
 using Config;
 
 namespace MELSAVIA.Rig.Various.TankWithLevelMsrmnt

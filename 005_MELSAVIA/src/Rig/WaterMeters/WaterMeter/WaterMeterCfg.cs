@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.WaterMeters.WaterMeter
     /// <summary>
     /// Configuration for watermeter component.
     /// </summary>
-    public class WaterMeterCfg : ComponentCfgBase, IDrawingItem
+    public class WaterMeterCfg : ComponentCfgBase, IComponentCfg, IDrawingItem
     {
         public static XmlSerializer Serializer = XmlSerializer.FromTypes(new[] { typeof(WaterMeterCfg) })[0];
         /// <summary>

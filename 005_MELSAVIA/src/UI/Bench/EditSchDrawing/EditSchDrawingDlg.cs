@@ -9,7 +9,6 @@ using MELSAVIA.Resources;
 using MELSAVIA.Rig;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.UI.Bench.Components;
-using MELSAVIA.UI.Display.Results;
 using MELSAVIA.UI.Shared;
 using Dirichlet.Numerics;
 using MELSAVIA.Rig.Various.Drawing.Pipes;

@@ -5,9 +5,7 @@ using Common;
 using MELSAVIA.UI.Shared;
 using log4net;
 using NHibernate;
-using Area = MELSAVIA.DataItem.Area;
 using Config;
-using MELSAVIA.DataItem;
 
 namespace MELSAVIA.UI.Bench.Metrology {
     public partial class MetrologyDlgBuoyancyTab : UserControl, IMetrologyDlgTab, ITabWithListViewEx {

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Common;
-using MELSAVIA.DataItem;
 using MELSAVIA.Resources;
 using MELSAVIA.UI.Shared;
 using log4net;
 using NHibernate;
-using Area = MELSAVIA.DataItem.Area;
 using Config;
 
 namespace MELSAVIA.UI.Bench.Metrology {

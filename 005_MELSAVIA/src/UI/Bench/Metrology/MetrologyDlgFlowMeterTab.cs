@@ -12,7 +12,7 @@ using MELSAVIA.Rig;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Sequences;
 using MELSAVIA.UI.Shared;
-using Utils = MELSAVIA.Rig.Utils;
+using Utils = MELSAVIA.Utils;
 
 namespace MELSAVIA.UI.Bench.Metrology
 {

@@ -5,7 +5,7 @@ using Rig = MELSAVIA.Rig;
 using System.Collections.Generic;
 using System.Drawing;
 using Resources = MELSAVIA.Resources;
-using Utils = MELSAVIA.Rig.Utils;
+using Utils = MELSAVIA.Utils;
 using Common.Forms;
 using GenericDevices = MELSAVIA.Rig.GenericDevices;
 using System.Globalization;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using log4net;
-using Common.Entities;
 using NHibernate;
 using System.Linq;
 using Common.Forms;

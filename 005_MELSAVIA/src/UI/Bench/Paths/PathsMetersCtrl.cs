@@ -7,7 +7,6 @@ using Config.Entities;
 using System.Windows.Forms;
 using Common.Forms;
 using System.Drawing;
-using GraphLib;
 using Common;
 using log4net;
 using MELSAVIA.Resources;

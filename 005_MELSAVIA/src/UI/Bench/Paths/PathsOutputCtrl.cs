@@ -14,9 +14,7 @@ using Common.Forms;
 using MELSAVIA.Rig;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Generic;
-using MELSAVIA.Rig.Devices;
 using MELSAVIA.Rig.Sequences;
-using MELSAVIA.UI.Do.BaseClasses;
 using MELSAVIA.UI.Shared;
 using MELSAVIA.Resources;
 

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Common;
-using Common.Entities;
+using Component = Config.Entities.Component;
 using Common.Forms;
 using Config.Entities;
 using log4net;

@@ -11,6 +11,7 @@ using log4net;
 using MELSAVIA.Resources;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.UI.Shared;
+using Component = Config.Entities.Component;
 
 namespace MELSAVIA.UI.Bench.Uncertainties {
 /// <summary>

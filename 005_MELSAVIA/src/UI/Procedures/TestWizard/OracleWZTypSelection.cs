@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using MELSAVIA.Resources;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Output.DB.AlrenoOracle;
-using MELSAVIA.Rig.Sequences.ProcessData;
 using MELSAVIA.Rig.TestMethods.iPerlCommunication.iPerlHead;
 
 namespace MELSAVIA.UI.Procedures.TestWizard

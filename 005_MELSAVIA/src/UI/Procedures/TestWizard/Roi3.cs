@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using MELSAVIA.Repositories;
 using MELSAVIA.Resources;
 
 namespace MELSAVIA.UI.Procedures.TestWizard {

@@ -12,6 +12,9 @@ using MELSAVIA.Rig.Sequences;
 using MELSAVIA.Rig.TestMethods.CombinedWithDetection;
 
 using log4net;
+using FeedingPath = Config.Entities.FeedingPath;
+using BenchPath = Config.Entities.BenchPath;
+using OutputPath = Config.Entities.OutputPath;
 
 namespace MELSAVIA.UI.Procedures.TestWizard
 {

@@ -1,5 +1,9 @@
 namespace MELSAVIA.Rig.Modbus.Ambient.Comet;
 
+using System;
+using System.Collections.Generic;
+using global::Common;
+
 using log4net;
 using GenericDevices;
 using Boxes;

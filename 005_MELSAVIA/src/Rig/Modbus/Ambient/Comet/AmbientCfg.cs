@@ -1,5 +1,13 @@
 namespace MELSAVIA.Rig.Modbus.Ambient.Comet;
 
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Serialization;
+using global::Common;
+using Generic;
+using Config.Entities;
+
 using Shapes = SchematicDrawing.Shape;
 using SchematicDrawing;
 

@@ -1,5 +1,8 @@
 namespace MELSAVIA.Rig.Modbus.Ambient.Comet;
 
+using System.Collections.Generic;
+using Config.Entities;
+
 using Generic;
 using GenericDevices;
 

@@ -1,7 +1,6 @@
 namespace MELSAVIA.Rig.Modbus.Cydaren.AdjustableScale
 {
     using Common;
-    using Device;
     using System.Collections.Generic;
     using System.Windows.Forms;
     using MELSAVIA.Rig.Generic;

@@ -1,7 +1,6 @@
 namespace MELSAVIA.Rig.Modbus.PressureMeter.Cydaren
 {
     using Common;
-    using Device;
     using System.Collections.Generic;
     using System.Windows.Forms;
     using MELSAVIA.Rig.Generic;

@@ -1,14 +1,12 @@
 namespace MELSAVIA.Rig.Modbus.PressureMeter.Cydaren
 {
     using MELSAVIA.Boxes;
-    using Common;
+    using global::Common;
     using Config.Entities;
-    using Device;
     using log4net;
     using System;
     using System.Collections.Generic;
     using System.Reflection;
-    using MELSAVIA.Errors;
     using MELSAVIA.Resources;
     using MELSAVIA.Rig.Generic;
     using MELSAVIA.Rig.GenericDevices;

@@ -1,6 +1,6 @@
 namespace MELSAVIA.Rig.Modbus.PressureMeter.Cydaren
 {
-    using Common;
+    using global::Common;
     using Config.Entities;
     using log4net;
     using System;

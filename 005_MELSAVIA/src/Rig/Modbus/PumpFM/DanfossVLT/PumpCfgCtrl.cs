@@ -1,6 +1,6 @@
 namespace MELSAVIA.Rig.Modbus.PumpFM.DanfossVLT
 {
-    using Common;
+    using global::Common;
     using MELSAVIA.Rig.Generic;
     using System;
     using System.Windows.Forms;

@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using MELSAVIA.Rig.Sequences;
 using Config.Entities;
 using Common;
-using FMCom;
 
 namespace MELSAVIA.Rig.Modbus.TempControl.Easytherm
 {

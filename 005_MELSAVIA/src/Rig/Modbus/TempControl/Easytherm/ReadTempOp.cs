@@ -2,7 +2,6 @@ using System;
 
 using log4net;
 using MELSAVIA.Boxes;
-using FMCom;
 using Common;
 
 namespace MELSAVIA.Rig.Modbus.TempControl.Easytherm

@@ -1,7 +1,6 @@
 using System;
 
 using log4net;
-using FMCom;
 
 namespace MELSAVIA.Rig.Modbus.TempControl.Easytherm
 {

@@ -1,8 +1,6 @@
 using System;
 using log4net;
 using MELSAVIA.Boxes;
-using MELSAVIA.Rig.Devices;
-using MELSAVIA.Rig.Graphs;
 
 namespace MELSAVIA.Rig.Modbus.TempControl.Novus
 {

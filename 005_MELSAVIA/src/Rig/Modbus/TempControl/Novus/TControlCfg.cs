@@ -5,15 +5,13 @@ using System.Linq;
 using System.Xml.Serialization;
 
 using Config.Entities;
+using Component = Config.Entities.Component;
 
 using Common;
 using SchematicDrawing;
 using MELSAVIA.Boxes;
-using MELSAVIA.Data;
-using MELSAVIA.Plots;
 using MELSAVIA.Rig.Configs.ParamsProvider;
 using MELSAVIA.Rig.Generic;
-using MELSAVIA.Rig.Graphs;
 using MELSAVIA.Rig.Sequences;
 
 namespace MELSAVIA.Rig.Modbus.TempControl.Novus

@@ -784,7 +784,7 @@ namespace MELSAVIA.Rig.Network.Camera.CLP1611
             }
         }
 
-        public Network.Generic.Event Run()
+        public Event Run()
         {
             if(!measurementCommandSent && Telnet.State == ExecutionState.Idling)
             {
@@ -792,7 +792,7 @@ namespace MELSAVIA.Rig.Network.Camera.CLP1611
                 Telnet.Enqueue(new Command(CmdAction.SEND_MSRMNT_CMD, command));
                 measurementCommandSent = true;
             }
-            return Network.Generic.Event.None;
+            return Event.None;
         }
 
         public void Stop()

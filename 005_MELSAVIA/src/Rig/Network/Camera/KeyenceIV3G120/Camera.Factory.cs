@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Common.Utilities;
 using MELSAVIA.Rig.Generic;
 
 namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120

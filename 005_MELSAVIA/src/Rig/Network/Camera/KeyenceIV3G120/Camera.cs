@@ -11,7 +11,7 @@ using System.Xml.Serialization;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.UiBridge;
-using Event = MELSAVIA.Rig.StateMachine.Event;
+using Event = MELSAVIA.Rig.Event;
 
 namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
 {
@@ -159,6 +159,15 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
 
         #region Operation
         public IOperation MeasurementOp()
+        {
+            return this;
+        }
+        /// <summary>
+        /// The live stream is the listener that hands every new image to the UI bridge: the camera
+        /// itself is the operation (Start starts the listener, Stop ends it). Both resolutions
+        /// show the images as the camera writes them.
+        /// </summary>
+        public IOperation LiveStreamOp(bool hiRes)
         {
             return this;
         }

@@ -11,8 +11,6 @@ using MELSAVIA.Rig.Network.Camera.CLP1611;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.UI.Bench.Components;
 using System.Linq;
-using MELSAVIA.Peripheral.Protocol;
-using MELSAVIA.Operations;
 
 namespace MELSAVIA.Rig.Network.Camera.Roi
 {

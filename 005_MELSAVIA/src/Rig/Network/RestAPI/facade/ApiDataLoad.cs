@@ -3,10 +3,8 @@ using log4net.Repository.Hierarchy;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using Results;
-using SharedDatabase.Main.Data.Entities;
 using System;
 using System.Collections.Generic;
-using MELSAVIA.Rig.Common;
 using MELSAVIA.Rig.Network.RestAPI.facade;
 
 namespace MELSAVIA.Rig.Network.RestAPI.facade

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using MELSAVIA.Config.Entities;
+using Config.Entities;
 using MELSAVIA.Rig.Configs;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.Uni.FlowMeter;

@@ -84,7 +84,7 @@ namespace MELSAVIA.Rig.Output.EventTriggers.Teldafen
 					IList<string> namesList = new List<string>();
 					// Lists every Culture from system up to, but not including, the count
 					// sentinel.
-					for (Culture culture = Culture.system; culture < Culture.count; culture++)
+					for (Culture culture = Culture.system; culture < Culture.Count; culture++)
 						namesList.Add(culture.ToString());
 					return namesList;
 
@@ -116,7 +116,7 @@ namespace MELSAVIA.Rig.Output.EventTriggers.Teldafen
 					EventSource = strValue;
 					return CfgUpdateFlags.Changed;
 				case 1:
-					for (Culture culture = Culture.system; culture < Culture.count; culture++)
+					for (Culture culture = Culture.system; culture < Culture.Count; culture++)
 						if (strValue == culture.ToString())
 						{
 							// Reports Unchanged when the chosen culture is already set, so callers
@@ -150,7 +150,7 @@ namespace MELSAVIA.Rig.Output.EventTriggers.Teldafen
 				case 0:
 					return true;
 				case 1:
-					for (Culture culture = Culture.system; culture < Culture.count; culture++)
+					for (Culture culture = Culture.system; culture < Culture.Count; culture++)
 						if (strValue == culture.ToString())
 							return true;
 					break;

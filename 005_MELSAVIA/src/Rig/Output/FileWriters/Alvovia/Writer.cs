@@ -252,7 +252,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Alvovia
             // The culture is switched only for the duration of writing so number and date formats
             // in the report follow the config, then restored.
             CultureInfo oldCulture = Thread.CurrentThread.CurrentCulture;
-            if (!(writerCfg.Culture == Culture.No))
+            if (!(writerCfg.Culture == Culture.system))
             {
                 Thread.CurrentThread.CurrentCulture = new CultureInfo(writerCfg.Culture.ToString());
             }

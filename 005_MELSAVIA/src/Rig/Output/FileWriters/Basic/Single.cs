@@ -218,7 +218,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Basic
 			// The thread culture is swapped so Print formats numbers with the configured culture,
 			// and restored after both destinations are written.
 			CultureInfo ci = Thread.CurrentThread.CurrentCulture;
-			if (writerCfg.Culture != Culture.InvariantCulture)
+			if (writerCfg.Culture != Culture.system)
 				Thread.CurrentThread.CurrentCulture = new CultureInfo(writerCfg.Culture.ToString());
 
 			WriteRslts(batch, writerCfg.DestinationPath);

@@ -211,7 +211,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Enhanced
             // Numbers and dates in the report follow the configured culture; INV keeps the
             // thread's current culture.
             var oldCulture = Thread.CurrentThread.CurrentCulture;
-            if (writerCfg.Culture != Culture.INV)
+            if (writerCfg.Culture != Culture.system)
                 Thread.CurrentThread.CurrentCulture = new CultureInfo(writerCfg.Culture.ToString());
 
             WriteRslts(batch, writerCfg.DestinationPath);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using MELSAVIA.Entities;
 using MELSAVIA.Rig.Generic;
 
 namespace MELSAVIA.Rig.Output.FileWriters.Enhanced

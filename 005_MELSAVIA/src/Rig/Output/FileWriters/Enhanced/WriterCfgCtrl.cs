@@ -512,7 +512,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Enhanced
                 monthFoldersComboBox.Items.Add(mf.ToString());
             for (DayFolders df = DayFolders.None; df < DayFolders.Num; df++)
                 dayFoldersComboBox.Items.Add(df.ToString());
-            for (Culture c= Culture.system; c < Culture.num; c++)
+            for (Culture c= Culture.system; c < Culture.Count; c++)
                 cultureComboBox.Items.Add(c.ToString());
             for (Separator s = Separator.None; s < Separator.num; s++)
                 separatorComboBox.Items.Add(s.ToString());
@@ -703,7 +703,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Enhanced
                 config.SubtitleFormat = subtitleFmtTextBox.Text;
                 flags |= CfgUpdateFlags.Content;
             }
-            for (Culture value = Culture.system; value < Culture.num; value++)
+            for (Culture value = Culture.system; value < Culture.Count; value++)
                 if (value.ToString().Equals(cultureComboBox.Text) && config.Culture != value)
                 {
                     config.Culture = value;

@@ -227,7 +227,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
             // The thread culture controls how numbers and dates are formatted by Print and in the
             // file name. The original culture is put back after both destinations are written.
             CultureInfo initialCulture = Thread.CurrentThread.CurrentCulture;
-            if (writerCfg.Culture != Culture.Invariant)
+            if (writerCfg.Culture != Culture.system)
             {
                 // The enum member's name is used as the culture name.
                 Thread.CurrentThread.CurrentCulture = new CultureInfo(writerCfg.Culture.ToString());

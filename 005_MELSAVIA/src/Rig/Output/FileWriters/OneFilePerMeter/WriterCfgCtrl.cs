@@ -88,7 +88,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
             {
                 dayFoldersComboBox.Items.Add(dayFolders.ToString());
             }
-            for (Culture culture = Culture.system; culture < Culture._Count; culture++)
+            for (Culture culture = Culture.system; culture < Culture.Count; culture++)
             {
                 cultureComboBox.Items.Add(culture.ToString());
             }
@@ -290,7 +290,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
                 cuf |= CfgUpdateFlags.ObjectConfig | CfgUpdateFlags.BranchUpdate;
             }
 
-            for (Culture culture = Culture.system; culture < Culture._Count; culture++)
+            for (Culture culture = Culture.system; culture < Culture.Count; culture++)
             {
                 if (culture.ToString().Equals(cultureComboBox.Text))
                 {

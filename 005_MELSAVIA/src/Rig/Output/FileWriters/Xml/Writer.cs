@@ -183,7 +183,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Xml
         public void Start()
         {
             var ci = Thread.CurrentThread.CurrentCulture;
-            if (writerCfg.Culture != MELSAVIA.Rig.Output.Culture.Default)
+            if (writerCfg.Culture != MELSAVIA.Rig.Output.Culture.system)
                 Thread.CurrentThread.CurrentCulture = new CultureInfo(writerCfg.Culture.ToString());
 
             WriteRslts(batch, writerCfg.DestinationPath);

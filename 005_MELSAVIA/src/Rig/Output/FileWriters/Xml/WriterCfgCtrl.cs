@@ -79,7 +79,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Xml {
         monthFoldersComboBox.Items.Add(label.ToString());
       for(DayFolders label = DayFolders.None; label <= DayFolders.Yes; ++label)
         dayFoldersComboBox.Items.Add(label.ToString());
-      for(Culture culture = Culture.system; culture <= Culture.sv; ++culture)
+      for(Culture culture = Culture.system; culture <= Culture.SK; ++culture)
         cultureComboBox.Items.Add(culture.ToString());
 
       // Requires Config to be set before the control loads, or these reads throw. The working
@@ -241,7 +241,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Xml {
         config.FileNameFormat = fileNameFmtTextBox.Text;
         result |= CfgUpdateFlags.SettingsChg | CfgUpdateFlags.ItemChg;
       }
-      for(Culture culture = Culture.system; culture <= Culture.sv; ++culture)
+      for(Culture culture = Culture.system; culture <= Culture.SK; ++culture)
         if(culture.ToString().Equals(cultureComboBox.Text) &&
             config.Culture != culture) {
           config.Culture = culture;

@@ -216,7 +216,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.XmlBatch
             // The culture is switched only for the duration of the two writes, because the Print
             // calls and date formats depend on it.
             CultureInfo originaCulture = Thread.CurrentThread.CurrentCulture;
-            if (this.writerCfg.Culture != Culture.NA)
+            if (this.writerCfg.Culture != Culture.system)
                 Thread.CurrentThread.CurrentCulture = new CultureInfo(this.writerCfg.Culture.ToString());
 
             this.WriteRslts(batch, this.writerCfg.DestinationPath);

@@ -68,7 +68,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.XmlBatch
 				monthFoldersComboBox.Items.Add(f.ToString());
 			for(DayFolders f = DayFolders.None; f <= DayFolders.MdNoSep; ++f)
 				dayFoldersComboBox.Items.Add(f.ToString());
-			for(Culture f = Culture.system; f <= Culture.en_US; ++f)
+			for(Culture f = Culture.system; f <= Culture.SK; ++f)
 				cultureComboBox.Items.Add(f.ToString());
 			// Header and the three item lists are copied into fields because their dialogs edit
 			// these copies; UpdateCfg later compares them with config to decide what changed. This
@@ -284,7 +284,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.XmlBatch
 				result |= CfgUpdateFlags.ConfigChange |
 					CfgUpdateFlags.AccumClear;
 			}
-			for(Culture f = Culture.system; f <= Culture.en_US; ++f)
+			for(Culture f = Culture.system; f <= Culture.SK; ++f)
 				if(f.ToString().Equals(cultureComboBox.Text) &&
 					config.Culture != f)
 				{

@@ -199,7 +199,7 @@ namespace MELSAVIA.Rig.Output.Printers.Enhanced
 
         CultureInfo currCult = System.Threading.Thread.CurrentThread.CurrentCulture;
         //if a culture is selected for printers the assign it
-        if (printerCfg.Culture != Culture.Auto)
+        if (printerCfg.Culture != Culture.system)
         {
           // The enum name is passed as a culture name, and CultureInfo throws if it does not
           // accept it. It is set before the document name is formatted so dates follow it.
@@ -285,7 +285,7 @@ namespace MELSAVIA.Rig.Output.Printers.Enhanced
           FooterFntSty = printerCfg.FooterFntSty,
           GoodOnly = printerCfg.GoodOnly,
           SupressPrinting = printerCfg.SupressPrinting,
-          CultureInfo = printerCfg.Culture == Culture.Auto ? System.Threading.Thread.CurrentThread.CurrentCulture : new CultureInfo(printerCfg.Culture.ToString()),
+          CultureInfo = printerCfg.Culture == Culture.system ? System.Threading.Thread.CurrentThread.CurrentCulture : new CultureInfo(printerCfg.Culture.ToString()),
           Header = printerCfg.Header,
           CommonItems = printerCfg.CommonItems,
           TestItems = printerCfg.SelectedItems,

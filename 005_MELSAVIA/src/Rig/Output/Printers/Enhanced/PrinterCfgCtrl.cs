@@ -86,7 +86,7 @@ namespace MELSAVIA.Rig.Output.Printers.Enhanced
         {
             // Relies on Culture values from system to CsCZ being consecutive. VerifyCfg accepts
             // only these exact names.
-            for (Culture c = Culture.system; c <= Culture.CsCZ; c++)
+            for (Culture c = Culture.system; c <= Culture.SK; c++)
             {
                 cultureComboBox.Items.Add(c.ToString());
             }
@@ -333,7 +333,7 @@ namespace MELSAVIA.Rig.Output.Printers.Enhanced
             { config.PageOrientation = GetOrientation(orientationComboBox.Text); res |= CfgUpdateFlags.Redraw; }
 
             // A text that matches no Culture name leaves config.Culture unchanged.
-            for (Culture c = Culture.system; c <= Culture.CsCZ; c++)
+            for (Culture c = Culture.system; c <= Culture.SK; c++)
             {
                 if (c.ToString().Equals(cultureComboBox.Text))
                 {

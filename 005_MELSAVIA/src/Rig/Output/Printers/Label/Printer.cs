@@ -123,7 +123,7 @@ namespace MELSAVIA.Rig.Output.Printers.Label {
                 }
 
                 CultureInfo orgCulture = Thread.CurrentThread.CurrentCulture;
-                if (printerCfg.Culture != Culture.SystemDefault)
+                if (printerCfg.Culture != Culture.system)
                     Thread.CurrentThread.CurrentCulture = new CultureInfo(printerCfg.Culture.ToString());
 
                 foreach (WaterMeter wm in batch.WaterMeters)
@@ -166,7 +166,7 @@ namespace MELSAVIA.Rig.Output.Printers.Label {
                 FontFamily = printerCfg.FontFamily,
                 FontSize = printerCfg.FontSize,
                 FontStyle = printerCfg.FontStyle,
-                CultureInfo = printerCfg.Culture == Culture.SystemDefault
+                CultureInfo = printerCfg.Culture == Culture.system
                     ? Thread.CurrentThread.CurrentCulture
                     : new CultureInfo(printerCfg.Culture.ToString()),
                 GoodOnly = printerCfg.GoodOnly,

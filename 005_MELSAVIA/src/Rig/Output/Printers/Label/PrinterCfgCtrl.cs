@@ -64,9 +64,9 @@ namespace MELSAVIA.Rig.Output.Printers.Label
 
         private void PrinterCfgCtrl_Load(object sender, EventArgs e)
         {
-            // Culture.count is an end marker, not a selectable culture. VerifyCfg accepts only
+            // Culture.Count is an end marker, not a selectable culture. VerifyCfg accepts only
             // text that is in this list.
-            for (Culture en = Culture.system; en < Culture.count; en++)
+            for (Culture en = Culture.system; en < Culture.Count; en++)
             {
                 cultureComboBox.Items.Add(en.ToString());
             }
@@ -260,7 +260,7 @@ namespace MELSAVIA.Rig.Output.Printers.Label
 
             // The culture is changed only when the text matches a listed culture that differs from
             // the stored one. Unmatched text leaves the stored culture as it was.
-            for (Culture en = Culture.system; en < Culture.count; en++)
+            for (Culture en = Culture.system; en < Culture.Count; en++)
             {
                 if (en.ToString().Equals(cultureComboBox.Text) && config.Culture != en)
                 {

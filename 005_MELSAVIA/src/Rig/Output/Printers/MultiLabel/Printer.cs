@@ -176,7 +176,7 @@ namespace MELSAVIA.Rig.Output.Printers.MultiLabel
         var originalCulture = Thread.CurrentThread.CurrentCulture;
         // The thread culture is switched only during printing; an exception in PrintResults leaves
         // it switched, because the restore is not in a finally block.
-        if(printerCfg.Culture!=Culture.Off) Thread.CurrentThread.CurrentCulture = new CultureInfo(printerCfg.Culture.ToString());
+        if(printerCfg.Culture!=Culture.system) Thread.CurrentThread.CurrentCulture = new CultureInfo(printerCfg.Culture.ToString());
         PrintResults(batch, string.Format("{0}", batch.BatchNr));
         Thread.CurrentThread.CurrentCulture = originalCulture;
       }
@@ -219,7 +219,7 @@ namespace MELSAVIA.Rig.Output.Printers.MultiLabel
           FontFamily = this.printerCfg.FontFamily,
           FontSize = this.printerCfg.FontSize,
           FontStyle = this.printerCfg.FontStyle,
-          CultureInfo = this.printerCfg.Culture == Culture.Off ? Thread.CurrentThread.CurrentCulture : new CultureInfo(this.printerCfg.Culture.ToString()),
+          CultureInfo = this.printerCfg.Culture == Culture.system ? Thread.CurrentThread.CurrentCulture : new CultureInfo(this.printerCfg.Culture.ToString()),
 
           BarcodeType = this.printerCfg.BarcodeType,
           BarcodeLeft = this.printerCfg.BarcodeLeft,

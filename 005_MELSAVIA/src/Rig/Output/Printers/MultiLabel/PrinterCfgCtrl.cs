@@ -4,7 +4,6 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using System.IO;
 
-using MELSAVIA.Rig.Common;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.Output.Printers;
 using MELSAVIA.Rig.Configs;
@@ -65,7 +64,7 @@ namespace MELSAVIA.Rig.Output.Printers.MultiLabel
             // The same contiguous range from system to da_DK is walked again in UpdateCfg. Both
             // loops must cover the same range, or VerifyCfg's Items.Contains check and the update
             // disagree.
-            for (Culture culture = Culture.system; culture <= Culture.da_DK; culture++)
+            for (Culture culture = Culture.system; culture <= Culture.SK; culture++)
             {
                 cultureComboBox.Items.Add(culture.ToString());
             }
@@ -293,7 +292,7 @@ namespace MELSAVIA.Rig.Output.Printers.MultiLabel
             flags |= UpdateDifferent(ref config.FontStyle, fontStyle, CfgUpdateFlags.Important);
             // The loop stops only on a matching value that differs from the current one. If the
             // text matches nothing, Culture is left unchanged and no flag is set.
-            for (Culture culture = Culture.system; culture <= Culture.da_DK; culture++)
+            for (Culture culture = Culture.system; culture <= Culture.SK; culture++)
             {
                 if (culture.ToString().Equals(cultureComboBox.Text) && (config.Culture != culture))
                 {

@@ -244,7 +244,7 @@ namespace MELSAVIA.Rig.Output.Printers.OnePerBatch
                 var savedCultureInfo = System.Threading.Thread.CurrentThread.CurrentCulture;
                 // The thread culture is switched for the whole loop, so the dates and numbers
                 // formatted into the document name follow the configured culture.
-                if (printerCfg.Culture != Culture.CurrentCulture)
+                if (printerCfg.Culture != Culture.system)
                 {
                     // the file is to be created using a fixed culture
                     System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(printerCfg.Culture.ToString());
@@ -367,7 +367,7 @@ namespace MELSAVIA.Rig.Output.Printers.OnePerBatch
                 ,
                 SupressPrinting = printerCfg.SupressPrinting
                 ,
-                CultureInfo = (printerCfg.Culture == Culture.CurrentCulture) ? System.Threading.Thread.CurrentThread.CurrentCulture : new System.Globalization.CultureInfo(printerCfg.Culture.ToString())
+                CultureInfo = (printerCfg.Culture == Culture.system) ? System.Threading.Thread.CurrentThread.CurrentCulture : new System.Globalization.CultureInfo(printerCfg.Culture.ToString())
                 ,
                 Header = printerCfg.Header
                 ,

@@ -13,6 +13,8 @@ using MELSAVIA.Rig.Configs;
 
 namespace MELSAVIA.Rig.Output.Printers.OnePerBatch
 {
+	using Label = System.Windows.Forms.Label;
+
 	public class PrinterCfgCtrl : ConfigCtrlUtils, IComponentCfgCtrl
 	{
 		private static readonly ILog log = LogManager.GetLogger(typeof(PrinterCfgCtrl));

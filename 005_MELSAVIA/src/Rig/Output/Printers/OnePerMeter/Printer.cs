@@ -4,22 +4,20 @@ using System.Drawing.Printing;
 using System.Globalization;
 using System.Threading;
 using System.Xml.Serialization;
-using PR = MELSAVIA.Rig.Output.Printers.OnePerMeter.Properties.Resources;
 using MELSAVIA.Rig.Generic;
 using GenericDevices = MELSAVIA.Rig.GenericDevices;
 using Common;
-using CfgMgr3 = Config.Managers.Manager3;
 using Config = Config.Entities;
-using TraceMgr = Common.Logging.TraceManager;
 using log4net;
 using OnePerMeterPrinterCfg = Results.Output.Printers.OnePerMeter.OnePerMeterPrinterCfg;
 using OnePerMeterPrintDocument = Results.Output.Printers.OnePerMeter.OnePerMeterPrintDocument;
-using Results = Results.Entities;
 using WMeterRsltItemSpec = Results.WMeterRsltItemSpec;
 
 
 namespace MELSAVIA.Rig.Output.Printers.OnePerMeter
 {
+  using Results = global::Results.Entities;
+
   /// <summary>
   /// Prints one results sheet per enabled meter of a batch, optionally only for meters that passed.
   /// </summary>
@@ -204,7 +202,7 @@ namespace MELSAVIA.Rig.Output.Printers.OnePerMeter
         // The thread culture is restored after the loop so that number and date formatting
         // elsewhere is not affected; an exception while printing skips that restore.
         CultureInfo savedCultureInfo = Thread.CurrentThread.CurrentCulture;
-        if(printerCfg.Culture != Culture.Neutral)
+        if(printerCfg.Culture != Culture.system)
           Thread.CurrentThread.CurrentCulture = new CultureInfo(printerCfg.Culture.ToString());
 
         foreach (Results.WaterMeter wm in batch.WaterMeters)
@@ -275,7 +273,7 @@ namespace MELSAVIA.Rig.Output.Printers.OnePerMeter
 
         GoodOnly = printerCfg.GoodOnly,
         SupressPrinting = printerCfg.SupressPrinting,
-        CultureInfo = printerCfg.Culture == Culture.Neutral ? Thread.CurrentThread.CurrentCulture : new CultureInfo(printerCfg.Culture.ToString()),
+        CultureInfo = printerCfg.Culture == Culture.system ? Thread.CurrentThread.CurrentCulture : new CultureInfo(printerCfg.Culture.ToString()),
 
         // new settings are assumed to be valid and must be applied if reconfiguring
         Header = printerCfg.Header,

@@ -2,13 +2,13 @@ using System.Collections.Generic;
 using System.Linq;
 using Common;
 using MELSAVIA.Rig.Generic;
-using Config = Config.Entities;
-using PR = MELSAVIA.Rig.Output.Printers.OnePerMeter.Properties.Resources;
 using System.Xml.Serialization;
 using Results.Output.Printers;
 
 namespace MELSAVIA.Rig.Output.Printers.OnePerMeter
 {
+  using Config = global::Config.Entities;
+
   /// <summary>
   /// Settings of a one-per-meter printer, persisted through XmlSerializer, so public fields are
   /// what gets saved.

@@ -189,7 +189,7 @@ namespace MELSAVIA.Rig.Output.Printers.Zapiska
                 // The thread culture is switched so dates and numbers format in the configured
                 // culture, and restored afterwards.
                 CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-                if (printerCfg.Culture != Culture.Invariant)
+                if (printerCfg.Culture != Culture.system)
                 {
                     Thread.CurrentThread.CurrentCulture = new CultureInfo(printerCfg.Culture.ToString());
                 }
@@ -257,7 +257,7 @@ namespace MELSAVIA.Rig.Output.Printers.Zapiska
 
                 SupressPrinting = printerCfg.SupressPrinting,
                 GoodOnly = printerCfg.GoodOnly,
-                CultureInfo = printerCfg.Culture == Culture.Invariant ? Thread.CurrentThread.CurrentCulture : new CultureInfo(printerCfg.Culture.ToString()),
+                CultureInfo = printerCfg.Culture == Culture.system ? Thread.CurrentThread.CurrentCulture : new CultureInfo(printerCfg.Culture.ToString()),
 
                 Header = printerCfg.Header,
 

@@ -4,14 +4,11 @@ using System.ComponentModel.Composition;
 
 using MELSAVIA.Rig.Generic;
 using Config.Entities;
-using Config.Model;
-using MELSAVIA.Rig.Sequences.ProcessData.BatchRslts;
 using MELSAVIA.Rig.GenericDevices;
 using Common;
 using log4net;
 using MELSAVIA.Rig.Sequences;
 using System.Runtime.CompilerServices;
-using MELSAVIA.Rig.Hardware.MainCtrl;
 using System.ComponentModel.Composition.Hosting;
 using DataStreamInterface;
 using Math = System.Math;

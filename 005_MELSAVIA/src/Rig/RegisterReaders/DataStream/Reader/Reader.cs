@@ -4,14 +4,11 @@ using System.Linq;
 
 using MELSAVIA.Rig.Generic;
 using Config.Entities;
-using Config.Model;
-using MELSAVIA.Rig.Sequences.ProcessData.BatchRslts;
 using MELSAVIA.Rig.GenericDevices;
 using Common;
 using log4net;
 using MELSAVIA.Rig.Sequences;
 using System.Runtime.CompilerServices;
-using MELSAVIA.Rig.Hardware.MainCtrl;
 using System.ComponentModel.Design;
 using DataStreamInterface;
 using MELSAVIA.Rig.RegisterReaders.DataStream.MefImport;

@@ -1,10 +1,8 @@
 using System;
 using Config.Entities;
-using Config.Model;
 using MELSAVIA.Rig.Generic;
 using System.Xml.Serialization;
 using Common;
-using MELSAVIA.Rig.Configs.Components.RegReaders;
 using System.Collections.Generic;
 using System.Linq;
 

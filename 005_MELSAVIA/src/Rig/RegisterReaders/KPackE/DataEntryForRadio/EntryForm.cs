@@ -166,6 +166,14 @@ namespace MELSAVIA.Rig.RegisterReaders.KPackE.DataEntryForRadio
         }
 
         
+        /// <summary>
+        /// The radio entry has no form at the end of the cycle, so there is no operation to run.
+        /// </summary>
+        public IOperation ShowCycleEndFormOp(IList<WaterMeter> waterMeters)
+        {
+            return null;
+        }
+
         public IOperation ShowAdvancedTestStartFormOp(IRegReader[] regReaders, IList<WaterMeter> waterMeters, bool isCondOp)
         {
             return null;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using MELSAVIA.Rig.Generic;
+using IComponent = MELSAVIA.Rig.Generic.IComponent;
 using log4net;
 using MELSAVIA.Rig.GenericDevices;
 

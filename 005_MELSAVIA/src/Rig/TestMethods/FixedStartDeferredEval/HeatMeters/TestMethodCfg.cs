@@ -7,7 +7,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval.HeatMeters
     /// <summary>
     /// Configuration for the component.
     /// </summary>
-    public class TestMethodCfg : ComponentCfgBase
+    public class TestMethodCfg : ComponentCfgBase, Generic.IComponentCfg
     {
         #region Class InstanceData     
 

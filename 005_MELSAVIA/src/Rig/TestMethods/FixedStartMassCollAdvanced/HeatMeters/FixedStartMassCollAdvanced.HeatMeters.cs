@@ -29,7 +29,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced.HeatMeters
     /// <summary>
     /// Heat-meter configuration: the same form option plus per-test limits held in TestParams.
     /// </summary>
-    public class TestMethodCfg : ComponentCfgBase, Generic.IComponentCfg
+    public class TestMethodCfg : ComponentCfgBase, Generic.IComponentCfg, IParamsProvider
     {
         /// <summary>
         /// Not written to the configuration XML; the per-test parameters are stored and loaded

@@ -33,7 +33,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartTankCollection.Compound
 			return true;
 		}
 
-		public bool CheckDeviceCaps(Test test, Switcher.OutputPath devices, out string message)
+		public bool CheckDeviceCaps(Test test, OutputPath devices, out string message)
 		{
 			return FixedStartTankCollectionSeq.CheckDeviceCaps(test, devices, out message);
 		}

@@ -35,7 +35,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartTankCollection.Single
 			return true;
 		}
 
-		public bool CheckDeviceCaps(Test test, Switcher.OutputPath devices, out string message)
+		public bool CheckDeviceCaps(Test test, OutputPath devices, out string message)
 		{
 			return FixedStartTankCollectionSeq.CheckDeviceCaps(test, devices, out message);
 		}

@@ -8,7 +8,6 @@ using Results.Entities;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.Sequences;
 using MELSAVIA.UiBridge;
-using static Common.Utils.Xml;
 using static Results.Utils;
 using static MELSAVIA.UiBridge.Bridge;
 

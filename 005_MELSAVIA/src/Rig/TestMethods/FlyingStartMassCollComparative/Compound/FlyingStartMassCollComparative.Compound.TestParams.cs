@@ -13,7 +13,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollComparative.Compound
 	/// Compound-meter parameters. Index order matches paramNames, and adding a field means updating
 	/// every switch and CopyContentTo.
 	/// </summary>
-	public class TestParams : TestParamsBase
+	public class TestParams : TestParamsBase, IParamsProvider
 	{
 		public string ValveName;
 		public double RefMass;

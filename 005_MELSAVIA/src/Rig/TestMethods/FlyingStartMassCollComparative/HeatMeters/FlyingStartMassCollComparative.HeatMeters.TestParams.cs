@@ -14,7 +14,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollComparative.HeatMeters
 	/// reference mass and stabilisation time. The 16 indices of paramNames, ToString, UpdateParam
 	/// and ValidateParam must stay aligned.
 	/// </summary>
-	public class TestParams : TestParamsBase
+	public class TestParams : TestParamsBase, IParamsProvider
 	{
 
 		/// <summary>

@@ -14,7 +14,7 @@ using MELSAVIA.Rig.GenericDevices;
 using Results;
 using SharedDatabase;
 using static MELSAVIA.Resources.Strings;
-using static GraphLib.Utils;
+using Common;
 using Component = MELSAVIA.Rig.TestMethods.FlyingStartMassCollComparative.HeatMeters.Component;
 using TestMethodCfg = MELSAVIA.Rig.TestMethods.FlyingStartMassCollComparative.HeatMeters.TestMethodCfg;
 

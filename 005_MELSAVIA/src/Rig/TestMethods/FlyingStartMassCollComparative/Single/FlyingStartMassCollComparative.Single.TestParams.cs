@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollComparative.Single
 	/// Single-meter parameters. Index i of paramNames, ToString, UpdateParam and ValidateParam all
 	/// refer to the same field, so they must be changed together.
 	/// </summary>
-	public class TestParams : TestParamsBase
+	public class TestParams : TestParamsBase, IParamsProvider
 	{
 
 		public string ValveName;

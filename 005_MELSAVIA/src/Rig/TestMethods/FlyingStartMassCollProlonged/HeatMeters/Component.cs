@@ -392,20 +392,20 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged.HeatMeters {
         public CfgUpdateFlags UpdateParam (int i, string strValue)
         {
             switch (i) {
-                case 0: VolumeToTank = Utils.ParseUFloat(strValue); break;
-                case 1: ErrorLimitLo = Utils.ParseSFloat(strValue); break;
-                case 2: ErrorLimitHi = Utils.ParseSFloat(strValue); break;
+                case 0: VolumeToTank = MELSAVIA.Utils.ParseUFloat(strValue); break;
+                case 1: ErrorLimitLo = MELSAVIA.Utils.ParseSFloat(strValue); break;
+                case 2: ErrorLimitHi = MELSAVIA.Utils.ParseSFloat(strValue); break;
                 // Compares with the localized yes string exactly; any other input stores false.
                 case 3: EvaluateVolume = strValue.Equals(Strings.yes); break;
-                case 4: TempWarmLo = Utils.ParseSFloat(strValue); break;
-                case 5: TempWarmHi = Utils.ParseSFloat(strValue); break;
-                case 6: TempColdLo = Utils.ParseSFloat(strValue); break;
-                case 7: TempColdHi = Utils.ParseSFloat(strValue); break;
+                case 4: TempWarmLo = MELSAVIA.Utils.ParseSFloat(strValue); break;
+                case 5: TempWarmHi = MELSAVIA.Utils.ParseSFloat(strValue); break;
+                case 6: TempColdLo = MELSAVIA.Utils.ParseSFloat(strValue); break;
+                case 7: TempColdHi = MELSAVIA.Utils.ParseSFloat(strValue); break;
                 case 8: FlowMeasuredAtHiTempPipe = strValue.Equals(Strings.yes); break;
-                case 9: DeltaTempWarm = Utils.ParseUFloat(strValue); break;
-                case 10: DeltaTempCold = Utils.ParseUFloat(strValue); break;
-                case 11: ChangeInTimeWarm = Utils.ParseUFloat(strValue); break;
-                case 12: ChangeInTimeCold = Utils.ParseUFloat(strValue); break;
+                case 9: DeltaTempWarm = MELSAVIA.Utils.ParseUFloat(strValue); break;
+                case 10: DeltaTempCold = MELSAVIA.Utils.ParseUFloat(strValue); break;
+                case 11: ChangeInTimeWarm = MELSAVIA.Utils.ParseUFloat(strValue); break;
+                case 12: ChangeInTimeCold = MELSAVIA.Utils.ParseUFloat(strValue); break;
                  // An out-of-range index changes nothing, but the caller still gets Data.
                  case 13: Prompt = strValue; break;
             }
@@ -419,7 +419,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged.HeatMeters {
             {
                 case 0:
                     // Minimum volume is 0.1; zero and smaller values fail.
-                    if (Utils.TryParseUFloat(strValue, out float f) && f >= 0.1f) return true;
+                    if (MELSAVIA.Utils.TryParseUFloat(strValue, out float f) && f >= 0.1f) return true;
                     break;
                 case 1:
                 case 2:
@@ -429,7 +429,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged.HeatMeters {
                 case 7:
                     // Any signed value is accepted; there is no range or order check between the
                     // limits.
-                    if (Utils.TryParseSFloat(strValue, out f)) return true;
+                    if (MELSAVIA.Utils.TryParseSFloat(strValue, out f)) return true;
                     break;
                 case 3:
                 case 8:
@@ -441,7 +441,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged.HeatMeters {
                 case 11:
                 case 12:
                     // Deltas and rates must be non-negative; zero is allowed.
-                    if (Utils.TryParseUFloat(strValue, out f)) return true;
+                    if (MELSAVIA.Utils.TryParseUFloat(strValue, out f)) return true;
                     break;
                 case 13: 
                     // Prompt is free text and is never rejected.

@@ -376,7 +376,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged.Single {
             switch (i) {
                 // Input is in the display unit and converted back, so the stored value always
                 // stays in the base unit.
-                case 0: VolumeToTank = Units.ConvertFrom (MELSAVIA.Rig.Sequences.ProcessData.VolumeUnit, Utils.ParseUFloat(str)); break;
+                case 0: VolumeToTank = (float)Units.ConvertFrom (MELSAVIA.Rig.Sequences.ProcessData.VolumeUnit, MELSAVIA.Utils.ParseUFloat(str)); break;
                 default: break;
             }
             return CfgUpdateFlags.Data;
@@ -389,7 +389,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged.Single {
             {
                 case 0:
                     // Must be strictly positive; zero and negative values are rejected.
-                    if (Utils.TryParseUFloat(strValue, out float f) && f > float.Epsilon) return true;
+                    if (MELSAVIA.Utils.TryParseUFloat(strValue, out float f) && f > float.Epsilon) return true;
                     break;
                 default:
                     message = "Invalid index";

@@ -7,6 +7,7 @@ using Results;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.UiBridge;
+using static MELSAVIA.Rig.Sequences.ProcessData;
 
 namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection.Single
 {
@@ -70,7 +71,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection.Single
                 var s = new FlyingStartMassCollectionSeq();
                 s.MakeSimulatedTrivial(test, repetNr, test.Part);
                 Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetNr, Progress.Done));
-                Bridge.OnTestCompleted(this, new TestCompletedEventArgs(test.Name, BatchRslts.GetTestRslt(Utils.GetTestName(test.Name, test.Repeats, repetNr), test.Part)));
+                Bridge.OnTestCompleted(this, new TestCompletedEventArgs(test.Name, BatchRslts.GetTestRslt(Results.Utils.GetTestName(test.Name, test.Repeats, repetNr), test.Part)));
                 // The debug path always reports a single Done event, regardless of the simulated
                 // outcome.
                 return new List<Event>() { Event.Done };

@@ -8,7 +8,7 @@ using MELSAVIA.Rig.Generic;
 
 namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection.Single
 {
-    public class TestParams : TestParamsBase
+    public class TestParams : TestParamsBase, IParamsProvider
     {
         /// <summary>
         /// Built once and shared by all instances; the same serializer is returned by

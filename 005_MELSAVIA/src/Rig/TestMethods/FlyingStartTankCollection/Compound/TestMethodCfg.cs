@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartTankCollection.Compound
     /// <summary>
     /// Config of the compound method; TestParams are left out of the XML and handled per test.
     /// </summary>
-    public class TestMethodCfg : ComponentCfgBase
+    public class TestMethodCfg : ComponentCfgBase, Generic.IComponentCfg
     {
         [XmlIgnore]
         public TestParams TestParams;

@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartTankCollection.Compound {
     /// Per-test options for compound meters; index 0 is manual level measurement and index 1
     /// suppresses meter trills.
     /// </summary>
-    public class TestParams: TestParamsBase {
+    public class TestParams: TestParamsBase, IParamsProvider {
         public static XmlSerializer Serializer=XmlSerializer.FromTypes(new Type[] { typeof(TestParams) })[0];
         /// <summary>
         /// The order sets the indexes used by ToString, UpdateParam and ValidateParam, so

@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartTankCollection.Single
     /// Config of the single-meter method; its TestParams are kept out of the XML and held per test
     /// instead.
     /// </summary>
-    public class TestMethodCfg : ComponentCfgBase
+    public class TestMethodCfg : ComponentCfgBase, Generic.IComponentCfg
     {
         [XmlIgnore]
         public TestParams TestParams;

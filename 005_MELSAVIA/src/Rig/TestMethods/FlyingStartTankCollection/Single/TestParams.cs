@@ -8,7 +8,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartTankCollection.Single {
     /// Per-test options for single meters; index 0 is manual level measurement and is shown and
     /// edited as the localized yes/no strings.
     /// </summary>
-    public class TestParams: TestParamsBase {
+    public class TestParams: TestParamsBase, IParamsProvider {
         public static XmlSerializer Serializer=XmlSerializer.FromTypes(new Type[] { typeof(TestParams) })[0];
         /// <summary>
         /// ParamsCount comes from this array, so a new option needs a name here and a case in

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using StrUtils = MELSAVIA.Utils.StrUtils;
 
 using MELSAVIA.Rig.Generic;
 using Config.Entities;

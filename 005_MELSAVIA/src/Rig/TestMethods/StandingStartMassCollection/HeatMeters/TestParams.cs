@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using StrUtils = MELSAVIA.Utils.StrUtils;
 
 using MELSAVIA.Rig.Generic;
 using Config.Entities;

@@ -14,7 +14,7 @@ using MELSAVIA.Rig.GenericDevices;
 
 namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvance.HeatMeters
 {
-	public class TestMethodCfg : ComponentCfgBase
+	public class TestMethodCfg : ComponentCfgBase, Generic.IComponentCfg
 	{
 		/// <summary>
 		/// Not serialized with the configuration. The parameters are stored per test through

@@ -18,7 +18,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvance.HeatMeters
 	/// Parameters of the heat-meter test. Index i means the same field in paramNames, ToString,
 	/// UpdateParam and ValidateParam, so all four must change together.
 	/// </summary>
-	public class TestParams : TestParamsBase
+	public class TestParams : TestParamsBase, IParamsProvider
 	{
 		public float ErrorLimitLo;
 		public float ErrorLimitHi;

@@ -161,7 +161,7 @@ namespace MELSAVIA.Rig.Output.Printers.GroupPrinting.Single
                 // The culture is switched only for the printing loop and restored afterwards, so
                 // the calling thread keeps its culture.
                 CultureInfo oldCulture = Thread.CurrentThread.CurrentCulture;
-                if (printerCfg.Culture != Culture.Undefined)
+                if (printerCfg.Culture != Culture.system)
                 {
                     Thread.CurrentThread.CurrentCulture = new CultureInfo(printerCfg.Culture.ToString());
                 }
@@ -220,7 +220,7 @@ namespace MELSAVIA.Rig.Output.Printers.GroupPrinting.Single
 				FontFamily = printerCfg.FontFamily,
 				FontSize = printerCfg.FontSize,
 				FontStyle = printerCfg.FontStyle,
-				CultureInfo = printerCfg.Culture == Culture.Undefined ? Thread.CurrentThread.CurrentCulture : new CultureInfo(printerCfg.Culture.ToString()),
+				CultureInfo = printerCfg.Culture == Culture.system ? Thread.CurrentThread.CurrentCulture : new CultureInfo(printerCfg.Culture.ToString()),
 				GoodOnly = printerCfg.GoodOnly,
 				BarcodeType = printerCfg.BarcodeType,
 				BarcodeLeft = printerCfg.BarcodeLeft,

@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using Common;
+using Config;
+using Config.Entities;
+using NHibernate;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("Database")]
+    public class ConfigTests
+    {
+        [Fact]
+        public void ConfigSchemaIsCreatedAndAProcedureWithItsTestsReadsBack()
+        {
+            string connectionString = TestDatabase.Create("melsavia_test_config");
+            Assert.True(FluentCommon.CreateEmptyConfigDB(DBType.MySQL, connectionString));
+
+            ISessionFactory factory = FluentCommon.CreateSessionFactory(DBKind.Config, DBType.MySQL, connectionString, false);
+            using (ISession session = factory.OpenSession())
+            using (ITransaction tx = session.BeginTransaction())
+            {
+                var procedure = new Procedure("Verification", 1) { MetersKind = MetersKind.Single, Revision = 2 };
+                procedure.Tests.Add(new Test("Q3", 1, procedure) { Repeats = 3, Qtg = 2.5 });
+                procedure.Tests.Add(new Test("Q1", 0, procedure) { Repeats = 1, Qtg = 0.1 });
+                session.Save(procedure);
+                tx.Commit();
+            }
+
+            using (ISession session = factory.OpenSession())
+            {
+                Procedure loaded = session.QueryOver<Procedure>().Where(p => p.Name == "Verification").SingleOrDefault();
+                Assert.Equal(2, loaded.Revision);
+                Assert.Equal(MetersKind.Single, loaded.MetersKind);
+                Assert.Equal(new[] { "Q1", "Q3" }, new[] { loaded.Tests[0].Name, loaded.Tests[1].Name });
+                Assert.Equal(3, loaded.Tests[1].Repeats);
+            }
+        }
+    }
+
+    public class MeasurementCorrectionTests
+    {
+        static IList<MeasurementCorrection> Table()
+        {
+            return new List<MeasurementCorrection>
+            {
+                new MeasurementCorrection(0) { Measurement = 10, Correction = 0.2 },
+                new MeasurementCorrection(0) { Measurement = 20, Correction = 0.4 },
+                new MeasurementCorrection(0) { Measurement = 40, Correction = -0.4 },
+            };
+        }
+
+        [Theory]
+        [InlineData(5, 0.2)]     // below the table: the first correction is held
+        [InlineData(10, 0.2)]    // first point
+        [InlineData(15, 0.3)]    // between two points: linear
+        [InlineData(40, -0.4)]   // last point: the last correction is held from there up
+        public void GetCorrectionAtTheTableEndsAndBetweenThem(double raw, double expected)
+        {
+            Assert.Equal(expected, MeasurementCorrection.GetCorrection(raw, Table()), 6);
+        }
+
+        [Fact]
+        public void NoTableGivesNoCorrection()
+        {
+            Assert.Equal(12.5, MeasurementCorrection.CorrectedValue(12.5, new List<MeasurementCorrection>()));
+        }
+    }
+}

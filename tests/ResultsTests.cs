@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using Common;
+using Config.Entities;
+using Results;
+using Results.Entities;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("Database")]
+    public class ResultsTests
+    {
+        static BatchResults NewBatch(int batchNr)
+        {
+            var procedure = new Procedure("Verification", 1) { Revision = 1, MetersKind = MetersKind.Single };
+            procedure.Tests.Add(new Test("Q3", 0, procedure) { Repeats = 1, Publish = 2, DoEvaluate = true });
+            procedure.UpdateTestInstances(new List<string>(), new List<string>());
+            var data = new WaterMeterData { ProductName = "WM-15", DN = 15, Q3_Qn = 2.5 };
+            BatchResults results = BatchResults.NewFromProcedure(batchNr, 1, "Bench1", "", "", "", "", "",
+                "alice~Alice Smith~", 42, "1.0.0", procedure, new[] { data, null }, new[] { 0, 0 },
+                "", "", "", "", 998.2, 20, 1);
+            WaterMeter meter = results.Batch.WaterMeters[0];
+            meter.SerialNr = "SN-0001";
+            meter.MeterTestRslts[0].Error = 1.25;
+            meter.MeterTestRslts[0].TestDone = true;
+            return results;
+        }
+
+        [Fact]
+        public void SavedBatchReadsBackWithItsValues()
+        {
+            DB.DbType = DBType.MySQL;
+            DB.ConnectionString = TestDatabase.Create("melsavia_test_results");
+            Assert.True(DB.CreateEmptyDB());
+
+            Assert.True(DB.SaveNewBatch(NewBatch(7).Batch));
+            Assert.Equal(7, DB.GetMaxSavedBatchNr());
+
+            BatchResults loaded = BatchResults.FromBatch(DB.LoadBatch(7));
+            Assert.Equal("Verification", loaded.Batch.ProcedureName);
+            Assert.Equal(2, loaded.WMPositionsCount);
+            WaterMeter meter = loaded.Batch.WaterMeters[0];
+            Assert.Equal("SN-0001", meter.SerialNr);
+            Assert.Equal("WM-15", meter.WaterMeterData.ProductName);
+            Assert.Equal(1.25, meter.GetMeterTestRslt("Q3").Error);
+        }
+
+        [Fact]
+        public void LabelItemsPrintTheMetersValues()
+        {
+            WaterMeter meter = NewBatch(8).Batch.WaterMeters[0];
+            // The error prints with its item's default precision of two significant digits.
+            Assert.Equal("SN-0001", WMeterRsltItemSpec.GetItem(ItemID.Serial_Nr).Print(meter, "Q3"));
+            Assert.Equal(1.3.ToString(), WMeterRsltItemSpec.GetItem(ItemID.Error).Print(meter, "Q3"));
+        }
+    }
+}
