@@ -126,5 +126,50 @@ namespace Common
             v = R * tK / (pMPa * 1000.0) * pi * gammaPi;
             h = R * tK * tau * gammaTau;
         }
+
+        /// <summary>
+        /// Temperature (°C) of a platinum resistance thermometer from its resistance by the older
+        /// (IPTS-68 / "ITS-27" style) Callendar equation R = R0·(1 + A·t + B·t²), solved for t;
+        /// e.g. a Pt100 (R0 = 100, A = 3.9083e-3, B = -5.775e-7) at 138.5055 Ω gives 100 °C.
+        /// </summary>
+        public static double PlatinumResistanceTM_ITS27_R2T(double resistance, double r0, double a, double b)
+        {
+            double q = 1.0 - resistance / r0;
+            if (b == 0.0)
+                return -q / a;
+            return (-a + Math.Sqrt(a * a - 4.0 * b * q)) / (2.0 * b);
+        }
+
+        /// <summary>
+        /// Temperature (°C) of a platinum resistance thermometer by ITS-90 (range 0.01 °C up to
+        /// the aluminium point): W = R / R(0.01 °C), the deviation function
+        /// W - Wr = a7·(W-1) + b7·(W-1)² + c7·(W-1)³ gives the reference ratio Wr, and the
+        /// reference function's inverse t = D0 + Σ Di·((Wr - 2.64) / 1.64)^i gives t; W = 1 gives
+        /// 0.01 °C.
+        /// </summary>
+        public static double PlatinumResistanceTM_ITS90_R2T(double resistance, double r001C, double a7, double b7, double c7)
+        {
+            double w = resistance / r001C;
+            double w1 = w - 1.0;
+            double wr = w - (a7 * w1 + b7 * w1 * w1 + c7 * w1 * w1 * w1);
+            double x = (wr - 2.64) / 1.64;
+            double t = its90D[0];
+            double xi = 1.0;
+            for (int i = 1; i < its90D.Length; i++)
+            {
+                xi *= x;
+                t += its90D[i] * xi;
+            }
+            return t;
+        }
+
+        /// <summary>
+        /// Coefficients D0..D9 of the ITS-90 inverse reference function for 0.01 °C to 961.78 °C.
+        /// </summary>
+        static readonly double[] its90D =
+        {
+            439.932854, 472.418020, 37.684494, 7.472018, 2.920828,
+            0.005184, -0.963864, -0.188732, 0.191203, 0.049025
+        };
     }
 }

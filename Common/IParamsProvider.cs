@@ -27,6 +27,9 @@ namespace Common
 
         IParamsProvider Clone();
 
+        /// <summary>The serializer that writes the parameters as the XML stored in the database.</summary>
+        System.Xml.Serialization.XmlSerializer GetSerializer();
+
         /// <summary>Writes the parameters into the database entity they belong to.</summary>
         bool UpdateEmbeddedDbEntity();
     }

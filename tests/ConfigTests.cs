@@ -29,6 +29,8 @@ namespace Tests
 
             using (ISession session = factory.OpenSession())
             {
+                // The seeded administrator is a row of the users' tables in the same database.
+                Assert.True(Users.Entities.User.LoadUserByName(session, "admin").IsCorrectPassword("CHANGE_ME"));
                 Procedure loaded = session.QueryOver<Procedure>().Where(p => p.Name == "Verification").SingleOrDefault();
                 Assert.Equal(2, loaded.Revision);
                 Assert.Equal(MetersKind.Single, loaded.MetersKind);

@@ -8,6 +8,7 @@ using System;
 using System.Windows.Forms;
 using NHibernate.Tool.hbm2ddl;
 using NHibernate.Cfg;
+using Users.Entities;
 
 namespace Config
 {
@@ -60,6 +61,7 @@ namespace Config
                         fluent = fluent.Mappings(m => m.FluentMappings.AddFromAssemblyOf<FluentCommon>());
                         break;
                 }
+                fluent = fluent.Mappings(m => m.FluentMappings.AddFromAssemblyOf<User>());
 
                 // Schema creation drops and recreates the mapped tables, so createDB must only be
                 // true for a new database.

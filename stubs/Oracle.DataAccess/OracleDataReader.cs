@@ -43,6 +43,21 @@ namespace Oracle.DataAccess.Client
             return Convert.ToDateTime(NotNull(i));
         }
 
+        public double GetDouble(int i)
+        {
+            return Convert.ToDouble(NotNull(i));
+        }
+
+        public float GetFloat(int i)
+        {
+            return Convert.ToSingle(NotNull(i));
+        }
+
+        public bool IsDBNull(int i)
+        {
+            return reader.IsDBNull(i);
+        }
+
         private object NotNull(int i)
         {
             object value = reader.GetValue(i);

@@ -16,9 +16,13 @@ namespace Config.CalendarEvent
     
     None,
     Notification,
+    SendNotificationEvent = Notification,   // the calendar sends an event of the severity
     Warning,
+    SendWarningEvent = Warning,
     Error,
+    SendErrorEvent = Error,
     FatalErr,
+    SendFatalEvent = FatalErr,
       
     InvokeBeforeCycle,    
     
@@ -27,6 +31,8 @@ namespace Config.CalendarEvent
     InvokeAfterCycle,
     
     BackupData,
+
+    RedIfNotMatching,     // a holiday: the day is shown red
       
     /// <summary>
     /// The loops in Utils stop before Count, so new values must be added above it.
@@ -44,6 +50,7 @@ namespace Config.CalendarEvent
 
     /// <summary> Just once as specified by date</summary>
     Once,
+    Single = Once,
 
     /// <summary> Yearly on the same date as specified by date</summary>
     Yearly,
@@ -68,6 +75,7 @@ namespace Config.CalendarEvent
     
     /// <summary> Every work shift, i.e. every 8 hours.</summary>
     EveryShift,
+    DayShiftEvent = EveryShift,   // three shifts a day, 8 hours apart
 
     /// <summary>Requires user to set custom recurring frequency: 
     /// hooked up delegate with function accepting the date and returning bool.</summary>

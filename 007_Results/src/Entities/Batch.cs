@@ -100,6 +100,12 @@ namespace Results.Entities
 		public virtual Boolean HeatMeter { get; set; }
 
 		/// <summary>
+		/// The procedure of the batch came from the remote (heat) database. Kept while the batch
+		/// runs; not stored.
+		/// </summary>
+		public virtual Boolean IsRemoteProcedure { get; set; }
+
+		/// <summary>
 		/// Ambient conditions of the batch: those of its first test result that has been done.
 		/// </summary>
 		public virtual Single AmbTempMean() => FirstDoneTestRslt() != null ? FirstDoneTestRslt().AmbTempMean : 0;

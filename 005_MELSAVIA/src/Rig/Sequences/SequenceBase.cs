@@ -1570,15 +1570,15 @@ namespace MELSAVIA.Rig.Sequences
                             sb.Append(mtr.TimestampEnd);                                            // "Timestamp_STOP"
 
                             sb.Append(";");
-                            sb.Append((summColumns.Count < 1) ? "0" : DataEntry.DEItem.GetContent(summColumns[0].Content, wm));  // "COUNTER_VALUE_1"
+                            sb.Append((summColumns.Count < 1) ? "0" : DataEntry.DEUtils.GetContent(summColumns[0].Content, wm));  // "COUNTER_VALUE_1"
                             sb.Append(";");
-                            sb.Append((summColumns.Count < 2) ? "0" : DataEntry.DEItem.GetContent(summColumns[1].Content, wm));  // "COUNTER_VALUE_2"
+                            sb.Append((summColumns.Count < 2) ? "0" : DataEntry.DEUtils.GetContent(summColumns[1].Content, wm));  // "COUNTER_VALUE_2"
                             sb.Append(";");
-                            sb.Append((summColumns.Count < 3) ? "0" : DataEntry.DEItem.GetContent(summColumns[2].Content, wm));  // "COUNTER_VALUE_3"
+                            sb.Append((summColumns.Count < 3) ? "0" : DataEntry.DEUtils.GetContent(summColumns[2].Content, wm));  // "COUNTER_VALUE_3"
                             sb.Append(";");
-                            sb.Append((summColumns.Count < 4) ? "0" : DataEntry.DEItem.GetContent(summColumns[3].Content, wm));  // "COUNTER_VALUE_4"
+                            sb.Append((summColumns.Count < 4) ? "0" : DataEntry.DEUtils.GetContent(summColumns[3].Content, wm));  // "COUNTER_VALUE_4"
                             sb.Append(";");
-                            sb.Append((summColumns.Count < 5) ? "0" : DataEntry.DEItem.GetContent(summColumns[4].Content, wm));  // "COUNTER_VALUE_5"
+                            sb.Append((summColumns.Count < 5) ? "0" : DataEntry.DEUtils.GetContent(summColumns[4].Content, wm));  // "COUNTER_VALUE_5"
                         }
                     }
                     else if (wm.Compound())

@@ -7,6 +7,8 @@ namespace SharedDatabase.Entities
     /// </summary>
     public class Record
     {
+        public virtual Int32 Id { get; protected set; }
+
         public virtual String Name { get; set; }
 
         public virtual String Code { get; set; }
@@ -14,6 +16,8 @@ namespace SharedDatabase.Entities
         public virtual Int32 Result { get; set; }
 
         public virtual String Note { get; set; }
+
+        public virtual ReferenceRecord ReferenceRecord { get; set; }
 
         public virtual StepRecord StepRecord { get; set; }
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using System.ComponentModel.Composition;
 using System.Drawing;
 
 using Dirichlet.Numerics;
@@ -472,8 +471,8 @@ namespace MELSAVIA.Rig.ControlBoard.Papouch
         /// </summary>
         public IOperation SetFlowOp(double reqrdFlowLo, double reqrdFlowHi, DoubleBox measuredFlow, int timeout, int delay)
         {
-            string reqrdFlowLoStr = reqrdFlowLo.ToString(Utils.SignificantDigitsToFmt(reqrdFlowLo, 2));
-            string reqrdFlowHiStr = reqrdFlowHi.ToString(Utils.SignificantDigitsToFmt(reqrdFlowHi, 2));
+            string reqrdFlowLoStr = reqrdFlowLo.ToString(Common.Utils.SignificantDigitsToFmt(reqrdFlowLo, 2));
+            string reqrdFlowHiStr = reqrdFlowHi.ToString(Common.Utils.SignificantDigitsToFmt(reqrdFlowHi, 2));
             promptMsg = string.Format("Set flow measured by {0} withing {1} and {2} m3/h by regulation valve {3}", devices.FlowMeter.Name, reqrdFlowLoStr, reqrdFlowHiStr, devices.RegValve.Name);
             backColor = Color.LightSalmon;
             scheduledOp = SelectedOp.SetFlow;

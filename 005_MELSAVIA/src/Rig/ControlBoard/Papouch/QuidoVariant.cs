@@ -6,6 +6,7 @@ namespace MELSAVIA.Rig.ControlBoard.Papouch
     public enum QuidoVariant
     {
         None,
+        NotUsed = None,
         QuidoRS_4_4,
         QuidoRS_8_8,
         QuidoRS_2_16,

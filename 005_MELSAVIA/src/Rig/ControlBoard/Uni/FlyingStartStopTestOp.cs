@@ -92,8 +92,8 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
             {
                 uniCB.DivResolution = diverter.Resolution;
             }
-            uniCB.SetActivity((diverter == null) ? Activity.WARM_UP : Activity.WARM_UP_DIV);
-            uniCB.StartTest(forwardDirection: false, flowMeter.Idx1, (diverter != null) ? diverter.DiverterNr : 0, (diverter != null) ? diverter.StartThreshold : 0, noRepetition: true, withDiverter, isDelayedStart, reqReverseDirection: false, isProlonged, pulsesCount, massPulsesCount);
+            uniCB.SetActivity((diverter == null) ? Activity.FlyingStartStopTest : Activity.FlyingStartStopTestWithDiverter);
+            uniCB.StartTest(isFromUI: false, flowMeter.Idx1, (diverter != null) ? diverter.DiverterNr : 0, (diverter != null) ? diverter.StartThreshold : 0, isSyncMethod: true, withDiverter, isDelayedStart, isStartStop: false, isProlonged, pulsesCount, massPulsesCount);
             opState = OpState.StartingTest;
         }
 
@@ -126,13 +126,13 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
                         double num4 = 0.7 * qTo + 0.3 * num2;
                         // Flow is passed as a fraction of nominal flow scaled to 2000. For
                         // example, 11.5 with a nominal flow of 25 gives 920.
-                        uniCB.SetFlow(forwardDirection: false, regV.Idx1, 2000.0 * num3 / flowMeter.NominalFlow, 2000.0 * num4 / flowMeter.NominalFlow);
+                        uniCB.SetFlow(isFromUI: false, regV.Idx1, 2000.0 * num3 / flowMeter.NominalFlow, 2000.0 * num4 / flowMeter.NominalFlow);
                         // Only true when a diverter was requested. The diverter field is null when
                         // the device is not a Diverter, and it is still passed on here.
                         if (readDivTransition)
                         {
-                            uniCB.DelayStartOrStop(forwardDirection: false);
-                            uniCB.GetDiverterTransitionData(forwardDirection: false, diverter, reading: true, divStartPlotter);
+                            uniCB.DelayStartOrStop(isFromUI: false);
+                            uniCB.GetDiverterTransitionData(isFromUI: false, diverter, toTank: true, divStartPlotter);
                         }
                         opState = ((!isProlonged) ? OpState.TestInProgress : OpState.TestPart1InProgress);
                         if (!isProlonged)
@@ -150,8 +150,8 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
                         }
                         if (readDivTransition)
                         {
-                            uniCB.DelayStartOrStop(forwardDirection: false);
-                            uniCB.GetDiverterTransitionData(forwardDirection: false, diverter, reading: false, divStopPlotter);
+                            uniCB.DelayStartOrStop(isFromUI: false);
+                            uniCB.GetDiverterTransitionData(isFromUI: false, diverter, toTank: false, divStopPlotter);
                         }
                         opState = OpState.TestCompleted;
                         return Event.TestCompleted;
@@ -175,8 +175,8 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
                         }
                         if (readDivTransition)
                         {
-                            uniCB.DelayStartOrStop(forwardDirection: false);
-                            uniCB.GetDiverterTransitionData(forwardDirection: false, diverter, reading: false, divStopPlotter);
+                            uniCB.DelayStartOrStop(isFromUI: false);
+                            uniCB.GetDiverterTransitionData(isFromUI: false, diverter, toTank: false, divStopPlotter);
                         }
                         opState = OpState.TestCompleted;
                         return Event.TestCompleted;
@@ -191,9 +191,9 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
         public void Stop()
         {
             log.Info("Op.Stop()");
-            // A completed test ends in OFF_WAIT; a test stopped before completion ends in OFF.
-            uniCB.SetActivity((opState == OpState.TestCompleted) ? Activity.OFF_WAIT : Activity.OFF);
-            uniCB.StopAll(forwardDirection: false);
+            // A completed test ends in TestCompleted; a test stopped before completion ends in Idle.
+            uniCB.SetActivity((opState == OpState.TestCompleted) ? Activity.TestCompleted : Activity.Idle);
+            uniCB.StopAll(isFromUI: false);
         }
     }
 }

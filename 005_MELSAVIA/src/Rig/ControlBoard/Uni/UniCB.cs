@@ -210,7 +210,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
                     + ((UInt128)0xFFUL << 120);
 
       //other
-      lastRcvdStMTime = MELSAVIA.Rig.Sequences.StateMachine.Time;
+      lastRcvdStMTime = MELSAVIA.Rig.StateMachine.Time;
       lastSentTime = System.DateTime.Now;
       lastReceivedTime = System.DateTime.Now;
 
@@ -402,7 +402,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
               consumedBytes = pos;
               // This is the state-machine time of the last good frame. It feeds the five-tick
               // no-communication check after the lock below.
-              lastRcvdStMTime = MELSAVIA.Rig.Sequences.StateMachine.Time;
+              lastRcvdStMTime = MELSAVIA.Rig.StateMachine.Time;
               lastReceivedTime = System.DateTime.Now;
             }
             else
@@ -453,7 +453,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
       // On real hardware only, a gap of five or more state-machine ticks since the last recognised
       // frame raises the configured BitNr bit in the route, flagging lost communication.
       if (cbCfg.DebugLevel == Common.DebugMode.AlwaysNone)
-        if (MELSAVIA.Rig.Sequences.StateMachine.Time - lastRcvdStMTime >= 5)
+        if (MELSAVIA.Rig.StateMachine.Time - lastRcvdStMTime >= 5)
           route |= (UInt128)(1UL) << cbCfg.BitNr;
 
       // The emergency-stop input is active low: bit 16 of the inputs reads 0 while the button is
@@ -949,7 +949,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
       DivTransitionData.Diverter = diverter;
       DivTransitionData.ToTank = toTank;
       DivTransitionData.Plotter = plotter;
-      DivTransitionData.DiverterAssociationValidUntil = MELSAVIA.Rig.Sequences.StateMachine.Time + 5;
+      DivTransitionData.DiverterAssociationValidUntil = MELSAVIA.Rig.StateMachine.Time + 5;
 
       actionQueue.Enqueue(Action.GetDiverterTransitionData(isFromUI));
       log.InfoFormat("Enqueue( GetDiverterTransitionData(div#={0}, toTank={1}) )", diverter.DiverterNr, toTank);

@@ -1,8 +1,8 @@
-namespace MELSAVIA.Rig.Modbus.Common;
-
 using System.Collections.Generic;
 using Config.Entities;
-using Generic;
+using MELSAVIA.Rig.Generic;
+
+namespace MELSAVIA.Rig.Modbus.Common;
 
 public class Factory : IComponentFactory {
 

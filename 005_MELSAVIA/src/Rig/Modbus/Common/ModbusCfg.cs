@@ -1,12 +1,12 @@
-namespace MELSAVIA.Rig.Modbus.Common;
-
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using global::Common;
-using Generic;
+using Common;
+using MELSAVIA.Rig.Generic;
 using Config.Entities;
+
+namespace MELSAVIA.Rig.Modbus.Common;
 
 using System.IO.Ports;
 

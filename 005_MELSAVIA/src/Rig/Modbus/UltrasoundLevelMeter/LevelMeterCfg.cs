@@ -10,6 +10,7 @@ using Generic;
 using Config.Entities;
 
 using SchematicDrawing;
+using Utils = MELSAVIA.Utils;
 
 
 /// <summary>

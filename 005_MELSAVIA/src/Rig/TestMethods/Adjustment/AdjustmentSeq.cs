@@ -844,7 +844,7 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
 		public MELSAVIA.Rig.Generic.IComponentCfg DefaultConfig()
 		{
 			// The configuration name is the namespace without its first 20 characters.
-			return new MELSAVIA.Rig.Configs.NameOnly.TestMethodCfg(GetType().Namespace.Substring(20), this);
+			return new MELSAVIA.Rig.Configs.NameOnly.TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
 		}
 
 		public MELSAVIA.Rig.Generic.IComponentCfg CmpntCfgFromCmpntEntity(Component component)

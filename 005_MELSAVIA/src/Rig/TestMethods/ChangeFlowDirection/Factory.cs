@@ -13,7 +13,7 @@ namespace MELSAVIA.Rig.TestMethods.ChangeFlowDirection
         /// <summary>
         /// Drops the first 8 characters of the namespace.
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
         public override string ToString()
         {
             return ClassName;

@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.TestMethods.CombinedWithDetection
     public class TestMethodFactory : IComponentFactory
     {
         ///
-        public string ClassName => GetType().Namespace.Substring(8) + ".Compound";
+        public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".Compound";
 
         ///
         public override string ToString()
@@ -36,7 +36,7 @@ namespace MELSAVIA.Rig.TestMethods.CombinedWithDetection
         {
             // The default name is the namespace with its first 20 characters dropped, so renaming
             // the namespace changes default names.
-            return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 
         ///

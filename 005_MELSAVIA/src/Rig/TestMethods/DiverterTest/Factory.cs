@@ -18,7 +18,7 @@ namespace MELSAVIA.Rig.TestMethods.DiverterTest
             {
                 // Drops the first 8 characters of the namespace, so the namespace prefix must keep
                 // its length.
-                return GetType().Namespace.Substring(8);
+                return GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
             }
         }
 
@@ -40,7 +40,7 @@ namespace MELSAVIA.Rig.TestMethods.DiverterTest
         public IComponentCfg DefaultConfig()
         {
             // Drops 20 characters of the namespace for the default config name.
-            return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace MELSAVIA.Rig.TestMethods.Dummy
             {
                 // Drops the first 8 characters of the namespace; the result depends on the
                 // namespace prefix staying the same length.
-                return GetType().Namespace.Substring(8);
+                return GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
             }
         }
 
@@ -44,7 +44,7 @@ namespace MELSAVIA.Rig.TestMethods.Dummy
         {
             // Drops 20 characters of the namespace to get the default config name, so renaming the
             // namespace changes this name.
-            return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Component component)

@@ -7,12 +7,12 @@ namespace MELSAVIA.Rig.TestMethods.Endurance {
         /// The name is cut from the namespace at a fixed character offset, so renaming the
         /// namespace changes it, and Substring throws if the namespace is too short.
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         public override string ToString() { return ClassName; }
 
         public IComponentCfg DefaultConfig() {
-            return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 
         public IComponent DummyComponent() {

@@ -22,7 +22,7 @@ namespace MELSAVIA.Rig.TestMethods.Evacuation
         public override string ToString()
         {
             // Uses Cfg.ToString(1) here, while the other methods pass -1.
-            return $"{GetType().Namespace.Substring(8)}({Cfg.ToString(1)})";
+            return $"{GetType().Namespace.Substring("MELSAVIA.Rig.".Length)}({Cfg.ToString(1)})";
         }
         #endregion // Public Methods
         #region Private Methods

@@ -27,7 +27,7 @@ namespace MELSAVIA.Rig.TestMethods.Evacuation
             Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Common.Progress.Started));
 
             // The evacuation is run as the transition sequence whose name matches the procedure's
-            // transition end; if none exists, the result is CheapMeters and nothing is run.
+            // transition end; if none exists, the result is None and nothing is run.
             Config.Entities.TransitionSequence tSequence = StateMachine.TransitionSequences.FirstOrDefault(x => x.Name == StateMachine.Procedure.TransitionEnd);
 
             // The start time is taken before the transition, so the recorded span covers the whole
@@ -35,9 +35,9 @@ namespace MELSAVIA.Rig.TestMethods.Evacuation
             ProcessData.TestStartTime = DateTime.Now;
             Event testResult = tSequence != null
                 ? Transition(tSequence, TransitionContext.PurgeEnd)
-                : Event.CheapMeters;
+                : Event.None;
 
-            // Only Done counts as success; any other event, CheapMeters included, marks the test
+            // Only Done counts as success; any other event, None included, marks the test
             // and every meter as not done and not passed.
             bool testSucceeded = testResult == Event.Done;
 

@@ -13,7 +13,7 @@ namespace MELSAVIA.Rig.TestMethods.Evacuation
     /// </summary>
     public class Factory : IComponentFactory
     {
-        public string ClassName => GetType().Namespace.Substring(8);
+        public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
         public override string ToString()
         {
@@ -36,7 +36,7 @@ namespace MELSAVIA.Rig.TestMethods.Evacuation
         {
             // Unlike the fixed-start factory, nothing is removed from the name, because this
             // namespace has no ".Single" part.
-            return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

@@ -147,7 +147,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval.Single
         /// <summary>
         /// We're using this as name of the component in all messages.
         /// </summary>
-        public string ClassName => GetType().Namespace.Substring(8);
+        public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
         public override string ToString() { return ClassName; }
 
@@ -180,7 +180,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval.Single
             // Drops twenty characters and the ".Single" suffix, so this method shares its config
             // name with its siblings. For example, "...FixedStartDeferredEval.Single" becomes
             // "...FixedStartDeferredEval".
-            return new MELSAVIA.Rig.Configs.NameOnly.TestMethodCfg(GetType().Namespace.Substring(20).Replace(".Single", ""), this);
+            return new MELSAVIA.Rig.Configs.NameOnly.TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), this);
         }
 
         /// <summary>

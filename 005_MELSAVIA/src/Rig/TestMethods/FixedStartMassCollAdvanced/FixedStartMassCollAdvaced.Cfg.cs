@@ -189,7 +189,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced.Single
         /// Drops the 8-character "MELSAVIA.Rig." prefix, e.g.
         /// "TestMethods.FixedStartMassCollAdvanced.Single".
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         public IComponent DummyComponent() { return new Component(); }
         public IComponent GetComponent(IComponentCfg cfg, System.Collections.Generic.IList<IComponent> components) { return new Component(cfg); }
@@ -197,7 +197,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced.Single
         /// Drops the 20-character "MELSAVIA.Rig.TestMethods." prefix and the ".Single" suffix, so this
         /// method is named "FixedStartMassCollAdvanced".
         /// </summary>
-        public IComponentCfg DefaultConfig() { return new TestMethodCfg(GetType().Namespace.Substring(20).Replace(".Single", ""), this); }
+        public IComponentCfg DefaultConfig() { return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), this); }
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
         {
             return ComponentCfgBase.CreateFromDbEntity(TestMethodCfg.Serializer, component, this);
@@ -275,14 +275,14 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced.Compound
     public class Factory : IComponentFactory
     {
         public override string ToString() { return ClassName; }
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         public IComponent DummyComponent() { return new Component(); }
         public IComponent GetComponent(IComponentCfg cfg, System.Collections.Generic.IList<IComponent> components) { return new Component(cfg); }
         /// <summary>
         /// No ".Single" to remove, so the name is "FixedStartMassCollAdvanced.Compound".
         /// </summary>
-        public IComponentCfg DefaultConfig() { return new TestMethodCfg(GetType().Namespace.Substring(20), this); }
+        public IComponentCfg DefaultConfig() { return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this); }
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
         {
             return ComponentCfgBase.CreateFromDbEntity(TestMethodCfg.Serializer, component, this);

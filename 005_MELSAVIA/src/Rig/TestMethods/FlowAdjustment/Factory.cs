@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.TestMethods.FlowAdjustment
     public string ClassName
     {
       // Strips the first 8 characters of the namespace to form the class name.
-      get { return this.GetType().Namespace.Substring(8); }
+      get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
     }
 
     public override string ToString()
@@ -33,7 +33,7 @@ namespace MELSAVIA.Rig.TestMethods.FlowAdjustment
       IComponentFactory dummyFactory = this;
       // The default config name is the namespace without its first 20 characters, which differs
       // from ClassName's 8-character cut.
-      return new TestMethodCfg(this.GetType().Namespace.Substring(20), dummyFactory);
+      return new TestMethodCfg(this.GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), dummyFactory);
     }
 
     public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

@@ -15,7 +15,7 @@ using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Operations;
 using MELSAVIA.Rig.Sequences;
 using MELSAVIA.UiBridge;
-using static Common.ComponentMO;
+using static Common.Utils;
 using static MELSAVIA.Rig.Sequences.ProcessData;
 using static MELSAVIA.UiBridge.Bridge;
 

@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.TestMethods.GrabImage
         /// The class name and default name are cut from fixed positions in the namespace, so
         /// renaming the namespace changes them.
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
         public override string ToString() { return ClassName; }
 
         public IComponent DummyComponent() {
@@ -21,7 +21,7 @@ namespace MELSAVIA.Rig.TestMethods.GrabImage
         }
 
         public IComponentCfg DefaultConfig() {
-            return new GrabImageCfg(this, GetType().Namespace.Substring(20));
+            return new GrabImageCfg(this, GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length));
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component) {

@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.TestMethods.LeakTest
             {
                 // The class name is derived from the namespace text, so renaming the namespace
                 // changes it.
-                return GetType().Namespace.Substring(8);
+                return GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
             }
         }
 
@@ -35,7 +35,7 @@ namespace MELSAVIA.Rig.TestMethods.LeakTest
         {
             // The default configuration name is also cut from the namespace at a fixed offset;
             // renaming the namespace changes it.
-            return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Component component)

@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.TestMethods.LiveStream
         /// The class name is the namespace without its first 8 characters. The default name drops
         /// the first 20, so both depend on the namespace prefix lengths.
         /// </summary>
-        public string ClassName => GetType().Namespace.Substring(8);
+        public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
         public override string ToString() 
         { 
@@ -28,7 +28,7 @@ namespace MELSAVIA.Rig.TestMethods.LiveStream
         }
         public IComponentCfg DefaultConfig()
         {
-            return new LiveStreamCfg(this, GetType().Namespace.Substring(20));
+            return new LiveStreamCfg(this, GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length));
         }
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
         {

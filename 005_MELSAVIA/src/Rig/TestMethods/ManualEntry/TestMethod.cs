@@ -13,7 +13,7 @@ namespace MELSAVIA.Rig.TestMethods.ManualEntry
     public class Factory : Generic.IComponentFactory
     {
         /// <summary>Class name derived from the namespace.</summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         /// <summary>Human readable representation of the ManualEntry factory.</summary>
         public override string ToString() { return ClassName; }
@@ -39,7 +39,7 @@ namespace MELSAVIA.Rig.TestMethods.ManualEntry
         {
             // Default config with its prompt and item fields as the ManualEntryCfg constructor
             // sets them.
-            return new ManualEntryCfg(GetType().Namespace.Substring(20), this);
+            return new ManualEntryCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 
         /// <summary>

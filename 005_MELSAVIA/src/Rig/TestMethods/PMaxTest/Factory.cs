@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.TestMethods.PMaxTest
         public string ClassName
         {
             // Strips the first 8 characters of the namespace to form the class name.
-            get { return GetType().Namespace.Substring(8); }
+            get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
 
         public override string ToString()
@@ -30,12 +30,12 @@ namespace MELSAVIA.Rig.TestMethods.PMaxTest
         public IComponentCfg DefaultConfig()
         {
             // The default config name is the namespace with its first 20 characters removed.
-            return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Component component)
         {
-            return ComponentCfgBase.CreateFromDbEntity<TestMethodCfg>(TestMethodCfg.Serializer, component, this);
+            return ComponentCfgBase.CreateFromDbEntity(TestMethodCfg.Serializer, component, this);
         }
     }
 }

@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
     /// The class name is the namespace with its first 8 characters removed, so it depends on the
     /// namespace prefix staying the same length.
     /// </summary>
-    public string ClassName => this.GetType().Namespace.Substring(8);
+    public string ClassName => this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
     public override string ToString() => this.ClassName;
 
@@ -22,7 +22,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
     /// The default name drops 20 characters of the namespace; renaming the namespace changes the
     /// stored config name.
     /// </summary>
-    public IComponentCfg DefaultConfig() => (IComponentCfg) new TestMethodCfg(this.GetType().Namespace.Substring(20), (IComponentFactory) this);
+    public IComponentCfg DefaultConfig() => (IComponentCfg) new TestMethodCfg(this.GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), (IComponentFactory) this);
 
     public IComponentCfg CmpntCfgFromCmpntEntity(Component component) => ComponentCfgBase.CreateFromDbEntity(TestMethodCfg.Serializer, component, (IComponentFactory) this);
   }

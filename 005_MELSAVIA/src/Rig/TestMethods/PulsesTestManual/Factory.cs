@@ -16,7 +16,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTestManual
             {
                 // Substring(8) drops the first eight characters of the namespace, so the name
                 // changes if the namespace prefix changes length.
-                return GetType().Namespace.Substring(8);
+                return GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
             }
         }
 
@@ -39,7 +39,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTestManual
         {
             // Substring(20) is a different cut from ClassName's, so the default config name and
             // ClassName do not match.
-            return new TestMethodCfg(this.GetType().Namespace.Substring(20), this);
+            return new TestMethodCfg(this.GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
         {

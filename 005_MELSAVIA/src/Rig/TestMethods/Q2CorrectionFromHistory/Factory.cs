@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
 {
 	public class Factory : IComponentFactory
 	{
-		public string ClassName { get { return this.GetType().Namespace.Substring(8); } }
+		public string ClassName { get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
 		public override string ToString() { return ClassName; }
 
@@ -26,7 +26,7 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
 		{
 			// The argument order is factory, then name, which is the reverse of the
 			// SensitivityTest config.
-			return new FromHistoryCfg(this, this.GetType().Namespace.Substring(20));
+			return new FromHistoryCfg(this, this.GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length));
 		}
 
 		/// <summary>

@@ -12,7 +12,6 @@ using SharedDatabase;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.Sequences;
 using MELSAVIA.UiBridge;
-using static Config.Entities.MeterGroup;
 
 namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
 {
@@ -53,11 +52,11 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
                 defectDetected = true;
             }
 
-            string testName = Utils.GetTestName(test.Name, test.Repeats, repetitionNr);
+            string testName = Results.Utils.GetTestName(test.Name, test.Repeats, repetitionNr);
             TestRslt testRslt = ProcessData.BatchRslts.GetTestRslt(testName, test.Part);
             if (testRslt != null)
             {
-                Utils.GetCounterStates(testRslt, Program.LocalSettings.Counters);
+                Results.Utils.GetCounterStates(testRslt, Program.LocalSettings.Counters);
                 testRslt.StartTime = DateTime.Now;
                 testRslt.EndTime = DateTime.Now;
                 testRslt.TestDone = true;
@@ -82,7 +81,7 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
 
             Bridge.OnTestProgress(this, new TestProgressEventArgs(test, 1, global::Common.Progress.finishedWithResult));
             // Exactly one event is returned: nextTest on success, error otherwise.
-            return new List<Event>{defectDetected ? Event.nextTest : Event.error};
+            return new List<Event>{defectDetected ? Event.Next : Event.Error};
         }
 
         private bool ReadCorrectionsFromWebService(FromHistoryCfg cfg)

@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.TestMethods.RoiDetection
             // Drops the first 8 characters of the namespace; for
             // "MELSAVIA.Rig.TestMethods.RoiDetection" this gives ".Rig.TestMethods.RoiDetection".
             // Throws if the namespace is shorter than 8 characters.
-            get { return this.GetType().Namespace.Substring(8); }
+            get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
 
         public override string ToString()
@@ -46,7 +46,7 @@ namespace MELSAVIA.Rig.TestMethods.RoiDetection
         /// <returns>Configuration for the component created by the factory.</returns>
         public IComponentCfg DefaultConfig()
         {
-            return new RoiDetectionCfg(this, this.GetType().Namespace.Substring(20));
+            return new RoiDetectionCfg(this, this.GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length));
         }
         /// <summary>
         /// Creates config from the persistable entity.

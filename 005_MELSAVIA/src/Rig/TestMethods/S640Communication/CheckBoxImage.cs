@@ -14,7 +14,7 @@ namespace MELSAVIA.Rig.TestMethods.S640Communication
         private readonly Image _checkedImg;
         private readonly Image _uncheckedImg;
         public CheckBoxImage()
-            : this(new Bitmap(Resources.SwitchOn), new Bitmap(Resources.SwitchOff), true)
+            : this(new Bitmap(Properties.Resources.SwitchOn), new Bitmap(Properties.Resources.SwitchOff), true)
         {
             this.SizeMode = PictureBoxSizeMode.StretchImage;
         }

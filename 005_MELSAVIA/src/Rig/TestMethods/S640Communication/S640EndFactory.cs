@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.TestMethods.S640Communication
         {
             // Drops the first eight characters of the namespace and appends ".End". Renaming the
             // namespace changes this name.
-            get { return this.GetType().Namespace.Substring(8) + ".End"; }
+            get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".End"; }
         }
         public override string ToString()
         {

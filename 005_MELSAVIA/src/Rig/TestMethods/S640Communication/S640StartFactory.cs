@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.TestMethods.S640Communication
         /// ClassName drops the first 8 characters of the namespace and adds ".Start". Renaming the
         /// namespace changes the stored class name.
         /// </summary>
-        public string ClassName => GetType().Namespace.Substring(8) + ".Start";
+        public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".Start";
 
         public override string ToString() 
         { 

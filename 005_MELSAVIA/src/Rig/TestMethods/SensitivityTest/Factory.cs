@@ -15,7 +15,7 @@ namespace MELSAVIA.Rig.TestMethods.SensitivityTest
         /// This drops the first 8 characters of the namespace; the component's name in
         /// DefaultConfig drops 20, so renaming the namespace changes both.
         /// </summary>
-        public string ClassName { get { return this.GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         public override string ToString() { return ClassName; } 
 
@@ -25,7 +25,7 @@ namespace MELSAVIA.Rig.TestMethods.SensitivityTest
 
         public IComponentCfg DefaultConfig()
         {
-            return new TestMethodCfg(this.GetType().Namespace.Substring(20), this);
+            return new TestMethodCfg(this.GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Component component)

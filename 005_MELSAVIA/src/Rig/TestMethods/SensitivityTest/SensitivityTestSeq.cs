@@ -13,7 +13,7 @@ using log4net;
 using MELSAVIA.Rig.ControlBoard;
 using MELSAVIA.Rig.ControlBoard.Uni;
 using System.Linq;
-using MelsaviaComponents= MELSAVIA.Rig.Generic.Components;
+using MelsaviaComponents= MELSAVIA.Rig.MelsaviaComponents;
 
 namespace MELSAVIA.Rig.TestMethods.SensitivityTest {
     /// <summary>

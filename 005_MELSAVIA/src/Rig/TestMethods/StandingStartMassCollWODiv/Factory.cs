@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollWODiv
     {
       // Takes everything from index 8 of the namespace, so the reported class name follows the
       // namespace text.
-      get { return GetType().Namespace.Substring(8); }
+      get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
     }
 
     public override string ToString()
@@ -34,7 +34,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollWODiv
     {
       // The default config name is cut from index 20 of the namespace, so moving the class changes
       // it.
-      return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+      return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
     }
 
     public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

@@ -16,7 +16,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication
     /// Default look uses the switch-on and switch-off images, starts checked, and stretches the
     /// image to the control size.
     /// </summary>
-    public CheckBoxImage() : this(new Bitmap(Resources.SwitchOn), new Bitmap(Resources.SwitchOff), true)
+    public CheckBoxImage() : this(new Bitmap(Properties.Resources.SwitchOn), new Bitmap(Properties.Resources.SwitchOff), true)
     {
       SizeMode = PictureBoxSizeMode.StretchImage;
     }

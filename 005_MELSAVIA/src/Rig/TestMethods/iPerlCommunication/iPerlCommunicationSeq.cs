@@ -12,6 +12,7 @@ using MELSAVIA.Rig.Operations;
 using MELSAVIA.Rig.Sequences;
 using MELSAVIA.Resources;
 using System.Drawing;
+using RestClient;
 
 namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {
 
@@ -63,7 +64,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {
 			// This command must match exactly, ignoring case. The commands below are found with
 			// Contains and are tested in this order, so the first one that matches wins.
 			if (testParams.Activity.ToLower().Equals("Get default Q2 corrections".ToLower())) {
-				TestProgressEventArgs.SetEstimatedTimes(0, 0, 0, 30, 0, 30, 0, 0);
+				TestProgressEventArgs.SetEstimatedTimes(new[] { 0, 0, 0, 30, 0, 30, 0, 0 });
 				Bridge.OnTestProgress(this, new TestProgressEventArgs(test, Progress.Initializing));
 				Bridge.OnTestProgress(this, new TestProgressEventArgs(test, Progress.Running));
 
@@ -112,7 +113,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {
 			}
 
 			if (testParams.Activity.ToLower().Contains(Q2correctedFromCmd.ToLower())) {
-				TestProgressEventArgs.SetEstimatedTimes(0, 0, 0, 30, 0, 30, 0, 0);
+				TestProgressEventArgs.SetEstimatedTimes(new[] { 0, 0, 0, 30, 0, 30, 0, 0 });
 				Bridge.OnTestProgress(this, new TestProgressEventArgs(test, Progress.Initializing));
 				Bridge.OnTestProgress(this, new TestProgressEventArgs(test, Progress.Running));
 
@@ -128,7 +129,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {
 				return new List<Event> { Event.Done };
 			}
 			if (testParams.Activity.ToLower().Contains(StrictQ2ErrorCheckStr.ToLower())) {
-				TestProgressEventArgs.SetEstimatedTimes(0, 0, 0, 30, 0, 30, 0, 0);
+				TestProgressEventArgs.SetEstimatedTimes(new[] { 0, 0, 0, 30, 0, 30, 0, 0 });
 				Bridge.OnTestProgress(this, new TestProgressEventArgs(test, Progress.Initializing));
 				Bridge.OnTestProgress(this, new TestProgressEventArgs(test, Progress.Running));
 
@@ -142,7 +143,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {
 				return new List<Event> { Event.Done };
 			}
 			if (testParams.Activity.ToLower().Contains(Q2correctionCheckCmd.ToLower())) {
-				TestProgressEventArgs.SetEstimatedTimes(0, 0, 0, 30, 0, 30, 0, 0);
+				TestProgressEventArgs.SetEstimatedTimes(new[] { 0, 0, 0, 30, 0, 30, 0, 0 });
 				Bridge.OnTestProgress(this, new TestProgressEventArgs(test, Progress.Initializing));
 				Bridge.OnTestProgress(this, new TestProgressEventArgs(test, Progress.Running));
 
@@ -163,7 +164,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {
 			}
 
 			if (testParams.Activity.ToLower().Contains(IperlCheckCmd.ToLower())) {
-				TestProgressEventArgs.SetEstimatedTimes(0, 0, 0, 30, 0, 30, 0, 0);
+				TestProgressEventArgs.SetEstimatedTimes(new[] { 0, 0, 0, 30, 0, 30, 0, 0 });
 				Bridge.OnTestProgress(this, new TestProgressEventArgs(test, Progress.Initializing));
 				Bridge.OnTestProgress(this, new TestProgressEventArgs(test, Progress.Running));
 
@@ -219,7 +220,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {
 					// The result dialog appears only when at least the configured number of meters
 					// failed. With a threshold of 0 it appears every time.
 					if (errorsFound >= cfg.IperlCheckErrorsToStop) {
-						List<Event> checkEvents;
+						IList<Event> checkEvents;
 						State.Create("iPerlCommunicationSeq : Show check result").AddOperation(
 							new LargeMessageBoxOp(errorFohrData)
 							).EnterState();
@@ -243,7 +244,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {
 			//--------------------------
 			// test in simulation mode
 			if (testParams.Activity.ToLower().Contains("simulate ")) {
-				TestProgressEventArgs.SetEstimatedTimes(0, 0, 0, 30, 0, 30, 0, 0);
+				TestProgressEventArgs.SetEstimatedTimes(new[] { 0, 0, 0, 30, 0, 30, 0, 0 });
 				Bridge.OnTestProgress(this, new TestProgressEventArgs(test, Progress.Initializing));
 				Bridge.OnTestProgress(this, new TestProgressEventArgs(test, Progress.Running));
 
@@ -282,7 +283,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {
 				// The sequence waits here for the operator before continuing, and a stop command
 				// ends the sequence.
 				State.Create(String.Format("iPerlCommunicationSeq : {0}", testParams.Activity)).AddOperation(checkUiOp).EnterState();
-				List<Event> events = StateMachine.WaitRunDevsRunOps(false);
+				IList<Event> events = StateMachine.WaitRunDevsRunOps(false);
 				if (TestAndLogUiCmdStop(test, events))
 					return new List<Event> { Event.UiCmdStop };
 				//--------------------------
@@ -299,7 +300,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {
 				bool testCompleted;
 				State.Create("iPerlCommunicationSeq : Wait until the entry form is closed").AddOperation(checkUiOp).EnterState();
 				do {
-					List<Event> events = StateMachine.WaitRunDevsRunOps(false);
+					IList<Event> events = StateMachine.WaitRunDevsRunOps(false);
 					abortTest = TestAndLogUiCmdStop(test, events);
 					// Completion is polled once per state-machine cycle. A form that does not
 					// implement IHasCompleted never completes, and then only a stop command ends

@@ -1,6 +1,7 @@
 namespace MELSAVIA.Rig.Various.ErrorFlags
 {
     using Common;
+    using Utils = MELSAVIA.Utils;
     using Config.Entities;
     using log4net;
     using System;

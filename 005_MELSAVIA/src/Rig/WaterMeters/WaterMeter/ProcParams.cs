@@ -9,6 +9,7 @@ namespace MELSAVIA.Rig.WaterMeters.WaterMeter
 
     using MELSAVIA.Rig.Generic;
     using MELSAVIA.Resources;
+    using Utils = MELSAVIA.Utils;
 
     /// <summary>
     /// Parameters for watermeter procedures.

@@ -1,8 +1,8 @@
-namespace MELSAVIA.Rig.Modbus.Ambient.Comet;
-
 using System;
 using System.Collections.Generic;
-using global::Common;
+using Common;
+
+namespace MELSAVIA.Rig.Modbus.Ambient.Comet;
 
 using log4net;
 using GenericDevices;

@@ -1,15 +1,16 @@
-namespace MELSAVIA.Rig.Modbus.Ambient.Comet;
-
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using global::Common;
-using Generic;
+using Common;
+using MELSAVIA.Rig.Generic;
 using Config.Entities;
+
+namespace MELSAVIA.Rig.Modbus.Ambient.Comet;
 
 using Shapes = SchematicDrawing.Shape;
 using SchematicDrawing;
+using Utils = MELSAVIA.Utils;
 
 /// <summary>
 /// Settings of the ambient sensor and of its symbol in the schematic view; indices 0 to 13 must

@@ -1,7 +1,7 @@
-namespace MELSAVIA.Rig.Modbus.Ambient.Comet;
-
 using System.Collections.Generic;
 using Config.Entities;
+
+namespace MELSAVIA.Rig.Modbus.Ambient.Comet;
 
 using Generic;
 using GenericDevices;

@@ -11,6 +11,7 @@ namespace MELSAVIA.Rig.Modbus.PressureMeter.Cydaren
     using MELSAVIA.Rig.Generic;
     using MELSAVIA.Rig.GenericDevices;
     using SchematicDrawing;
+    using Utils = MELSAVIA.Utils;
 
     /// <summary>Configuration of the <see cref="PressureMeter"/>.
     /// </summary>

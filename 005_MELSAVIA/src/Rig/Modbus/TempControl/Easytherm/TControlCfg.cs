@@ -14,6 +14,7 @@ namespace MELSAVIA.Rig.Modbus.TempControl.Easytherm
     using log4net;
     using Resources;
     using SchematicDrawing;
+    using Utils = MELSAVIA.Utils;
 
     using Cmpnt = Config.Entities.Component;
 

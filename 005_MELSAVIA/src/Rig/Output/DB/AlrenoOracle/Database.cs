@@ -12,6 +12,7 @@ using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Sequences;
 using MELSAVIA.UiBridge;
+using EventsDB = Events.DB;
 
 namespace MELSAVIA.Rig.Output.DB.AlrenoOracle
 {
@@ -77,7 +78,7 @@ namespace MELSAVIA.Rig.Output.DB.AlrenoOracle
 		public bool ReadStartInfo { get { return dbCfg == null || dbCfg.ProcParams == null || dbCfg.ProcParams.ReadStartInfo; } }
 		public bool StartInfoIsRequired { get { return dbCfg != null && dbCfg.ProcParams != null && dbCfg.ProcParams.StartInfoIsRequired; } }
 		public DesigMode DesigMode { get { return dbCfg == null || dbCfg.ProcParams == null ? DesigMode.Auto : dbCfg.ProcParams.DesigMode; } }
-		public LogType DesigType { get { return dbCfg == null || dbCfg.ProcParams == null ? LogType.TestLog : dbCfg.ProcParams.DesigType; } }
+		public LogType DesigType { get { return dbCfg == null || dbCfg.ProcParams == null ? LogType.Just_Q3Q2Q1 : dbCfg.ProcParams.DesigType; } }
 
 		IList<AlrenoTestInfo> oracleTestInfo;
 		AlrenoTestInfo[] completeTestInfo;
@@ -205,11 +206,11 @@ namespace MELSAVIA.Rig.Output.DB.AlrenoOracle
 			foreach (var x in found.ListOfTests)
 			{
 				// Only the exact bounds 90/100, 95/105 and 100/110 map to a range; any other pair
-				// gives Range.none.
-				Range range = x.Pruefbereichmin == 90 && x.Pruefbereichmax == 100 ? Range._90_100 :
-				 x.Pruefbereichmin == 95 && x.Pruefbereichmax == 105 ? Range._95_105 :
-				 x.Pruefbereichmin == 100 && x.Pruefbereichmax == 110 ? Range._100_110 :
-				 Range.none;
+				// gives Range.Undefined.
+				Range range = x.Pruefbereichmin == 90 && x.Pruefbereichmax == 100 ? Range.R90_100 :
+				 x.Pruefbereichmin == 95 && x.Pruefbereichmax == 105 ? Range.R95_105 :
+				 x.Pruefbereichmin == 100 && x.Pruefbereichmax == 110 ? Range.R100_110 :
+				 Range.Undefined;
 
 				// Nominal flow is converted from m³/h; test time is rounded to whole units by
 				// Convert.ToInt32.
@@ -288,7 +289,7 @@ namespace MELSAVIA.Rig.Output.DB.AlrenoOracle
 					{
 						Sequences.ProcessData.CompleteTestInfos = AlrenoTestInfo.CreateFromProcedure(StateMachine.Procedure);
 					}
-					else if (DesigMode == DesigMode.As_specified && DesigType >= 0 && DesigType < LogType.TestLogCount)
+					else if (DesigMode == DesigMode.As_specified && DesigType >= 0 && DesigType < LogType.Count)
 					{
 						Sequences.ProcessData.CompleteTestInfos = AlrenoTestInfo.GetTestInfos(DesigType);
 					}
@@ -317,12 +318,12 @@ namespace MELSAVIA.Rig.Output.DB.AlrenoOracle
 				{
 					// A failed write raises a critical event only when an events database is
 					// configured; a failure to raise it is logged and does not change the result.
-					if (!String.IsNullOrEmpty(SharedDatabase.EventsDB.ConnectionString))
+					if (!String.IsNullOrEmpty(EventsDB.ConnectionString))
 					{
 						try
 						{
-							ISession session = SharedDatabase.EventsDB.CreateSession();
-							SharedDatabase.EventsDB.LoadSubscribers(session);
+							ISession session = EventsDB.CreateSession();
+							EventsDB.LoadSubscribers(session);
 							Bridge.TriggerEvent(session,
 								Name,
 								EventClass.Other,

@@ -17,11 +17,13 @@ using MELSAVIA.Rig.Sequences;
 using MELSAVIA.Rig.Network;
 
 using Common;
+using Users;
 using MELSAVIA.UiBridge;
 using SharedDatabase;
 using SharedDatabase.Entities;
 using TracingDB = SharedDatabase.TracingDB;
 using Results.Entities;
+using EventsDB = Events.DB;
 
 
 namespace MELSAVIA.Rig.Output.DB.ProductionTracing {
@@ -308,10 +310,10 @@ namespace MELSAVIA.Rig.Output.DB.ProductionTracing {
                     if (SaveTracingRecords(batch) != Retv.OK) anyError = true;
                     // The alert is raised only when an events database is configured. A failure to
                     // raise it is logged and does not change the returned event.
-                    if (anyError && !string.IsNullOrEmpty(SharedDatabase.EventsDB.ConnectionString)) {
+                    if (anyError && !string.IsNullOrEmpty(EventsDB.ConnectionString)) {
                         try {
-                            NHibernate.ISession session = SharedDatabase.EventsDB.CreateSession();
-                            SharedDatabase.EventsDB.LoadSubscribers(session);
+                            NHibernate.ISession session = EventsDB.CreateSession();
+                            EventsDB.LoadSubscribers(session);
                             UiBridge.Bridge.TriggerEvent(session, Name, EventClass.ErrorDesktopBench, Severity.Error, string.Format("Nepodarilo sa uložiť výsledky do sledovacej DB: Číslo dávky={0}", batch.BatchNr),
                                 string.Format("Nepodarilo sa uložiť výsledky do sledovacej DB\r\nČíslo dávky = {0}", batch.BatchNr),
                                 Common.SubscriberGroup.DtbOrDesktop);

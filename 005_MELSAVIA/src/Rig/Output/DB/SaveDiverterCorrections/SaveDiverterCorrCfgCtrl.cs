@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Config;
 using Config.Entities;
 using NHibernate;
-using GraphLib;
 using Dirichlet.Numerics;
 using Common;
 using Results;
@@ -92,7 +91,7 @@ namespace MELSAVIA.Rig.Output.DB.SaveDiverterCorrections
                 {
                     // Only components whose factory is the diverter factory are listed. All six
                     // lists get the same names, so one diverter can be chosen in several slots.
-                    IComponentCfgFactory factory = MelsaviaComponents.CmpntFactoryFromClassName(comp.ClassName);
+                    IComponentFactory factory = MelsaviaComponents.CmpntFactoryFromClassName(comp.ClassName);
                     if (factory is MELSAVIA.Rig.Uni.Diverter.Factory)
                     {
                         diverter1ComboBox.Items.Add(comp.Name);
@@ -231,18 +230,18 @@ namespace MELSAVIA.Rig.Output.DB.SaveDiverterCorrections
                 // every other field raises.
                 ret |= CfgUpdateFlags.ClassNameChange | CfgUpdateFlags.NameChange;
             }
-            ret |= UpdateDifferent<string>(ref config.Diverter1, diverter1ComboBox.Text, CfgUpdateFlags.NameChange | CfgUpdateFlags.ClassNameChange);
-            ret |= UpdateDifferent<string>(ref config.Diverter2, diverter2ComboBox.Text, CfgUpdateFlags.NameChange | CfgUpdateFlags.ClassNameChange);
-            ret |= UpdateDifferent<string>(ref config.Diverter3, diverter3ComboBox.Text, CfgUpdateFlags.NameChange | CfgUpdateFlags.ClassNameChange);
-            ret |= UpdateDifferent<string>(ref config.Diverter4, diverter4ComboBox.Text, CfgUpdateFlags.NameChange | CfgUpdateFlags.ClassNameChange);
-            ret |= UpdateDifferent<string>(ref config.Diverter5, diverter5ComboBox.Text, CfgUpdateFlags.NameChange | CfgUpdateFlags.ClassNameChange);
-            ret |= UpdateDifferent<string>(ref config.Diverter6, diverter6ComboBox.Text, CfgUpdateFlags.NameChange | CfgUpdateFlags.ClassNameChange);
+            ret |= UpdateDifferent(ref config.Diverter1, diverter1ComboBox.Text, CfgUpdateFlags.NameChange | CfgUpdateFlags.ClassNameChange);
+            ret |= UpdateDifferent(ref config.Diverter2, diverter2ComboBox.Text, CfgUpdateFlags.NameChange | CfgUpdateFlags.ClassNameChange);
+            ret |= UpdateDifferent(ref config.Diverter3, diverter3ComboBox.Text, CfgUpdateFlags.NameChange | CfgUpdateFlags.ClassNameChange);
+            ret |= UpdateDifferent(ref config.Diverter4, diverter4ComboBox.Text, CfgUpdateFlags.NameChange | CfgUpdateFlags.ClassNameChange);
+            ret |= UpdateDifferent(ref config.Diverter5, diverter5ComboBox.Text, CfgUpdateFlags.NameChange | CfgUpdateFlags.ClassNameChange);
+            ret |= UpdateDifferent(ref config.Diverter6, diverter6ComboBox.Text, CfgUpdateFlags.NameChange | CfgUpdateFlags.ClassNameChange);
             ret |= UpdateDifferent(ref config.PatternForShortTests, patternShortTextBox.Text, CfgUpdateFlags.NameChange | CfgUpdateFlags.ClassNameChange);
             ret |= UpdateDifferent(ref config.PatternForLongTests, patternLongTextBox.Text, CfgUpdateFlags.NameChange | CfgUpdateFlags.ClassNameChange);
             // Text goes in for numeric fields as well, so UpdateDifferent converts it. VerifyCfg
             // should pass first, so the text parses.
             ret |= UpdateDifferent(ref config.ShortTestDiversionsCount, diversionsCountTextBox.Text, CfgUpdateFlags.NameChange | CfgUpdateFlags.ClassNameChange);
-            ret |= UpdateDifferent<string>(ref config.CertificateFmt, certificateTextBox.Text, CfgUpdateFlags.NameChange | CfgUpdateFlags.ClassNameChange);
+            ret |= UpdateDifferent(ref config.CertificateFmt, certificateTextBox.Text, CfgUpdateFlags.NameChange | CfgUpdateFlags.ClassNameChange);
             ret |= UpdateDifferent(ref config.ValidityDays, validityTextBox.Text, CfgUpdateFlags.NameChange | CfgUpdateFlags.ClassNameChange);
 
             return ret;

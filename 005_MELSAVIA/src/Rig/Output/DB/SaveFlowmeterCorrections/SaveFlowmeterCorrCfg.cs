@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Config.Entities;
 
 using MELSAVIA.Rig.Generic;
-using MELSAVIA.Rig.Gui.Config;
 
 namespace MELSAVIA.Rig.Output.DB.SaveFlowmeterCorrections
 {

@@ -1,4 +1,3 @@
-using Common.Ctrls;
 using System.Collections.Generic;
 
 using System.Windows.Forms;

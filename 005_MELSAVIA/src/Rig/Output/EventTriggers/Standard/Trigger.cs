@@ -9,8 +9,8 @@ using MELSAVIA.UiBridge;
 using Results.Entities;
 using Common;
 using MELSAVIA.Rig.GenericDevices;
-using MELSAVIA.Rig.Configs.GUI;
 using Config.Entities;
+using EventsDB = Events.DB;
 
 namespace MELSAVIA.Rig.Output.EventTriggers.Standard
     {
@@ -166,8 +166,8 @@ namespace MELSAVIA.Rig.Output.EventTriggers.Standard
                 {
                 // One session is shared by every event of this batch, and subscribers are loaded
                 // into it once up front.
-                var sesison = SharedDatabase.EventsDB.CreateSession();
-                SharedDatabase.EventsDB.LoadSubscribers(sesison);
+                var sesison = EventsDB.CreateSession();
+                EventsDB.LoadSubscribers(sesison);
 
                 #region Process failed meters
                 // A percentage of 0 turns this check off.

@@ -7,7 +7,6 @@ using log4net;
 using System.Collections;
 using System.Collections.Generic;
 using Common;
-using MELSAVIA.Rig.Configs.GUI;
 using Config.Entities;
 using MELSAVIA.Rig.Configs.ParamsProvider;
 

@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Alvovia
     /// Settings for the Alvovia report writer; public fields are what gets stored by XML
     /// serialization.
     /// </summary>
-    public class WriterCfg : ComponentCfgBase
+    public class WriterCfg : ComponentCfgBase, IComponentCfg
     {
         /// <summary>
         /// Parameterless constructor needed by XmlSerializer.

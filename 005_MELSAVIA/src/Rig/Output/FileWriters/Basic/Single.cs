@@ -13,7 +13,6 @@ using Results.Entities;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
 
-using Config.DAO.NHibernate;
 using Config.Entities;
 using Component = Config.Entities.Component;
 

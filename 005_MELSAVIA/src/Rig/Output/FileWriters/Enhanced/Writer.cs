@@ -14,7 +14,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Enhanced
     /// Writes one batch as a text report to up to two destinations; ProcessResultsOp stores the
     /// batch, Start writes it and Run reports Event.ResultsWritten.
     /// </summary>
-    public class Writer : ComponentBase, IResultsWriter
+    public class Writer : ComponentBase, IOperation, IResultsWriter
     {
         private static readonly ILog log = LogManager.GetLogger(typeof(Writer));
 

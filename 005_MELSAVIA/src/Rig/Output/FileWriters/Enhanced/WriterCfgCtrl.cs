@@ -506,15 +506,15 @@ namespace MELSAVIA.Rig.Output.FileWriters.Enhanced
 		/// </summary>
 		private void WriterCfgCtrl_Load( object sender, System.EventArgs e )
 		{
-            for( YearFolders yf = YearFolders.None; yf < YearFolders.Num; yf++ )
+            for( YearFolders yf = YearFolders.None; yf < YearFolders.Count; yf++ )
                 yearFoldersComboBox.Items.Add(yf.ToString());
-            for (MonthFolders mf = MonthFolders.None; mf < MonthFolders.Num; mf++)
+            for (MonthFolders mf = MonthFolders.None; mf < MonthFolders.Count; mf++)
                 monthFoldersComboBox.Items.Add(mf.ToString());
-            for (DayFolders df = DayFolders.None; df < DayFolders.Num; df++)
+            for (DayFolders df = DayFolders.None; df < DayFolders.Count; df++)
                 dayFoldersComboBox.Items.Add(df.ToString());
             for (Culture c= Culture.system; c < Culture.Count; c++)
                 cultureComboBox.Items.Add(c.ToString());
-            for (Separator s = Separator.None; s < Separator.num; s++)
+            for (Separator s = Separator.None; s < Separator.Count; s++)
                 separatorComboBox.Items.Add(s.ToString());
             // Working copies of the header, footer and item lists are edited by the dialogs and
             // written back only in UpdateCfg. Cancelling the panel therefore leaves config
@@ -672,21 +672,21 @@ namespace MELSAVIA.Rig.Output.FileWriters.Enhanced
             }
             // Text that matches no enum name leaves the stored value unchanged. VerifyCfg is the
             // step that rejects such text. A match equal to the current value sets no flag.
-            for( YearFolders value = YearFolders.None; value < YearFolders.Num; value++ )
+            for( YearFolders value = YearFolders.None; value < YearFolders.Count; value++ )
                 if (value.ToString().Equals(yearFoldersComboBox.Text) && config.YearFolders != value)
                 {
                     config.YearFolders = value;
                     flags |= CfgUpdateFlags.Content;
                     break;
                 }
-            for (MonthFolders value = MonthFolders.None; value < MonthFolders.Num; value++)
+            for (MonthFolders value = MonthFolders.None; value < MonthFolders.Count; value++)
                 if (value.ToString().Equals(monthFoldersComboBox.Text) && config.MonthFolders != value)
                 {
                     config.MonthFolders = value;
                     flags |= CfgUpdateFlags.Content;
                     break;
                 }
-            for (DayFolders value = DayFolders.None; value < DayFolders.Num; value++)
+            for (DayFolders value = DayFolders.None; value < DayFolders.Count; value++)
                 if (value.ToString().Equals(dayFoldersComboBox.Text) && config.DayFolders != value)
                 {
                     config.DayFolders = value;
@@ -710,7 +710,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Enhanced
                     flags |= CfgUpdateFlags.Content;
                     break;
                 }
-            for (Separator value = Separator.None; value < Separator.num; value++)
+            for (Separator value = Separator.None; value < Separator.Count; value++)
                 if (value.ToString().Equals(separatorComboBox.Text) && config.Separator != value)
                 {
                     config.Separator = value;

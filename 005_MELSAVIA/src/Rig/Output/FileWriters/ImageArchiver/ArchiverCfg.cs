@@ -8,7 +8,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.ImageArchiver
 {
     using Generic;
 
-    public class ArchiverCfg : ComponentCfgBase
+    public class ArchiverCfg : ComponentCfgBase, IComponentCfg
     {
         public static XmlSerializer Serializer = XmlSerializer.FromTypes(new Type[] { typeof(ArchiverCfg) })[0];
 

@@ -58,15 +58,15 @@ namespace MELSAVIA.Rig.Output.FileWriters.ImageArchiver
 		private void ArchiverCfgCtrl_Load(object sender, EventArgs e)
 		{
 			// Populate ComboBoxes
-			for (YearFolders yearFolders = YearFolders.None; yearFolders<=YearFolders.CR; yearFolders++)
+			for (YearFolders yearFolders = YearFolders.None; yearFolders<=YearFolders.FourDigit; yearFolders++)
 			{
 				yearFoldersComboBox.Items.Add(yearFolders.ToString());
 			}
-			for (MonthFolders monthFolders = MonthFolders.None; monthFolders<=MonthFolders.AO; monthFolders++)
+			for (MonthFolders monthFolders = MonthFolders.None; monthFolders<=MonthFolders.Name; monthFolders++)
 			{
 				monthFoldersComboBox.Items.Add(monthFolders.ToString());
 			}
-			for (DayFolders dayFolders = DayFolders.None; dayFolders<=DayFolders.NS; dayFolders++)
+			for (DayFolders dayFolders = DayFolders.None; dayFolders<=DayFolders.TwoDigit; dayFolders++)
 			{
 				dayFoldersComboBox.Items.Add(dayFolders.ToString());
 			}
@@ -182,7 +182,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.ImageArchiver
 			}
 			// A text matching no member, or matching the current value, leaves the config
 			// untouched.
-			for (YearFolders yearFolders = YearFolders.None; yearFolders<=YearFolders.CR; yearFolders++)
+			for (YearFolders yearFolders = YearFolders.None; yearFolders<=YearFolders.FourDigit; yearFolders++)
 			{
 				if (yearFolders.ToString().Equals(yearFoldersComboBox.Text) && 
 					config.YearFolders != yearFolders)
@@ -192,7 +192,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.ImageArchiver
 					break;
 				}
 			}
-			for (MonthFolders monthFolders = MonthFolders.None; monthFolders<=MonthFolders.AO; monthFolders++)
+			for (MonthFolders monthFolders = MonthFolders.None; monthFolders<=MonthFolders.Name; monthFolders++)
 			{
 				if (monthFolders.ToString().Equals(monthFoldersComboBox.Text) &&
 					config.MonthFolders != monthFolders) 
@@ -202,7 +202,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.ImageArchiver
 					break;
 				}
 			}
-			for (DayFolders dayFolders = DayFolders.None; dayFolders<=DayFolders.NS; dayFolders++)
+			for (DayFolders dayFolders = DayFolders.None; dayFolders<=DayFolders.TwoDigit; dayFolders++)
 			{
 				if (dayFolders.ToString().Equals(dayFoldersComboBox.Text) &&
 					config.DayFolders != dayFolders) 

@@ -14,6 +14,7 @@ using SharedDatabase;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Output.DB.AlrenoOracle;
 using MELSAVIA.Rig.Sequences;
+using EventsDB = Events.DB;
 
 namespace MELSAVIA.Rig.Output.FileWriters.IperlLogger
 {
@@ -155,12 +156,12 @@ namespace MELSAVIA.Rig.Output.FileWriters.IperlLogger
                 }
 
                 // in case we couldn't write to spool, events subscribed later on cannot be used so we try event log
-                if (anyError && !string.IsNullOrEmpty(SharedDatabase.EventsDB.ConnectionString))
+                if (anyError && !string.IsNullOrEmpty(EventsDB.ConnectionString))
                 {
                     try
                     {
-                        ISession session = SharedDatabase.EventsDB.CreateSession();
-                        SharedDatabase.EventsDB.LoadSubscribers(session);
+                        ISession session = EventsDB.CreateSession();
+                        EventsDB.LoadSubscribers(session);
                         Bridge.TriggerEvent(session, Name, EventClass.IperlLogger, Severity.S2Urgent,
                             $"Nepodarilo sa uložiť logy pre WZ Datenbank: Číslo dávky={batch.BatchNr}",
                             $"Nepodarilo sa uložiť logy pre WZ Datenbank\r\n" +
@@ -269,7 +270,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.IperlLogger
                     MeterTestRslt mtr = resultsForFlowRates[i];
                     // The Istan range selects the 100–110 window. Every other range is written as
                     // 90–100.
-                    bool range100_110 = completeTestInfos[i].Range == Range.Istan;
+                    bool range100_110 = completeTestInfos[i].Range == Range.R100_110;
                     if (mtr != null)
                     {
                         // The nominal flow is the middle of the test's flow window. A window of

@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.IperlLogger
     using Generic;
     using Resources;
 
-    public class WriterCfg : ComponentCfgBase, IParamsProvider
+    public class WriterCfg : ComponentCfgBase, IComponentCfg, IParamsProvider
     {
         /// <summary>
         /// Index in this array is the parameter index used by ParamName, ParamValues, ToString,

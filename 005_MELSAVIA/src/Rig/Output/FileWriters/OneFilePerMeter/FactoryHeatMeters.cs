@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using MELSAVIA.Rig.Generic;
 using Config.Entities;
-using MELSAVIA.SharedDb;
 
 namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using MELSAVIA.Rig.Generic;
 using Config.Entities;
-using MELSAVIA.SharedDb;
 
 namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
 {

@@ -76,15 +76,15 @@ namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
         {
             // The combo boxes must be filled before Redraw sets their Text. VerifyCfg checks each
             // Text against these items, so a list left empty would fail every selection.
-            for (YearFolders yearFolders = YearFolders.None; yearFolders < YearFolders._Count; yearFolders++)
+            for (YearFolders yearFolders = YearFolders.None; yearFolders < YearFolders.Count; yearFolders++)
             {
                 yearFoldersComboBox.Items.Add(yearFolders.ToString());
             }
-            for (MonthFolders monthFolders = MonthFolders.None; monthFolders < MonthFolders._Count; monthFolders++)
+            for (MonthFolders monthFolders = MonthFolders.None; monthFolders < MonthFolders.Count; monthFolders++)
             {
                 monthFoldersComboBox.Items.Add(monthFolders.ToString());
             }
-            for (DayFolders dayFolders = DayFolders.None; dayFolders < DayFolders._Count; dayFolders++)
+            for (DayFolders dayFolders = DayFolders.None; dayFolders < DayFolders.Count; dayFolders++)
             {
                 dayFoldersComboBox.Items.Add(dayFolders.ToString());
             }
@@ -92,7 +92,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
             {
                 cultureComboBox.Items.Add(culture.ToString());
             }
-            for (Separator separator = Separator.None; separator < Separator._Count; separator++)
+            for (Separator separator = Separator.None; separator < Separator.Count; separator++)
             {
                 separatorComboBox.Items.Add(separator.ToString());
             }
@@ -245,7 +245,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
             // The selection is matched by enum name, walking from the first value up to _Count.
             // This assumes the values run without gaps. If no name matches, the config keeps its
             // old value and no flag is set. VerifyCfg reports that case first.
-            for (YearFolders yearFolders = YearFolders.None; yearFolders < YearFolders._Count; yearFolders++)
+            for (YearFolders yearFolders = YearFolders.None; yearFolders < YearFolders.Count; yearFolders++)
             {
                 if (yearFolders.ToString().Equals(yearFoldersComboBox.Text))
                 {
@@ -258,7 +258,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
                 }
             }
 
-            for (MonthFolders monthFolders = MonthFolders.None; monthFolders < MonthFolders._Count; monthFolders++)
+            for (MonthFolders monthFolders = MonthFolders.None; monthFolders < MonthFolders.Count; monthFolders++)
             {
                 if (monthFolders.ToString().Equals(monthFoldersComboBox.Text))
                 {
@@ -271,7 +271,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
                 }
             }
 
-            for (DayFolders dayFolders = DayFolders.None; dayFolders < DayFolders._Count; dayFolders++)
+            for (DayFolders dayFolders = DayFolders.None; dayFolders < DayFolders.Count; dayFolders++)
             {
                 if (dayFolders.ToString().Equals(dayFoldersComboBox.Text))
                 {
@@ -303,7 +303,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
                 }
             }
 
-            for (Separator separator = Separator.None; separator < Separator._Count; separator++)
+            for (Separator separator = Separator.None; separator < Separator.Count; separator++)
             {
                 if (separator.ToString().Equals(separatorComboBox.Text))
                 {

@@ -73,11 +73,11 @@ namespace MELSAVIA.Rig.Output.FileWriters.Xml {
       // The combo items are added here, after any Redraw from the Config setter has already set
       // their Text. Each range must stay in step with the enum bounds used in UpdateCfg, and
       // relies on the enum values being contiguous.
-      for(YearFolders label = YearFolders.None; label <= YearFolders.Yes; ++label)
+      for(YearFolders label = YearFolders.None; label <= YearFolders.FourDigit; ++label)
         yearFoldersComboBox.Items.Add(label.ToString());
-      for(MonthFolders label = MonthFolders.None; label <= MonthFolders.LeafLabel; ++label)
+      for(MonthFolders label = MonthFolders.None; label <= MonthFolders.Name; ++label)
         monthFoldersComboBox.Items.Add(label.ToString());
-      for(DayFolders label = DayFolders.None; label <= DayFolders.Yes; ++label)
+      for(DayFolders label = DayFolders.None; label <= DayFolders.TwoDigit; ++label)
         dayFoldersComboBox.Items.Add(label.ToString());
       for(Culture culture = Culture.system; culture <= Culture.SK; ++culture)
         cultureComboBox.Items.Add(culture.ToString());
@@ -216,21 +216,21 @@ namespace MELSAVIA.Rig.Output.FileWriters.Xml {
       }
       // If no label matches the combo text, the stored value stays as it was; VerifyCfg is what
       // reports such text. The loop stops at the first match.
-      for(YearFolders label = YearFolders.None; label <= YearFolders.Yes; ++label)
+      for(YearFolders label = YearFolders.None; label <= YearFolders.FourDigit; ++label)
         if(label.ToString().Equals(yearFoldersComboBox.Text) &&
             config.YearFolders != label) {
           config.YearFolders = label;
           result |= CfgUpdateFlags.SettingsChg | CfgUpdateFlags.ItemChg;
           break;
         }
-      for(MonthFolders label = MonthFolders.None; label <= MonthFolders.LeafLabel; ++label)
+      for(MonthFolders label = MonthFolders.None; label <= MonthFolders.Name; ++label)
         if(label.ToString().Equals(monthFoldersComboBox.Text) &&
             config.MonthFolders != label) {
           config.MonthFolders = label;
           result |= CfgUpdateFlags.SettingsChg | CfgUpdateFlags.ItemChg;
           break;
         }
-      for(DayFolders label = DayFolders.None; label <= DayFolders.Yes; ++label)
+      for(DayFolders label = DayFolders.None; label <= DayFolders.TwoDigit; ++label)
         if(label.ToString().Equals(dayFoldersComboBox.Text) &&
             config.DayFolders != label) {
           config.DayFolders = label;

@@ -4,9 +4,7 @@ using System.Windows.Forms;
 using log4net;
 using Common;
 using MELSAVIA.Resources;
-using MELSAVIA.SharedDb;
 using MELSAVIA.Rig.Generic;
-using MELSAVIA.Rig.Events;
 using Config.Entities;
 
 namespace MELSAVIA.Rig.Output.FileWriters.XmlBatch
@@ -62,11 +60,11 @@ namespace MELSAVIA.Rig.Output.FileWriters.XmlBatch
 			// The combo boxes are filled by walking each enum from its first to its last named
 			// value, so these bounds must match the enum ends and the values must be contiguous; a
 			// value added after the upper bound never appears and would fail VerifyCfg.
-			for(YearFolders f = YearFolders.None; f <= YearFolders.Timestamp; ++f)
+			for(YearFolders f = YearFolders.None; f <= YearFolders.FourDigit; ++f)
 				yearFoldersComboBox.Items.Add(f.ToString());
-			for(MonthFolders f = MonthFolders.None; f <= MonthFolders.ProcessStep; ++f)
+			for(MonthFolders f = MonthFolders.None; f <= MonthFolders.Name; ++f)
 				monthFoldersComboBox.Items.Add(f.ToString());
-			for(DayFolders f = DayFolders.None; f <= DayFolders.MdNoSep; ++f)
+			for(DayFolders f = DayFolders.None; f <= DayFolders.TwoDigit; ++f)
 				dayFoldersComboBox.Items.Add(f.ToString());
 			for(Culture f = Culture.system; f <= Culture.SK; ++f)
 				cultureComboBox.Items.Add(f.ToString());
@@ -251,7 +249,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.XmlBatch
 			}
 			// Text that matches no enum name leaves the stored value unchanged; VerifyCfg is what
 			// reports such text.
-			for(YearFolders f = YearFolders.None; f <= YearFolders.Timestamp; ++f)
+			for(YearFolders f = YearFolders.None; f <= YearFolders.FourDigit; ++f)
 				if(f.ToString().Equals(yearFoldersComboBox.Text) &&
 					config.YearFolders != f)
 				{
@@ -260,7 +258,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.XmlBatch
 						CfgUpdateFlags.AccumClear;
 					break;
 				}
-			for(MonthFolders f = MonthFolders.None; f <= MonthFolders.ProcessStep; ++f)
+			for(MonthFolders f = MonthFolders.None; f <= MonthFolders.Name; ++f)
 				if(f.ToString().Equals(monthFoldersComboBox.Text) &&
 					config.MonthFolders != f)
 				{
@@ -269,7 +267,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.XmlBatch
 						CfgUpdateFlags.AccumClear;
 					break;
 				}
-			for(DayFolders f = DayFolders.None; f <= DayFolders.MdNoSep; ++f)
+			for(DayFolders f = DayFolders.None; f <= DayFolders.TwoDigit; ++f)
 				if(f.ToString().Equals(dayFoldersComboBox.Text) &&
 					config.DayFolders != f)
 				{

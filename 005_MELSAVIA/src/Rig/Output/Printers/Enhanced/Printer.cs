@@ -11,7 +11,6 @@ using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Resources;
 using Common;
-using Common.Printing;
 using Results.Output.Printers.Enhanced;
 using Common.Forms;
 namespace MELSAVIA.Rig.Output.Printers.Enhanced

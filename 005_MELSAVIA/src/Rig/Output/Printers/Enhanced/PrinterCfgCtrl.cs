@@ -71,7 +71,7 @@ namespace MELSAVIA.Rig.Output.Printers.Enhanced
             }
             // Relies on BarcodeType values from Code128C to QRCode being consecutive. UpdateCfg
             // walks the same range to map the text back.
-            for (BarcodeType bt = BarcodeType.Code128C; bt <= BarcodeType.QRCode; bt++)
+            for (BarcodeType bt = BarcodeType.None; bt <= BarcodeType.QR_Code; bt++)
             {
                 barcodeTypeComboBox.Items.Add(bt.ToString());
             }
@@ -378,7 +378,7 @@ namespace MELSAVIA.Rig.Output.Printers.Enhanced
             res |= UpdateDifferent(ref config.Footer, footer, CfgUpdateFlags.Redraw);
             res |= UpdateDifferent(ref config.DocName, docNameTextBox.Text, CfgUpdateFlags.Redraw);
             res |= UpdateDifferent(ref config.NrOfCopies, nrOfCopiesTextBox.Text, CfgUpdateFlags.Redraw);
-            for (BarcodeType bt = BarcodeType.Code128C; bt <= BarcodeType.QRCode; bt++)
+            for (BarcodeType bt = BarcodeType.None; bt <= BarcodeType.QR_Code; bt++)
             {
                 if (bt.ToString().Equals(barcodeTypeComboBox.Text))
                 {

@@ -9,7 +9,6 @@ using Results.Entities;
 using Results.Output;
 using Results.Output.Printers;
 using Results.Output.Printers.Label;
-using Results.WMeter;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
 

@@ -56,7 +56,7 @@ namespace MELSAVIA.Rig.Output.Printers.Label
             }
             // NoBarcode acts as the upper bound and is never listed. The loop assumes the barcode
             // types form a contiguous run from CODE128A up to it.
-            for (BarcodeType e = BarcodeType.CODE128A; e < BarcodeType.NoBarcode; e++)
+            for (BarcodeType e = BarcodeType.None; e < BarcodeType.Mail_Program; e++)
             {
                 barcodeTypeComboBox.Items.Add(e.ToString());
             }
@@ -274,7 +274,7 @@ namespace MELSAVIA.Rig.Output.Printers.Label
             // The barcode type is assigned and flagged whenever the text matches a listed type,
             // even if it equals the stored value, so a valid type always reports updateInfo and
             // raises the change event.
-            for (BarcodeType en = BarcodeType.CODE128A; en < BarcodeType.NoBarcode; en++)
+            for (BarcodeType en = BarcodeType.None; en < BarcodeType.Mail_Program; en++)
             {
                 if (en.ToString().Equals(barcodeTypeComboBox.Text))
                 {

@@ -89,7 +89,7 @@ namespace MELSAVIA.Rig.Output.Printers.MultiLabel
       // One copy by default; zero would suppress printing entirely.
       NrOfCopies = 1;
       GoodOnly = false;
-      BarcodeType = BarcodeType.Interleaved_2_of_5;
+      BarcodeType = BarcodeType.None;
     }
 
     /// <summary>

@@ -52,8 +52,8 @@ namespace MELSAVIA.Rig.Output.Printers.MultiLabel
             // Listing barcode types by incrementing from Code128 to RecogniSys assumes the enum
             // values in that range are contiguous. A value declared outside the range, or after a
             // gap, never appears here and never matches in UpdateCfg.
-            for (Results.Output.Printers.BarcodeType barcodeType = Results.Output.Printers.BarcodeType.Code128;
-                 barcodeType <= Results.Output.Printers.BarcodeType.RecogniSys; barcodeType++)
+            for (Results.Output.Printers.BarcodeType barcodeType = Results.Output.Printers.BarcodeType.None;
+                 barcodeType <= Results.Output.Printers.BarcodeType.QR_Code; barcodeType++)
             {
                 barcodeTypeComboBox.Items.Add(barcodeType.ToString());
             }
@@ -301,8 +301,8 @@ namespace MELSAVIA.Rig.Output.Printers.MultiLabel
                     break;
                 }
             }
-            for (Results.Output.Printers.BarcodeType barcodeType = Results.Output.Printers.BarcodeType.Code128;
-                 barcodeType <= Results.Output.Printers.BarcodeType.RecogniSys; barcodeType++)
+            for (Results.Output.Printers.BarcodeType barcodeType = Results.Output.Printers.BarcodeType.None;
+                 barcodeType <= Results.Output.Printers.BarcodeType.QR_Code; barcodeType++)
             {
                 if (barcodeType.ToString().Equals(barcodeTypeComboBox.Text) && (config.BarcodeType != barcodeType))
                 {

@@ -10,7 +10,6 @@ using Common;
 
 using Config;
 using Config.Entities;
-using Config.Validation;
 
 using Results;
 using Results.Entities;
@@ -22,8 +21,6 @@ using RigGenericDevices = MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.Output.Printers.OnePerBatch;
 
-using Results.Output.Printers.EventDriven;
-using Results.Output.Printers.EventDriven.Commands;
 
 namespace MELSAVIA.Rig.Output.Printers.OnePerBatch
 {

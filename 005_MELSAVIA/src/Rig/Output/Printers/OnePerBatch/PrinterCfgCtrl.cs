@@ -5,7 +5,6 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using log4net;
 using Common;
-using Common.UI;
 using Config;
 using MELSAVIA.Resources;
 using MELSAVIA.Rig.Generic;

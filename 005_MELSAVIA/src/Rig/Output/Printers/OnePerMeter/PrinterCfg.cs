@@ -184,7 +184,7 @@ namespace MELSAVIA.Rig.Output.Printers.OnePerMeter
       ImgName = string.Empty;
 
       // Barcodes are off unless a type is chosen.
-      BarcodeType = BarcodeType.Unused;
+      BarcodeType = BarcodeType.None;
     }
 
 

@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using Common;
 using Config.Entities;
-using ProtocolUtils.Compound;
 using MELSAVIA.Rig.Generic;
-using MELSAVIA.Rig.GenericDevices.Helpers;
 
 namespace MELSAVIA.Rig.Output.Printers.Zapiska
 {

@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart.Compound
 {
     public class Factory : IComponentFactory
     {
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         public override string ToString()
         {
@@ -30,7 +30,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart.Compound
         {
             // Unlike the single factory, no ".Single" suffix is removed, so the whole tail after
             // character 20 is the name.
-            return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

@@ -8,7 +8,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart.HeatMeters
 {
     public class Factory : IComponentFactory
     {
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         public override string ToString()
         {
@@ -29,7 +29,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart.HeatMeters
         {
             // Substring(20) trims the namespace to form the default config name for the heat
             // method.
-            return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

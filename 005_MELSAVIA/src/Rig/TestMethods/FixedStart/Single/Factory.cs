@@ -13,7 +13,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart.Single
         /// Substring(8) drops the first eight characters of the namespace to form the class name
         /// shown to users.
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         public override string ToString()
         {
@@ -34,7 +34,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart.Single
         {
             // Substring(20) plus removing ".Single" yields the default config name, so the single
             // variant's name carries no ".Single" suffix.
-            return new TestMethodCfg(GetType().Namespace.Substring(20).Replace(".Single", ""), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

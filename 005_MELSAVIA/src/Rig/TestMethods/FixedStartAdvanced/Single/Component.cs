@@ -77,7 +77,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartAdvanced.Single
         /// <summary>
         /// Drops the first eight characters of the namespace, so the name starts after that prefix.
         /// </summary>
-        public string ClassName => GetType().Namespace.Substring(8);
+        public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
         public override string ToString()
         {
@@ -99,7 +99,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartAdvanced.Single
         {
             // Takes the namespace from character 20 on and removes ".Single", so the default
             // config name matches the method folder rather than the single variant.
-            return new TestMethodCfg(GetType().Namespace.Substring(20).Replace(".Single", ""), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

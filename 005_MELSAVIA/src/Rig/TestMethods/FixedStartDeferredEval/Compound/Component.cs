@@ -117,7 +117,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval.Compound
         /// <summary>
         /// We're using this as name of the component in all messages.
         /// </summary>
-        public string ClassName => GetType().Namespace.Substring(8);
+        public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
         public override string ToString() { return ClassName; }
 
@@ -149,7 +149,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval.Compound
         {
             // Keeps ".Compound" in the config name, unlike the single method, which removes its
             // suffix.
-            return new MELSAVIA.Rig.Configs.NameOnly.TestMethodCfg(GetType().Namespace.Substring(20), this);
+            return new MELSAVIA.Rig.Configs.NameOnly.TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 
         /// <summary>

@@ -120,7 +120,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval.HeatMeters
         /// <summary>
         /// We're using this as name of the component in all messages.
         /// </summary>
-        public string ClassName => GetType().Namespace.Substring(8);
+        public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
         public override string ToString() { return ClassName; }
 
@@ -152,7 +152,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval.HeatMeters
         {
             // Unlike the single method, there is no suffix to remove, so the name keeps
             // ".HeatMeters" and stays apart from the shared name.
-            return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 
 

@@ -15,11 +15,11 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced.HeatMeters
     public class Factory : Generic.IComponentFactory
     {
         public override string ToString() { return ClassName; }
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         public Generic.IComponent DummyComponent() { return new Component(); }
         public Generic.IComponent GetComponent(Generic.IComponentCfg cfg, System.Collections.Generic.IList<Generic.IComponent> components) { return new Component(cfg); }
-        public Generic.IComponentCfg DefaultConfig() { return new TestMethodCfg(GetType().Namespace.Substring(20), this); }
+        public Generic.IComponentCfg DefaultConfig() { return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this); }
         public Generic.IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
         {
             return ComponentCfgBase.CreateFromDbEntity(TestMethodCfg.Serializer, component, this);

@@ -70,7 +70,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartTankCollection.Compound
 		/// <summary>
 		/// Drops "MELSAVIA", leaving "Rig.TestMethods.FixedStartTankCollection.Compound".
 		/// </summary>
-		public string ClassName { get { return GetType().Namespace.Substring(8); } }
+		public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
 		public override string ToString()
 		{
@@ -92,7 +92,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartTankCollection.Compound
 			// No suffix is stripped here, so the default name is
 			// "FixedStartTankCollection.Compound", which stays distinct from the single variant's
 			// name.
-			return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+			return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
 		}
 
 		public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

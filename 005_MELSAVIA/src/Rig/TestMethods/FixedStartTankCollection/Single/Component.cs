@@ -75,7 +75,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartTankCollection.Single
 		/// "MELSAVIA.Rig.TestMethods.FixedStartTankCollection.Single" that gives
 		/// "Rig.TestMethods.FixedStartTankCollection.Single".
 		/// </summary>
-		public string ClassName { get { return GetType().Namespace.Substring(8); } }
+		public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
 		public override string ToString()
 		{
@@ -96,7 +96,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartTankCollection.Single
 		{
 			// Drops the first 20 characters and the ".Single" suffix, so the default name is
 			// "FixedStartTankCollection" alone. A renamed namespace shifts this cut.
-			return new TestMethodCfg(GetType().Namespace.Substring(20).Replace(".Single", ""), this);
+			return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), this);
 		}
 
 		public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

@@ -65,7 +65,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStart.Compound
 
     public class Factory : Generic.IComponentFactory
     {
-        public string ClassName => GetType().Namespace.Substring(8);
+        public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
         public override string ToString()
         {
@@ -85,7 +85,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStart.Compound
         public Generic.IComponentCfg DefaultConfig()
         {
             // The default name depends on the namespace keeping its current prefix length.
-            return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 
         public Generic.IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

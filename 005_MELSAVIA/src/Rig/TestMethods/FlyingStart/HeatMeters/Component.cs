@@ -68,7 +68,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStart.HeatMeters
         /// <summary>
         /// The reported class name depends on the length of the namespace prefix.
         /// </summary>
-        public string ClassName => GetType().Namespace.Substring(8);
+        public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
         public override string ToString()
         {
@@ -89,7 +89,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStart.HeatMeters
         {
             // The default configuration name is the namespace cut at a fixed offset. Renaming the
             // namespace changes stored names.
-            return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 
         public Generic.IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

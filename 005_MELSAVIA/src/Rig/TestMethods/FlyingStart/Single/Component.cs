@@ -71,7 +71,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStart.Single
         /// The class name is cut from the namespace at a fixed character offset. Renaming or moving
         /// the namespace changes the name every factory reports.
         /// </summary>
-        public string ClassName => GetType().Namespace.Substring(8);
+        public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
         public override string ToString()
         {
@@ -92,7 +92,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStart.Single
         {
             // The default name is cut from the namespace at a fixed offset, with ".Single"
             // removed. It stays correct only while the namespace prefix keeps its length.
-            return new Configs.NameOnly.TestMethodCfg(GetType().Namespace.Substring(20).Replace(".Single", ""), this);
+            return new Configs.NameOnly.TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), this);
         }
 
         public Generic.IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

@@ -42,7 +42,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartFirstRepetWithMassColl.Compound
 		{
 			// Drops the first eight characters of the namespace, which is the length of
 			// "MELSAVIA". Renaming the namespace changes the displayed class name.
-			get { return GetType().Namespace.Substring(8); }
+			get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
 		}
 
 		public override string ToString()
@@ -64,7 +64,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartFirstRepetWithMassColl.Compound
 		{
 			// The name is cut from the namespace at a fixed offset and keeps the ".Compound"
 			// suffix. Test.Method must match it for the parameters to appear in the UI.
-			return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+			return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
 		}
 
 		public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

@@ -43,7 +43,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartFirstRepetWithMassColl.Single
 			// Drops the first eight characters of the namespace, which is the length of
 			// "MELSAVIA". Renaming the namespace changes the class name shown in the settings
 			// panel.
-			get { return GetType().Namespace.Substring(8); }
+			get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
 		}
 
 		public override string ToString()
@@ -66,7 +66,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartFirstRepetWithMassColl.Single
 			// The default name is cut from the namespace at a fixed offset, and ".Single" is
 			// removed. Any change to the namespace changes the stored method name, which
 			// GetUITestParamsProvider compares against Test.Method.
-			return new TestMethodCfg(GetType().Namespace.Substring(20).Replace(".Single", ""), this);
+			return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), this);
 		}
 
 		public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

@@ -13,7 +13,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollComparative.HeatMeters
 		/// <summary>
 		/// The class name is cut from the namespace, so a namespace rename changes it.
 		/// </summary>
-		public string ClassName => GetType().Namespace.Substring(8);
+		public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
 		public override string ToString()
 		{
@@ -37,7 +37,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollComparative.HeatMeters
 		public IComponentCfg DefaultConfig()
 		{
 			return new TestMethodCfg(
-				GetType().Namespace.Substring(20),
+				GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length),
 				this);
 		}
 

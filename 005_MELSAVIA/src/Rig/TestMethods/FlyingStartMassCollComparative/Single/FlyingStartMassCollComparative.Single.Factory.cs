@@ -15,7 +15,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollComparative.Single
 		/// The class name is cut from the namespace, so renaming the namespace changes the name
 		/// shown in the settings panel.
 		/// </summary>
-		public string ClassName => GetType().Namespace.Substring(8);
+		public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
 		public override string ToString()
 		{
@@ -40,7 +40,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollComparative.Single
 		public IComponentCfg DefaultConfig()
 		{
 			return new TestMethodCfg(
-				GetType().Namespace.Substring(20).Replace(".Single", ""), 
+				GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), 
 				this);
 		}
 

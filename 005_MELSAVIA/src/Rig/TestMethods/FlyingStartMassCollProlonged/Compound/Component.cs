@@ -76,7 +76,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged.Compound {
     {
         public string ClassName {
             get {
-                return GetType().Namespace.Substring(8);
+                return GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
             }
         }
 
@@ -99,7 +99,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged.Compound {
         {
             // Name is the namespace past its 20th character; it must match Test.Method for the
             // parameter panel to show.
-            return new TestMethodCfg (GetType ().Namespace.Substring(20), this);
+            return new TestMethodCfg (GetType ().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 
 

@@ -75,7 +75,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged.HeatMeters {
     {
         public string ClassName {
             get {
-                return GetType().Namespace.Substring(8);
+                return GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
             }
         }
 
@@ -98,7 +98,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged.HeatMeters {
         {
             // Name is the namespace without its first 20 characters; no suffix is removed here,
             // unlike the single variant.
-            return new TestMethodCfg (GetType ().Namespace.Substring(20), this);
+            return new TestMethodCfg (GetType ().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 
 

@@ -84,7 +84,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged.Single {
             get {
                 // Drops the first 8 characters of the namespace; the result is the class name
                 // shown in the settings panel.
-                return GetType ().Namespace.Substring(8);
+                return GetType ().Namespace.Substring("MELSAVIA.Rig.".Length);
             }
         }
 
@@ -107,7 +107,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged.Single {
         {
             // Drops the first 20 characters of the namespace and removes ".Single", so the single
             // variant gets the bare method name.
-            return new TestMethodCfg (GetType ().Namespace.Substring(20).Replace(".Single", ""), this);
+            return new TestMethodCfg (GetType ().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), this);
         }
 
 

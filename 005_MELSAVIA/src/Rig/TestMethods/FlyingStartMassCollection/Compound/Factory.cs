@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection.Compound
     /// </summary>
     public class Factory : IComponentFactory
     {
-        public string ClassName => GetType().Namespace.Substring(8);
+        public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
         public override string ToString()
         {
             return ClassName;
@@ -28,7 +28,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection.Compound
         }
 
         public IComponentCfg DefaultConfig()
-        { return new TestMethodCfg(GetType().Namespace.Substring(20), this); }
+        { return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this); }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
         {

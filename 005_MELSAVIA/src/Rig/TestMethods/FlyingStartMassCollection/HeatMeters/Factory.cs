@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection.HeatMeters
     /// </summary>
     public class Factory : IComponentFactory
     {
-        public string ClassName => GetType().Namespace.Substring(8);
+        public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
         public override string ToString()
         {
             return ClassName;
@@ -31,7 +31,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection.HeatMeters
         }
 
         public IComponentCfg DefaultConfig()
-        { return new TestMethodCfg(GetType().Namespace.Substring(20), this); }
+        { return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this); }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
         {

@@ -13,7 +13,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection.Single
         {
             // Strips the first 8 characters of the namespace, so the name depends on the namespace
             // prefix staying the same length.
-            get { return GetType().Namespace.Substring(8); }
+            get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
 
         public override string ToString()
@@ -36,7 +36,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection.Single
         {
             // Strips the first 20 characters of the namespace and the ".Single" suffix to form the
             // default test method name.
-            return new TestMethodCfg(GetType().Namespace.Substring(20).Replace(".Single", ""), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartTankCollection.Compound
         {
             // Takes off the first 8 namespace characters, so moving the namespace changes the
             // registered class name.
-            get { return this.GetType().Namespace.Substring(8); }
+            get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
 
         public override string ToString()
@@ -30,7 +30,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartTankCollection.Compound
         {
             // Takes off the first 20 namespace characters; unlike the single factory it keeps the
             // ".Compound" suffix, so the two default names stay distinct.
-            return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
         {

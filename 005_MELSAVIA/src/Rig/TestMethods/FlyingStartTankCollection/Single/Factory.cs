@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartTankCollection.Single
         {
             // Drops the first 8 characters of the namespace, so the class name depends on the
             // namespace prefix staying the same length.
-            get { return this.GetType().Namespace.Substring(8); }
+            get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
 
         public override string ToString()
@@ -31,7 +31,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartTankCollection.Single
         {
             // Drops the first 20 characters of the namespace and removes ".Single", so the default
             // single-meter config is named after the shared method folder.
-            return new TestMethodCfg(GetType().Namespace.Substring(20).Replace(".Single", ""), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), this);
         }
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
         {

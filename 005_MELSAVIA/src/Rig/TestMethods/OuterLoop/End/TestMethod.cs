@@ -64,7 +64,7 @@ namespace MELSAVIA.Rig.TestMethods.OuterLoop.End
     {
         /// <summary>Returns class name (=name of the folder).</summary>
         /// <returns></returns>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         /// <summary>Writes the class name into the string.</summary>
         public override string ToString()
@@ -96,7 +96,7 @@ namespace MELSAVIA.Rig.TestMethods.OuterLoop.End
         {
             // Substring(20) gives the config name, a shorter tail than ClassName; both offsets tie
             // to the exact namespace text.
-            return new Configs.NameOnly.TestMethodCfg(GetType().Namespace.Substring(20), this);
+            return new Configs.NameOnly.TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 
         /// <summary>Creates a component config instance from database.</summary>

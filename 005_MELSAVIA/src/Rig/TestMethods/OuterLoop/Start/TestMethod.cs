@@ -67,7 +67,7 @@ namespace MELSAVIA.Rig.TestMethods.OuterLoop.Start
     {
         /// <summary>Returns class name (=name of the folder).</summary>
         /// <returns></returns>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         /// <summary>Writes the class name into the string.</summary>
         public override string ToString()
@@ -101,7 +101,7 @@ namespace MELSAVIA.Rig.TestMethods.OuterLoop.Start
             // Substring(20) cuts a longer prefix than ClassName does, so the config name and
             // ClassName differ; both offsets depend on the namespace text and break if it is
             // renamed.
-            return new Configs.NameOnly.TestMethodCfg(GetType().Namespace.Substring(20), this);
+            return new Configs.NameOnly.TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 
         /// <summary>Creates a component config instance from database.</summary>

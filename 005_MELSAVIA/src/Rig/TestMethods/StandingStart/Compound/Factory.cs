@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStart.Compound
     {
       // Takes everything from index 8 of the namespace, so renaming the namespace changes the
       // class name.
-      get { return GetType().Namespace.Substring(8); }
+      get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
     }
 
     public override string ToString()
@@ -34,7 +34,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStart.Compound
     {
       // The default config name is cut from index 20 of the namespace, with no ".Single" stripping
       // as in the single variant.
-      return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+      return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
     }
 
     public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStart.HeatMeters
     {
       // Takes everything from index 8 of the namespace, so the class name follows the namespace
       // text.
-      get { return GetType().Namespace.Substring(8); }
+      get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
     }
 
     public override string ToString()
@@ -33,7 +33,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStart.HeatMeters
     {
       // The default config name is cut from index 20 of the namespace, so it changes if the
       // namespace does.
-      return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+      return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
     }
 
     public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

@@ -13,7 +13,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStart.Single
     {
       // Takes everything from index 8 of the namespace, so renaming or moving the namespace
       // changes the reported class name.
-      get { return GetType().Namespace.Substring(8); }
+      get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
     }
 
     public override string ToString()
@@ -35,7 +35,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStart.Single
     {
       // The default config name is cut from index 20 of the namespace with ".Single" removed, so
       // it depends on the exact namespace text.
-      return new TestMethodCfg(GetType().Namespace.Substring(20).Replace(".Single", ""), this);
+      return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), this);
     }
 
     public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

@@ -16,7 +16,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection.Compound
             get
             {
                 // Drops the first 8 characters of the namespace to form the class name.
-                return GetType().Namespace.Substring(8);
+                return GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
             }
         }
 
@@ -39,7 +39,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection.Compound
         {
             // Drops the first 20 characters of the namespace, so the default name keeps the
             // ".Compound" suffix, unlike the single variant.
-            return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

@@ -13,7 +13,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection.HeatMeters
 			get
 			{
 				// Drops the first 8 characters of the namespace to form the class name.
-				return GetType().Namespace.Substring(8);
+				return GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 			}
 		}
 
@@ -36,7 +36,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection.HeatMeters
 		{
 			// Drops the first 20 characters of the namespace, keeping the ".HeatMeters" suffix in
 			// the default name.
-			return new TestMethodCfg(GetType().Namespace.Substring(20), this);
+			return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
 		}
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

@@ -18,7 +18,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection.Single
             {
                 // Drops the first 8 characters of the namespace, so renaming the namespace changes
                 // the registered class name.
-                return GetType().Namespace.Substring(8);
+                return GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
             }
         }
 
@@ -41,7 +41,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection.Single
         {
             // Drops the first 20 characters and the ".Single" suffix, so the default name matches
             // the sequence name without the variant.
-            return new TestMethodCfg(GetType().Namespace.Substring(20).Replace(".Single",""), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single",""), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

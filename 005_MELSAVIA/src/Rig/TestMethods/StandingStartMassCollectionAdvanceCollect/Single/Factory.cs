@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvanceCollect.Sin
         {
             // The first eight characters of the namespace are cut off. The result must match the
             // stored class names, so moving the namespace changes it.
-            get { return this.GetType().Namespace.Substring(8); }
+            get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
         public override string ToString()
         {
@@ -33,7 +33,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvanceCollect.Sin
         {
             // Cuts the first 20 characters of the namespace and removes ".Single" to form the
             // default configuration name.
-            return new TestMethodCfg(this.GetType().Namespace.Substring(20).Replace
+            return new TestMethodCfg(this.GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace
                 (".Single", ""), this);
         }
 

@@ -740,11 +740,11 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication.iPerlHead
     {
       switch (units)
       {
-        case Common.VolumeUnits.m3:
+        case VolumeUnits.m3:
           return Units.ConvertFrom(Common.Unit.M3, 1);
-        case Common.VolumeUnits.UK_gallon:
+        case VolumeUnits.UK_gallon:
           return Units.ConvertFrom(Common.Unit.UK_Gal, 1);
-        case Common.VolumeUnits.US_gallon:
+        case VolumeUnits.US_gallon:
           return Units.ConvertFrom(Common.Unit.US_Gal, 1);
         default:
           return Units.ConvertFrom(Common.Unit.M3, 1);

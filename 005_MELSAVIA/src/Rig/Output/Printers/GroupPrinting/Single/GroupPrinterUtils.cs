@@ -14,7 +14,6 @@ using NHibernate;
 using NHibernate.Context;
 using NHibernate.Criterion;
 using NHibernate.Criterion.Lambda;
-using Results.Base;
 using Results.Entities;
 
 using MELSAVIA.Rig.Generic;
@@ -23,6 +22,8 @@ using MELSAVIA.Rig.Configs;
 using MELSAVIA.Rig.Output.Printers.Label;
 namespace MELSAVIA.Rig.Output.Printers.GroupPrinting.Single
 {
+	using DB = MELSAVIA.DB;
+
 	public class GroupPrinterUtils
 	{
 		/// <summary>

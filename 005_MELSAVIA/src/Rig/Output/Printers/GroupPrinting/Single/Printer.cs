@@ -6,7 +6,6 @@ using Common;
 using Common.Forms;
 using log4net;
 using Results;
-using Results.Base;
 using Results.Entities;
 using Results.Output.Printers;
 using Results.Output.Printers.Label;

@@ -14,6 +14,8 @@ using Common.Forms;
 
 namespace MELSAVIA.Rig.Output.Printers.GroupPrinting.Single
 {
+  using DB = MELSAVIA.DB;
+
   public partial class PrinterTestBenchComponentSelectorDlg : Form
   {
     private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(PrinterTestBenchComponentSelectorDlg));

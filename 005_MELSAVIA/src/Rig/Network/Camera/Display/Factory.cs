@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using MELSAVIA.Rig.Configs.NameOnly;
+using MELSAVIA.Rig.Generic;
+
+namespace MELSAVIA.Rig.Network.Camera.Display
+{
+    /// <summary>
+    /// Makes the display that shows the cameras' pictures to the operator; it has no settings but
+    /// its name.
+    /// </summary>
+    public class Factory : IComponentFactory
+    {
+        /// <summary>
+        /// Drops the first eight characters of the namespace, like the other factories.
+        /// </summary>
+        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+
+        public override string ToString()
+        {
+            return ClassName;
+        }
+
+        public IComponent DummyComponent()
+        {
+            return new CameraDisplay();
+        }
+
+        public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
+        {
+            return new CameraDisplay(cfg);
+        }
+
+        public IComponentCfg DefaultConfig()
+        {
+            return new TestMethodCfg("CameraDisplay", this);
+        }
+
+        public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
+        {
+            return ComponentCfgBase.CreateFromDbEntity(TestMethodCfg.Serializer, component, this);
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using Config.Entities;
+using MELSAVIA.Rig.Generic;
+using MELSAVIA.Rig.RegisterReaders.SerialStream;
+
+namespace MELSAVIA.Rig.RegisterReaders.S640Stream
+{
+    /// <summary>
+    /// The S640 reading head sends its frames over a serial line like the other stream heads, so
+    /// its readers are SerialStream readers (frame format set by the procedure parameters) made
+    /// under the S640Stream class name.
+    /// </summary>
+    public class Factory : IComponentFactory
+    {
+        /// <summary>
+        /// Drops the first eight characters of the namespace, like the other factories.
+        /// </summary>
+        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+
+        public override string ToString()
+        {
+            return ClassName;
+        }
+
+        public IComponent DummyComponent()
+        {
+            return new SerialStream.SerialStream();
+        }
+
+        public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
+        {
+            return new SerialStream.SerialStream(cfg);
+        }
+
+        public IComponentCfg DefaultConfig()
+        {
+            return new SerialStreamCfg("S640Stream", this);
+        }
+
+        public IComponentCfg CmpntCfgFromCmpntEntity(Component component)
+        {
+            return ComponentCfgBase.CreateFromDbEntity(SerialStreamCfg.Serializer, component, this);
+        }
+    }
+}

@@ -1,0 +1,87 @@
+namespace MELSAVIA.Rig.TestMethods.iPerlCommunication.iPerlHead
+{
+    /// <summary>
+    /// The calibration record of an iPerl with firmware version 4 and later: as CalibrationStruct,
+    /// with a second calibration factor for the low noise amplifier (LNA) range.
+    /// </summary>
+    public class CalibrationStructV4
+    {
+        /// <summary>
+        /// Layout: 0-2 firmware version (major, minor, build), 3 MeterType, 4-5 Calibration, 6-7
+        /// CalibrationLNA (little-endian).
+        /// </summary>
+        public const int Length = 8;
+
+        public byte FWMajor;
+        public byte FWMinor;
+        public byte FWBuild;
+        public MeterType MeterType;
+        public ushort Calibration;
+        public ushort CalibrationLNA;
+
+        public CalibrationStructV4()
+        {
+            MeterType = MeterType.AutoDetect;
+        }
+
+        public string FWVersionStr()
+        {
+            return string.Format("V{0}.{1}.{2}", FWMajor, FWMinor, FWBuild);
+        }
+
+        public byte[] ToByteArray()
+        {
+            return new byte[]
+            {
+                FWMajor, FWMinor, FWBuild, (byte)MeterType,
+                (byte)(Calibration & 0xff), (byte)((Calibration >> 8) & 0xff),
+                (byte)(CalibrationLNA & 0xff), (byte)((CalibrationLNA >> 8) & 0xff)
+            };
+        }
+
+        /// <summary>
+        /// Returns null when the array is not exactly Length bytes long.
+        /// </summary>
+        public static CalibrationStructV4 FromByteArray(byte[] data)
+        {
+            if (data == null || data.Length != Length)
+            {
+                return null;
+            }
+
+            var calibration = new CalibrationStructV4();
+            calibration.FWMajor = data[0];
+            calibration.FWMinor = data[1];
+            calibration.FWBuild = data[2];
+            calibration.MeterType = (MeterType)data[3];
+            calibration.Calibration = (ushort)((((ushort)data[5]) << 8) + data[4]);
+            calibration.CalibrationLNA = (ushort)((((ushort)data[7]) << 8) + data[6]);
+            return calibration;
+        }
+
+        public override string ToString()
+        {
+            return string.Format("Calibration: FW={0} Type={1} Calib={2} CalibLNA={3}", FWVersionStr(), MeterType, Calibration, CalibrationLNA);
+        }
+
+        public virtual void WriteBinary(System.IO.BinaryWriter writer)
+        {
+            writer.Write(FWMajor);
+            writer.Write(FWMinor);
+            writer.Write(FWBuild);
+            writer.Write((byte)MeterType);
+            writer.Write(Calibration);
+            writer.Write(CalibrationLNA);
+        }
+
+        public virtual void ReadBinary(System.IO.BinaryReader reader)
+        {
+            FWMajor = reader.ReadByte();
+            FWMinor = reader.ReadByte();
+            FWBuild = reader.ReadByte();
+            MeterType = (MeterType)reader.ReadByte();
+            Calibration = reader.ReadUInt16();
+            CalibrationLNA = reader.ReadUInt16();
+        }
+    }
+}
