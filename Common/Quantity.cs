@@ -13,6 +13,7 @@ namespace Common
         LengthMM,
         [Description("Volume")]
         Volume,
+        VOLUME = Volume,
         [Description("Flow")]
         VolumeFlow,
         Flow = VolumeFlow,
@@ -21,6 +22,7 @@ namespace Common
         Mass,
         [Description("Time")]
         Time,
+        TIME = Time,
         [Description("Temperature")]
         Temperature,
         Temp = Temperature,

@@ -181,7 +181,7 @@ namespace Common
         /// Whether the unit is one a value of the quantity may be shown in. Plain numbers may be
         /// shown as percent or per mille; texts, states, dates and integers have no unit.
         /// </summary>
-        public static bool IsQuantity(Unit unit, Quantity quantity)
+        public static bool IsQuantity(this Unit unit, Quantity quantity)
         {
             switch (quantity)
             {
@@ -233,9 +233,17 @@ namespace Common
         /// <summary>
         /// Whether the unit is a volume unit.
         /// </summary>
-        public static bool IsVolume(Unit unit)
+        public static bool IsVolume(this Unit unit)
         {
             return IsQuantity(unit, Quantity.Volume);
+        }
+
+        /// <summary>
+        /// Whether the unit is a time unit.
+        /// </summary>
+        public static bool IsTime(this Unit unit)
+        {
+            return IsQuantity(unit, Quantity.Time);
         }
 
         /// <summary>

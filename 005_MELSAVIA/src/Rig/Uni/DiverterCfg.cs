@@ -75,8 +75,8 @@ namespace MELSAVIA.Rig.Uni
             }
             public DiverterCfg(IComponentFactory factory) : this()
             {
-                Shape = Shape.Y_;
-                Sz = Sz.Small;
+                Shape = Shape.Div;
+                Sz = Sz.S;
                 Factory = factory;
                 Name = "Div";
                 ParentName = "UniCB";

@@ -75,8 +75,8 @@ namespace MELSAVIA.Rig.Uni
             private FlowMeterCfg() { GNodes = new List<GNode>(); }
             public FlowMeterCfg(IComponentFactory factory, string name) : this()
             {
-                Shape = Shape.FlowMeterHoriz;
-                Sz = Sz.Small;
+                Shape = Shape.ParallelFlowM;
+                Sz = Sz.S;
                 MsrdValLimLo = .0;
                 Name = name;
                 Factory = factory;

@@ -17,7 +17,6 @@ using Common;
 using Common.Forms;
 
 using Config;
-using Config.DB;
 using Config.CalendarEvent;
 using Config.Entities;
 using Config.Forms;

@@ -284,8 +284,8 @@ namespace MELSAVIA.Rig.Ambient.Comet
         {
             // Drawing and hardware defaults are set only in the public constructor; the private
             // one is kept bare so the serializer and Clone can fill the fields themselves.
-            Shape = Shape.Solid;
-            Sz = Sz.Normal;
+            Shape = Shape.Ambient;
+            Sz = Sz.M;
             Factory = factory;
             Name = name;
             ParentName = String.Empty;

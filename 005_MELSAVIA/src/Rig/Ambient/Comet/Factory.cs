@@ -16,7 +16,7 @@ namespace MELSAVIA.Rig.Ambient.Comet
         /// namespace and
         /// object class name
         /// </summary>
-        public string ClassName { get { return this.GetType().Namespace.Substring(8); } }  // MELSAVIA.Rig.ClassName
+        public string ClassName { get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }  // MELSAVIA.Rig.ClassName
 
 
 

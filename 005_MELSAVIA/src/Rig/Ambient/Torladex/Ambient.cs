@@ -13,7 +13,7 @@ namespace MELSAVIA.Rig.Ambient.Torladex
     /// Reads temperature, humidity and pressure from a serial sensor, publishes them to ProcessData
     /// and copies them into boxes for sequences.
     /// </summary>
-    public class Ambient : ComponentBase, IDevice, IAmbient
+    public class Ambient : ComponentBase, IDevice, IOperation, IAmbient, SchematicDrawing.IDrawingItCmpntWithMeasuredVal
     {
         private static readonly ILog log = LogManager.GetLogger(typeof(Ambient));
         private readonly AmbientCfg ambientCfg;

@@ -120,8 +120,8 @@ namespace MELSAVIA.Rig.Ambient.Torladex
         public AmbientCfg(string name, Generic.IComponentFactory factory)
             : this()
         {
-            Shape = Shape.Ellipse;
-            Sz = Sz.Big;
+            Shape = Shape.Ambient;
+            Sz = Sz.L;
             Factory = factory;
             Name = name;
             ParentName = string.Empty;

@@ -140,8 +140,8 @@ namespace MELSAVIA.Rig.BuiltIn.Pump
     public PumpCfg(IComponentFactory factory):
       this()
     {
-      this.Shape = Shape.Pump_P;
-      this.Sz = Sz.normal;
+      this.Shape = Shape.Pump;
+      this.Sz = Sz.M;
       
       this.Factory    = factory;
       this.Name       = "P";

@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.BuiltIn.PumpTandem
     /// Drives two configured pumps as one, combining their state, power, delay and output mask. The
     /// parameterless constructor leaves the config null, so Initialize must not run on it.
     /// </summary>
-    public class Pump : ComponentBase, IPumpFM
+    public class Pump : ComponentBase, IPumpFM, IOperation
     {
         private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(Pump));
         private readonly PumpCfg pumpCfg;

@@ -84,8 +84,8 @@ namespace MELSAVIA.Rig.BuiltIn.Valve
     /// </summary>
     public ValveCfg(IComponentFactory factory) : this()
     {
-      Shape = Shape.diamond;
-      Sz = Sz.large;
+      Shape = Shape.Valve;
+      Sz = Sz.L;
       Factory = factory;
       Name = "V";
       ParentName = "UniCB";

@@ -10,9 +10,9 @@ namespace MELSAVIA.Rig.ControlBoard.Papouch
 
         public string ClassName
         {
-            // Drops the first 8 characters of the namespace; for
-            // "MELSAVIA.Rig.ControlBoard.Papouch" this gives "Rig.ControlBoard.Papouch".
-            get { return GetType().Namespace.Substring(8); }
+            // Drops "MELSAVIA.Rig." from the namespace; for
+            // "MELSAVIA.Rig.ControlBoard.Papouch" this gives "ControlBoard.Papouch".
+            get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
 
         public override string ToString()

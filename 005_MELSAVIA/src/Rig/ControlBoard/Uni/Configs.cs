@@ -104,7 +104,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
 			:this()
 		{
 			this.Shape = Shape.UniCB;
-			this.Sz = Sz.Sz18x12;
+			this.Sz = Sz.XL;
 			this.Name = name;
 			this.Factory = factory;
 			this.ParentName = string.Empty;
@@ -789,9 +789,9 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
 	public class Factory : IComponentFactory
 	{
 		/// <summary>
-		/// Drops the first 8 characters of the namespace to form the class name.
+		/// Drops "MELSAVIA.Rig." from the namespace to form the class name, "ControlBoard.Uni".
 		/// </summary>
-		public string ClassName {get {return this.GetType().Namespace.Substring(8); } }
+		public string ClassName {get {return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 		public override string ToString()
 		{
 			return ClassName;
@@ -846,6 +846,12 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
 		public double Ttime;
 		public double TimeRef;
 		public UInt32[] RegVStatus = new UInt32[10];
+		/// <summary>
+		/// Error codes of regulation valves 1 and 2: the low 3 bits of their status bytes (the
+		/// status itself is bits 3..5 of the same bytes, see RegVStatus).
+		/// </summary>
+		public int ErrorRegVlv1;
+		public int ErrorRegVlv2;
 		public ulong Vstupy;
 		public float[] ValveSwitchTime = new float[8];
 		public Int16[] AnalogInput = new Int16[16];
@@ -946,6 +952,8 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
 				// Each regulation valve status is the 3-bit field at bits 3..5 of its byte.
 				RegVStatus[i + 1] = (uint)((data[offs + 83 + i] >> 3) & 7);
 			}
+			ErrorRegVlv1 = data[offs + 83] & 7;
+			ErrorRegVlv2 = data[offs + 84] & 7;
 			uint val1 = (uint)((State >> (8 * 2)) & 0xff);
 			// Valve 9 status takes bit 5 of state byte 2, so it is only ever 0 or 2.
 			RegVStatus[9] = (((val1 >> 4) & 2));

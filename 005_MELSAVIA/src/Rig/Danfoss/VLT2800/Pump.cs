@@ -199,7 +199,7 @@ namespace MELSAVIA.Rig.Danfoss.VLT2800
       ushort word1 = (ushort)(short)(powerArg * 16384.0 / 100.0 + 0.5);
       byte[] data;
 
-      if (pumpCfg.Protocol == PumpProtocol.Dso)
+      if (pumpCfg.Protocol == PumpProtocol.Modbus)
       {
         #region DSO telegram
         // Bytes 11 and 12 are left zero here and are filled by UpdateTelegramCRC.
@@ -251,7 +251,7 @@ namespace MELSAVIA.Rig.Danfoss.VLT2800
       ushort word1 = 0;
       byte[] data;
 
-      if (pumpCfg.Protocol == PumpProtocol.Dso)
+      if (pumpCfg.Protocol == PumpProtocol.Modbus)
       {
         #region DSO telegram
         data = new byte[13];

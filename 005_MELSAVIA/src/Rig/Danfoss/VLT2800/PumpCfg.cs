@@ -46,8 +46,8 @@ namespace MELSAVIA.Rig.Danfoss.VLT2800
 
     public PumpCfg(IComponentFactory factory) : this()
     {
-      Shape = SchematicDrawing.Shape.Generic;
-      Sz = Sz.x32;
+      Shape = SchematicDrawing.Shape.PumpFM;
+      Sz = Sz.M;
       SetpFormat = "{0:F0} %";
       SetpUnit = Unit.Percent;
 

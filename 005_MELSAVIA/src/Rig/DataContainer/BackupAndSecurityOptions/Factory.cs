@@ -11,10 +11,9 @@ namespace MELSAVIA.Rig.DataContainer.BackupAndSecurityOptions
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// Drops the first 8 characters of the namespace, which is assumed to be at least that
-        /// long.
+        /// Drops "MELSAVIA.Rig." from the namespace, which is assumed to be at least that long.
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         #region IComponentFactory Members
 
@@ -29,9 +28,9 @@ namespace MELSAVIA.Rig.DataContainer.BackupAndSecurityOptions
 
         public IComponentCfg DefaultConfig()
         {
-            // Default component name is the namespace minus its first 22 characters; a namespace
+            // Default component name is the namespace minus "MELSAVIA.Rig.DataContainer."; a namespace
             // change alters this name.
-            return new ComponentCfg(GetType().Namespace.Substring(22), this);
+            return new ComponentCfg(GetType().Namespace.Substring("MELSAVIA.Rig.DataContainer.".Length), this);
         }
 
         /// <summary>

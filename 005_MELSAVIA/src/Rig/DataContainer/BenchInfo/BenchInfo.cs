@@ -624,8 +624,8 @@ namespace MELSAVIA.Rig.DataContainer.BenchInfo
 	{
 		public string ClassName
 		{
-			// The class name is the namespace with its first 8 characters removed.
-			get { return this.GetType().Namespace.Substring(8); }
+			// The class name is the namespace without "MELSAVIA.Rig.".
+			get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
 		}
 		public override string ToString()
 		{
@@ -642,8 +642,8 @@ namespace MELSAVIA.Rig.DataContainer.BenchInfo
 
         public IComponentCfg DefaultConfig()
         {
-            // The default config name is the namespace with its first 22 characters removed.
-            return new ComponentCfg(GetType().Namespace.Substring(22), this as IComponentFactory);
+            // The default config name is the namespace without "MELSAVIA.Rig.DataContainer.".
+            return new ComponentCfg(GetType().Namespace.Substring("MELSAVIA.Rig.DataContainer.".Length), this as IComponentFactory);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

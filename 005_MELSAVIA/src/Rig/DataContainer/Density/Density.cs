@@ -188,9 +188,9 @@ namespace MELSAVIA.Rig.DataContainer.Density
     {
         public string ClassName
         {
-            // The class name is the namespace with its first 8 characters removed, so renaming the
+            // The class name is the namespace without "MELSAVIA.Rig.", so renaming the
             // namespace changes this name.
-            get { return this.GetType().Namespace.Substring(8); }
+            get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
 
         public override string ToString()
@@ -210,9 +210,9 @@ namespace MELSAVIA.Rig.DataContainer.Density
 
         public IComponentCfg DefaultConfig()
         {
-            // The default config name is the namespace with its first 22 characters removed, so
+            // The default config name is the namespace without "MELSAVIA.Rig.DataContainer.", so
             // renaming the namespace changes it.
-            return new ComponentCfg(GetType().Namespace.Substring(22), this as IComponentFactory);
+            return new ComponentCfg(GetType().Namespace.Substring("MELSAVIA.Rig.DataContainer.".Length), this as IComponentFactory);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

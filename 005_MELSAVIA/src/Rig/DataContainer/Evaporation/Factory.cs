@@ -10,10 +10,9 @@ namespace MELSAVIA.Rig.DataContainer.Evaporation
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// Drops the first 8 characters ("MELSAVIA") from the namespace, giving
-        /// "Rig.DataContainer.Evaporation".
+        /// Drops "MELSAVIA.Rig." from the namespace, giving "DataContainer.Evaporation".
         /// </summary>
-        public string ClassName { get { return this.GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         public override string ToString()
         {
@@ -32,8 +31,8 @@ namespace MELSAVIA.Rig.DataContainer.Evaporation
 
         public IComponentCfg DefaultConfig()
         {
-            // Substring(22) leaves "Evaporation" as the default component name.
-            return new EvaporationCfg(GetType().Namespace.Substring(22), this);
+            // Dropping "MELSAVIA.Rig.DataContainer." leaves "Evaporation" as the default component name.
+            return new EvaporationCfg(GetType().Namespace.Substring("MELSAVIA.Rig.DataContainer.".Length), this);
         }
 
         /// <summary>

@@ -10,10 +10,10 @@ namespace MELSAVIA.Rig.DataContainer.iPerlBenchInfo
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// Substring(8) removes the fixed length of "MELSAVIA" from the namespace, leaving
-        /// "Rig.DataContainer.iPerlBenchInfo"; the namespace must stay at least that long.
+        /// Removes "MELSAVIA.Rig." from the namespace, leaving "DataContainer.iPerlBenchInfo"; the
+        /// namespace must stay at least that long.
         /// </summary>
-        public string ClassName { get { return this.GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         public override string ToString()
         {
@@ -32,9 +32,9 @@ namespace MELSAVIA.Rig.DataContainer.iPerlBenchInfo
 
         public IComponentCfg DefaultConfig()
         {
-            // Substring(22) removes "MELSAVIA.Rig.DataContainer." up to its last dot, so the
+            // Removes "MELSAVIA.Rig.DataContainer." up to its last dot, so the
             // default name is "iPerlBenchInfo".
-            return new ComponentCfg(GetType().Namespace.Substring(22), this);
+            return new ComponentCfg(GetType().Namespace.Substring("MELSAVIA.Rig.DataContainer.".Length), this);
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace MELSAVIA.Rig.Dummy.Balance
 {
 	public class Factory : IComponentFactory
 	{
-		public string ClassName => GetType().Namespace.Substring(8);
+		public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
 		public override string ToString() => ClassName;
 
@@ -19,7 +19,7 @@ namespace MELSAVIA.Rig.Dummy.Balance
 		/// <summary>
 		/// Like the diverter, the scale uses the name-only TestMethodCfg as its configuration.
 		/// </summary>
-		public IComponentCfg DefaultConfig() => new TestMethodCfg(GetType().Namespace.Substring(14), this);
+		public IComponentCfg DefaultConfig() => new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.Dummy.".Length), this);
 
 		public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component) => ComponentCfgBase.CreateFromDbEntity(TestMethodCfg.Serializer, component, this);
 

@@ -8,7 +8,7 @@ namespace MELSAVIA.Rig.Dummy.Diverter
 {
 	public class Factory : IComponentFactory
 	{
-		public string ClassName => GetType().Namespace.Substring(8);
+		public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
 		public override string ToString() => ClassName;
 
@@ -20,7 +20,7 @@ namespace MELSAVIA.Rig.Dummy.Diverter
 		/// The diverter has no settings of its own, so the name-only TestMethodCfg is used as its
 		/// configuration.
 		/// </summary>
-		public IComponentCfg DefaultConfig() => new TestMethodCfg(GetType().Namespace.Substring(14), this);
+		public IComponentCfg DefaultConfig() => new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.Dummy.".Length), this);
 
 		public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component) => ComponentCfgBase.CreateFromDbEntity(TestMethodCfg.Serializer, component, this);
 

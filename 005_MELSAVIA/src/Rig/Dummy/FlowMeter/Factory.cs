@@ -9,10 +9,9 @@ namespace MELSAVIA.Rig.Dummy.FlowMeter
 	public class Factory : IComponentFactory
 	{
 		/// <summary>
-		/// Drops the first 8 characters of the namespace, the "MELSAVIA" prefix, giving for example
-		/// "Rig.Dummy.FlowMeter".
+		/// Drops the "MELSAVIA.Rig." prefix of the namespace, giving "Dummy.FlowMeter".
 		/// </summary>
-		public string ClassName => GetType().Namespace.Substring(8);
+		public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
 		public override string ToString() => ClassName;
 
@@ -21,10 +20,10 @@ namespace MELSAVIA.Rig.Dummy.FlowMeter
 		public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components) => new FlowMeter(cfg, components);
 
 		/// <summary>
-		/// Skips 14 characters to drop "MELSAVIA.Rig.", giving a default name such as
-		/// "Dummy.FlowMeter"; renaming the namespace changes both names.
+		/// Drops "MELSAVIA.Rig.Dummy.", giving the default name "FlowMeter"; renaming the namespace
+		/// changes both names.
 		/// </summary>
-		public IComponentCfg DefaultConfig() => new FlowMeterCfg(GetType().Namespace.Substring(14), this);
+		public IComponentCfg DefaultConfig() => new FlowMeterCfg(GetType().Namespace.Substring("MELSAVIA.Rig.Dummy.".Length), this);
 
 		public IComponentCfg CmpntCfgFromCmpntEntity(Component component) => ComponentCfgBase.CreateFromDbEntity(FlowMeterCfg.Serializer, component, this);
 	}

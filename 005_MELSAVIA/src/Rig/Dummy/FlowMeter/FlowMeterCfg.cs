@@ -100,8 +100,8 @@ namespace MELSAVIA.Rig.Dummy.FlowMeter
 		public string ComponentName { get { return Name; } }
 
 		public void InitializeAll() {
-			Shape = Shape.FlowMeter;
-			Sz = Sz.Szd3x6;
+			Shape = Shape.FlowM;
+			Sz = Sz.M;
 
 			NominalFlow = 1;
 			MsrdFormat = "{0:F3} m3/h";

@@ -6,10 +6,10 @@ namespace MELSAVIA.Rig.Dummy.RegValve
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// The class name comes from the namespace with its first 8 characters removed, so it
+        /// The class name is the namespace without "MELSAVIA.Rig." ("Dummy.RegValve"), so it
         /// follows a namespace rename.
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         public override string ToString()
         {

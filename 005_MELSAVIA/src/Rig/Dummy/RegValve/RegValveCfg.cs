@@ -59,8 +59,8 @@ namespace MELSAVIA.Rig.Dummy.RegValve
             Factory = factory;
             // New valves default to Output, one of the two categories the edit screen accepts.
             Category = ValveCategory.Output;
-            Shape = SchematicDrawing.Shape.LdrHs;
-            Sz = SchematicDrawing.Sz.Sz27;
+            Shape = SchematicDrawing.Shape.RegV;
+            Sz = SchematicDrawing.Sz.M;
         }
 
         // Get string representation of component parameter, i

@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.Dummy.TempControl
         /// ClassName and the default name depend on the namespace length in the same way as the
         /// valve factory.
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         public override string ToString()
         {
@@ -29,7 +29,7 @@ namespace MELSAVIA.Rig.Dummy.TempControl
 
         public IComponentCfg DefaultConfig()
         {
-            return new TestMethodCfg(GetType().Namespace.Substring(14), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.Dummy.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

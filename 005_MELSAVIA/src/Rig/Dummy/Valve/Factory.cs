@@ -7,10 +7,10 @@ namespace MELSAVIA.Rig.Dummy.Valve
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// Drops the first 8 characters of the namespace; renaming the namespace changes the class
-        /// name shown and used.
+        /// Drops "MELSAVIA.Rig." from the namespace, giving "Dummy.Valve"; renaming the namespace
+        /// changes the class name shown and used.
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         public override string ToString()
         {
@@ -29,9 +29,9 @@ namespace MELSAVIA.Rig.Dummy.Valve
 
         public IComponentCfg DefaultConfig()
         {
-            // Drops the first 14 characters of the namespace to make the default name, so it also
-            // depends on the namespace staying as it is.
-            return new TestMethodCfg(GetType().Namespace.Substring(14), this);
+            // Drops "MELSAVIA.Rig.Dummy." from the namespace to make the default name ("Valve"), so it
+            // also depends on the namespace staying as it is.
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.Dummy.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

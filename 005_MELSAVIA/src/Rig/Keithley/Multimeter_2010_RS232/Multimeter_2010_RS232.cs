@@ -384,10 +384,10 @@ namespace MELSAVIA.Rig.Keithley.Multimeter_2010_RS232
     {
         /// <summary>
         /// "MELSAVIA.Rig.Keithley.Multimeter_2010_RS232" gives
-        /// ".Rig.Keithley.Multimeter_2010_RS232", which DefaultConfig also uses as the default
+        /// "Keithley.Multimeter_2010_RS232", which DefaultConfig also uses as the default
         /// name.
         /// </summary>
-        public string ClassName => GetType().Namespace.Substring(8);
+        public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
         public override string ToString()
         {
             return ClassName;
@@ -407,7 +407,7 @@ namespace MELSAVIA.Rig.Keithley.Multimeter_2010_RS232
 
         public IComponentCfg DefaultConfig()
         {
-            return new MultimeterCfg(GetType().Namespace.Substring(8), this);
+            return new MultimeterCfg(GetType().Namespace.Substring("MELSAVIA.Rig.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Component component)

@@ -89,8 +89,8 @@ namespace MELSAVIA.Rig.Keithley.TempMeter
         public TempMeterCfg(string name, IComponentFactory factory)
             : this()
         {
-            Shape = SchematicDrawing.Shape.TempMeter;
-            Sz = SchematicDrawing.Sz.ShapeSz1U;
+            Shape = SchematicDrawing.Shape.TempM;
+            Sz = SchematicDrawing.Sz.S;
             MsrdUnit = Unit.DegreesCelcius;
             MsrdFormat = "{0:F1} °C";
             Name = name;
@@ -364,10 +364,10 @@ namespace MELSAVIA.Rig.Keithley.TempMeter
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// Drops the first eight characters of the namespace: "MELSAVIA.Rig.Keithley.TempMeter"
-        /// gives ".Rig.Keithley.TempMeter". DefaultConfig also uses this as the default name.
+        /// Drops "MELSAVIA.Rig." from the namespace: "MELSAVIA.Rig.Keithley.TempMeter" gives
+        /// "Keithley.TempMeter". DefaultConfig also uses this as the default name.
         /// </summary>
-        public string ClassName => GetType().Namespace.Substring(8);
+        public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
         public override string ToString()
         {
             return ClassName;
@@ -387,7 +387,7 @@ namespace MELSAVIA.Rig.Keithley.TempMeter
 
         public IComponentCfg DefaultConfig()
         {
-            return new TempMeterCfg(GetType().Namespace.Substring(8), this);
+            return new TempMeterCfg(GetType().Namespace.Substring("MELSAVIA.Rig.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Component component)

@@ -6,6 +6,7 @@ using MELSAVIA.Rig.Generic;
 using MELSAVIA.UI.Bench.Components;
 using MELSAVIA.Rig.BuiltIn.Valve;
 using MELSAVIA.Rig.DataContainer.Evaporation;
+using Component = Config.Entities.Component;
 
 // symbols: MELSAVIA.Rig.MettlerToledo.Standard.BalanceCfgCtrl
 // symbols: MELSAVIA.Rig.MettlerToledo.Standard.BalanceCfgCtrl.ShowMore

@@ -16,6 +16,8 @@ namespace MELSAVIA.Rig.Modbus.TankSelector
         /// <summary>
         /// Set while pumping back waits for the tank level.
         /// </summary>
-        Pumping_WaitingLevel= 0x0020_0000
+        Pumping_WaitingLevel= 0x0020_0000,
+        // The fourth tank input: on while no tank is selected and the pump waits for the level.
+        NoTankSelected = Pumping_WaitingLevel
     };
 }

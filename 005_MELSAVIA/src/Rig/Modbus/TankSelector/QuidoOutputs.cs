@@ -24,5 +24,17 @@ namespace MELSAVIA.Rig.Modbus.TankSelector
         /// Bits from 0x1000 upward are unused here.
         /// </summary>
         CoolingColdTank              =0x0800,
+
+        // The same outputs under the names the tank selector spells: unselecting a tank pumps its
+        // water back, and the heating, cooling and mixing switches drive the same relays.
+        UnselectColdTank             =PumpToColdTank,
+        UnselectWarmTank             =PumpToWarmTank,
+        UnselectHotTank              =PumpToHotTank,
+        MixWater                     =Mixing,
+        HeatHotWater                 =HeatingHotTank,
+        HeatWarmWater                =HeatingWarmTank,
+        CoolHotWater                 =CoolingHotTank,
+        CoolWarmWater                =CoolingWarmTank,
+        CoolColdWater                =CoolingColdTank,
     };
 }

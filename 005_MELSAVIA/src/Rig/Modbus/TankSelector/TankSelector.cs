@@ -8,6 +8,7 @@ using MELSAVIA.Rig.Sequences;
 using MELSAVIA.Rig.Generic;
 using Common;
 using MELSAVIA.Rig.Modbus.QuidoRS;
+using DigitalInputMask = MELSAVIA.Rig.Modbus.TankSelector.DigitalInputs;
 
 namespace MELSAVIA.Rig.Modbus.TankSelector
 {

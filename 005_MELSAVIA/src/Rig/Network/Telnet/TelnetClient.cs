@@ -53,7 +53,20 @@ namespace MELSAVIA.Rig.Network.Telnet
         /// internal states inside Telnet State Machine
         private NvtState nvtState = NvtState.AwaitingConnect;
         
-        public TelnetState State { get { return this.state; } }
+        /// <summary>
+        /// Idle while the session is logged in and has nothing queued or running (and no error
+        /// was reported); otherwise the client state.
+        /// </summary>
+        public TelnetState State
+        {
+            get
+            {
+                if (this.nvtState == NvtState.Session && cmdQueueCount == 0 &&
+                    this.state != TelnetState.Error && this.state != TelnetState.FatalError)
+                    return TelnetState.Idle;
+                return this.state;
+            }
+        }
 
         /// <summary>
         ///   NVT Commands.
@@ -1286,15 +1299,18 @@ namespace MELSAVIA.Rig.Network.Telnet
         }
         #endregion
         #endregion
-        
-        public enum TelnetState
-        {
-            Inactive,   /// Outside aux board upgrade process, idling until a "Connect" command has been issued
-            Busy,       /// Aux board upgrade process ongoing
-            Success,    /// Aux board upgrade process completed successfully
-            Error,      /// Aux board upgrade process completed with errors
-            BusyFinal,  /// Aux board upgrade process completed and disconnect is called
-            FatalError  /// Aux board upgrade process prematurely aborted
-        }
+    }
+
+    public enum TelnetState
+    {
+        Inactive,   /// Outside aux board upgrade process, idling until a "Connect" command has been issued
+        Busy,       /// Aux board upgrade process ongoing
+        Success,    /// Aux board upgrade process completed successfully
+        Error,      /// Aux board upgrade process completed with errors
+        BusyFinal,  /// Aux board upgrade process completed and disconnect is called
+        FatalError, /// Aux board upgrade process prematurely aborted
+        Idle,       /// Logged in, no command queued or running: a new command is executed at once
+        Idling = Idle,
+        READY = Idle,
     }
 }

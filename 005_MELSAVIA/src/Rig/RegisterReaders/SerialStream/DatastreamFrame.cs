@@ -97,7 +97,7 @@ namespace MELSAVIA.Rig.RegisterReaders.SerialStream
 				// come from the previous extended value. The candidate is then moved by one wrap
 				// in whichever direction lands within the threshold of the last value, so a
 				// rollover keeps the count going up.
-				long tmpExt = (volumeRawExtLast & ff.VolumeWindowMask) | VolumeRaw;
+				long tmpExt = (volumeRawExtLast & (long)ff.VolumeWindowMask) | VolumeRaw;
 				if (Math.Abs(tmpExt - volumeRawExtLast) <= ff.VolumeWrapThreshold)
 					VolumeRawExt = tmpExt;
 				else if (Math.Abs(tmpExt + ff.VolumeWrapIncrement - volumeRawExtLast) <= ff.VolumeWrapThreshold)
@@ -111,7 +111,7 @@ namespace MELSAVIA.Rig.RegisterReaders.SerialStream
             if (ff.TimeFieldFormat == FieldFormat.HexadecimalWindow)
             {
 				flag2 = UInt32.TryParse(frame.Substring(ff.TimeFieldStart, ff.TimeFieldLength), NumberStyles.HexNumber, CultureInfo.CurrentCulture, out Timestamp);
-				long tmpExt = (timestampExtLast & ff.TimeWindowMask) | Timestamp;
+				long tmpExt = (timestampExtLast & (long)ff.TimeWindowMask) | Timestamp;
 				if (Math.Abs(tmpExt - timestampExtLast) <= ff.TimeWrapThreshold)
 					TimestampExt = tmpExt;
 				else if (Math.Abs(tmpExt + ff.TimeWrapIncrement - timestampExtLast) <= ff.TimeWrapThreshold)

@@ -3,8 +3,8 @@ using System;
 namespace MELSAVIA.Rig.RegisterReaders.SerialStream
 {
     public enum DatastreamState { Read, Flush }
-    public enum FieldFormat { None, HexadecimalWindow, Hexadecimal, Decimal, Count }
-    public enum StreamType { None, Iperl, Flexible, Count }
+    public enum FieldFormat { None, HexadecimalWindow, Hexadecimal, Decimal, Count, Undefined = Count }
+    public enum StreamType { None, Iperl, Flexible, Count, Undefined = Count }
 
     /// <summary>
     /// Same layout as the S640 flags but without OK_FullRound, so the byte values differ from

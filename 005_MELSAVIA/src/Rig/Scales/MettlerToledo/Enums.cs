@@ -1,6 +1,6 @@
 namespace MELSAVIA.Rig.Scales.MettlerToledo
 {
-    public enum Protocol { SICS, ID1}
+    public enum Protocol { SICS, ID1, Continuous = SICS }
     /// <summary>
     /// Scale activity; the operation kinds are mutually exclusive.
     /// </summary>

@@ -214,7 +214,7 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo
 
          IList<ICalendarEvent> ces = new List<ICalendarEvent>();
 
-         if (cvDate > Constants.MinDate)
+         if (cvDate > MELSAVIA.UI.Constants.MinDate)
          {
             ces.Add(new CalibrationDueDateEvent(cvDate.Date,
                                                 Name,

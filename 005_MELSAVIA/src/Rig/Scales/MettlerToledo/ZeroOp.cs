@@ -68,7 +68,7 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo {
 					done = true;
 					return Event.ScaleOverload;
 
-				case MsrmntState.Done:
+				case MsrmntState.Valid:
 					done = true;
 					return Event.ScaleDone;
 

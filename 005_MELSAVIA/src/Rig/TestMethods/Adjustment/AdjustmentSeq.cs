@@ -821,7 +821,7 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
 			get
 			{
 				String name = GetType().Namespace;
-				// Drops the first 8 characters of the namespace and appends ".Single".
+				// Drops the "MELSAVIA.Rig." prefix of the namespace and appends ".Single".
 				return name.Substring(8) + ".Single";
 			}
 		}
@@ -843,7 +843,7 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
 
 		public MELSAVIA.Rig.Generic.IComponentCfg DefaultConfig()
 		{
-			// The configuration name is the namespace without its first 20 characters.
+			// The configuration name is the namespace without its "MELSAVIA.Rig.TestMethods." prefix characters.
 			return new MELSAVIA.Rig.Configs.NameOnly.TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
 		}
 

@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.TestMethods.ChangeFlowDirection
 
 #region IComponentFactory members
         /// <summary>
-        /// Drops the first 8 characters of the namespace.
+        /// Drops the "MELSAVIA.Rig." prefix of the namespace.
         /// </summary>
         public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
         public override string ToString()

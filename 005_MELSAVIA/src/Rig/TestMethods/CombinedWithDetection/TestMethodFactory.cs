@@ -34,7 +34,7 @@ namespace MELSAVIA.Rig.TestMethods.CombinedWithDetection
         ///
         public IComponentCfg DefaultConfig()
         {
-            // The default name is the namespace with its first 20 characters dropped, so renaming
+            // The default name is the namespace with its "MELSAVIA.Rig.TestMethods." prefix characters dropped, so renaming
             // the namespace changes default names.
             return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }

@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.TestMethods.Counter
 #region IComponentFactory members
 
         /// <summary>
-        /// Drops the first 8 characters of the namespace.
+        /// Drops the "MELSAVIA.Rig." prefix of the namespace.
         /// </summary>
         public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
         public override string ToString()

@@ -16,7 +16,7 @@ namespace MELSAVIA.Rig.TestMethods.DiverterTest
         {
             get
             {
-                // Drops the first 8 characters of the namespace, so the namespace prefix must keep
+                // Drops the "MELSAVIA.Rig." prefix of the namespace, so the namespace prefix must keep
                 // its length.
                 return GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
             }

@@ -17,7 +17,7 @@ namespace MELSAVIA.Rig.TestMethods.Dummy
         {
             get
             {
-                // Drops the first 8 characters of the namespace; the result depends on the
+                // Drops the "MELSAVIA.Rig." prefix of the namespace; the result depends on the
                 // namespace prefix staying the same length.
                 return GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
             }

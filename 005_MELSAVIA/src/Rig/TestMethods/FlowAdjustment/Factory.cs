@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.TestMethods.FlowAdjustment
   {
     public string ClassName
     {
-      // Strips the first 8 characters of the namespace to form the class name.
+      // Strips the "MELSAVIA.Rig." prefix of the namespace to form the class name.
       get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
     }
 
@@ -31,7 +31,7 @@ namespace MELSAVIA.Rig.TestMethods.FlowAdjustment
     public IComponentCfg DefaultConfig()
     {
       IComponentFactory dummyFactory = this;
-      // The default config name is the namespace without its first 20 characters, which differs
+      // The default config name is the namespace without its "MELSAVIA.Rig.TestMethods." prefix characters, which differs
       // from ClassName's 8-character cut.
       return new TestMethodCfg(this.GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), dummyFactory);
     }

@@ -9,8 +9,8 @@ namespace MELSAVIA.Rig.TestMethods.LiveStream
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// The class name is the namespace without its first 8 characters. The default name drops
-        /// the first 20, so both depend on the namespace prefix lengths.
+        /// The class name is the namespace without its "MELSAVIA.Rig." prefix. The default name drops
+        /// the "MELSAVIA.Rig.TestMethods." prefix, so both depend on the namespace prefix lengths.
         /// </summary>
         public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 

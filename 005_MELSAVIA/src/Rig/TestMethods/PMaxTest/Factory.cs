@@ -8,7 +8,7 @@ namespace MELSAVIA.Rig.TestMethods.PMaxTest
     {
         public string ClassName
         {
-            // Strips the first 8 characters of the namespace to form the class name.
+            // Strips the "MELSAVIA.Rig." prefix of the namespace to form the class name.
             get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
 
@@ -29,7 +29,7 @@ namespace MELSAVIA.Rig.TestMethods.PMaxTest
 
         public IComponentCfg DefaultConfig()
         {
-            // The default config name is the namespace with its first 20 characters removed.
+            // The default config name is the namespace with its "MELSAVIA.Rig.TestMethods." prefix characters removed.
             return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 

@@ -7,7 +7,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
   public class Factory : IComponentFactory
   {
     /// <summary>
-    /// The class name is the namespace with its first 8 characters removed, so it depends on the
+    /// The class name is the namespace with its "MELSAVIA.Rig." prefix removed, so it depends on the
     /// namespace prefix staying the same length.
     /// </summary>
     public string ClassName => this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length);

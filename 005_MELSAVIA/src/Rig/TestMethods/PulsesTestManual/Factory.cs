@@ -14,7 +14,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTestManual
         {
             get
             {
-                // Substring(8) drops the first eight characters of the namespace, so the name
+                // Substring("MELSAVIA.Rig.".Length) drops the "MELSAVIA.Rig." prefix of the namespace, so the name
                 // changes if the namespace prefix changes length.
                 return GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
             }
@@ -37,7 +37,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTestManual
         }
         public IComponentCfg DefaultConfig()
         {
-            // Substring(20) is a different cut from ClassName's, so the default config name and
+            // Substring("MELSAVIA.Rig.TestMethods.".Length) is a different cut from ClassName's, so the default config name and
             // ClassName do not match.
             return new TestMethodCfg(this.GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }

@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.TestMethods.RoiDetection
     {
         public string ClassName
         {
-            // Drops the first 8 characters of the namespace; for
+            // Drops the "MELSAVIA.Rig." prefix of the namespace; for
             // "MELSAVIA.Rig.TestMethods.RoiDetection" this gives ".Rig.TestMethods.RoiDetection".
             // Throws if the namespace is shorter than 8 characters.
             get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }

@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.TestMethods.S640Communication
     {
         public string ClassName
         {
-            // Drops the first eight characters of the namespace and appends ".End". Renaming the
+            // Drops the "MELSAVIA.Rig." prefix of the namespace and appends ".End". Renaming the
             // namespace changes this name.
             get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".End"; }
         }

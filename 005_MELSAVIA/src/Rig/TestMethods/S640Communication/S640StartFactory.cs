@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.TestMethods.S640Communication
     public class S640StartFactory : IComponentFactory
     {
         /// <summary>
-        /// ClassName drops the first 8 characters of the namespace and adds ".Start". Renaming the
+        /// ClassName drops the "MELSAVIA.Rig." prefix of the namespace and adds ".Start". Renaming the
         /// namespace changes the stored class name.
         /// </summary>
         public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".Start";

@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.TestMethods.SensitivityTest
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// This drops the first 8 characters of the namespace; the component's name in
+        /// This drops the "MELSAVIA.Rig." prefix of the namespace; the component's name in
         /// DefaultConfig drops 20, so renaming the namespace changes both.
         /// </summary>
         public string ClassName { get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }

@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollWODiv
   {
     public string ClassName
     {
-      // Takes everything from index 8 of the namespace, so the reported class name follows the
+      // Takes everything after the "MELSAVIA.Rig." prefix of the namespace, so the reported class name follows the
       // namespace text.
       get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
     }
@@ -32,7 +32,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollWODiv
 
     public IComponentCfg DefaultConfig()
     {
-      // The default config name is cut from index 20 of the namespace, so moving the class changes
+      // The default config name is cut after the "MELSAVIA.Rig.TestMethods." prefix of the namespace, so moving the class changes
       // it.
       return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
     }

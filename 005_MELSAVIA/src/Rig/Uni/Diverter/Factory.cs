@@ -8,10 +8,10 @@ namespace MELSAVIA.Rig.Uni.Diverter
 	public class Factory : IComponentFactory
 	{
 		/// <summary>
-		/// Strips the first 12 characters of the namespace, so the class name depends on the
-		/// namespace prefix staying the same length.
+		/// Strips "MELSAVIA.Rig.Uni." from the namespace, giving "Diverter", so the class name
+		/// depends on the namespace prefix staying the same length.
 		/// </summary>
-		public string ClassName => GetType().Namespace.Substring(12);
+		public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.Uni.".Length);
 
 		public override string ToString()
 		{

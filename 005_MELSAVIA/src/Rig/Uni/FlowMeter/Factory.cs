@@ -7,10 +7,10 @@ namespace MELSAVIA.Rig.Uni.FlowMeter
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// The class name is the namespace with its first 12 characters removed. Renaming the
-        /// namespace changes the stored class name.
+        /// The class name is the namespace without "MELSAVIA.Rig.Uni.", i.e. "FlowMeter". Renaming
+        /// the namespace changes the stored class name.
         /// </summary>
-        public string ClassName { get { return this.GetType().Namespace.Substring(12); } }
+        public string ClassName { get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.Uni.".Length); } }
 
         public override string ToString()
         {

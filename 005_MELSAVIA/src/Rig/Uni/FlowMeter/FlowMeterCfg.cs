@@ -399,8 +399,8 @@ namespace MELSAVIA.Rig.Uni.FlowMeter
         /// </summary>
         public FlowMeterCfg(IComponentFactory factory, string name) : this()
         {
-            Shape = Shape.VHC_6E;
-            Sz = Sz.premik_2;
+            Shape = Shape.FlowM;
+            Sz = Sz.M;
 
             Factory   = factory;
             Name   = name;

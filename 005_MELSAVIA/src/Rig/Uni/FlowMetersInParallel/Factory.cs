@@ -8,10 +8,10 @@ namespace MELSAVIA.Rig.Uni.FlowMetersInParallel
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// The class name is the namespace with its first 12 characters removed, so it follows any
-        /// rename of this namespace.
+        /// The class name is the namespace without "MELSAVIA.Rig.Uni." ("FlowMetersInParallel"), so
+        /// it follows any rename of this namespace.
         /// </summary>
-        public string ClassName { get { return this.GetType().Namespace.Substring(12); } }
+        public string ClassName { get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.Uni.".Length); } }
 
         public override string ToString()
         {

@@ -14,10 +14,10 @@ namespace MELSAVIA.Rig.Uni.RegValve
     public class Factory : IComponentFactory  
     {
         /// <summary>
-        /// Drops the first 12 characters of the namespace, so the name depends on the namespace
-        /// prefix keeping that exact length; renaming the root namespace changes every class name.
+        /// Drops "MELSAVIA.Rig.Uni." from the namespace ("RegValve"), so the name depends on the
+        /// namespace prefix keeping that exact length; renaming the root namespace changes every class name.
         /// </summary>
-        public string ClassName => GetType().Namespace.Substring(12);
+        public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.Uni.".Length);
 
         public override string ToString()
         {

@@ -61,8 +61,8 @@ namespace MELSAVIA.Rig.Uni.RegValve {
 
     public RegValveCfg(string name, IComponentFactory factory) : this() {
 
-      Shape = SchematicDrawing.Shape.RegValve;
-      Sz = SchematicDrawing.Sz.Sz2X2;
+      Shape = SchematicDrawing.Shape.RegV;
+      Sz = SchematicDrawing.Sz.M;
 
       // Setpoint is shown as a whole percent.
       SetpFormat = "{0:F0} %";

@@ -10,10 +10,10 @@ namespace MELSAVIA.Rig.Uni.RegValveAnalog
   public class Factory : IComponentFactory
   {
     /// <summary>
-    /// Drops the first 12 characters of the namespace, so the class name depends on the namespace
-    /// prefix keeping exactly that length.
+    /// Drops "MELSAVIA.Rig.Uni." from the namespace ("RegValveAnalog"), so the class name depends
+    /// on the namespace prefix keeping exactly that length.
     /// </summary>
-    public string ClassName { get { return GetType().Namespace.Substring( 12); } }
+    public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.Uni.".Length); } }
     public override string ToString() { return ClassName; }
 
     public IComponent DummyComponent() { return new RegValve(); }

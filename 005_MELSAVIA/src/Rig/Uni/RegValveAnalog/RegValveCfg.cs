@@ -66,7 +66,7 @@ namespace MELSAVIA.Rig.Uni.RegValveAnalog
     public RegValveCfg( string name, IComponentFactory factory)
       : this()
     {
-      Shape = Shape.RelativePresOrVol;
+      Shape = Shape.RegV;
       Sz = Sz.L;
       SetpFormat = "{0:F0} %";
       SetpUnit = Unit.Percent;

@@ -14,10 +14,10 @@ namespace MELSAVIA.Rig.Uni.RegValveTandem
     {
         public string ClassName
         {
-            // Drops the first 12 characters of the namespace, so the class name depends on the
+            // Drops "MELSAVIA.Rig.Uni." from the namespace ("RegValveTandem"), so the class name depends on the
             // namespace prefix keeping exactly that length; renaming the namespace root changes
             // every stored class name.
-            get { return this.GetType().Namespace.Substring(12); }
+            get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.Uni.".Length); }
         }
 
         public override string ToString()

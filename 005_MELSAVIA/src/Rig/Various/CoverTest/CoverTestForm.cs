@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using log4net;
+using Users;
 using Users.Forms;
 using Common;
 using Program = MELSAVIA.Program;
@@ -57,7 +58,7 @@ namespace MELSAVIA.Rig.Various.CoverTest
         {
             // Users outside the bypass groups must log in as a member first. Cancelling the login
             // leaves the test unbypassed and logs nothing.
-            if (!Common.CurrentUser.IsMemberOf(this.bypassLevel))
+            if (!CurrentUser.IsMemberOf(this.bypassLevel))
             {
                 LoginDlg dlg = new LoginDlg(this.bypassLevel, this);
                 if (dlg.ShowDialog() != DialogResult.OK)

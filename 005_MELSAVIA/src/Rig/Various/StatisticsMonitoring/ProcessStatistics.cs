@@ -189,12 +189,12 @@ namespace MELSAVIA.Rig.Various.StatisticsMonitoring
             }
 
             // Alerts are sent only when an events database is configured.
-            if (triggerEvent && (!string.IsNullOrEmpty(SharedDatabase.EventsDB.ConnectionString)))
+            if (triggerEvent && (!string.IsNullOrEmpty(global::Events.DB.ConnectionString)))
             {
                 try
                 {
-                    var eventsSession = SharedDatabase.EventsDB.CreateSession();
-                    SharedDatabase.EventsDB.LoadSubscribers(eventsSession);
+                    var eventsSession = global::Events.DB.CreateSession();
+                    global::Events.DB.LoadSubscribers(eventsSession);
                     // Same test as above, repeated to raise one event per offending head.
                     for (int wmPos = 0; wmPos < Data.WMsCount; ++wmPos)
                     {

@@ -143,13 +143,13 @@ namespace MELSAVIA.Rig.Various.TankWithLevelMsrmnt
       if (!drainValveComboBox.Items.Contains(drainValveComboBox.Text))
       {
         flags |= CfgUpdateFlags.Error;
-        message += Environment.NewLine + string.Format(Resources.Invalid_0, drainValveLabel.Text);
+        message += Environment.NewLine + string.Format(Resources.Strings.Invalid_0, drainValveLabel.Text);
       }
 
       if (!drainValve2ComboBox.Items.Contains(drainValve2ComboBox.Text))
       {
         flags |= CfgUpdateFlags.Error;
-        message += Environment.NewLine + string.Format(Resources.Invalid_0, drainValve2Label.Text);
+        message += Environment.NewLine + string.Format(Resources.Strings.Invalid_0, drainValve2Label.Text);
       }
 
       // Drain time must be a whole number from 1 to 999 seconds.
@@ -162,7 +162,7 @@ namespace MELSAVIA.Rig.Various.TankWithLevelMsrmnt
       if (!levelMeasurementComboBox.Items.Contains(levelMeasurementComboBox.Text))
       {
         flags |= CfgUpdateFlags.Error;
-        message += Environment.NewLine + string.Format(Resources.Invalid_0, levelMeasurementLabel.Text);
+        message += Environment.NewLine + string.Format(Resources.Strings.Invalid_0, levelMeasurementLabel.Text);
       }
 
       // Each threshold must be above zero.

@@ -33,8 +33,8 @@ namespace MELSAVIA.Rig.WaterMeters.WaterMeter
 
         public WaterMeterCfg(IComponentFactory factory) : this()
         {
-            this.Shape = Shape.WaterMeter;
-            this.Sz = Sz.W120H140;
+            this.Shape = Shape.WaterM;
+            this.Sz = Sz.M;
             this.Factory = factory;
             this.Name = "WM";
             this.ParentName = string.Empty;

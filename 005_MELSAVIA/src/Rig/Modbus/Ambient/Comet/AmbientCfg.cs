@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using Common;
 using MELSAVIA.Rig.Generic;
+using ParamsProvider = MELSAVIA.Rig.Configs.ParamsProvider;
 using Config.Entities;
 
 namespace MELSAVIA.Rig.Modbus.Ambient.Comet;

@@ -190,11 +190,11 @@ namespace MELSAVIA.Rig.Modbus.TempControl.Easytherm
         /// The labels are built once per instance, so the unit suffix reflects the display unit at
         /// construction time. The array length is the value returned by ParamsCount.
         /// </summary>
-        string[] paramNames = {MELSAVIA.Resources.Strings.Temperature + " A [" + Common.GetDescription.ToDescription(Sequences.ProcessData.TempUnit) + "]", 
-                                MELSAVIA.Resources.Strings.Temperature  + " B [" +  Common.GetDescription.ToDescription(Sequences.ProcessData.TempUnit) + "]",
-                                MELSAVIA.Resources.Strings.Temperature  + " C [" +  Common.GetDescription.ToDescription(Sequences.ProcessData.TempUnit) + "]",
-                                MELSAVIA.Resources.Strings.Temperature  + " D [" +  Common.GetDescription.ToDescription(Sequences.ProcessData.TempUnit) + "]",
-                                MELSAVIA.Resources.Strings.Temperature  + " E [" +  Common.GetDescription.ToDescription(Sequences.ProcessData.TempUnit) + "]",
+        string[] paramNames = {MELSAVIA.Resources.Strings.Temperature + " A [" + global::Common.GetDescription.ToDescription(Sequences.ProcessData.TempUnit) + "]", 
+                                MELSAVIA.Resources.Strings.Temperature  + " B [" +  global::Common.GetDescription.ToDescription(Sequences.ProcessData.TempUnit) + "]",
+                                MELSAVIA.Resources.Strings.Temperature  + " C [" +  global::Common.GetDescription.ToDescription(Sequences.ProcessData.TempUnit) + "]",
+                                MELSAVIA.Resources.Strings.Temperature  + " D [" +  global::Common.GetDescription.ToDescription(Sequences.ProcessData.TempUnit) + "]",
+                                MELSAVIA.Resources.Strings.Temperature  + " E [" +  global::Common.GetDescription.ToDescription(Sequences.ProcessData.TempUnit) + "]",
                                
                               };
 

@@ -12,6 +12,7 @@ using MELSAVIA.Resources;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Network.Telnet;
+using ExecutionState = MELSAVIA.Rig.Network.Telnet.TelnetState;
 using log4net;
 using Renci.SshNet;
 

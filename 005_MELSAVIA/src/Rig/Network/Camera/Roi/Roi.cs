@@ -10,7 +10,7 @@ using MELSAVIA.Rig.Generic;
 
 namespace MELSAVIA.Rig.Network.Camera.Roi
 {
-    public class Roi : ComponentBase, IRegReaderLiveCamera, IRegReaderStillCamera
+    public class Roi : ComponentBase, IRegReaderLiveCamera, IRegReaderStillCamera, IOperation
     {
         static readonly ILog log = LogManager.GetLogger(typeof(Roi));
 

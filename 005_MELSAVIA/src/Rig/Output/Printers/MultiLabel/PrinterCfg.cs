@@ -89,7 +89,7 @@ namespace MELSAVIA.Rig.Output.Printers.MultiLabel
       // One copy by default; zero would suppress printing entirely.
       NrOfCopies = 1;
       GoodOnly = false;
-      BarcodeType = BarcodeType.None;
+      BarcodeType = Results.Output.Printers.BarcodeType.None;
     }
 
     /// <summary>

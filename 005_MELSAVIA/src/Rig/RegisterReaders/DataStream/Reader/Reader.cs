@@ -25,6 +25,11 @@ namespace MELSAVIA.Rig.RegisterReaders.DataStream.Reader
         private MefImport.MefImport mefImport;
 	    private readonly ReaderCfg myCfg;
 
+        /// <summary>
+        /// The batch that runs now; its meters tell which positions take part.
+        /// </summary>
+        private static Results.Entities.Batch Batch { get { return ProcessData.BatchRslts.Batch; } }
+
         public override String ToString()
         {
             return string.Format("{0}({1})", ClassName, Cfg.ToString(-1));
@@ -165,7 +170,7 @@ namespace MELSAVIA.Rig.RegisterReaders.DataStream.Reader
             {
                 // Position must fit both the number of meters on the bench and the number the
                 // plug-in reports.
-                if (Position < 1 || Position > Math.Min(MELSAVIA.Rig.SharedDatabase.Data.WMsCount, mefImport.DataStreamIFace.GetMetersCount()))
+                if (Position < 1 || Position > Math.Min(MELSAVIA.Data.WMsCount, mefImport.DataStreamIFace.GetMetersCount()))
                     throw new ArgumentException("Position is out of range");
                 // samplesDict is created only here, so Clear throws on a Reader that was
                 // simulated.
@@ -233,8 +238,8 @@ namespace MELSAVIA.Rig.RegisterReaders.DataStream.Reader
             samplesDict.Clear();
 
             // The units are reset to second and litre until Start asks the plug-in again.
-            timeUnit = DataStreamInterface.Unit.Second;
-            volumeUnit = DataStreamInterface.Unit.Liter;
+            timeUnit = DataStreamInterface.Unit.s;
+            volumeUnit = DataStreamInterface.Unit.l;
         }
 
         public void TestCompleted()

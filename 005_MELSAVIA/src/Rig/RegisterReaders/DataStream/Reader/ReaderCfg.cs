@@ -87,7 +87,7 @@ namespace MELSAVIA.Rig.RegisterReaders.DataStream.Reader
             {
                 IList<String> ret = new List<String>();
                 // Choices run from 1 to the number of meters on the bench, matching ValidateParam.
-                for (int j = 1; j <= MELSAVIA.Rig.SharedDatabase.Data.WMsCount; j++)
+                for (int j = 1; j <= MELSAVIA.Data.WMsCount; j++)
                 {
                     ret.Add(j.ToString());
                 }
@@ -123,7 +123,7 @@ namespace MELSAVIA.Rig.RegisterReaders.DataStream.Reader
             if (i == 0)
             {
                 int v;
-                if (int.TryParse(strValue, out v) && v > 0 && v <= MELSAVIA.Rig.SharedDatabase.Data.WMsCount)
+                if (int.TryParse(strValue, out v) && v > 0 && v <= MELSAVIA.Data.WMsCount)
                     return true;
             }
             else

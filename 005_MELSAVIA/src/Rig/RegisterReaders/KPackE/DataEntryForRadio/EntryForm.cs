@@ -11,6 +11,7 @@ using MELSAVIA.Rig.Sequences;
 using MELSAVIA.UiBridge;
 using MELSAVIA.Rig.RegisterReaders.KPackE.DataEntryForRadio;
 using MELSAVIA.Rig.RegisterReaders.KPackE.Radio;
+using CycleBeginningForm = MELSAVIA.Rig.DataEntry.CycleBeginningForm;
 
 namespace MELSAVIA.Rig.RegisterReaders.KPackE.DataEntryForRadio
 {

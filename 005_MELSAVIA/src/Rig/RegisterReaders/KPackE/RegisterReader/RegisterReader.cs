@@ -80,7 +80,7 @@ namespace MELSAVIA.Rig.RegisterReaders.KPackE.RegisterReader
 				throw new Exception( string.Format( "Cannot find a parent of {0}", Name ) );
             
             // The main control board must be a Uni board, because its RefPulses feed WMRefPulses.
-            uniCB = this.StateMachine.ControlBoardMain as MELSAVIA.Rig.ControlBoard.Uni.UniCB;
+            uniCB = StateMachine.ControlBoardMain as MELSAVIA.Rig.ControlBoard.Uni.UniCB;
             if (uniCB == null)
                 throw new Exception("Missing ALVOVIA control board");
 

@@ -27,7 +27,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart.HeatMeters
 
         public IComponentCfg DefaultConfig()
         {
-            // Substring(20) trims the namespace to form the default config name for the heat
+            // Substring("MELSAVIA.Rig.TestMethods.".Length) trims the namespace to form the default config name for the heat
             // method.
             return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }

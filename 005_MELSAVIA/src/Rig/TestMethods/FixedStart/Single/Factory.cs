@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart.Single
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// Substring(8) drops the first eight characters of the namespace to form the class name
+        /// Substring("MELSAVIA.Rig.".Length) drops the "MELSAVIA.Rig." prefix of the namespace to form the class name
         /// shown to users.
         /// </summary>
         public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
@@ -32,7 +32,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart.Single
 
         public IComponentCfg DefaultConfig()
         {
-            // Substring(20) plus removing ".Single" yields the default config name, so the single
+            // Substring("MELSAVIA.Rig.TestMethods.".Length) plus removing ".Single" yields the default config name, so the single
             // variant's name carries no ".Single" suffix.
             return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), this);
         }

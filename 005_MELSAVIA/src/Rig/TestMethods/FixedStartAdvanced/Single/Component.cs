@@ -75,7 +75,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartAdvanced.Single
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// Drops the first eight characters of the namespace, so the name starts after that prefix.
+        /// Drops the "MELSAVIA.Rig." prefix of the namespace, so the name starts after that prefix.
         /// </summary>
         public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 

@@ -71,7 +71,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartTankCollection.Single
 	public class Factory : IComponentFactory
 	{
 		/// <summary>
-		/// Drops the first 8 characters of the namespace. For
+		/// Drops the "MELSAVIA.Rig." prefix of the namespace. For
 		/// "MELSAVIA.Rig.TestMethods.FixedStartTankCollection.Single" that gives
 		/// "Rig.TestMethods.FixedStartTankCollection.Single".
 		/// </summary>
@@ -94,7 +94,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartTankCollection.Single
 
 		public IComponentCfg DefaultConfig()
 		{
-			// Drops the first 20 characters and the ".Single" suffix, so the default name is
+			// Drops the "MELSAVIA.Rig.TestMethods." prefix characters and the ".Single" suffix, so the default name is
 			// "FixedStartTankCollection" alone. A renamed namespace shifts this cut.
 			return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), this);
 		}

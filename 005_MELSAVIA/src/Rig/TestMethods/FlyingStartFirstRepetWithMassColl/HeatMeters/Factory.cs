@@ -40,7 +40,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartFirstRepetWithMassColl.HeatMeters
     {
 		public string ClassName
 		{
-			// Drops the first eight characters of the namespace, which is the length of
+			// Drops the "MELSAVIA.Rig." prefix of the namespace, which is the length of
 			// "MELSAVIA". Renaming the namespace changes the displayed class name.
 			get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
 		}

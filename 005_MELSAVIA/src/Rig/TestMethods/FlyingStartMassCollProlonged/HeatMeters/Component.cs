@@ -96,7 +96,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged.HeatMeters {
 
         public IComponentCfg DefaultConfig ()
         {
-            // Name is the namespace without its first 20 characters; no suffix is removed here,
+            // Name is the namespace without its "MELSAVIA.Rig.TestMethods." prefix characters; no suffix is removed here,
             // unlike the single variant.
             return new TestMethodCfg (GetType ().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }

@@ -82,7 +82,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged.Single {
     {
         public string ClassName {
             get {
-                // Drops the first 8 characters of the namespace; the result is the class name
+                // Drops the "MELSAVIA.Rig." prefix of the namespace; the result is the class name
                 // shown in the settings panel.
                 return GetType ().Namespace.Substring("MELSAVIA.Rig.".Length);
             }
@@ -105,7 +105,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged.Single {
 
         public IComponentCfg DefaultConfig ()
         {
-            // Drops the first 20 characters of the namespace and removes ".Single", so the single
+            // Drops the "MELSAVIA.Rig.TestMethods." prefix of the namespace and removes ".Single", so the single
             // variant gets the bare method name.
             return new TestMethodCfg (GetType ().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), this);
         }

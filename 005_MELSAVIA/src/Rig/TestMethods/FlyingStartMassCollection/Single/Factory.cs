@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection.Single
     {
         public string ClassName
         {
-            // Strips the first 8 characters of the namespace, so the name depends on the namespace
+            // Strips the "MELSAVIA.Rig." prefix of the namespace, so the name depends on the namespace
             // prefix staying the same length.
             get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
@@ -34,7 +34,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection.Single
 
         public IComponentCfg DefaultConfig()
         {
-            // Strips the first 20 characters of the namespace and the ".Single" suffix to form the
+            // Strips the "MELSAVIA.Rig.TestMethods." prefix of the namespace and the ".Single" suffix to form the
             // default test method name.
             return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), this);
         }

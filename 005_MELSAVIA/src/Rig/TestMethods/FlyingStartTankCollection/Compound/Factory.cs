@@ -28,7 +28,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartTankCollection.Compound
 
         public IComponentCfg DefaultConfig()
         {
-            // Takes off the first 20 namespace characters; unlike the single factory it keeps the
+            // Takes off the "MELSAVIA.Rig.TestMethods." prefix namespace characters; unlike the single factory it keeps the
             // ".Compound" suffix, so the two default names stay distinct.
             return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }

@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartTankCollection.Single
     {
         public string ClassName
         {
-            // Drops the first 8 characters of the namespace, so the class name depends on the
+            // Drops the "MELSAVIA.Rig." prefix of the namespace, so the class name depends on the
             // namespace prefix staying the same length.
             get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
@@ -29,7 +29,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartTankCollection.Single
 
         public IComponentCfg DefaultConfig()
         {
-            // Drops the first 20 characters of the namespace and removes ".Single", so the default
+            // Drops the "MELSAVIA.Rig.TestMethods." prefix of the namespace and removes ".Single", so the default
             // single-meter config is named after the shared method folder.
             return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), this);
         }

@@ -69,7 +69,7 @@ namespace MELSAVIA.Rig.TestMethods.OuterLoop.End
         /// <summary>Writes the class name into the string.</summary>
         public override string ToString()
         {
-            // Same text as ClassName, the namespace minus its first eight characters.
+            // Same text as ClassName, the namespace minus its "MELSAVIA.Rig." prefix.
             return ClassName;
         }
 
@@ -94,7 +94,7 @@ namespace MELSAVIA.Rig.TestMethods.OuterLoop.End
         /// to rigtest.dbo.tblPropertyType.DefaulConfig</summary>
         public Generic.IComponentCfg DefaultConfig()
         {
-            // Substring(20) gives the config name, a shorter tail than ClassName; both offsets tie
+            // Substring("MELSAVIA.Rig.TestMethods.".Length) gives the config name, a shorter tail than ClassName; both offsets tie
             // to the exact namespace text.
             return new Configs.NameOnly.TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }

@@ -72,7 +72,7 @@ namespace MELSAVIA.Rig.TestMethods.OuterLoop.Start
         /// <summary>Writes the class name into the string.</summary>
         public override string ToString()
         {
-            // Same text as ClassName, which is the namespace minus its first eight characters.
+            // Same text as ClassName, which is the namespace minus its "MELSAVIA.Rig." prefix.
             return ClassName;
         }
 
@@ -98,7 +98,7 @@ namespace MELSAVIA.Rig.TestMethods.OuterLoop.Start
         /// to rigtest.dbo.tblPropertyType.DefaulConfig</summary>
         public Generic.IComponentCfg DefaultConfig()
         {
-            // Substring(20) cuts a longer prefix than ClassName does, so the config name and
+            // Substring("MELSAVIA.Rig.TestMethods.".Length) cuts a longer prefix than ClassName does, so the config name and
             // ClassName differ; both offsets depend on the namespace text and break if it is
             // renamed.
             return new Configs.NameOnly.TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);

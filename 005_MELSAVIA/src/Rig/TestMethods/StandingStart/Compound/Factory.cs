@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStart.Compound
   {
     public string ClassName
     {
-      // Takes everything from index 8 of the namespace, so renaming the namespace changes the
+      // Takes everything after the "MELSAVIA.Rig." prefix of the namespace, so renaming the namespace changes the
       // class name.
       get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
     }
@@ -32,7 +32,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStart.Compound
 
     public IComponentCfg DefaultConfig()
     {
-      // The default config name is cut from index 20 of the namespace, with no ".Single" stripping
+      // The default config name is cut after the "MELSAVIA.Rig.TestMethods." prefix of the namespace, with no ".Single" stripping
       // as in the single variant.
       return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
     }

@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStart.HeatMeters
   {
     public string ClassName
     {
-      // Takes everything from index 8 of the namespace, so the class name follows the namespace
+      // Takes everything after the "MELSAVIA.Rig." prefix of the namespace, so the class name follows the namespace
       // text.
       get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
     }
@@ -31,7 +31,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStart.HeatMeters
 
     public IComponentCfg DefaultConfig()
     {
-      // The default config name is cut from index 20 of the namespace, so it changes if the
+      // The default config name is cut after the "MELSAVIA.Rig.TestMethods." prefix of the namespace, so it changes if the
       // namespace does.
       return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
     }

@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStart.Single
   {
     public string ClassName
     {
-      // Takes everything from index 8 of the namespace, so renaming or moving the namespace
+      // Takes everything after the "MELSAVIA.Rig." prefix of the namespace, so renaming or moving the namespace
       // changes the reported class name.
       get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
     }
@@ -33,7 +33,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStart.Single
 
     public IComponentCfg DefaultConfig()
     {
-      // The default config name is cut from index 20 of the namespace with ".Single" removed, so
+      // The default config name is cut after the "MELSAVIA.Rig.TestMethods." prefix of the namespace with ".Single" removed, so
       // it depends on the exact namespace text.
       return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), this);
     }

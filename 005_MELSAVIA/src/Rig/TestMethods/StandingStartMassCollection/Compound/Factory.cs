@@ -15,7 +15,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection.Compound
         {
             get
             {
-                // Drops the first 8 characters of the namespace to form the class name.
+                // Drops the "MELSAVIA.Rig." prefix of the namespace to form the class name.
                 return GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
             }
         }
@@ -37,7 +37,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection.Compound
 
         public IComponentCfg DefaultConfig()
         {
-            // Drops the first 20 characters of the namespace, so the default name keeps the
+            // Drops the "MELSAVIA.Rig.TestMethods." prefix of the namespace, so the default name keeps the
             // ".Compound" suffix, unlike the single variant.
             return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }

@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection.HeatMeters
 		{
 			get
 			{
-				// Drops the first 8 characters of the namespace to form the class name.
+				// Drops the "MELSAVIA.Rig." prefix of the namespace to form the class name.
 				return GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 			}
 		}
@@ -34,7 +34,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection.HeatMeters
 
 		public IComponentCfg DefaultConfig()
 		{
-			// Drops the first 20 characters of the namespace, keeping the ".HeatMeters" suffix in
+			// Drops the "MELSAVIA.Rig.TestMethods." prefix of the namespace, keeping the ".HeatMeters" suffix in
 			// the default name.
 			return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
 		}

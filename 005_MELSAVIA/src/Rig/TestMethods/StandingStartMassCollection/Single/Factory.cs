@@ -16,7 +16,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection.Single
         {
             get
             {
-                // Drops the first 8 characters of the namespace, so renaming the namespace changes
+                // Drops the "MELSAVIA.Rig." prefix of the namespace, so renaming the namespace changes
                 // the registered class name.
                 return GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
             }
@@ -39,7 +39,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection.Single
 
         public IComponentCfg DefaultConfig()
         {
-            // Drops the first 20 characters and the ".Single" suffix, so the default name matches
+            // Drops the "MELSAVIA.Rig.TestMethods." prefix characters and the ".Single" suffix, so the default name matches
             // the sequence name without the variant.
             return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single",""), this);
         }

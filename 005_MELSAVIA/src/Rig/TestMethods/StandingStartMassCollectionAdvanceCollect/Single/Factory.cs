@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvanceCollect.Sin
     {
         public string ClassName
         {
-            // The first eight characters of the namespace are cut off. The result must match the
+            // The the "MELSAVIA.Rig." prefix of the namespace are cut off. The result must match the
             // stored class names, so moving the namespace changes it.
             get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
@@ -31,7 +31,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvanceCollect.Sin
 
         public IComponentCfg DefaultConfig()
         {
-            // Cuts the first 20 characters of the namespace and removes ".Single" to form the
+            // Cuts the "MELSAVIA.Rig.TestMethods." prefix of the namespace and removes ".Single" to form the
             // default configuration name.
             return new TestMethodCfg(this.GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace
                 (".Single", ""), this);
