@@ -17,6 +17,16 @@ namespace Common
         }
 
         /// <summary>
+        /// The correction that gives the error [%] (as ErrorFromVolumes computes it) when it is
+        /// added to the measured value: the reference is measured + correction, so
+        /// correction = -error * measured / (100 + error).
+        /// </summary>
+        public static double CorrectionFromError(double measured, double error)
+        {
+            return -error * measured / (100.0 + error);
+        }
+
+        /// <summary>
         /// Density of air-free distilled water at the temperature, by the formula of Tanaka et al.
         /// (Metrologia 38, 2001): 998.2067 kg/m³ at 20 °C.
         /// </summary>

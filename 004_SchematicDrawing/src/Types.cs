@@ -61,7 +61,13 @@ namespace SchematicDrawing
 		MeasuredVal = 4,
 		Setpoint = 8,
 		Node = 16,
-		Pipe = 32
+		Pipe = 32,
+		/// <summary>
+		/// Combinations, not single elements (for the elements argument of FindElement and for
+		/// testing its result): the elements that belong to an item, and every element.
+		/// </summary>
+		AnyItemElement = Body | Label | MeasuredVal | Setpoint | Node,
+		All = Body | Label | MeasuredVal | Setpoint | Node | Pipe
 	}
 
 	public interface IDrawingItem

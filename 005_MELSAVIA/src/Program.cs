@@ -408,7 +408,7 @@ namespace MELSAVIA
                                 if (!string.IsNullOrEmpty(LocalSettings.LastProcedureName))
                                 {
                                     listOfProcedures = session.QueryOver<Config.Entities.Procedure>()
-                                        .Where(x => x.ProcedureState == Config.Entities.ProcedureState.Ready)
+                                        .Where(x => x.ProcedureState == ProcedureState.Ready)
                                         .And(x => x.Name == LocalSettings.LastProcedureName)
                                         .List();
                                 }

@@ -20,8 +20,24 @@ using MELSAVIA.Rig.Sequences;
 
 namespace MELSAVIA;
 
-public class Utils
+public static class Utils
 {
+	/// <summary>
+	/// The fixed-point format for the significant digits (Common.Utils.SignificantDigitsToFmt).
+	/// </summary>
+	public static string SignificantDigitsToFmt(double value, int digits)
+	{
+		return Common.Utils.SignificantDigitsToFmt(value, digits);
+	}
+
+	/// <summary>
+	/// The value with the significant digits (Common.Utils.ToNiceString).
+	/// </summary>
+	public static string ToNiceString(double value, int significantDigits)
+	{
+		return Common.Utils.ToNiceString(value, significantDigits);
+	}
+
 	/// <summary>
 	/// The power users' check of the users part (Users.Entities.User.IsPowerUser).
 	/// </summary>
@@ -35,7 +51,7 @@ public class Utils
 	/// and "1.5" can both parse. The first culture that accepts the text wins, so an ambiguous
 	/// "1,500" takes the current culture's meaning. The U variants allow no sign, so "-1" fails.
 	/// </summary>
-	public static bool TryParseUFloat(string text, out float result)
+	public static bool TryParseUFloat(this string text, out float result)
 	{
 		if (float.TryParse(text, NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out result))
 		{
@@ -55,7 +71,7 @@ public class Utils
 	/// <summary>
 	/// Returns dfltVal when no culture accepts the text, including for null.
 	/// </summary>
-	public static float ParseUFloat(string text, float dfltVal)
+	public static float ParseUFloat(this string text, float dfltVal)
 	{
 		float result;
 		if (float.TryParse(text, NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out result))
@@ -73,7 +89,7 @@ public class Utils
 		return dfltVal;
 	}
 
-	public static float ParseUFloat(string text)
+	public static float ParseUFloat(this string text)
 	{
 		return ParseUFloat(text, 0f);
 	}
@@ -81,7 +97,7 @@ public class Utils
 	/// <summary>
 	/// Same culture order as TryParseUFloat but accepts a leading sign.
 	/// </summary>
-	public static bool TryParseSFloat(string text, out float result)
+	public static bool TryParseSFloat(this string text, out float result)
 	{
 		if (float.TryParse(text, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out result))
 		{
@@ -98,7 +114,7 @@ public class Utils
 		return false;
 	}
 
-	public static float ParseSFloat(string text, float dfltVal)
+	public static float ParseSFloat(this string text, float dfltVal)
 	{
 		float result;
 		if (float.TryParse(text, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out result))
@@ -116,7 +132,7 @@ public class Utils
 		return dfltVal;
 	}
 
-	public static float ParseSFloat(string text)
+	public static float ParseSFloat(this string text)
 	{
 		return ParseSFloat(text, 0f);
 	}
@@ -124,7 +140,7 @@ public class Utils
 	/// <summary>
 	/// Also accepts an exponent, e.g. "1.5E-3".
 	/// </summary>
-	public static bool TryParseEFloat(string text, out float result)
+	public static bool TryParseEFloat(this string text, out float result)
 	{
 		if (float.TryParse(text, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowExponent, CultureInfo.CurrentCulture, out result))
 		{
@@ -141,7 +157,7 @@ public class Utils
 		return false;
 	}
 
-	public static float ParseEFloat(string text, float dfltVal)
+	public static float ParseEFloat(this string text, float dfltVal)
 	{
 		float result;
 		if (float.TryParse(text, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowExponent, CultureInfo.CurrentCulture, out result))
@@ -159,7 +175,7 @@ public class Utils
 		return dfltVal;
 	}
 
-	public static float ParseEFloat(string text)
+	public static float ParseEFloat(this string text)
 	{
 		return ParseEFloat(text, 0f);
 	}
@@ -167,7 +183,7 @@ public class Utils
 	/// <summary>
 	/// Double counterpart of TryParseUFloat with the same culture order.
 	/// </summary>
-	public static bool TryParseUDouble(string text, out double result)
+	public static bool TryParseUDouble(this string text, out double result)
 	{
 		if (double.TryParse(text, NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out result))
 		{
@@ -184,7 +200,7 @@ public class Utils
 		return false;
 	}
 
-	public static double ParseUDouble(string text, double dfltVal)
+	public static double ParseUDouble(this string text, double dfltVal)
 	{
 		double result;
 		if (double.TryParse(text, NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out result))
@@ -202,7 +218,7 @@ public class Utils
 		return dfltVal;
 	}
 
-	public static double ParseUDouble(string text)
+	public static double ParseUDouble(this string text)
 	{
 		return ParseUDouble(text, 0.0);
 	}
@@ -210,7 +226,7 @@ public class Utils
 	/// <summary>
 	/// Double counterpart of TryParseSFloat.
 	/// </summary>
-	public static bool TryParseSDouble(string text, out double result)
+	public static bool TryParseSDouble(this string text, out double result)
 	{
 		if (double.TryParse(text, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out result))
 		{
@@ -227,7 +243,7 @@ public class Utils
 		return false;
 	}
 
-	public static double ParseSDouble(string text, double dfltVal)
+	public static double ParseSDouble(this string text, double dfltVal)
 	{
 		double result;
 		if (double.TryParse(text, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out result))
@@ -245,7 +261,7 @@ public class Utils
 		return dfltVal;
 	}
 
-	public static double ParseSDouble(string text)
+	public static double ParseSDouble(this string text)
 	{
 		return ParseSDouble(text, 0.0);
 	}
@@ -253,7 +269,7 @@ public class Utils
 	/// <summary>
 	/// Double counterpart of TryParseEFloat.
 	/// </summary>
-	public static bool TryParseEDouble(string text, out double result)
+	public static bool TryParseEDouble(this string text, out double result)
 	{
 		if (double.TryParse(text, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowExponent, CultureInfo.CurrentCulture, out result))
 		{
@@ -270,7 +286,7 @@ public class Utils
 		return false;
 	}
 
-	public static double ParseEDouble(string text, double dfltVal)
+	public static double ParseEDouble(this string text, double dfltVal)
 	{
 		double result;
 		if (double.TryParse(text, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowExponent, CultureInfo.CurrentCulture, out result))
@@ -288,7 +304,7 @@ public class Utils
 		return dfltVal;
 	}
 
-	public static double ParseEDouble(string text)
+	public static double ParseEDouble(this string text)
 	{
 		return ParseEDouble(text, 0.0);
 	}

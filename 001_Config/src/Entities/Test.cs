@@ -39,6 +39,16 @@ namespace Config.Entities
       public virtual SByte Publish { get; set; }
 
       /// <summary>
+      /// Values of Publish (Common.Publish) that keep a test out of the records: not published
+      /// at all, or not yet published (not counted in MELSAVIA's statistics).
+      /// </summary>
+      public static class TestPublish
+      {
+         public const SByte DoNotRecord = (SByte)Common.Publish.No;
+         public const SByte DoNotRecordStatisticallyInMELSAVIA = (SByte)Common.Publish.NotYet;
+      }
+
+      /// <summary>
       /// Tells, whether response from indication should be evaluated or not.
       /// </summary>
       public virtual Boolean DoEvaluate { get; set; }

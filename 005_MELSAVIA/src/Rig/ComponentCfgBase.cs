@@ -190,6 +190,15 @@ namespace MELSAVIA.Rig
     }
 
     /// <summary>
+    /// Same as CreateFromDbEntity, typed as the component's own configuration class. Returns null
+    /// when the XML does not deserialize to a T.
+    /// </summary>
+    public static T CreateFromDbEntity<T>(XmlSerializer s, Config.Entities.Component cmpntEntity, IComponentFactory factory) where T : class, IComponentCfg
+    {
+      return CreateFromDbEntity(s, cmpntEntity, factory) as T;
+    }
+
+    /// <summary>
     /// Does nothing for components whose runtime provider is null or does not implement
     /// ITestParams.
     /// </summary>

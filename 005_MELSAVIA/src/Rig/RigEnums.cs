@@ -133,6 +133,9 @@ namespace MELSAVIA.Rig
         CheckDone,                  // 105
         CheckNotDone,               // 106
         ErrorConditionsDone,        // 107
+
+        Timeout,                    // 108
+        Inconsistency,              // 109
     }
 
     /// <summary>
@@ -175,7 +178,15 @@ namespace MELSAVIA.Rig
         Feeding,
         Bench,
         Output,
-        None
+        None,
+        /// <summary>
+        /// Categories that the bench script import of the components manager gives a valve from
+        /// the letters of its name (L, I, Z, else outlet).
+        /// </summary>
+        PLANNER,
+        IN_FLOW,
+        INLET,
+        OUTLET
     }
 
     /// <summary>
@@ -189,7 +200,9 @@ namespace MELSAVIA.Rig
         FailedToStart,
         Running,
         ShuttingDown,
-        Off                 // All devices were stopped
+        Off,                // All devices were stopped
+        SimulationMode,     // Offline bench: no devices, no bench loop
+        BrandNew = Undefined // Not yet started: the state the program begins in
     }
 
     /// <summary>

@@ -41,6 +41,7 @@ using MELSAVIA.UI.Settings;
 using MELSAVIA.UI.Shared;
 using SMDrawingType = SchematicDrawing.Sz;
 using MELSAVIA.UiBridge;
+using UsersDB = Users.DB;
 
 namespace MELSAVIA.UI
 {
@@ -415,9 +416,9 @@ namespace MELSAVIA.UI
          // The suffix shows how the user is authorized: (S), (L), or (R) for any other kind.
          userInfoStatusLabel.Text = String.Format("{0}: {1}{2}, ",
                                                    Resources.Strings.User,
-                                                   Common.CurrentUser.UserName(),
-                                                   Common.CurrentUser.AuthorizedAs == Common.AuthorizedAs.Scratcher
-                                                      ? "(S)" : Common.CurrentUser.AuthorizedAs == Common.AuthorizedAs.Ldpw ? "(L)" : "(R)");
+                                                   Users.CurrentUser.UserName(),
+                                                   Users.CurrentUser.AuthorizedAs == Common.AuthorizedAs.Scratcher
+                                                      ? "(S)" : Users.CurrentUser.AuthorizedAs == Common.AuthorizedAs.Ldpw ? "(L)" : "(R)");
          UpdateMenuItemsVisibility();
 		}
 
@@ -425,13 +426,13 @@ namespace MELSAVIA.UI
       {
          // The users menu is shown to the System and Service groups, while the database and
          // upgrade menus also require a power user.
-         usersTSMenuItem.Visible = (Common.CurrentUser.IsMemberOf(Common.GID.System) || Common.CurrentUser.IsMemberOf(Common.GID.Service));
-         databaseSettingsTSMenuItem.Visible = (Common.CurrentUser.IsMemberOf(Common.GID.System) && Common.CurrentUser.IsPowerUser());
-         upgradeTSMenuItem.Visible = (Common.CurrentUser.IsMemberOf(Common.GID.System) && Common.CurrentUser.IsPowerUser());
-       clearCountersToolStripMenuItem.Visible = (Common.CurrentUser.IsMemberOf(Common.GID.System)
-                                                 || Common.CurrentUser.IsMemberOf(Common.GID.Service)
-                                                 || Common.CurrentUser.IsMemberOf(Common.GID.Powerusers)
-                                                 || Common.CurrentUser.IsMemberOf(Common.GID.Leakdetection));
+         usersTSMenuItem.Visible = (Users.CurrentUser.IsMemberOf(Common.GID.System) || Users.CurrentUser.IsMemberOf(Common.GID.Service));
+         databaseSettingsTSMenuItem.Visible = (Users.CurrentUser.IsMemberOf(Common.GID.System) && Users.CurrentUser.IsPowerUser());
+         upgradeTSMenuItem.Visible = (Users.CurrentUser.IsMemberOf(Common.GID.System) && Users.CurrentUser.IsPowerUser());
+       clearCountersToolStripMenuItem.Visible = (Users.CurrentUser.IsMemberOf(Common.GID.System)
+                                                 || Users.CurrentUser.IsMemberOf(Common.GID.Service)
+                                                 || Users.CurrentUser.IsMemberOf(Common.GID.Powerusers)
+                                                 || Users.CurrentUser.IsMemberOf(Common.GID.Leakdetection));
       }
 
 		public void UpdateStatusP(string statusPStr)
@@ -565,7 +566,7 @@ namespace MELSAVIA.UI
 
 		private void passwdTSMItem_Click(object s, EventArgs e)
 		{
-			var dlg = new PasswordChangeDlg(Common.CurrentUser.UserName());
+			var dlg = new PasswordChangeDlg(Users.CurrentUser.UserName());
 			dlg.ShowDialog();
 		}
 
@@ -1314,10 +1315,10 @@ namespace MELSAVIA.UI
             IDrawingItem item;
             Pipe pipe;
             int idx;
-            // Only hits on a shape's inside or on its alternate digit string are reported; any
+            // Only hits on a shape's body or on its setpoint box are reported; any
             // other element result falls through without effect.
-            Element el = drawingCtrl.FindElement(e.X, e.Y, Element.InsideShape | Element.AltStringDig, out item, out pipe, out idx);
-            if (el == Element.InsideShape)
+            Element el = drawingCtrl.FindElement(e.X, e.Y, Element.Body | Element.Setpoint, out item, out pipe, out idx);
+            if (el == Element.Body)
             {
                 if (item is MELSAVIA.Rig.Uni.Diverter.DiverterCfg)
                 {
@@ -1344,7 +1345,7 @@ namespace MELSAVIA.UI
                 }
             }
 
-            if (el == Element.AltStringDig && item is IDrawingItemWithSetpoint)
+            if (el == Element.Setpoint && item is IDrawingItemWithSetpoint)
             {
                 // A right click is passed on as a flag, so the bench can treat it differently from
                 // a left click.

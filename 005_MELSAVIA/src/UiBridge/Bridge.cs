@@ -640,21 +640,21 @@ namespace MELSAVIA.UiBridge
 		/// </summary>
 		static TestProgressEventArgs()
 		{
-			int[] estTime = new int[(int)Progress.Finished];
+			int[] estTime = new int[(int)Common.Progress.Finished];
 			for (int p = 0; p < estTime.Length; p++)
 				estTime[p] = 10;
 
-			cumulativeSumsOfEstimates = new int[(int)Progress.Finished];
+			cumulativeSumsOfEstimates = new int[(int)Common.Progress.Finished];
 			SetEstimatedTimes(estTime);
 
 			currentPhaseStartTime = StateMachine.Time;
-			currentPhase = Progress.WaitingForEmptyBenchBeforeFilling;
+			currentPhase = Common.Progress.WaitingForEmptyBenchBeforeFilling;
         }
 
 		public static void SetEstimatedTimes(int[] estTime)
 		{
 			// Arrays of the wrong length are ignored silently, keeping the previous estimates.
-			if (estTime.Length != (int)Progress.Finished)   // Must be 8
+			if (estTime.Length != (int)Common.Progress.Finished)   // Must be 8
 				return;
 
 			estimatedTime = estTime;
@@ -683,7 +683,7 @@ namespace MELSAVIA.UiBridge
 			// end of that phase before the phase changes.
 			int t = Math.Min(StateMachine.Time - currentPhaseStartTime, estimatedTime[phs])
 				  + (phs == 0 ? 0 : cumulativeSumsOfEstimates[phs - 1]);
-			int tot = cumulativeSumsOfEstimates[(int)Progress.Finished - 1];
+			int tot = cumulativeSumsOfEstimates[(int)Common.Progress.Finished - 1];
 			// time 'tot' for completely filling is added to the estimated time, so it can never completely fill:
 			int tottot = tot + tot / 9;
 			int tttot = t + tot / 9;

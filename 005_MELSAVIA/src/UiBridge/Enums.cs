@@ -10,6 +10,10 @@ namespace MELSAVIA.UiBridge
         None, ReloadBatch, ReloadAndFixBatch,
         StartTest, StartQ1, StartQ2, StartQ3, StartCycle, Stop,
         PurgeBegin, PurgeEnd, DrainTank1, DrainTank2, DrainTank3, StopDrainingTank1, StopDrainingTank2, StopDrainingTank3, Break, RestoreSession, ResetResults,
+        /// <summary>
+        /// A click on a highlighted (draining) drain button: the draining is ended.
+        /// </summary>
+        FullyDrainTank1 = StopDrainingTank1, FullyDrainTank2 = StopDrainingTank2, FullyDrainTank3 = StopDrainingTank3,
         AcceptResults, 
         Shutdown, SensitivityTest,
         CameraTest,
@@ -33,6 +37,21 @@ namespace MELSAVIA.UiBridge
             /// <summary>
             /// Bench display states start at 0x01000000, leaving bits 20 to 23 unused.
             /// </summary>
-            ShowBenchEmpty      =0x01000000, ShowBenchFilled        =0x02000000, Shutdown           =0x04000000
+            ShowBenchEmpty      =0x01000000, ShowBenchFilled        =0x02000000, Shutdown           =0x04000000,
+
+            /// <summary>
+            /// The names the bench's sequences use: a drain button that is only enabled starts the
+            /// draining of its tank, an enabled and highlighted one ends it; Any is either.
+            /// </summary>
+            DrainTank1 = DrainTankBtn1En, StopDrainingTank1 = DrainTankBtn1En | DrainTankBtn1Hi, DrainTankBtn1Any = DrainTankBtn1En | DrainTankBtn1Hi,
+            DrainTank2 = DrainTankBtn2En, StopDrainingTank2 = DrainTankBtn2En | DrainTankBtn2Hi, DrainTankBtn2Any = DrainTankBtn2En | DrainTankBtn2Hi,
+            DrainTank3 = DrainTankBtn3En, StopDrainingTank3 = DrainTankBtn3En | DrainTankBtn3Hi, DrainTankBtn3Any = DrainTankBtn3En | DrainTankBtn3Hi,
+            SelectProcedureBtn = ProcedureCmbBoxEn, StopMeasurementBtn = StopBtnEn, RestoreMeasurementBtn = RestoreSession,
+            PurgeBeginBtn = PurgeBeginBtnEn, PurgeEndBtn = PurgeEndBtnEn, BreakBtn = Break,
+            /// <summary>
+            /// Bits 20 to 22: reloading a batch (and fixing it) and closing the program are
+            /// allowed. Shutdown (above) is the bench's answer to the Shutdown command.
+            /// </summary>
+            ReloadBatchBtn      =0x00100000, ReloadAndFixBatchBtn   =0x00200000, ShutdownBtn        =0x00400000
         }
 }

@@ -27,7 +27,7 @@ namespace SharedDatabase
                 .Mappings(m =>
                 {
                     foreach (Type type in typeof(Mappings.ProcessMap).Assembly.GetTypes()
-                        .Where(t => t.Namespace == typeof(Mappings.ProcessMap).Namespace))
+                        .Where(t => t.Namespace == typeof(Mappings.ProcessMap).Namespace && !t.IsNested))
                         m.FluentMappings.Add(type);
                 })
                 .BuildConfiguration();

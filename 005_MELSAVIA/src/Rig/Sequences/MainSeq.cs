@@ -2114,7 +2114,7 @@ namespace MELSAVIA.Rig.Sequences
                         int timeAfter = testMethod.DoTransitions() ? GetTransitionTimeEst(ProcessData.transitionAfter) : 1;
 
                         // The fixed phase estimates are passed along with the test time plus 15 s.
-                        TestProgressEventArgs.SetEstimatedTimes(1, timeBefore, 1, 30, 0, Convert.ToInt32(ti.Test.TestTime) + 15, timeAfter, 0);
+                        TestProgressEventArgs.SetEstimatedTimes(new[] { 1, timeBefore, 1, 30, 0, Convert.ToInt32(ti.Test.TestTime) + 15, timeAfter, 0 });
                         Bridge.OnTestProgress(this, new TestProgressEventArgs(ti.Test, ti.Repetition, Common.Progress.TestStarting));
 
                         bool repeatTest = true;
@@ -2328,7 +2328,7 @@ namespace MELSAVIA.Rig.Sequences
                     if (testMethod.DoTransitions()) GetTransitionTimeEst(ProcessData.transitionBetween);
                     int timeAfter = testMethod.DoTransitions() ? GetTransitionTimeEst(ProcessData.transitionAfter) : 1;
 
-                    TestProgressEventArgs.SetEstimatedTimes(1, timeBefore, 1, 30, 0, Convert.ToInt32(test.TestTime) + 15, timeAfter, 0);
+                    TestProgressEventArgs.SetEstimatedTimes(new[] { 1, timeBefore, 1, 30, 0, Convert.ToInt32(test.TestTime) + 15, timeAfter, 0 });
                     Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetNr, Common.Progress.TestStarting));
 
 

@@ -23,6 +23,10 @@ using Config.Forms;
 
 namespace MELSAVIA.UI.Calendar
 {
+    using Utils = Config.CalendarEvent.Utils;
+    using Event = Events.Entities.Event;
+    using EventsDB = Events.DB;
+
     /// <summary>
     /// Calendar tab. Calendar control is a panel loaded with day squares. 
     /// If a day is marked with a colored event EventsInfoPanel reports a list of scheduled events for the day clicked.

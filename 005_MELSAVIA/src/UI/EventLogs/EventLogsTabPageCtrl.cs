@@ -26,9 +26,9 @@ namespace MELSAVIA.UI.EventLogs
             eventsListView.Columns.Add(Resources.Strings.Severity, 100 * dpiX / 96);
             eventsListView.Columns.Add(Resources.Strings.Message, 500 * dpiX / 96);
 
-            if (Events.DB.RecentEvents != null)
+            if (global::Events.DB.RecentEvents != null)
             {
-                foreach (Events.Entities.Event evnt in Events.DB.RecentEvents)
+                foreach (global::Events.Entities.Event evnt in global::Events.DB.RecentEvents)
                 {
                     DrawOneEvent(evnt);
                 }
@@ -56,7 +56,7 @@ namespace MELSAVIA.UI.EventLogs
             DrawOneEvent(args.Evnt);
         }
 
-        private void DrawOneEvent(Events.Entities.Event evnt)
+        private void DrawOneEvent(global::Events.Entities.Event evnt)
         {
             ListViewItem lvItem = new ListViewItem(evnt.TimeStamp.ToString("dd.MM.yyyy HH:mm"));
             lvItem.Tag = evnt;
@@ -65,8 +65,8 @@ namespace MELSAVIA.UI.EventLogs
             // Without this the list ignores the per-cell colours of the severity cell.
             lvItem.UseItemStyleForSubItems = false;
             lvItem.SubItems.Add(evnt.Severity.ToString());
-            lvItem.SubItems[lvItem.SubItems.Count - 1].BackColor = Events.Utils.GetSeverityColor(evnt.Severity);
-            lvItem.SubItems[lvItem.SubItems.Count - 1].ForeColor = Events.Utils.GetSeverityColor(evnt.Severity, true);
+            lvItem.SubItems[lvItem.SubItems.Count - 1].BackColor = global::Events.Utils.GetSeverityColor(evnt.Severity);
+            lvItem.SubItems[lvItem.SubItems.Count - 1].ForeColor = global::Events.Utils.GetSeverityColor(evnt.Severity, true);
             lvItem.SubItems.Add(evnt.Message);
             eventsListView.Items.Add(lvItem);
         }

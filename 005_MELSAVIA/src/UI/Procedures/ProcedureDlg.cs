@@ -27,6 +27,8 @@ namespace MELSAVIA.UI.Procedures
     using OutputPath = Config.Entities.OutputPath;
     using MetersPath = Config.Entities.MetersPath;
     using HeatMetersPath = Config.Entities.HeatMetersPath;
+    using Utils = MELSAVIA.Utils;
+    using CurrentUser = Users.CurrentUser;
 
     public partial class ProcedureDlg : Form, IParentOfListViewEx
     {
@@ -2426,9 +2428,9 @@ namespace MELSAVIA.UI.Procedures
             {
                 newTestName = Resources.Strings.New_test_name + i.ToString();
                 ret = true;
-                foreach( Test test in LoadedProcedure.Tests )
+                foreach( Test t in LoadedProcedure.Tests )
                 {
-                    if( test.Name.Equals( newTestName ) )
+                    if( t.Name.Equals( newTestName ) )
                     {
                         ret = false;
                     }

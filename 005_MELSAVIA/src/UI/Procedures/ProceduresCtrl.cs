@@ -13,6 +13,10 @@ using MELSAVIA.Rig;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.UI.Procedures.TestWizard;
+using CurrentUser = Users.CurrentUser;
+using FeedingPath = Config.Entities.FeedingPath;
+using BenchPath = Config.Entities.BenchPath;
+using OutputPath = Config.Entities.OutputPath;
 
 
 namespace MELSAVIA.UI.Procedures
@@ -389,7 +393,7 @@ namespace MELSAVIA.UI.Procedures
             // Runs whether or not the save worked.
             SaveUISettings();
             // Make available in Procedure combo box of the Main Window the new procedures (approved).
-            MainWnd.MainWnd mainWnd = Program.MainWnd;
+            MainWnd mainWnd = Program.MainWnd;
             mainWnd.ReloadProcedureComboBoxItems();
         }
 

@@ -260,7 +260,7 @@ namespace MELSAVIA.UI.Procedures
         private void ProceduresDlg_FormClosing(object sender, FormClosingEventArgs e)
         {
             // The main window's user display is refreshed only when Restore returns true.
-            if (Common.CurrentUser.Restore(this))
+            if (Users.CurrentUser.Restore(this))
                 Program.MainWnd.UpdateUser();
         }
     }

@@ -33,6 +33,7 @@ using Scales = MELSAVIA.Rig.Scales;
 using Tank = MELSAVIA.Rig.Various.Drawing.Tank;
 using Junction = MELSAVIA.Rig.Various.Drawing.Junction;
 using WaterMeter = Results.Entities.WaterMeter;
+using ControlBoard = MELSAVIA.Rig.ControlBoard;
 
 namespace MELSAVIA.UI.Process
 {
@@ -515,176 +516,176 @@ namespace MELSAVIA.UI.Process
       int n3 = 0; // total no. of custom bitmaps
 
       // tank
-      processDrawingCtrl.AddItem(tankCfg = new Tank.Configuration("Tank", new Tank.Factory()) { Id = tankId = id++, X = 570, Y = 410, Shape = Shape.water_tank_v9, Sz = Sz.Small, Orient = Orient.None,
-        Flip = false, LblX = 33, LblY = 22, LblOrient = Orient.None});
+      processDrawingCtrl.AddItem(tankCfg = new Tank.Configuration("Tank", new Tank.Factory()) { Id = tankId = id++, X = 570, Y = 410, Shape = Shape.Tank, Sz = Sz.S, Orient = Orient.R,
+        Flip = false, LblX = 33, LblY = 22, LblOrient = Orient.R});
 
       // setpoints separated from meassured values
       pumpSetpIx = n2++;
 
       // pump
-      processDrawingCtrl.AddItem(pumpCfg = new DanfossVLT.PumpCfg(new DanfossVLT.Factory()) { Id = pumpId = id++, Name = "P", X = 450, Y = 480, Shape = Shape.pump_c6, Sz = Sz.Small, Orient = Orient.Up,
-        Flip = false, LblX = 0, LblY = -46, LblOrient = Orient.None,
-        SetpX = 0, SetpY = -24, SetpOrient = Orient.None, SetpFormat = "{0:F0} %", SetpUnit = Unit.Percent,
+      processDrawingCtrl.AddItem(pumpCfg = new DanfossVLT.PumpCfg(new DanfossVLT.Factory()) { Id = pumpId = id++, Name = "P", X = 450, Y = 480, Shape = Shape.Pump, Sz = Sz.S, Orient = Orient.Up,
+        Flip = false, LblX = 0, LblY = -46, LblOrient = Orient.R,
+        SetpX = 0, SetpY = -24, SetpOrient = Orient.R, SetpFormat = "{0:F0} %", SetpUnit = Unit.Percent,
         BitNr = DfltPumpBitNr, Inverted = false });
 
       // input
-      processDrawingCtrl.AddItem(new Junction.Configuration("J1",new Junction.Factory()) { Id = j1 = id++, Shape = Shape.LineDot, X = 50, Y = 490, Sz = Sz.Small });
+      processDrawingCtrl.AddItem(new Junction.Configuration("J1",new Junction.Factory()) { Id = j1 = id++, Shape = Shape.Junction, X = 50, Y = 490, Sz = Sz.S });
 
       // main2bridge
-      processDrawingCtrl.AddItem(new Junction.Configuration("J2", new Junction.Factory()) { Id = j2 = id++, Shape = Shape.LineDot, X = 50, Y = 370, Sz = Sz.Small });
+      processDrawingCtrl.AddItem(new Junction.Configuration("J2", new Junction.Factory()) { Id = j2 = id++, Shape = Shape.Junction, X = 50, Y = 370, Sz = Sz.S });
 
       // temperature input
       tempMtrUpMsrdIx = n1++; // counted separatelly
 
-      processDrawingCtrl.AddItem(tempInCfg = new TempMeterCfg(new Groch.Factory()) { Id = tempInId = id++, Name = "T in", X = 50, Y = 320, Shape = Shape.TD, Sz = Sz.Tiny, Orient = Orient.None,
-        Flip = false, LblX = 0, LblY = 2, LblOrient = Orient.None,
-        MsrdX = 0, MsrdY = 24, MsrdOrient = Orient.None, MsrdFormat = "{0:F1} °C", MsrdUnit = Unit.C, MsrdValLimLo = 5, MsrdValLimHi = 95 } );
+      processDrawingCtrl.AddItem(tempInCfg = new TempMeterCfg(new Groch.Factory()) { Id = tempInId = id++, Name = "T in", X = 50, Y = 320, Shape = Shape.TempM, Sz = Sz.S, Orient = Orient.R,
+        Flip = false, LblX = 0, LblY = 2, LblOrient = Orient.R,
+        MsrdX = 0, MsrdY = 24, MsrdOrient = Orient.R, MsrdFormat = "{0:F1} °C", MsrdUnit = Unit.C, MsrdValLimLo = 5, MsrdValLimHi = 95 } );
 
       // pressure input
       pressMtrUpMsrdIx = n1++; // counted separatelly
 
-      processDrawingCtrl.AddItem(pressUpCfg = new PressureMeterCfg(new Cydaren.Factory()) { Id = pressUpId = id++, Name = "Pr up", X = 50, Y = 270, Shape = Shape.Pressure, Sz = Sz.Tiny, Orient = Orient.None,
-        Flip = false, LblX = 0, LblY = 0, LblOrient = Orient.None,
-        MsrdX = 0, MsrdY = 22, MsrdOrient = Orient.None, MsrdFormat = "{0:F2} bar", MsrdUnit = Unit.bar, MsrdValLimLo = -0.1, MsrdValLimHi = 25 } );
+      processDrawingCtrl.AddItem(pressUpCfg = new PressureMeterCfg(new Cydaren.Factory()) { Id = pressUpId = id++, Name = "Pr up", X = 50, Y = 270, Shape = Shape.PressM, Sz = Sz.S, Orient = Orient.R,
+        Flip = false, LblX = 0, LblY = 0, LblOrient = Orient.R,
+        MsrdX = 0, MsrdY = 22, MsrdOrient = Orient.R, MsrdFormat = "{0:F2} bar", MsrdUnit = Unit.bar, MsrdValLimLo = -0.1, MsrdValLimHi = 25 } );
 
       // electric input
       electricMtrUpMsrdIx = n1++; // counted separatelly
 
-      processDrawingCtrl.AddItem(electricUpCfg = new AdjustableMeterCfg(new MELSAVIA.Rig.Modbus.Cydaren.AdjustableScale.Factory()) { Id = electricUpId = id++, Name = "El up", X = 50, Y = 270, Shape = Shape.PowerMeter, Sz = Sz.Tiny, Orient = Orient.None,
-        Flip = false, LblX = 0, LblY = 0, LblOrient = Orient.None, 
-        MsrdX = 0, MsrdY = 22, MsrdOrient = Orient.None, MsrdFormat = "{0:F2} A", MsrdUnit = Unit.Ampere, MsrdValLimLo = -0.1, MsrdValLimHi = 25 } );
+      processDrawingCtrl.AddItem(electricUpCfg = new AdjustableMeterCfg(new MELSAVIA.Rig.Modbus.Cydaren.AdjustableScale.Factory()) { Id = electricUpId = id++, Name = "El up", X = 50, Y = 270, Shape = Shape.ElectricM, Sz = Sz.S, Orient = Orient.R,
+        Flip = false, LblX = 0, LblY = 0, LblOrient = Orient.R, 
+        MsrdX = 0, MsrdY = 22, MsrdOrient = Orient.R, MsrdFormat = "{0:F2} A", MsrdUnit = Unit.Ampere, MsrdValLimLo = -0.1, MsrdValLimHi = 25 } );
 
       // meter in main1
       if (mtrKind == MetersKind.Compound)
       {
-        processDrawingCtrl.AddItem(wm1Cfg = new WaterMeterCfg(new WaterMeterFactory()) { Id = wm1Id = id++, Name = "WM1 main", X = 230, Y = 360, Shape = Shape.water_meter, Sz = Sz.Small, Orient = Orient.None,
-          Flip = false, LblX = 0, LblY = -24, LblOrient = Orient.None });
+        processDrawingCtrl.AddItem(wm1Cfg = new WaterMeterCfg(new WaterMeterFactory()) { Id = wm1Id = id++, Name = "WM1 main", X = 230, Y = 360, Shape = Shape.WaterM, Sz = Sz.S, Orient = Orient.R,
+          Flip = false, LblX = 0, LblY = -24, LblOrient = Orient.R });
       }
       else
       {
-        processDrawingCtrl.AddItem(wm1Cfg = new WaterMeterCfg(new WaterMeterFactory()) { Id = wm1Id = id++, Name = "WM1", X = 120, Y = 360, Shape = Shape.water_meter, Sz = Sz.Small, Orient = Orient.None,
-          Flip = false, LblX = 0, LblY = -24, LblOrient = Orient.None });
+        processDrawingCtrl.AddItem(wm1Cfg = new WaterMeterCfg(new WaterMeterFactory()) { Id = wm1Id = id++, Name = "WM1", X = 120, Y = 360, Shape = Shape.WaterM, Sz = Sz.S, Orient = Orient.R,
+          Flip = false, LblX = 0, LblY = -24, LblOrient = Orient.R });
       }
       // meter in main2
       if (mtrKind == MetersKind.Compound)
       {
-        processDrawingCtrl.AddItem(wm2Cfg = new WaterMeterCfg(new WaterMeterFactory()) { Id = wm2Id = id++, Name = "WM1 aux", X = 230, Y = 240, Shape = Shape.water_meter, Sz = Sz.Small, Orient = Orient.None,
-          Flip = false, LblX = 0, LblY = -24, LblOrient = Orient.None });
+        processDrawingCtrl.AddItem(wm2Cfg = new WaterMeterCfg(new WaterMeterFactory()) { Id = wm2Id = id++, Name = "WM1 aux", X = 230, Y = 240, Shape = Shape.WaterM, Sz = Sz.S, Orient = Orient.R,
+          Flip = false, LblX = 0, LblY = -24, LblOrient = Orient.R });
       }
       else
       {
-        processDrawingCtrl.AddItem(wm2Cfg = new WaterMeterCfg(new WaterMeterFactory()) { Id = wm2Id = id++, Name = "WM2", X = 180, Y = 360, Shape = Shape.water_meter, Sz = Sz.Small, Orient = Orient.None,
-          Flip = false, LblX = 0, LblY = -24, LblOrient = Orient.None });
+        processDrawingCtrl.AddItem(wm2Cfg = new WaterMeterCfg(new WaterMeterFactory()) { Id = wm2Id = id++, Name = "WM2", X = 180, Y = 360, Shape = Shape.WaterM, Sz = Sz.S, Orient = Orient.R,
+          Flip = false, LblX = 0, LblY = -24, LblOrient = Orient.R });
       }
 
       // main2bridge
       if (mtrKind == MetersKind.Compound)
       {
-        processDrawingCtrl.AddItem(new Junction.Configuration("J3", new Junction.Factory()) { Id = j3 = id++, Shape = Shape.LineDot, X = 170, Y = 370, Sz = Sz.Small });
+        processDrawingCtrl.AddItem(new Junction.Configuration("J3", new Junction.Factory()) { Id = j3 = id++, Shape = Shape.Junction, X = 170, Y = 370, Sz = Sz.S });
       }
 
       // bridge2main
       if (mtrKind == MetersKind.Compound)
       {
-        processDrawingCtrl.AddItem(new Junction.Configuration("J4", new Junction.Factory()) { Id = j4 = id++, Shape = Shape.LineDot, X = 170, Y = 250, Sz = Sz.Small });
+        processDrawingCtrl.AddItem(new Junction.Configuration("J4", new Junction.Factory()) { Id = j4 = id++, Shape = Shape.Junction, X = 170, Y = 250, Sz = Sz.S });
       }
 
       // bridge2main
       if (mtrKind == MetersKind.Compound)
       {
-        processDrawingCtrl.AddItem(new Junction.Configuration("J5", new Junction.Factory()) { Id = j5 = id++, Shape = Shape.LineDot, X = 310, Y = 250, Sz = Sz.Small });
+        processDrawingCtrl.AddItem(new Junction.Configuration("J5", new Junction.Factory()) { Id = j5 = id++, Shape = Shape.Junction, X = 310, Y = 250, Sz = Sz.S });
       }
 
       // main2bridge
       if (mtrKind == MetersKind.Compound)
       {
-        processDrawingCtrl.AddItem(new Junction.Configuration("J6", new Junction.Factory()) { Id = j6 = id++, Shape = Shape.LineDot, X = 310, Y = 370, Sz = Sz.Small });
+        processDrawingCtrl.AddItem(new Junction.Configuration("J6", new Junction.Factory()) { Id = j6 = id++, Shape = Shape.Junction, X = 310, Y = 370, Sz = Sz.S });
       }
 
       // meter final
       if (mtrKind != MetersKind.Compound)
       {
-        processDrawingCtrl.AddItem(wmLastCfg = new WaterMeterCfg(new WaterMeterFactory()) { Id = wmLastId = id++, Name = "WMn", X = 310, Y = 360, Shape = Shape.water_meter, Sz = Sz.Small, Orient = Orient.None,
-          Flip = false, LblX = 0, LblY = -24, LblOrient = Orient.None });
+        processDrawingCtrl.AddItem(wmLastCfg = new WaterMeterCfg(new WaterMeterFactory()) { Id = wmLastId = id++, Name = "WMn", X = 310, Y = 360, Shape = Shape.WaterM, Sz = Sz.S, Orient = Orient.R,
+          Flip = false, LblX = 0, LblY = -24, LblOrient = Orient.R });
       }
 
       // temperature output
       tempMtrDownMsrdIx = n1++; // counted separatelly
 
-      processDrawingCtrl.AddItem(tempOutCfg = new TempMeterCfg(new Groch.Factory()) { Id = tempOutId = id++, Name = "T out", X = 370, Y = 320, Shape = Shape.TD, Sz = Sz.Tiny, Orient = Orient.None,
-        Flip = false, LblX = 0, LblY = 2, LblOrient = Orient.None,
-        MsrdX = 0, MsrdY = 24, MsrdOrient = Orient.None, MsrdFormat = "{0:F1} °C", MsrdUnit = Unit.C, MsrdValLimLo = 5, MsrdValLimHi = 95 } );
+      processDrawingCtrl.AddItem(tempOutCfg = new TempMeterCfg(new Groch.Factory()) { Id = tempOutId = id++, Name = "T out", X = 370, Y = 320, Shape = Shape.TempM, Sz = Sz.S, Orient = Orient.R,
+        Flip = false, LblX = 0, LblY = 2, LblOrient = Orient.R,
+        MsrdX = 0, MsrdY = 24, MsrdOrient = Orient.R, MsrdFormat = "{0:F1} °C", MsrdUnit = Unit.C, MsrdValLimLo = 5, MsrdValLimHi = 95 } );
 
       // pressure output
       pressMtrDownMsrdIx = n1++; // counted separatelly
 
-      processDrawingCtrl.AddItem(pressDnCfg = new PressureMeterCfg(new Cydaren.Factory()) { Id = pressDownId = id++, Name = "Pr dn", X = 370, Y = 270, Shape = Shape.Pressure, Sz = Sz.Tiny, Orient = Orient.None,
-        Flip = false, LblX = 0, LblY = 0, LblOrient = Orient.None,
-        MsrdX = 0, MsrdY = 22, MsrdOrient = Orient.None, MsrdFormat = "{0:F2} bar", MsrdUnit = Unit.bar, MsrdValLimLo = -0.1, MsrdValLimHi = 25 } );
+      processDrawingCtrl.AddItem(pressDnCfg = new PressureMeterCfg(new Cydaren.Factory()) { Id = pressDownId = id++, Name = "Pr dn", X = 370, Y = 270, Shape = Shape.PressM, Sz = Sz.S, Orient = Orient.R,
+        Flip = false, LblX = 0, LblY = 0, LblOrient = Orient.R,
+        MsrdX = 0, MsrdY = 22, MsrdOrient = Orient.R, MsrdFormat = "{0:F2} bar", MsrdUnit = Unit.bar, MsrdValLimLo = -0.1, MsrdValLimHi = 25 } );
 
       // electric output
       electricMtrDownMsrdIx = n1++; // counted separatelly
 
-      processDrawingCtrl.AddItem(electricDownCfg = new AdjustableMeterCfg(new MELSAVIA.Rig.Modbus.Cydaren.AdjustableScale.Factory()) { Id = electricDownId = id++, Name = "El dn", X = 370, Y = 270, Shape = Shape.Pressure, Sz = Sz.Tiny, Orient = Orient.None,
-        Flip = false, LblX = 0, LblY = 0, LblOrient = Orient.None, 
-        MsrdX = 0, MsrdY = 22, MsrdOrient = Orient.None, MsrdFormat = "{0:F2} A", MsrdUnit = Unit.Ampere, MsrdValLimLo = -0.1, MsrdValLimHi = 25 } );
+      processDrawingCtrl.AddItem(electricDownCfg = new AdjustableMeterCfg(new MELSAVIA.Rig.Modbus.Cydaren.AdjustableScale.Factory()) { Id = electricDownId = id++, Name = "El dn", X = 370, Y = 270, Shape = Shape.PressM, Sz = Sz.S, Orient = Orient.R,
+        Flip = false, LblX = 0, LblY = 0, LblOrient = Orient.R, 
+        MsrdX = 0, MsrdY = 22, MsrdOrient = Orient.R, MsrdFormat = "{0:F2} A", MsrdUnit = Unit.Ampere, MsrdValLimLo = -0.1, MsrdValLimHi = 25 } );
 
       // main2bridge
-      processDrawingCtrl.AddItem(new Junction.Configuration("J7", new Junction.Factory()) { Id = j7 = id++, Shape = Shape.LineDot, X = 460, Y = 370, Sz = Sz.Small });
+      processDrawingCtrl.AddItem(new Junction.Configuration("J7", new Junction.Factory()) { Id = j7 = id++, Shape = Shape.Junction, X = 460, Y = 370, Sz = Sz.S });
 
       // start valve
-      startValveCfg = new ValveCfg(new ValveFactory()) { Id = startValveId = id++, Name = "VI", X = 450, Y = 280, Shape = Shape.valve_slide_v3, Sz = Sz.Small, Orient = Orient.Right,
-        Flip = false, LblX = 48, LblY = 9, LblOrient = Orient.None,
+      startValveCfg = new ValveCfg(new ValveFactory()) { Id = startValveId = id++, Name = "VI", X = 450, Y = 280, Shape = Shape.Valve, Sz = Sz.S, Orient = Orient.R,
+        Flip = false, LblX = 48, LblY = 9, LblOrient = Orient.R,
         BitNr = DfltStartValveBitNr, Inverted = false };
 
       processDrawingCtrl.AddItem(startValveCfg);
 
       // main flow
       flowMeterMsrdIx = n1++; // counted separatelly
-      processDrawingCtrl.AddItem(flowMeterCfg = new FlowMeterCfg(new FlowMeter.Factory(), "I") { Id = flowMeterId = id++, X = 450, Y = 210, Shape = Shape.fm_round, Sz = Sz.Small,
-        Orient = Orient.Right, Flip = true, LblX = 46, LblY = 0, LblOrient = Orient.None,
-        MsrdX = 46, MsrdY = 22, MsrdOrient = Orient.None, MsrdFormat = "{0:F3} m3/h", MsrdUnit = Unit.cu_m3ph });
+      processDrawingCtrl.AddItem(flowMeterCfg = new FlowMeterCfg(new FlowMeter.Factory(), "I") { Id = flowMeterId = id++, X = 450, Y = 210, Shape = Shape.FlowM, Sz = Sz.S,
+        Orient = Orient.R, Flip = true, LblX = 46, LblY = 0, LblOrient = Orient.R,
+        MsrdX = 46, MsrdY = 22, MsrdOrient = Orient.R, MsrdFormat = "{0:F3} m3/h", MsrdUnit = Unit.cu_m3ph });
 
       // regulating valve
       regValveSetpIx = n2++;
-      processDrawingCtrl.AddItem(regValveCfg = new RegValveCfg("VR", new RegValve.Factory()) { Id = regValveId = id++, X = 450, Y = 140, Shape = Shape.valve_round_v2, Sz = Sz.Small, Orient = Orient.Right,
-        Flip = true, LblX = 46, LblY = 0, LblOrient = Orient.None,
-        SetpX = 46, SetpY = 22, SetpOrient = Orient.None });
+      processDrawingCtrl.AddItem(regValveCfg = new RegValveCfg("VR", new RegValve.Factory()) { Id = regValveId = id++, X = 450, Y = 140, Shape = Shape.RegV, Sz = Sz.S, Orient = Orient.R,
+        Flip = true, LblX = 46, LblY = 0, LblOrient = Orient.R,
+        SetpX = 46, SetpY = 22, SetpOrient = Orient.R });
 
       // junction for risers
-      processDrawingCtrl.AddItem(new Junction.Configuration("J8", new Junction.Factory()) { Id = j8 = id++, Shape = Shape.LineDot, X = 460, Y = 80, Sz = Sz.Small });
+      processDrawingCtrl.AddItem(new Junction.Configuration("J8", new Junction.Factory()) { Id = j8 = id++, Shape = Shape.Junction, X = 460, Y = 80, Sz = Sz.S });
 
       // junction for riser
-      processDrawingCtrl.AddItem(new Junction.Configuration("J9", new Junction.Factory()) { Id = j9 = id++, Shape = Shape.LineDot, X = 630, Y = 40, Sz = Sz.Small });
+      processDrawingCtrl.AddItem(new Junction.Configuration("J9", new Junction.Factory()) { Id = j9 = id++, Shape = Shape.Junction, X = 630, Y = 40, Sz = Sz.S });
 
       // divertor temperature
       tempMtrDivMsrdIx = n1++; // counted separatelly
 
-      processDrawingCtrl.AddItem(tempDivCfg = new TempMeterCfg(new Groch.Factory()) { Id = tempDivId = id++, Name = "T div", X = 660, Y = 30, Shape = Shape.TD, Sz = Sz.Tiny, Orient = Orient.None,
-        Flip = false, LblX = 0, LblY = 0, LblOrient = Orient.None,
-        MsrdX = 0, MsrdY = 22, MsrdOrient = Orient.None, MsrdFormat = "{0:F1} °C", MsrdUnit = Unit.C, MsrdValLimLo = 5, MsrdValLimHi = 95 });
+      processDrawingCtrl.AddItem(tempDivCfg = new TempMeterCfg(new Groch.Factory()) { Id = tempDivId = id++, Name = "T div", X = 660, Y = 30, Shape = Shape.TempM, Sz = Sz.S, Orient = Orient.R,
+        Flip = false, LblX = 0, LblY = 0, LblOrient = Orient.R,
+        MsrdX = 0, MsrdY = 22, MsrdOrient = Orient.R, MsrdFormat = "{0:F1} °C", MsrdUnit = Unit.C, MsrdValLimLo = 5, MsrdValLimHi = 95 });
 
       // divertor
-        processDrawingCtrl.AddItem(diverterCfg = new Diverter.DiverterCfg(new Diverter.Factory()) { Id = diverterId = id++, Name = "Div", X = 610, Y = 90, Shape = Shape.div_v1, Sz = Sz.Small, Orient = Orient.None,
-        Flip = false, LblX = 50, LblY = -8, LblOrient = Orient.None,
+        processDrawingCtrl.AddItem(diverterCfg = new Diverter.DiverterCfg(new Diverter.Factory()) { Id = diverterId = id++, Name = "Div", X = 610, Y = 90, Shape = Shape.Div, Sz = Sz.S, Orient = Orient.R,
+        Flip = false, LblX = 50, LblY = -8, LblOrient = Orient.R,
         DivNr1 = 1, BitNr = DfltDiverterBitNr, Inverted = false });
 
       // scale weight
       scaleMsrdIx = n1++; // counted separatelly
-      processDrawingCtrl.AddItem(scaleCfg = new ScaleCfg("WT", new Scales.MettlerToledo.Factory()) { Id = scaleId = id++, X = 640, Y = 150, Shape = Shape.weight_v1, Sz = Sz.Tiny, Orient = Orient.None,
-        Flip = false, LblX = 16, LblY = 40, LblOrient = Orient.None,
-        MsrdX = 16, MsrdY = 64, MsrdOrient = Orient.None, MsrdFormat = "{0:F3}", MsrdUnit = Unit.kg });
+      processDrawingCtrl.AddItem(scaleCfg = new ScaleCfg("WT", new Scales.MettlerToledo.Factory()) { Id = scaleId = id++, X = 640, Y = 150, Shape = Shape.Scale, Sz = Sz.S, Orient = Orient.R,
+        Flip = false, LblX = 16, LblY = 40, LblOrient = Orient.R,
+        MsrdX = 16, MsrdY = 64, MsrdOrient = Orient.R, MsrdFormat = "{0:F3}", MsrdUnit = Unit.kg });
 
       // drain valve
-      processDrawingCtrl.AddItem(drainValveCfg = new ValveCfg(new ValveFactory()) { Id = drainValveId = id++, Name = "VB", X = 660, Y = 270, Shape = Shape.valve_slide_v3, Sz = Sz.Tiny, Orient = Orient.Left,
-        Flip = false, LblX = 40, LblY = 5, LblOrient = Orient.None,
+      processDrawingCtrl.AddItem(drainValveCfg = new ValveCfg(new ValveFactory()) { Id = drainValveId = id++, Name = "VB", X = 660, Y = 270, Shape = Shape.Valve, Sz = Sz.S, Orient = Orient.L,
+        Flip = false, LblX = 40, LblY = 5, LblOrient = Orient.R,
         BitNr = DfltDrainValveBitNr, Inverted = false });
 
       // junction for riser
-      processDrawingCtrl.AddItem(new Junction.Configuration("J10", new Junction.Factory()) { Id = j10 = id++, Shape = Shape.LineDot, X = 680, Y = 390, Sz = Sz.None });
+      processDrawingCtrl.AddItem(new Junction.Configuration("J10", new Junction.Factory()) { Id = j10 = id++, Shape = Shape.Junction, X = 680, Y = 390, Sz = Sz.None });
 
       // junction for riser
-      processDrawingCtrl.AddItem(new Junction.Configuration("J11", new Junction.Factory()) { Id = j11 = id++, Shape = Shape.LineDot, X = 620, Y = 390, Sz = Sz.None });
+      processDrawingCtrl.AddItem(new Junction.Configuration("J11", new Junction.Factory()) { Id = j11 = id++, Shape = Shape.Junction, X = 620, Y = 390, Sz = Sz.None });
 
       // These arrays are sized by the slot counters, so every slot index reserved above is below
       // their length. UpdateRouteMsrdValuesAndSetpoints relies on both sets having equal lengths.

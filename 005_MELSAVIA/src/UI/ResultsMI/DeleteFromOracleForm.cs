@@ -7,6 +7,7 @@ using Oracle.DataAccess.Client;
 using MELSAVIA.Resources;
 using MELSAVIA.Rig.Output.DB.AlrenoOracle;
 using MELSAVIA.Rig.Sequences;
+using CurrentUser = Users.CurrentUser;
 
 namespace MELSAVIA.UI.ResultsMI
 {

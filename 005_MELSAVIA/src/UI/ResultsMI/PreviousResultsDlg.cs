@@ -374,7 +374,7 @@ namespace MELSAVIA.UI.ResultsMI
 
         private void PreviousResultsDlg_FormClosing(object sender, FormClosingEventArgs e) {
             // When Restore returns true, the main window is told to refresh its user display.
-            if(Common.CurrentUser.Restore(this))
+            if(Users.CurrentUser.Restore(this))
                 Program.MainWnd.UpdateUser();
         }
     }

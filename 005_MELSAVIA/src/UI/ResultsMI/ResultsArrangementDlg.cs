@@ -6,6 +6,7 @@ using SharedDatabase;
 using Users.Forms;
 using Common;
 using Results;
+using CurrentUser = Users.CurrentUser;
 
 namespace MELSAVIA.UI.ResultsMI
 {

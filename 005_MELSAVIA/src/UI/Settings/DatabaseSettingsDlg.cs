@@ -263,9 +263,9 @@ namespace MELSAVIA.UI.Settings
 
                 // DB is static state, so its type and connection string must be set before
                 // CreateEmptyDB runs. They keep these values after this handler returns.
-                DB.DbType = bench.WaterMetersDBSettings.DbType;
-                DB.ConnectionString = connectionString;
-                DB.CreateEmptyDB();
+                Results.DB.DbType = bench.WaterMetersDBSettings.DbType;
+                Results.DB.ConnectionString = connectionString;
+                Results.DB.CreateEmptyDB();
                 log.ErrorFormat("An empty results database '{0}' was created", databaseName);
 
                 MessageBox.Show(Strings.DB_was_successfully_created, Strings.Notification);
@@ -318,9 +318,9 @@ namespace MELSAVIA.UI.Settings
 
                 // Same as for DB: the shared EventsDB object is repointed to this connection
                 // string and keeps it afterwards.
-                SharedDatabase.EventsDB.DbType = bench.EventsDBSettings.DbType;
-                SharedDatabase.EventsDB.ConnectionString = connectionString;
-                SharedDatabase.EventsDB.CreateEmptyDB();
+                global::Events.DB.DbType = bench.EventsDBSettings.DbType;
+                global::Events.DB.ConnectionString = connectionString;
+                global::Events.DB.CreateEmptyDB();
                 log.ErrorFormat("An empty events database '{0}' was created", databaseName);
 
                 MessageBox.Show(Strings.DB_was_successfully_created, Strings.Notification);
@@ -534,7 +534,7 @@ namespace MELSAVIA.UI.Settings
 
             string MySqlPath = $@"C:\xampp\mysql\bin\mysql.exe";
 
-            Process proc = new Process();
+            System.Diagnostics.Process proc = new System.Diagnostics.Process();
             proc.StartInfo.FileName = MySqlPath;
             if (string.IsNullOrEmpty(databaseToBeUsed))
             {

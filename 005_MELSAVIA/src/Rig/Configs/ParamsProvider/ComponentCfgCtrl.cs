@@ -56,6 +56,13 @@ namespace MELSAVIA.Rig.Configs.ParamsProvider
         }
 
         /// <summary>
+        /// For components without a parent: the parent selection is hidden.
+        /// </summary>
+        public ComponentCfgCtrl(IParamsProvider paramsProvider) : this(paramsProvider, null)
+        {
+        }
+
+        /// <summary>
         /// Builds one hidden editor per parameter up front, a combo box when ParamValues gives
         /// choices, else a text box; editors[i] must line up with the parameter index stored in
         /// each list item's Tag.

@@ -14,7 +14,7 @@ namespace MELSAVIA.Rig.DataEntry.S620
                 // Drops the first 8 characters of the namespace, so for example
                 // MELSAVIA.Rig.DataEntry.S620 becomes Rig.DataEntry.S620; renaming the namespace
                 // root changes the stored class name.
-                var cName = GetType().Namespace.Substring(8); // 8 - MELSAVIA.Rig. namespace prefix
+                var cName = GetType().Namespace.Substring("MELSAVIA.Rig.".Length); // MELSAVIA.Rig. namespace prefix
                 return cName;
             }
         }
@@ -39,7 +39,7 @@ namespace MELSAVIA.Rig.DataEntry.S620
 
         public IComponentCfg DefaultConfig()
         {
-            return new EntryFormCfg(GetType().Namespace.Substring(8), this);
+            return new EntryFormCfg(GetType().Namespace.Substring("MELSAVIA.Rig.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Component component)

@@ -6,7 +6,7 @@ namespace MELSAVIA.Rig.DataEntry.Uni {
         /// <summary>
         /// Drops the first eight characters of the namespace to form the class name.
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
         public override string ToString() { return ClassName; }
 
         public IComponent DummyComponent() { return new EntryFormNoStartEnd(); }
@@ -14,7 +14,7 @@ namespace MELSAVIA.Rig.DataEntry.Uni {
         /// Creates EntryForm, not EntryFormNoStartEnd; FactoryNoStartEnd creates the latter.
         /// </summary>
         public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components) { return new EntryForm(cfg); }
-        public IComponentCfg DefaultConfig() { return new EntryFormCfg(this, GetType().Namespace.Substring(8)); }
+        public IComponentCfg DefaultConfig() { return new EntryFormCfg(this, GetType().Namespace.Substring("MELSAVIA.Rig.".Length)); }
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component) {
             return ComponentCfgBase.CreateFromDbEntity(EntryFormCfg.Serializer, component, this);
         }

@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.DataEntry.iPerl
         /// <summary>
         /// Drops the first 8 characters of the namespace to form the name.
         /// </summary>
-        public String ClassName { get { return this.GetType().Namespace.Substring(8); } }
+        public String ClassName { get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         public override string ToString()
         {

@@ -6,7 +6,7 @@ using SchematicDrawing;
 
 namespace MELSAVIA.Rig.MettlerToledo.Standard
 {
-    public class BalanceCfg : ComponentCfgBase, IScaleCfg
+    public class BalanceCfg : ComponentCfgBase, IScaleCfg, IDrawingItemWithMeasuredVal
     {
         /// <summary>
         /// Built once and shared; XmlSerializer.FromTypes results are not cached by the framework,

@@ -16,7 +16,7 @@ using Utils = MELSAVIA.Utils;
 /// <summary>
 /// Configuration of the ultrasound level meter
 /// </summary>
-public class LevelMeterCfg : ComponentCfgBase, IChildComponentCfg, IDrawingItemWithMeasuredVal
+public class LevelMeterCfg : ComponentCfgBase, IChildComponentCfg, IDrawingItemWithMeasuredVal, IParamsProvider
 {
     /// <summary>
     /// Modbus address of the device

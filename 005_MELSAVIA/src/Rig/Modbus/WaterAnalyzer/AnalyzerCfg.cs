@@ -9,7 +9,7 @@ using MELSAVIA.Rig.Generic;
 
 namespace MELSAVIA.Rig.Modbus.WaterAnalyzer
 {
-	public class AnalyzerCfg : ComponentCfgBase, IChildComponentCfg
+	public class AnalyzerCfg : ComponentCfgBase, IChildComponentCfg, IParamsProvider
 	{
 		public static XmlSerializer Serializer = XmlSerializer.FromTypes(new[] { typeof(AnalyzerCfg) })[0];
 

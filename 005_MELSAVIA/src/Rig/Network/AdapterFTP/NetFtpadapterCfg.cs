@@ -6,7 +6,7 @@ using MELSAVIA.Rig.Generic;
 
 namespace MELSAVIA.Rig.Network.AdapterFTP
 {
-	public class NetFtpadapterCfg : ComponentCfgBase
+	public class NetFtpadapterCfg : ComponentCfgBase, IComponentCfg
 	{
 		/// <summary>
 		/// Built once and shared by all instances through GetSerializer.

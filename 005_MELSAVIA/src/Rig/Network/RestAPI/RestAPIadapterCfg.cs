@@ -3,7 +3,7 @@ using MELSAVIA.Rig.Generic;
 
 namespace MELSAVIA.Rig.Network.RestAPI
 {
-    public class RestAPIadapterCfg : ComponentCfgBase
+    public class RestAPIadapterCfg : ComponentCfgBase, IComponentCfg
     {
         /// <summary>
         /// One serializer is created and shared, since creating XmlSerializer is costly.

@@ -14,7 +14,7 @@ namespace MELSAVIA.Rig.RegisterReaders.PulsesFromUniCB
     /// = PulsesPerLtr, 1 = Filter. paramNames, ToString, UpdateParam and ValidateParam all rely on
     /// it.
     /// </summary>
-    public class RRProcParams : ProcedureParamsBase, MELSAVIA.Rig.Generic.IProcedureParams
+    public class RRProcParams : ProcedureParamsBase, MELSAVIA.Rig.Generic.IProcedureParams, IParamsProvider
     {
         /// <summary>
         /// Built once and shared, since FromTypes creates a new serializer on every call. [0] is

@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo
     /// buoyancy, calibration and drawing. Parameter index i (0 to 15) matches paramNames and the
     /// switches in ParamValues, ToString, UpdateParam and ValidateParam.
     /// </summary>
-    public class ScaleCfg : ComponentCfgBase, MELSAVIA.Rig.GenericDevices.IScaleCfg
+    public class ScaleCfg : ComponentCfgBase, MELSAVIA.Rig.GenericDevices.IScaleCfg, IDrawingItemWithMeasuredVal, IParamsProvider
     {
         public int                  ComPortNr;
         public int                  BaudRate;

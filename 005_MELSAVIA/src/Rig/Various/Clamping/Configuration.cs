@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.Various.Clamping
     /// Persisted through XmlSerializer, so the parameterless constructor must leave the object
     /// usable.
     /// </summary>
-    public class Configuration : ComponentCfgBase, IComponentCfg, IRouteBasedDrawingItem
+    public class Configuration : ComponentCfgBase, IComponentCfg, IRouteBasedDrawingItem, IParamsProvider
     {
         public static XmlSerializer Serializer = XmlSerializer.FromTypes(new[] { typeof(Configuration) })[0];
 

@@ -11,7 +11,7 @@ using GID = Common.GID;
 
 namespace MELSAVIA.Rig.Various.CoverTest
 {
-    public class CoverTestCfg : ComponentCfgBase, IComponentCfg, IRouteBasedDrawingItem
+    public class CoverTestCfg : ComponentCfgBase, IComponentCfg, IRouteBasedDrawingItem, IParamsProvider
     {
         public static XmlSerializer Serializer = XmlSerializer.FromTypes(new Type[] { typeof(CoverTestCfg) })[0];
         public override XmlSerializer GetSerializer()

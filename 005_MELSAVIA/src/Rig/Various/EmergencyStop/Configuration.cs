@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.Various.EmergencyStop
     /// Drawing configuration for the emergency stop. It has no editable parameters, and it reports
     /// input bit 96 in inverted form.
     /// </summary>
-    public class Configuration : ComponentCfgBase, IRouteBasedDrawingItem
+    public class Configuration : ComponentCfgBase, IRouteBasedDrawingItem, IComponentCfg, IParamsProvider
     {
         public static XmlSerializer Serializer = XmlSerializer.FromTypes(new[] { typeof(Configuration) })[0];
 

@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.Various.ErrorFlags
     /// Configuration for Errors: the names that identify the Q3, Q2 and Q1 tests for the E15
     /// adjustment check.
     /// </summary>
-    public class ErrorsCfg : ComponentCfgBase
+    public class ErrorsCfg : ComponentCfgBase, IComponentCfg, IParamsProvider
     {
         public static XmlSerializer Serializer = XmlSerializer.FromTypes(new Type[] { typeof(ErrorsCfg) })[0];
         /// <summary>

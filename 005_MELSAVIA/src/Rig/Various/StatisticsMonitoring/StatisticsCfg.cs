@@ -5,7 +5,7 @@ namespace MELSAVIA.Rig.Various.StatisticsMonitoring
     using MELSAVIA.Rig.Generic;
     using Common;
 
-    public class StatisticsCfg : ComponentCfgBase, IComponentCfg
+    public class StatisticsCfg : ComponentCfgBase, IComponentCfg, IParamsProvider
     {
         public static XmlSerializer Serializer = XmlSerializer.FromTypes(new[] { typeof(StatisticsCfg) })[0];
         public string EventSource;

@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.Various.TankWithLevelMsrmnt
   /// <summary>
   /// Configuration persisted through XmlSerializer; public fields and properties are serialized.
   /// </summary>
-  public class TankCfg : ComponentCfgBase, MELSAVIA.Rig.GenericDevices.ITankDrainingCfg
+  public class TankCfg : ComponentCfgBase, MELSAVIA.Rig.GenericDevices.ITankDrainingCfg, IComponentCfg
   {
     /// <summary>
     /// Built once and shared by all instances, because XmlSerializer generates code for each type

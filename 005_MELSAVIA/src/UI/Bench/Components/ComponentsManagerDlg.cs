@@ -22,6 +22,7 @@ using MELSAVIA.Rig.BuiltIn.Valve;
 using MELSAVIA.UI.Shared;
 using NHibernate;
 using log4net;
+using CurrentUser = Users.CurrentUser;
 
 namespace MELSAVIA.UI.Bench.Components
 {

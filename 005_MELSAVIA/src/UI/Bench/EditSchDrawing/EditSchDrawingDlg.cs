@@ -13,6 +13,8 @@ using MELSAVIA.UI.Shared;
 using Dirichlet.Numerics;
 using MELSAVIA.Rig.Various.Drawing.Pipes;
 using log4net;
+using CurrentUser = Users.CurrentUser;
+using Component = Config.Entities.Component;
 
 namespace MELSAVIA.UI.Bench.EditSchDrawing
 {
@@ -521,12 +523,12 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 
 
 		/// <summary>
-		/// Assumes Orient declares Up first and Left last, with the other directions in clockwise
-		/// order between them; the increment relies on that order.
+		/// Assumes Orient declares R first and Up last, with the other directions in clockwise
+		/// order between them (R, Dn, L, Up); the increment relies on that order.
 		/// </summary>
 		private Orient RotateCW(Orient orient)
 		{
-			if(orient == Orient.Left) return Orient.Up;
+			if(orient == Orient.Up) return Orient.R;
 			return ++orient;
 		}
 
@@ -534,8 +536,20 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 
 		private Orient RotateCCW(Orient orient)
 		{
-			if(orient == Orient.Up) return Orient.Left;
+			if(orient == Orient.R) return Orient.Up;
 			return --orient;
+		}
+
+
+
+		/// <summary>
+		/// The meter shapes that SchematicDrawing draws as text only (no footprint, no picture):
+		/// the label and the measured value of such an item are moved together.
+		/// </summary>
+		private static bool IsTextOnlyMeter(IDrawingItem item)
+		{
+			return item.Shape == Shape.TempM || item.Shape == Shape.PressM || item.Shape == Shape.ElectricM ||
+				   item.Shape == Shape.ParallelFlowM || item.Shape == Shape.Ambient;
 		}
 
 
@@ -639,12 +653,12 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 				break;
 
 			case Element.Label: 
-				// For items with a measured value and a ChPdu, Tc or None shape, the label and
+				// For text-only meter items with a measured value (IsTextOnlyMeter), the label and
 				// measured value move together. A small step shifts LblX and MsrdX by 1 within
 				// 0..9; past the edge the body jumps 10 and both offsets wrap by 9. Example: X=20,
 				// LblX=0, one step left gives X=10, LblX=9, so the label moves one unit overall. A
 				// large step moves only the body by 10.
-				if(item is IDrawingItemWithMeasuredVal && (item.Shape == Shape.ChPdu || item.Shape == Shape.Tc  || item.Shape == Shape.None))
+				if(item is IDrawingItemWithMeasuredVal && IsTextOnlyMeter(item))
 				{
 					if(!large && item.LblX > 0)
 					{
@@ -705,7 +719,7 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 			case Element.Label: 
 				// Mirrors StepLeft: at LblX 9 a small step moves the body +10 and the label and
 				// measured offsets -9. There is no upper bound on X here.
-				if(item is IDrawingItemWithMeasuredVal && (item.Shape == Shape.ChPdu || item.Shape == Shape.Tc  || item.Shape == Shape.None))
+				if(item is IDrawingItemWithMeasuredVal && IsTextOnlyMeter(item))
 				{
 					if(!large && item.LblX < 9)
 					{
@@ -768,7 +782,7 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 			case Element.Label: 
 				// Same wrap as StepLeft on the vertical axis: LblY and MsrdY stay within 0..9 by
 				// trading 9 label units for one 10-unit body step. The body never goes above Y=0.
-				if(item is IDrawingItemWithMeasuredVal && (item.Shape == Shape.ChPdu || item.Shape == Shape.Tc  || item.Shape == Shape.None))
+				if(item is IDrawingItemWithMeasuredVal && IsTextOnlyMeter(item))
 				{
 					if(!large && item.LblY > 0)
 					{
@@ -829,7 +843,7 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 			case Element.Label: 
 				// Mirrors StepUp downward: at LblY 9 a small step moves the body +10 and wraps
 				// LblY and MsrdY by -9.
-				if(item is IDrawingItemWithMeasuredVal && (item.Shape == Shape.ChPdu || item.Shape == Shape.Tc  || item.Shape == Shape.None))
+				if(item is IDrawingItemWithMeasuredVal && IsTextOnlyMeter(item))
 				{
 					if(!large && item.LblY < 9)
 					{
@@ -963,14 +977,14 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 			{
 				IDrawingItem item = drawingCtrl.SelectedItem;
 				Sz sz = item.Sz;
-				// Steps to the next size. At Sz.Count it wraps: junctions go back to XS, other
-				// items to S, so only junctions can use XS.
+				// Steps to the next size. At Sz.Count it wraps: junctions go back to None (the
+				// zero-size junction), other items to S, so only junctions can use None.
 				item.Sz = ++sz;
 
 				if(drawingCtrl.SelectedItem.Sz == Sz.Count)
 				{
 					if(drawingCtrl.SelectedItem is MELSAVIA.Rig.Various.Drawing.Junction.Configuration)
-						drawingCtrl.SelectedItem.Sz = Sz.XS;
+						drawingCtrl.SelectedItem.Sz = Sz.None;
 					else
 						drawingCtrl.SelectedItem.Sz = Sz.S;
 				}
@@ -1120,9 +1134,9 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 				IDrawingItem item;
 				Pipe pipe;
 				int nodeIndex;
-				Element element = drawingCtrl.FindElement(e.X, e.Y, Element.Nodes, out item, out pipe, out nodeIndex);
+				Element element = drawingCtrl.FindElement(e.X, e.Y, Element.Node, out item, out pipe, out nodeIndex);
 
-				if(element == Element.Nodes)
+				if(element == Element.Node)
 				{
 					drawingCtrl.ShowStartNode(item, nodeIndex);
 				}
@@ -1157,7 +1171,7 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 
 					// A pipe needs an end node on a different item than the start. Two nodes on
 					// the same item are rejected.
-					if(drawingCtrl.FindElement(e.X, e.Y, Element.Nodes, out endItem, out toDelete, out endNodeIndex) == Element.Nodes && item != endItem)
+					if(drawingCtrl.FindElement(e.X, e.Y, Element.Node, out endItem, out toDelete, out endNodeIndex) == Element.Node && item != endItem)
 					{
 						// Determine the configuration component to be updated.
 

@@ -384,7 +384,7 @@ namespace MELSAVIA.UI.Bench.Paths
             // Restore reports whether the current user changed back, and only then is the main
             // window's user display refreshed. This runs on every close, whether by OK, Cancel or
             // the window frame.
-            if (Common.CurrentUser.Restore(this))
+            if (Users.CurrentUser.Restore(this))
             {
                 Program.MainWnd.UpdateUser();
             }

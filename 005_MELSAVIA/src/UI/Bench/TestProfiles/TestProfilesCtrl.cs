@@ -9,6 +9,7 @@ using System.Text;
 using System.Windows.Forms;
 using MELSAVIA.Resources;
 using MELSAVIA.UI.Shared;
+using CurrentUser = Users.CurrentUser;
 
 namespace MELSAVIA.UI.Bench.TestProfiles
 {

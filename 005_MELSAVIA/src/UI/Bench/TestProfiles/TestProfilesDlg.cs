@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using MELSAVIA.Resources;
 using MELSAVIA.UI.Shared;
+using CurrentUser = Users.CurrentUser;
 
 namespace MELSAVIA.UI.Bench.TestProfiles
 {

@@ -12,6 +12,7 @@ using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.UI.Shared;
 using MELSAVIA.Resources;
+using CurrentUser = Users.CurrentUser;
 
 namespace MELSAVIA.UI.Bench.Transitions
 {

@@ -13,6 +13,7 @@ using MELSAVIA.Resources;
 using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Output.DB.AlrenoOracle;
 using MELSAVIA.Rig.TestMethods.iPerlCommunication.iPerlHead;
+using static MELSAVIA.Rig.Sequences.ProcessData;
 
 namespace MELSAVIA.UI.Procedures.TestWizard
 {
@@ -108,9 +109,9 @@ namespace MELSAVIA.UI.Procedures.TestWizard
 			this.nextButton.Text = Strings.NextBtnText;
 			this.cancelButton.Text = Strings.CancelBtnText;
 
-			// The combo box lists every meter type from DN15 up to but not including NumOfTypes.
+			// The combo box lists every meter type from DN15 up to but not including Count.
 			// nextButton_Click maps the chosen text back with the same range.
-			for (MeterType mType = MeterType.DN15; mType < MeterType.NumOfTypes; mType++)
+			for (MeterType mType = MeterType.DN15; mType < MeterType.Count; mType++)
 			{
 				this.meterTypeComboBox.Items.Add(mType.ToString());
 			}
@@ -183,7 +184,7 @@ namespace MELSAVIA.UI.Procedures.TestWizard
 			double q3;
 			return IsFormValidForSearch() == true
 					&& this.listViewEx.Items.Count > 0
-					&& Common.Utils.TryParseUDouble(this.q3TextBox.Text, out q3)
+					&& MELSAVIA.Utils.TryParseUDouble(this.q3TextBox.Text, out q3)
 					&& this.metroClassTextBox.Text != string.Empty
 					&& this.approvalTextBox.Text != string.Empty
 					&& this.meterTypeComboBox.Items.Contains(this.meterTypeComboBox.Text);
@@ -231,10 +232,10 @@ namespace MELSAVIA.UI.Procedures.TestWizard
 		{
 			this.MetrolKlasse = this.metroClassTextBox.Text;
 			this.Zulasszeichen = this.approvalTextBox.Text;
-			this.Q3 = Common.Utils.ParseUDouble(this.q3TextBox.Text);
+			this.Q3 = MELSAVIA.Utils.ParseUDouble(this.q3TextBox.Text);
 			// If no enum name matches the text, MeterType keeps its previous value. IsFormValid
 			// normally keeps Next disabled in that case.
-			for (MeterType mType = MeterType.DN15; mType < MeterType.NumOfTypes; mType++)
+			for (MeterType mType = MeterType.DN15; mType < MeterType.Count; mType++)
 			{
 				if (this.meterTypeComboBox.Text == mType.ToString())
 				{
@@ -414,7 +415,7 @@ namespace MELSAVIA.UI.Procedures.TestWizard
 			if (e.SubItem == this.listViewEx.Columns.Count - 2)
 			{
 				double d;
-				if (Common.Utils.TryParseUDouble(e.DisplayText, out d))
+				if (MELSAVIA.Utils.TryParseUDouble(e.DisplayText, out d))
 				{
 					AlrenoTestInfo alrenoTestInfo = e.Item.Tag as AlrenoTestInfo;
 					if (alrenoTestInfo != null)

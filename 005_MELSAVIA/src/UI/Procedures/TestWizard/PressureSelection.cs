@@ -5,6 +5,7 @@ namespace MELSAVIA.UI.Procedures.TestWizard
     using Config.Entities;
     using Common;
     using MELSAVIA.Resources;
+    using Utils = MELSAVIA.Utils;
 
     public partial class PressureSelection : Form
     {

@@ -17,7 +17,7 @@ using Utils = MELSAVIA.Utils;
 /// Settings of the ambient sensor and of its symbol in the schematic view; indices 0 to 13 must
 /// match across all parameter methods.
 /// </summary>
-public class AmbientCfg : ComponentCfgBase, IChildComponentCfg, IDrawingItemWithMeasuredVal {
+public class AmbientCfg : ComponentCfgBase, IChildComponentCfg, IDrawingItemWithMeasuredVal, IParamsProvider {
 
   public int ModbusAddress;
   public Unit TempUnit;

@@ -19,7 +19,7 @@ namespace MELSAVIA.Rig.Modbus.PressureMeter.Cydaren
     /// of the component stored to a separate <c>XML</c> file and (2) as part of an embedded (<c>string</c>)
     /// configuration stored to the database.
     /// </remarks>
-    public class PressureMeterCfg : ComponentCfgBase, IChildComponentCfg, ICalibInfoCfg, IParamsProvider
+    public class PressureMeterCfg : ComponentCfgBase, IChildComponentCfg, ICalibInfoCfg, IParamsProvider, IDrawingItemWithMeasuredVal
     {
         /// <summary>
         /// Accepted from 1 to 254 by ValidateParam, while UpdateParam itself does no range check.

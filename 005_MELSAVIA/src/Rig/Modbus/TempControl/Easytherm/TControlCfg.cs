@@ -22,7 +22,7 @@ namespace MELSAVIA.Rig.Modbus.TempControl.Easytherm
     /// Editable, XML-serialisable settings for the controller, together with its schematic shapes
     /// and runtime process parameters.
     /// </summary>
-    public class TControlCfg : ComponentCfgBase, IDrawingItemWithSetpoint
+    public class TControlCfg : ComponentCfgBase, IDrawingItemWithSetpoint, IComponentCfg, IParamsProvider
     {
         public static XmlSerializer Serializer;
 

@@ -20,7 +20,7 @@ namespace MELSAVIA.Rig.Modbus.TempControl.Novus
     /// <summary>
     /// Configuration of a Novus temperature controller.
     /// </summary>
-    public class TControlCfg : ComponentCfgBase,
+    public class TControlCfg : ComponentCfgBase, IParamsProvider,
         IChildComponentCfg, IDrawingItemWithSetpoint, IDrawingItemWithMeasuredVal, IDrawingItemWithCustomBmp
     {
         #region Static shape constants
@@ -380,7 +380,7 @@ namespace MELSAVIA.Rig.Modbus.TempControl.Novus
     /// The temperature control procedure parameters.
     /// A run-time data object.
     /// </summary>
-    public class ProcParams : ProcedureParamsBase, IProcedureParams
+    public class ProcParams : ProcedureParamsBase, IProcedureParams, IParamsProvider
     {
         #region Variables
         public double Temp_A;

@@ -16,7 +16,7 @@ namespace MELSAVIA.Rig.Modbus.TempMeter.Cydaren;
 /// Temperature meter configuration class for
 /// Cydaren.TempMeter class types
 /// </summary>
-public class TempMeterCfg : ComponentCfgBase, IChildComponentCfg, ICalibInfoCfg, IDrawingItemWithMeasuredVal
+public class TempMeterCfg : ComponentCfgBase, IChildComponentCfg, ICalibInfoCfg, IDrawingItemWithMeasuredVal, IParamsProvider
 {
     /// <summary>
     /// The serializer is built once for all instances.

@@ -214,7 +214,7 @@ namespace MELSAVIA.Rig.Modbus.TempMeter.Groch
     /// The parameter index order (0..11) must stay the same across paramNames, ToString,
     /// UpdateParam and ValidateParam.
     /// </summary>
-    public class TempMeterCfg : ComponentCfgBase, ICalibInfoCfg, IDrawingItemWithMeasuredVal, IChildComponentCfg
+    public class TempMeterCfg : ComponentCfgBase, ICalibInfoCfg, IDrawingItemWithMeasuredVal, IChildComponentCfg, IParamsProvider
     {
         public int Address;
         public int Channel;

@@ -8,7 +8,7 @@ using System.IO;
 
 namespace MELSAVIA.Rig.Network.Camera.Roi
 {
-    public class ProcedureParams : ProcedureParamsBase, IProcedureParams
+    public class ProcedureParams : ProcedureParamsBase, IProcedureParams, IParamsProvider
     {
         /// <summary>
         /// FromTypes builds a serializer once and shares it. Creating one per call would generate

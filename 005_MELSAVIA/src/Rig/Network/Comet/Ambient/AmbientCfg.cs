@@ -7,7 +7,7 @@ namespace MELSAVIA.Rig.Network.Comet.Ambient
 {
   using Entities = Config.Entities;
 
-  public class AmbientCfg : ComponentCfgBase
+  public class AmbientCfg : ComponentCfgBase, IComponentCfg
   {
     /// <summary>
     /// One shared serializer for all instances, also used by the factory to rebuild configs from

@@ -13,7 +13,7 @@ namespace MELSAVIA.Rig.RegisterReaders.KPackE.RegisterReader
 	/// Per-procedure settings for the radio register reader. There is only one index: 0 =
 	/// PulsesPerLtr.
 	/// </summary>
-	public class ProcedureParams : ProcedureParamsBase, MELSAVIA.Rig.Generic.IProcedureParams
+	public class ProcedureParams : ProcedureParamsBase, MELSAVIA.Rig.Generic.IProcedureParams, IParamsProvider
 	{
         public static XmlSerializer Serializer = XmlSerializer.FromTypes(new[] { typeof(ProcedureParams) })[0];
 

@@ -9,7 +9,7 @@ using MELSAVIA.Rig.Generic;
 
 namespace MELSAVIA.Rig.Various.Drawing.Junction
 {
-    public class Configuration : ComponentCfgBase, IComponentCfg, IDrawingItem
+    public class Configuration : ComponentCfgBase, IComponentCfg, IDrawingItem, IParamsProvider
     {
         public static XmlSerializer Serializer = XmlSerializer.FromTypes(new Type[] { typeof(Configuration) })[0];
         public override XmlSerializer GetSerializer()

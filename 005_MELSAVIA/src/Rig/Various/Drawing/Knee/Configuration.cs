@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.Various.Drawing.Knee
     /// Knee settings. They hold only drawing placement, and no property is editable through the
     /// parameter interface.
     /// </summary>
-    public class Configuration : ComponentCfgBase, IComponentCfg, IDrawingItem
+    public class Configuration : ComponentCfgBase, IComponentCfg, IDrawingItem, IParamsProvider
     {
         public static XmlSerializer Serializer = XmlSerializer.FromTypes(new Type[] { typeof(Configuration) })[0];
         public override XmlSerializer GetSerializer()

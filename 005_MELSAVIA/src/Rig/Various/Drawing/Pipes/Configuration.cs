@@ -8,7 +8,7 @@ using MELSAVIA.Rig.Generic;
 
 namespace MELSAVIA.Rig.Various.Drawing.Pipes
 {
-    public class Configuration: ComponentCfgBase, IComponentCfg
+    public class Configuration: ComponentCfgBase, IComponentCfg, IParamsProvider
     {
         public static XmlSerializer Serializer = XmlSerializer.FromTypes(new Type[] { typeof(Configuration) })[0];
         public override XmlSerializer GetSerializer()

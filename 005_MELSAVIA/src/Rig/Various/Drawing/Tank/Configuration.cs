@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.Various.Drawing.Tank
     /// <summary>
     /// Drawing-only configuration for the tank symbol, with no editable parameters.
     /// </summary>
-    public class Configuration : ComponentCfgBase, IDrawingItem
+    public class Configuration : ComponentCfgBase, IDrawingItem, IComponentCfg, IParamsProvider
     {
         public static XmlSerializer Serializer = XmlSerializer.FromTypes(new[] { typeof(Configuration) })[0];
 

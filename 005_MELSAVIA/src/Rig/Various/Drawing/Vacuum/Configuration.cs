@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.Various.Drawing.Vacuum
     /// <summary>
     /// Drawing-only configuration for the vacuum symbol, with no editable parameters.
     /// </summary>
-    public class Configuration : ComponentCfgBase, IDrawingItem
+    public class Configuration : ComponentCfgBase, IDrawingItem, IComponentCfg, IParamsProvider
     {
         public static XmlSerializer Serializer = XmlSerializer.FromTypes(new[] { typeof(Configuration) })[0];
 

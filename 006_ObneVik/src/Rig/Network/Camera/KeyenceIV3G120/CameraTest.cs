@@ -2,7 +2,6 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 using log4net;
 using log4net.Config;
 using System.Threading;
-using MELSAVIA.Rig.Network.Port;
 using MELSAVIA.Rig.Network.Camera.KeyenceIV3G120;
 using MELSAVIA.Rig.Generic;
 

@@ -1,0 +1,135 @@
+namespace MELSAVIA.UI.Procedures
+{
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Windows.Forms;
+
+    using Common;
+    using Config.Entities;
+    using NHibernate;
+    using MELSAVIA.Rig.Generic;
+    using MELSAVIA.Rig.GenericDevices;
+    using UI.Shared;
+    using FeedingPath = Config.Entities.FeedingPath;
+    using BenchPath = Config.Entities.BenchPath;
+    using OutputPath = Config.Entities.OutputPath;
+    using MetersPath = Config.Entities.MetersPath;
+    using HeatMetersPath = Config.Entities.HeatMetersPath;
+
+    public partial class ProcedureDlg
+    {
+        /// <summary>
+        /// Edits one procedure: its general data, history, tests (metrology, process) and the
+        /// parameters of the bench's components for it. The bench's paths, transitions and
+        /// components are read from the configuration database here; the tabs are filled when
+        /// the dialog loads.
+        /// </summary>
+        /// <param name="procedure">The procedure edited (or only shown).</param>
+        /// <param name="usedNames">Names (lower case) the procedure must not take.</param>
+        /// <param name="initialMode">Whether it opens unlocked, locked, or can never be unlocked.</param>
+        /// <param name="parentForm">The form whose login an unlocking belongs to.</param>
+        public ProcedureDlg(Procedure procedure, IList<string> usedNames, Mode initialMode, Form parentForm)
+            : this()
+        {
+            this.LoadedProcedure = procedure;
+            this.usedNames = usedNames;
+            this.initialMode = initialMode;
+
+            this.sharedButtons.ParentForm = parentForm ?? this;
+            this.sharedButtons.RequiredGroupMembership = new GID[] { GID.ENGINEERS, GID.ADMINISTRATORS };
+            this.sharedButtons.OptionalButtons = initialMode == Mode.PermanentlyLocked
+                ? SharedButtons.Buttons.None
+                : SharedButtons.Buttons.Add | SharedButtons.Buttons.Remove | SharedButtons.Buttons.Up |
+                  SharedButtons.Buttons.Down | SharedButtons.Buttons.Copy;
+            this.sharedButtons.Unlocked += this.Unlocked;
+            this.sharedButtons.OKClicked += this.okButton_Click;
+            this.sharedButtons.CancelClicked += this.cancelButton_Click;
+            this.sharedButtons.AddClicked += this.addButton_Click;
+            this.sharedButtons.RemoveClicked += this.removeButton_Click;
+            this.sharedButtons.UpClicked += this.upButton_Click;
+            this.sharedButtons.DownClicked += this.downButton_Click;
+            this.sharedButtons.CopyClicked += this.copyButton_Click;
+
+            using( ISession session = DB.CreateSession( DBKind.Configuration ) )
+            {
+                this.feedingPaths = session.QueryOver<FeedingPath>().OrderBy( x => x.ItemNr ).Asc.List();
+                this.benchPaths = session.QueryOver<BenchPath>().OrderBy( x => x.ItemNr ).Asc.List();
+                this.outputPaths = session.QueryOver<OutputPath>().OrderBy( x => x.ItemNr ).Asc.List();
+                this.metersPaths = session.QueryOver<MetersPath>().OrderBy( x => x.ItemNr ).Asc.List();
+                this.heatMetersPaths = session.QueryOver<HeatMetersPath>().OrderBy( x => x.ItemNr ).Asc.List();
+                this.transitionSequences = session.QueryOver<TransitionSequence>().List();
+
+                IList<Component> cmpntEntities = session.QueryOver<Component>().OrderBy( x => x.ItemNr ).Asc.List();
+                this.MelsaviaComponents = MELSAVIA.Rig.MelsaviaComponents.LoadComponentsFromDB( cmpntEntities );
+            }
+
+            this.Valves = this.MelsaviaComponents.OfType<IValve>().ToList();
+            this.RegulValves = this.MelsaviaComponents.OfType<IRegValve>().ToList();
+            this.TestMethods = this.MelsaviaComponents.OfType<ITestMethod>().ToList();
+            this.TempControllers = this.MelsaviaComponents.OfType<ITempControl>().ToList();
+            this.waterMeters = this.MelsaviaComponents.Where( x => x.ClassName == "WaterMeter" ).ToList();
+
+            HashSet<string> methodsOfTests = new HashSet<string>();
+            if( procedure != null && procedure.Tests != null )
+            {
+                foreach( Test test in procedure.Tests )
+                    methodsOfTests.Add( test.Method );
+            }
+            this.UsedTestMethods = this.TestMethods.Where( x => methodsOfTests.Contains( x.Name ) ).ToList();
+
+            CreateParamsTabs();
+        }
+
+        /// <summary>
+        /// One tab with the test parameters of every test method that has any, one tab with the
+        /// procedure parameters of the water meters (a row per position) and one with those of the
+        /// other components that have any. The tabs fill themselves in Initialize, at Load.
+        /// </summary>
+        private void CreateParamsTabs()
+        {
+            this.testParamsCtrls = new List<TestParamsCtrl>();
+            this.procedureParamsCtrls = new List<IProcParamsCtrl>();
+            if( this.LoadedProcedure == null )
+                return;
+
+            foreach( ITestMethod testMethod in this.TestMethods )
+            {
+                IComponent cmpnt = testMethod as IComponent;
+                if( cmpnt == null || cmpnt.Cfg.CreateTestParamsProvider() == null )
+                    continue;
+
+                TestParamsCtrl ctrl = new TestParamsCtrl( this, cmpnt, true );
+                this.testParamsCtrls.Add( ctrl );
+                AddParamsTab( cmpnt.Name, ctrl );
+            }
+
+            if( this.waterMeters.Count > 0 && this.waterMeters.Any( x => x.Cfg.CreateProcParamsProvider() != null ) )
+            {
+                IList<string> names = new List<string>();
+                for( int i = 0; i < this.waterMeters.Count; i++ )
+                    names.Add( ( i + 1 ).ToString() );
+                ProcedureParamsCtrl ctrl = new ProcedureParamsCtrl( this, this.waterMeters, names );
+                this.procedureParamsCtrls.Add( ctrl );
+                AddParamsTab( Resources.Strings.Water_meters, ctrl );
+            }
+
+            IList<IComponent> others = this.MelsaviaComponents
+                .Where( x => x.ClassName != "WaterMeter" && !( x is ITestMethod ) && x.Cfg.CreateProcParamsProvider() != null )
+                .ToList();
+            if( others.Count > 0 )
+            {
+                ProcedureParamsMixedCtrl ctrl = new ProcedureParamsMixedCtrl( this, others );
+                this.procedureParamsCtrls.Add( ctrl );
+                AddParamsTab( Resources.Strings.Components, ctrl );
+            }
+        }
+
+        private void AddParamsTab( string text, Control ctrl )
+        {
+            TabPage page = new TabPage( text );
+            ctrl.Dock = DockStyle.Fill;
+            page.Controls.Add( ctrl );
+            this.tabControl.TabPages.Add( page );
+        }
+    }
+}
