@@ -10,15 +10,15 @@ namespace MELSAVIA.UiBridge
         None, ReloadBatch, ReloadAndFixBatch,
         StartTest, StartQ1, StartQ2, StartQ3, StartCycle, Stop,
         PurgeBegin, PurgeEnd, DrainTank1, DrainTank2, DrainTank3, StopDrainingTank1, StopDrainingTank2, StopDrainingTank3, Break, RestoreSession, ResetResults,
-        /// <summary>
-        /// A click on a highlighted (draining) drain button: the draining is ended.
-        /// </summary>
-        FullyDrainTank1 = StopDrainingTank1, FullyDrainTank2 = StopDrainingTank2, FullyDrainTank3 = StopDrainingTank3,
         AcceptResults, 
         Shutdown, SensitivityTest,
         CameraTest,
         B1, B2, B3, Custom,
-        Next
+        Next,
+        /// <summary>
+        /// A click on a highlighted (draining) drain button: the draining is ended.
+        /// </summary>
+        FullyDrainTank1 = StopDrainingTank1, FullyDrainTank2 = StopDrainingTank2, FullyDrainTank3 = StopDrainingTank3
     }
  
     /// <summary>

@@ -45,6 +45,8 @@ namespace MELSAVIA.UI.Shared
             /// <summary>The custom button, which shows a message (Custom1Caption).</summary>
             Msg = Custom1,
             UpDown = Up | Down,
+            /// <summary>Adding, removing and moving items.</summary>
+            HasAll = Add | Remove | Up | Down,
             /// <summary>The buttons for the first item: it can be removed and moved down.</summary>
             DownOnly = Remove | Down,
             /// <summary>The buttons for the last item: it can be removed and moved up.</summary>

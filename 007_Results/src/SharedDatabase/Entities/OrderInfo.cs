@@ -20,6 +20,9 @@ namespace SharedDatabase.Entities
 
         public virtual String LaserMarking { get; set; }
 
+        /// <summary>The name of the bench's own procedure that tests the order.</summary>
+        public virtual String TestProcedure { get; set; }
+
         public override string ToString()
         {
             return POName;

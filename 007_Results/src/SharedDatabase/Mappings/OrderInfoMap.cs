@@ -14,6 +14,7 @@ namespace SharedDatabase.Mappings
 			Map(x => x.VariantCode);
 			Map(x => x.Workflow);
 			Map(x => x.LaserMarking);
+			Map(x => x.TestProcedure);
 		}
 	}
 }

@@ -99,8 +99,8 @@ namespace MELSAVIA.Rig.MettlerToledo.Standard
         public BalanceCfg(IComponentFactory factory)
             : this()
         {
-            Shape = Shape.WEIGH;
-            Sz = Sz.SQRT2;
+            Shape = Shape.Scale;
+            Sz = Sz.S;
             // Three decimals in kilograms, e.g. 12.3456 is shown as "12.346".
             MsrdFormat = "{0:F3}";
             MsrdUnit = Common.Unit.KiloGram;

@@ -10,7 +10,7 @@ public class Factory : IComponentFactory {
   /// Drops the first eight characters of the namespace, "MELSAVIA", so this yields
   /// ".Rig.Modbus.Common" minus that prefix as the class name.
   /// </summary>
-  public string ClassName => GetType().Namespace.Substring(8);
+  public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
   public override string ToString() => ClassName;
 

@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.Modbus.UltrasoundLevelMeter
 		public string ClassName
 		{
 			// The class name is cut from the namespace, so moving the namespace changes it.
-			get { return this.GetType().Namespace.Substring(8); }
+			get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
 		}
 
 		public override string ToString()

@@ -53,7 +53,7 @@ public class LevelMeterCfg : ComponentCfgBase, IChildComponentCfg, IDrawingItemW
 
     #region IDrawingItem implementation ==================================
     /// <summary>
-    /// Must be set exactly as Shape.LevelMeter in the DrawingPane project
+    /// The level meter is drawn with the temperature meter's shape (Shape.TempM)
     /// </summary>
     public Shape Shape { get; set; }
     /// <summary>
@@ -165,8 +165,8 @@ public class LevelMeterCfg : ComponentCfgBase, IChildComponentCfg, IDrawingItemW
         : this()
     {
         // This shape is shared with the temperature meter config.
-        Shape = Shape.LevelMeter;
-        Sz = Sz.Sz2;
+        Shape = Shape.TempM;
+        Sz = Sz.S;
 
         Factory = factory;
         Name = "ULM";

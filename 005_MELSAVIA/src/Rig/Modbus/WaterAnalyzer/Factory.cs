@@ -8,7 +8,7 @@ namespace MELSAVIA.Rig.Modbus.WaterAnalyzer
 	{
 		public string ClassName
 		{
-			get { return GetType().Namespace.Substring(8); }
+			get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
 		}
 
 		public override string ToString()

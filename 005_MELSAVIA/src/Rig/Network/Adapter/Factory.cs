@@ -13,7 +13,7 @@ namespace MELSAVIA.Rig.Network.Adapter
 			get
 			{
 				// Cuts off the eight-character "MELSAVIA.Rig." prefix, leaving "Network.Adapter".
-				return this.GetType().Namespace.Substring(8);
+				return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 			}
 		}
 
@@ -50,7 +50,7 @@ namespace MELSAVIA.Rig.Network.Adapter
 		/// </summary>
 		public IComponentCfg DefaultConfig()
 		{
-			return new NetadapterCfg(this.GetType().Namespace.Substring(8), this);
+			return new NetadapterCfg(this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length), this);
 		}
 
 

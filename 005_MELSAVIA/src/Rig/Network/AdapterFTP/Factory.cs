@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.Network.AdapterFTP
 		{
 			// The class name is cut from the namespace. Moving or renaming the namespace changes
 			// it, and the default config name along with it.
-			get { return GetType().Namespace.Substring(8); }
+			get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
 		}
 
 		public override string ToString()
@@ -31,7 +31,7 @@ namespace MELSAVIA.Rig.Network.AdapterFTP
 		public IComponentCfg DefaultConfig()
 		{
 			// The default config is named with the same cut as ClassName.
-			return new NetFtpadapterCfg(GetType().Namespace.Substring(8), this);
+			return new NetFtpadapterCfg(GetType().Namespace.Substring("MELSAVIA.Rig.".Length), this);
 		}
 
 		public IComponentCfg CmpntCfgFromCmpntEntity(Component component)

@@ -13,7 +13,7 @@ namespace MELSAVIA.Rig.Network.RestAPI
             {
                 // Substring(8) removes the first 8 chars of the namespace; for
                 // "MELSAVIA.Rig.Network.RestAPI" that gives "Rig.Network.RestAPI".
-                return GetType().Namespace.Substring(8); // Chars "MELSAVIA.Rig.".Length == 8
+                return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); // Chars "MELSAVIA.Rig.".Length == 8
             }
         }
 
@@ -35,7 +35,7 @@ namespace MELSAVIA.Rig.Network.RestAPI
         public IComponentCfg DefaultConfig()
         {
             // The default config name is built the same way as ClassName.
-            return new RestAPIadapterCfg(this.GetType().Namespace.Substring(8), this);
+            return new RestAPIadapterCfg(this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

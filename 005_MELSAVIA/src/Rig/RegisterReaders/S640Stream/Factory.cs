@@ -7,15 +7,15 @@ namespace MELSAVIA.Rig.RegisterReaders.S640Stream
 {
     /// <summary>
     /// The S640 reading head sends its frames over a serial line like the other stream heads, so
-    /// its readers are SerialStream readers (frame format set by the procedure parameters) made
-    /// under the S640Stream class name.
+    /// its readers keep the SerialStream configuration (port settings, and the frame format set by
+    /// the procedure parameters).
     /// </summary>
     public class Factory : IComponentFactory
     {
         /// <summary>
         /// Drops the first eight characters of the namespace, like the other factories.
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         public override string ToString()
         {
@@ -24,12 +24,12 @@ namespace MELSAVIA.Rig.RegisterReaders.S640Stream
 
         public IComponent DummyComponent()
         {
-            return new SerialStream.SerialStream();
+            return new S640Stream();
         }
 
         public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
         {
-            return new SerialStream.SerialStream(cfg);
+            return new S640Stream(cfg);
         }
 
         public IComponentCfg DefaultConfig()

@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.RegisterReaders.SerialStream {
 				// Drops the first 8 characters of the namespace.
 				// "MELSAVIA.Rig.RegisterReaders.SerialStream" gives
 				// ".Rig.RegisterReaders.SerialStream".
-				return this.GetType().Namespace.Substring(8);
+				return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 			}
 		}
 

@@ -580,6 +580,8 @@ namespace MELSAVIA.Rig.RegisterReaders.SerialStream {
 						// there is enough data;
 						if (datastreamFrames[datastreamFramesCount].UpdateFromString(sToBeParsed.Substring((endOfTelegramIx-ff.FrameLength+2), ff.FrameLength), ff, datastreamFramesCount, ref volumeRawExtLast, ref timestampExtLast)) {
 							OptoTelegramRreceived(datastreamFramesCount++, synchronized2);
+							if (FrameReceivedHandler != null)
+								OnFrameReceived(this, new FrameReceivedEventArgs(sToBeParsed.Substring((endOfTelegramIx-ff.FrameLength+2), ff.FrameLength)));
 							synchronized2 = synchronized;	// to be sure to get this ..
 							sToBeParsed = sToBeParsed.Substring(endOfTelegramIx + 2);
 						} else  {

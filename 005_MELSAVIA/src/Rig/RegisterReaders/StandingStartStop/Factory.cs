@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.RegisterReaders.StandingStartStop {
 				// Drops the first 8 characters of the namespace.
 				// "MELSAVIA.Rig.RegisterReaders.StandingStartStop" gives
 				// ".Rig.RegisterReaders.StandingStartStop".
-				return this.GetType().Namespace.Substring(8);
+				return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 			}
 		}
 

@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo
       {
          // Drops the first 8 characters of the namespace, the "MELSAVIA" prefix, so
          // "MELSAVIA.Rig.Scales.MettlerToledo" gives ".Rig.Scales.MettlerToledo".
-         get { return GetType().Namespace.Substring(8); }
+         get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
       }
 
       // -----------------------------------------------------------------------

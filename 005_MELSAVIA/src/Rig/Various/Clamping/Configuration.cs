@@ -58,8 +58,8 @@ namespace MELSAVIA.Rig.Various.Clamping
             Factory = factory;
 
             // Shape, position
-            Shape = Shape.RectLbl;
-            Sz = Sz._04;
+            Shape = Shape.Clamping;
+            Sz = Sz.XL;
             LblX = 43;
             LblY = 22;
 

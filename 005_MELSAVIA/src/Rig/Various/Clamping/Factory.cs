@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.Various.Clamping
     /// </summary>
     public class Factory : IComponentFactory
     {
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
         public override string ToString() { return ClassName; }
 
         public IComponent DummyComponent() { return new Component(); }

@@ -71,7 +71,7 @@ namespace MELSAVIA.Rig.Various.CoverTest
 
         public CoverTestCfg(string name, IComponentFactory factory) : this() 
         { 
-            this.Shape = Shape.NOOP;
+            this.Shape = Shape.Cover;
             this.Sz = Sz.XL;
             this.Name = name;
             this.Factory = factory;

@@ -8,7 +8,7 @@ namespace MELSAVIA.Rig.Various.CoverTest {
     public string ClassName {
       // Strips the first 8 characters of the namespace, so "MELSAVIA.Rig.Various.CoverTest"
       // becomes "Rig.Various.CoverTest"; the namespace must keep that prefix length.
-      get { return GetType().Namespace.Substring(8); }
+      get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
     }
 
     public override string ToString() { return ClassName; }

@@ -77,8 +77,8 @@ namespace MELSAVIA.Rig.Various.EmergencyStop
         {
             // Defaults used for a newly created element. Position starts at 0,0 until it is
             // placed.
-            Shape = Shape.Amp_Switch_Up_1;
-            Sz = Sz.Over1Byte2;
+            Shape = Shape.EmergencyStop;
+            Sz = Sz.XL;
             Name = name;
             ParentName = string.Empty;
             Factory = factory;

@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.Various.ErrorFlags
     /// </summary>
     public class Factory : IComponentFactory
     {
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
         public override string ToString() { return ClassName; }
 
         public IComponent DummyComponent() { return new Errors(); }
@@ -22,7 +22,7 @@ namespace MELSAVIA.Rig.Various.ErrorFlags
 
         public IComponentCfg DefaultConfig()
         {
-            return new ErrorsCfg(GetType().Namespace.Substring(16), this);
+            return new ErrorsCfg(GetType().Namespace.Substring("MELSAVIA.Rig.Various.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Component component)

@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.Various.ManualLevelMsrmnt
     /// </summary>
     public class Factory : IComponentFactory
     {
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
         public override string ToString() { return ClassName; }
 
         public IComponent DummyComponent() { return new ManualLevelMsrmnt(); }
@@ -23,7 +23,7 @@ namespace MELSAVIA.Rig.Various.ManualLevelMsrmnt
 
         public IComponentCfg DefaultConfig()
         {
-            return new TestMethodCfg(GetType().Namespace.Substring(16), this);
+            return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.Various.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Component component)

@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.Various.StatisticsMonitoring
     /// </summary>
     public class Factory : IComponentFactory
     {
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
         public override string ToString() { return ClassName; }
 
         public IComponent DummyComponent() { return new ProcessStatistics(); }
@@ -22,7 +22,7 @@ namespace MELSAVIA.Rig.Various.StatisticsMonitoring
 
         public IComponentCfg DefaultConfig()
         {
-            return new StatisticsCfg(GetType().Namespace.Substring(16), this);
+            return new StatisticsCfg(GetType().Namespace.Substring("MELSAVIA.Rig.Various.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Component component)

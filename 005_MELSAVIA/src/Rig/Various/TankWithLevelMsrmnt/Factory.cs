@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.Various.TankWithLevelMsrmnt
         /// Drops the first 8 characters of the namespace, so the class name changes whenever the
         /// namespace prefix is renamed.
         /// </summary>
-        public string ClassName => this.GetType().Namespace.Substring(8);
+        public string ClassName => this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
         public override string ToString()
         {
@@ -33,7 +33,7 @@ namespace MELSAVIA.Rig.Various.TankWithLevelMsrmnt
         {
             // Takes a longer namespace substring as the tank config name; it depends on the
             // namespace prefix length in the same way.
-            return new TankCfg(this.GetType().Namespace.Substring(16), this);
+            return new TankCfg(this.GetType().Namespace.Substring("MELSAVIA.Rig.Various.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Component component)

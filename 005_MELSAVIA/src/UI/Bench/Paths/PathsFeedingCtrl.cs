@@ -101,7 +101,7 @@ namespace MELSAVIA.UI.Bench.Paths
             // in the same order, so column j always maps to the same valve.
             foreach (IValve v in parent.Valves)
             {
-                if (v.Category == DevicesCategory.ProductionBench)
+                if (v.Category == Rig.ValveCategory.Feeding)
                 {
                     Columns.Add(v.Name, (ls.FeedingColumnCount > i) ? ls.FeedingColumnWidths[i] : 50 * parent.Dpi / 96);
                     i++;
@@ -309,7 +309,7 @@ namespace MELSAVIA.UI.Bench.Paths
             }
             foreach (IValve v in parent.Valves)
             {
-                if (v.Category == DevicesCategory.ProductionBench)
+                if (v.Category == Rig.ValveCategory.Feeding)
                 {
                     // If a valve appears in both lists, it is shown as open.
                     if (fp_rig.ValvesOpen != null && fp_rig.ValvesOpen.Contains(v))
@@ -376,7 +376,7 @@ namespace MELSAVIA.UI.Bench.Paths
             for (int i = 0; i < parent.Valves.Count; i++) // za equals mora biti valves, ki so v seznamu (tako je bilo tudi sprej, če se v UI neki ne nahaja, se tudi v bazi ne upošteva!)
             {
 
-                if (parent.Valves[i].Category == DevicesCategory.ProductionBench) // in this way order of columns is equal to order at feedingPath ctrl!
+                if (parent.Valves[i].Category == Rig.ValveCategory.Feeding) // in this way order of columns is equal to order at feedingPath ctrl!
                 {
                     string ss = lvi.SubItems[fixedColumnsCount + regvCount + ivv1].Text;
                     if (ss.Equals(Strings.open))

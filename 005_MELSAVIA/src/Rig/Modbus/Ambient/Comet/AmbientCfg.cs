@@ -100,7 +100,7 @@ public class AmbientCfg : ComponentCfgBase, IChildComponentCfg, IDrawingItemWith
 
   public AmbientCfg(IComponentFactory factory) : this() {
     Shape = Shapes.Ambient;
-    Sz = Sz.Middle;
+    Sz = Sz.M;
     Factory = factory;
     Name = "Ambient";
     ParentName = "Modbus";

@@ -12,7 +12,7 @@ public class Factory : IComponentFactory {
   /// Drops the "MELSAVIA" prefix of the namespace to give the class name, which parents and
   /// children match on.
   /// </summary>
-  public string ClassName => GetType().Namespace.Substring(8);
+  public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
   public override string ToString() => ClassName;
 

@@ -55,8 +55,8 @@ namespace MELSAVIA.Rig.Modbus.Cydaren.AdjustableScale
         public AdjustableMeterCfg(IComponentFactory factory)
             : this()
         {
-            Shape = Shape.AdjustableMeter;
-            Sz = Sz.Half;
+            Shape = Shape.PressM;
+            Sz = Sz.S;
             Factory = factory;
             Name = "Ad";
             ParentName = "Modbus";

@@ -27,7 +27,7 @@ namespace MELSAVIA.Rig.Modbus.Cydaren.AdjustableScale
         /// an embedded configuration, no error is reported, no matter how the embedded configuration
         /// is different.
         /// </remarks>
-        public string ClassName { get { return this.GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         /// <summary>Description of this component factory.</summary>
         /// <returns>Something useful.</returns>

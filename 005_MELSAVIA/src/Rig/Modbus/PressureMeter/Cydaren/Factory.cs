@@ -28,7 +28,7 @@ namespace MELSAVIA.Rig.Modbus.PressureMeter.Cydaren
         /// an embedded configuration, no error is reported, no matter how the embedded configuration
         /// is different.
         /// </remarks>
-        public string ClassName { get { return this.GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         /// <summary>Description of this component factory.
         /// </summary>

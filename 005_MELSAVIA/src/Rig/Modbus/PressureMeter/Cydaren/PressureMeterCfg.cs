@@ -148,7 +148,7 @@ string[] paramNames =
         /// </remarks>
         public PressureMeterCfg(IComponentFactory factory) : this()
         {
-            Shape = SchematicDrawing.Shape.Ctrl;
+            Shape = SchematicDrawing.Shape.PressM;
             Sz = Sz.L;
             Factory = factory;
             Name = "Pr";

@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.Modbus.PumpFM.DanfossVLT
         /// <summary>
         /// Drops the first eight characters of the namespace, like the other factories.
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         public override string ToString()
         {

@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.Modbus.TempControl.Easytherm
         /// Drops the first eight characters of the namespace to get the class name used for
         /// configuration lookups.
         /// </summary>
-        public string ClassName => GetType().Namespace.Substring(8);
+        public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
         public override string ToString()
         {
             return ClassName;

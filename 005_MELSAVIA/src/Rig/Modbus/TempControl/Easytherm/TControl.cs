@@ -109,17 +109,17 @@ namespace MELSAVIA.Rig.Modbus.TempControl.Easytherm
             // Any size other than Small, Medium or XLarge falls through to the Large shapes.
             switch (easythermCfg.Sz)
             {
-                case Sz.Small:
+                case Sz.S:
                     return
                         isHeating ?
                             (isCooling ? TControlCfg.DSBothS : TControlCfg.DSHeatingS) :
                             (isCooling ? TControlCfg.DSCoolingS : TControlCfg.DSIdleS);
-                case Sz.Medium:
+                case Sz.M:
                     return
                         isHeating ?
                             (isCooling ? TControlCfg.DSBothM : TControlCfg.DSHeatingM) :
                             (isCooling ? TControlCfg.DSCoolingM : TControlCfg.DSIdleM);
-                case Sz.XLarge:
+                case Sz.XL:
                     return
                         isHeating ?
                             (isCooling ? TControlCfg.DSBothXL : TControlCfg.DSHeatingXL) :

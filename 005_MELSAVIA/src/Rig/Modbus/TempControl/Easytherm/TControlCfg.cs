@@ -64,8 +64,8 @@ namespace MELSAVIA.Rig.Modbus.TempControl.Easytherm
             Factory = factory;
             Name = "Novus";
             ParentName = "Modbus";
-            Shape = Shape.RoundRect;
-            Sz = Sz.Medium;
+            Shape = Shape.TempM;
+            Sz = Sz.M;
             // The 5–95 display limits match the setpoint range that TControl accepts.
             MsrdValLimLo = 5;
             MsrdValLimHi = 95;
@@ -275,52 +275,52 @@ namespace MELSAVIA.Rig.Modbus.TempControl.Easytherm
         #endregion
 
         #region IComponentWithDrawingItem
-        public static DrawingShape DSIdleS = new DrawingShape(Shape.RoundRect, Sz.Small, 2, 2,
+        public static DrawingShape DSIdleS = new DrawingShape(Shape.TempM, Sz.S, 2, 2,
             null, null, 0, 0, 20, 20, Properties.Resources.TControl_S_idle);
 
-        public static DrawingShape DSHeatingS = new DrawingShape(Shape.RoundRect, Sz.Small, 2, 2,
+        public static DrawingShape DSHeatingS = new DrawingShape(Shape.TempM, Sz.S, 2, 2,
             null, null, 0, 0, 20, 20, Properties.Resources.TControl_S_heating);
 
-        public static DrawingShape DSCoolingS = new DrawingShape(Shape.RoundRect, Sz.Small, 2, 2,
+        public static DrawingShape DSCoolingS = new DrawingShape(Shape.TempM, Sz.S, 2, 2,
             null, null, 0, 0, 20, 20, Properties.Resources.TControl_S_cooling);
 
-        public static DrawingShape DSBothS = new DrawingShape(Shape.RoundRect, Sz.Small, 2, 2,
+        public static DrawingShape DSBothS = new DrawingShape(Shape.TempM, Sz.S, 2, 2,
             null, null, 0, 0, 20, 20, Properties.Resources.TControl_S_both);
 
-        public static DrawingShape DSIdleM = new DrawingShape(Shape.RoundRect, Sz.Small, 3, 4,
+        public static DrawingShape DSIdleM = new DrawingShape(Shape.TempM, Sz.S, 3, 4,
             null, null, 0, 5, 30, 30, Properties.Resources.TControl_M_idle);
 
-        public static DrawingShape DSHeatingM = new DrawingShape(Shape.RoundRect, Sz.Small, 3, 4,
+        public static DrawingShape DSHeatingM = new DrawingShape(Shape.TempM, Sz.S, 3, 4,
             null, null, 0, 5, 30, 30, Properties.Resources.TControl_M_heating);
 
-        public static DrawingShape DSCoolingM = new DrawingShape(Shape.RoundRect, Sz.Small, 3, 4,
+        public static DrawingShape DSCoolingM = new DrawingShape(Shape.TempM, Sz.S, 3, 4,
             null, null, 0, 5, 30, 30, Properties.Resources.TControl_M_cooling);
 
-        public static DrawingShape DSBothM = new DrawingShape(Shape.RoundRect, Sz.Small, 3, 4,
+        public static DrawingShape DSBothM = new DrawingShape(Shape.TempM, Sz.S, 3, 4,
             null, null, 0, 5, 30, 30, Properties.Resources.TControl_M_both);
 
-        public static DrawingShape DSIdleL = new DrawingShape(Shape.RoundRect, Sz.Small, 4, 4,
+        public static DrawingShape DSIdleL = new DrawingShape(Shape.TempM, Sz.S, 4, 4,
             null, null, 0, 0, 40, 40, Properties.Resources.TControl_L_idle);
 
-        public static DrawingShape DSHeatingL = new DrawingShape(Shape.RoundRect, Sz.Small, 4, 4,
+        public static DrawingShape DSHeatingL = new DrawingShape(Shape.TempM, Sz.S, 4, 4,
             null, null, 0, 0, 40, 40, Properties.Resources.TControl_L_heating);
 
-        public static DrawingShape DSCoolingL = new DrawingShape(Shape.RoundRect, Sz.Small, 4, 4,
+        public static DrawingShape DSCoolingL = new DrawingShape(Shape.TempM, Sz.S, 4, 4,
             null, null, 0, 0, 40, 40, Properties.Resources.TControl_L_cooling);
 
-        public static DrawingShape DSBothL = new DrawingShape(Shape.RoundRect, Sz.Small, 4, 4,
+        public static DrawingShape DSBothL = new DrawingShape(Shape.TempM, Sz.S, 4, 4,
             null, null, 0, 0, 40, 40, Properties.Resources.TControl_L_both);
 
-        public static DrawingShape DSIdleXL = new DrawingShape(Shape.RoundRect, Sz.Small, 5, 6,
+        public static DrawingShape DSIdleXL = new DrawingShape(Shape.TempM, Sz.S, 5, 6,
             null, null, 0, 5, 50, 50, Properties.Resources.TControl_XL_idle);
 
-        public static DrawingShape DSHeatingXL = new DrawingShape(Shape.RoundRect, Sz.Small, 5, 6,
+        public static DrawingShape DSHeatingXL = new DrawingShape(Shape.TempM, Sz.S, 5, 6,
             null, null, 0, 5, 50, 50, Properties.Resources.TControl_XL_heating);
 
-        public static DrawingShape DSCoolingXL = new DrawingShape(Shape.RoundRect, Sz.Small, 5, 6,
+        public static DrawingShape DSCoolingXL = new DrawingShape(Shape.TempM, Sz.S, 5, 6,
             null, null, 0, 5, 50, 50, Properties.Resources.TControl_XL_cooling);
 
-        public static DrawingShape DSBothXL = new DrawingShape(Shape.RoundRect, Sz.Small, 5, 6,
+        public static DrawingShape DSBothXL = new DrawingShape(Shape.TempM, Sz.S, 5, 6,
             null, null, 0, 5, 50, 50, Properties.Resources.TControl_XL_both);
 
         /// <summary>
@@ -330,10 +330,10 @@ namespace MELSAVIA.Rig.Modbus.TempControl.Easytherm
         {
             switch (Sz)
             {
-                case Sz.Small: return DSCoolingS;
-                case Sz.Medium: return DSCoolingM;
+                case Sz.S: return DSCoolingS;
+                case Sz.M: return DSCoolingM;
                 
-                case Sz.XLarge: return DSCoolingXL;
+                case Sz.XL: return DSCoolingXL;
                 
             }
             return DSCoolingL;

@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.Modbus.TempControl.Novus
         /// Drops the first eight characters of the namespace to form the class name, the same way
         /// as the meter factory.
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
         public override string ToString() { return ClassName; }
 
         #region IComponentFactory Members

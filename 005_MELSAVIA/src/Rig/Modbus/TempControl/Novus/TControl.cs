@@ -200,21 +200,21 @@ namespace MELSAVIA.Rig.Modbus.TempControl.Novus
 		{
 			switch (novusCfg.Sz)
 			{
-				case Sz.Small:
+				case Sz.S:
 					// Heating and cooling at once selects the "both" image.
 					return isHeating ? (isCooling ? TControlCfg.DSBothS : TControlCfg.DSHeatingS) :
 						(isCooling ? TControlCfg.DSCoolingS : TControlCfg.DSIdleS);
 
-				case Sz.Medium:
+				case Sz.M:
 					return isHeating ? (isCooling ? TControlCfg.DSBothM : TControlCfg.DSHeatingM) :
 						(isCooling ? TControlCfg.DSCoolingM : TControlCfg.DSIdleM);
 
-				case Sz.ExtraLarge:
+				case Sz.XL:
 					return isHeating ? (isCooling ? TControlCfg.DSBothXL : TControlCfg.DSHeatingXL) :
 						(isCooling ? TControlCfg.DSCoolingXL : TControlCfg.DSIdleXL);
 
 				// Any unknown size falls back to the large images.
-				case Sz.Large:
+				case Sz.L:
 				default:
 					return isHeating ? (isCooling ? TControlCfg.DSBothL : TControlCfg.DSHeatingL) :
 						(isCooling ? TControlCfg.DSCoolingL : TControlCfg.DSIdleL);

@@ -25,25 +25,25 @@ namespace MELSAVIA.Rig.Modbus.TempControl.Novus
     {
         #region Static shape constants
         public static XmlSerializer Serializer = XmlSerializer.FromTypes(new[] { typeof(TControlCfg) })[0];
-        public static DrawingShape DSIdleS = new DrawingShape(Shape.HorRect, Sz.S, 2, 2, null, null, 0, 0, 20, 20, Properties.Resources.TControl_S_idle);
-        public static DrawingShape DSHeatingS = new DrawingShape(Shape.HorRect, Sz.S, 2, 2, null, null, 0, 0, 20, 20, Properties.Resources.TControl_S_heating);
-        public static DrawingShape DSCoolingS = new DrawingShape(Shape.HorRect, Sz.S, 2, 2, null, null, 0, 0, 20, 20, Properties.Resources.TControl_S_cooling);
-        public static DrawingShape DSBothS = new DrawingShape(Shape.HorRect, Sz.S, 2, 2, null, null, 0, 0, 20, 20, Properties.Resources.TControl_S_both);
+        public static DrawingShape DSIdleS = new DrawingShape(Shape.TempM, Sz.S, 2, 2, null, null, 0, 0, 20, 20, Properties.Resources.TControl_S_idle);
+        public static DrawingShape DSHeatingS = new DrawingShape(Shape.TempM, Sz.S, 2, 2, null, null, 0, 0, 20, 20, Properties.Resources.TControl_S_heating);
+        public static DrawingShape DSCoolingS = new DrawingShape(Shape.TempM, Sz.S, 2, 2, null, null, 0, 0, 20, 20, Properties.Resources.TControl_S_cooling);
+        public static DrawingShape DSBothS = new DrawingShape(Shape.TempM, Sz.S, 2, 2, null, null, 0, 0, 20, 20, Properties.Resources.TControl_S_both);
 
-        public static DrawingShape DSIdleM = new DrawingShape(Shape.HorRect, Sz.S, 3, 4, null, null, 0, 5, 30, 30, Properties.Resources.TControl_M_idle);
-        public static DrawingShape DSHeatingM = new DrawingShape(Shape.HorRect, Sz.S, 3, 4, null, null, 0, 5, 30, 30, Properties.Resources.TControl_M_heating);
-        public static DrawingShape DSCoolingM = new DrawingShape(Shape.HorRect, Sz.S, 3, 4, null, null, 0, 5, 30, 30, Properties.Resources.TControl_M_cooling);
-        public static DrawingShape DSBothM = new DrawingShape(Shape.HorRect, Sz.S, 3, 4, null, null, 0, 5, 30, 30, Properties.Resources.TControl_M_both);
+        public static DrawingShape DSIdleM = new DrawingShape(Shape.TempM, Sz.S, 3, 4, null, null, 0, 5, 30, 30, Properties.Resources.TControl_M_idle);
+        public static DrawingShape DSHeatingM = new DrawingShape(Shape.TempM, Sz.S, 3, 4, null, null, 0, 5, 30, 30, Properties.Resources.TControl_M_heating);
+        public static DrawingShape DSCoolingM = new DrawingShape(Shape.TempM, Sz.S, 3, 4, null, null, 0, 5, 30, 30, Properties.Resources.TControl_M_cooling);
+        public static DrawingShape DSBothM = new DrawingShape(Shape.TempM, Sz.S, 3, 4, null, null, 0, 5, 30, 30, Properties.Resources.TControl_M_both);
 
-        public static DrawingShape DSIdleL = new DrawingShape(Shape.HorRect, Sz.S, 4, 4, null, null, 0, 0, 40, 40, Properties.Resources.TControl_L_idle);
-        public static DrawingShape DSHeatingL = new DrawingShape(Shape.HorRect, Sz.S, 4, 4, null, null, 0, 0, 40, 40, Properties.Resources.TControl_L_heating);
-        public static DrawingShape DSCoolingL = new DrawingShape(Shape.HorRect, Sz.S, 4, 4, null, null, 0, 0, 40, 40, Properties.Resources.TControl_L_cooling);
-        public static DrawingShape DSBothL = new DrawingShape(Shape.HorRect, Sz.S, 4, 4, null, null, 0, 0, 40, 40, Properties.Resources.TControl_L_both);
+        public static DrawingShape DSIdleL = new DrawingShape(Shape.TempM, Sz.S, 4, 4, null, null, 0, 0, 40, 40, Properties.Resources.TControl_L_idle);
+        public static DrawingShape DSHeatingL = new DrawingShape(Shape.TempM, Sz.S, 4, 4, null, null, 0, 0, 40, 40, Properties.Resources.TControl_L_heating);
+        public static DrawingShape DSCoolingL = new DrawingShape(Shape.TempM, Sz.S, 4, 4, null, null, 0, 0, 40, 40, Properties.Resources.TControl_L_cooling);
+        public static DrawingShape DSBothL = new DrawingShape(Shape.TempM, Sz.S, 4, 4, null, null, 0, 0, 40, 40, Properties.Resources.TControl_L_both);
 
-        public static DrawingShape DSIdleXL = new DrawingShape(Shape.HorRect, Sz.S, 5, 6, null, null, 0, 5, 50, 50, Properties.Resources.TControl_XL_idle);
-        public static DrawingShape DSHeatingXL = new DrawingShape(Shape.HorRect, Sz.S, 5, 6, null, null, 0, 5, 50, 50, Properties.Resources.TControl_XL_heating);
-        public static DrawingShape DSCoolingXL = new DrawingShape(Shape.HorRect, Sz.S, 5, 6, null, null, 0, 5, 50, 50, Properties.Resources.TControl_XL_cooling);
-        public static DrawingShape DSBothXL = new DrawingShape(Shape.HorRect, Sz.S, 5, 6, null, null, 0, 5, 50, 50, Properties.Resources.TControl_XL_both);
+        public static DrawingShape DSIdleXL = new DrawingShape(Shape.TempM, Sz.S, 5, 6, null, null, 0, 5, 50, 50, Properties.Resources.TControl_XL_idle);
+        public static DrawingShape DSHeatingXL = new DrawingShape(Shape.TempM, Sz.S, 5, 6, null, null, 0, 5, 50, 50, Properties.Resources.TControl_XL_heating);
+        public static DrawingShape DSCoolingXL = new DrawingShape(Shape.TempM, Sz.S, 5, 6, null, null, 0, 5, 50, 50, Properties.Resources.TControl_XL_cooling);
+        public static DrawingShape DSBothXL = new DrawingShape(Shape.TempM, Sz.S, 5, 6, null, null, 0, 5, 50, 50, Properties.Resources.TControl_XL_both);
         #endregion
 
         #region Runtime Cfg
@@ -130,7 +130,7 @@ namespace MELSAVIA.Rig.Modbus.TempControl.Novus
             this.Factory = factory;
             this.Name = "Novus";
             ParentName = "Modbus";
-            Shape = Shape.HorRect;
+            Shape = Shape.TempM;
             Sz = Sz.M;
             MsrdValLimLo = 5.0;
             MsrdValLimHi = 95.0;

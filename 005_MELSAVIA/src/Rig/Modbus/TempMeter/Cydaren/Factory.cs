@@ -14,7 +14,7 @@ public class Factory : IComponentFactory
 	/// <summary>
 	/// Name of the class type to set to Component.ClassName
 	/// </summary>
-	public string ClassName => GetType().Namespace.Substring(8);
+	public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
 	/// <summary>
 	/// The class name drops the first eight characters of the namespace, which is the namespace's

@@ -178,8 +178,8 @@ public class TempMeterCfg : ComponentCfgBase, IChildComponentCfg, ICalibInfoCfg,
     public TempMeterCfg(IComponentFactory factory) : this()
     {
         // The level meter shape is reused for drawing this sensor.
-        Shape = Shape.LevelMeter;
-        Sz = Sz.Sz2;
+        Shape = Shape.TempM;
+        Sz = Sz.S;
 
         Factory = factory;
         Name = "T";

@@ -304,8 +304,8 @@ namespace MELSAVIA.Rig.Modbus.TempMeter.Groch
         public TempMeterCfg(IComponentFactory factory)
             : this()
         {
-            Shape = Shape.RT_RoundNSideBottom;
-            Sz = Sz.Medium;
+            Shape = Shape.TempM;
+            Sz = Sz.M;
             Factory = factory;
             Name = "T";
             ParentName = "Modbus";
@@ -535,7 +535,7 @@ namespace MELSAVIA.Rig.Modbus.TempMeter.Groch
         /// Drops the first eight characters of the namespace to form the class name. Renaming the
         /// namespace changes the stored class name.
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
         public override string ToString() { return ClassName; }
 
         #region IComponentFactory Members

@@ -25,7 +25,7 @@ namespace MELSAVIA.Rig.Network.Camera.CLP1611
 
         public override string ToString()
         {
-            return string.Format("{0}: Name={1}, Addr={2}, IP={3}, s/n={4}, SD={5}", GetType().Namespace.Substring(8),
+            return string.Format("{0}: Name={1}, Addr={2}, IP={3}, s/n={4}, SD={5}", GetType().Namespace.Substring("MELSAVIA.Rig.".Length),
                 CameraCfg.Name, CameraCfg.HardwareAddress,
                 CameraCfg.DebugLevel == DebugMode.Simulated ? "simulated" : (ipAddress == null ? "not detected" : ipAddress.ToString()),
                 CameraCfg.DebugLevel == DebugMode.Simulated ? "simulated" : (string.IsNullOrEmpty(cpuSerialNr) ? "not detected" : cpuSerialNr),

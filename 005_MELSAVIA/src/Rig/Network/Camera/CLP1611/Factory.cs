@@ -14,7 +14,7 @@ namespace MELSAVIA.Rig.Network.Camera.CLP1611
 				// Drops the first eight characters of the namespace, which is the length of
 				// "MELSAVIA.Rig.", leaving "Network.Camera.CLP1611". This key must match what
 				// MelsaviaComponents uses to find the factory.
-				return this.GetType().Namespace.Substring(8);
+				return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 			}
 		}
 
@@ -52,7 +52,7 @@ namespace MELSAVIA.Rig.Network.Camera.CLP1611
 		public IComponentCfg DefaultConfig()
 		{
 			// The class name is used as the default component name.
-			return new CameraCfg(this.GetType().Namespace.Substring(8), this);
+			return new CameraCfg(this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length), this);
 		}
 
 

@@ -13,7 +13,7 @@ namespace MELSAVIA.Rig.Network.Camera.Display
         /// <summary>
         /// Drops the first eight characters of the namespace, like the other factories.
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         public override string ToString()
         {

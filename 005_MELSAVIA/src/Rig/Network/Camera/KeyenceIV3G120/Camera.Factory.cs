@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
         /// This drops the first eight characters of the namespace, so it starts at the dot after
         /// MELSAVIA: ".Rig.Network.Camera.KeyenceIV3G120".
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
         public override string ToString()
         {
             return ClassName;
@@ -27,7 +27,7 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
         public IComponentCfg DefaultConfig()
         {
             // The default config gets the same class name as ClassName.
-            return new CameraCfg(GetType().Namespace.Substring(8), this);
+            return new CameraCfg(GetType().Namespace.Substring("MELSAVIA.Rig.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

@@ -61,7 +61,7 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
         public override string ToString()
         {
             // Substring(8) drops the first eight characters of the namespace in the log text.
-            return string.Format("{0}: Name={1}, Addr={2}", this.GetType().Namespace.Substring(8), this.CameraCfg.Name, this.CameraCfg.HardwareAddress);
+            return string.Format("{0}: Name={1}, Addr={2}", this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length), this.CameraCfg.Name, this.CameraCfg.HardwareAddress);
         }
 
         public Camera()

@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.Network.Camera.Roi
         /// Drops the first 8 characters of the namespace. "MELSAVIA.Rig.Network.Camera.Roi" becomes
         /// "Rig.Network.Camera.Roi".
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 		public override string ToString() { return ClassName; }
 
 		// returns dummy component
@@ -29,7 +29,7 @@ namespace MELSAVIA.Rig.Network.Camera.Roi
         public IComponentCfg DefaultConfig()
 		{
 			// The default component name is the same string as ClassName.
-			return new RoiCfg(this.GetType().Namespace.Substring(8), this);
+			return new RoiCfg(this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length), this);
 		}
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

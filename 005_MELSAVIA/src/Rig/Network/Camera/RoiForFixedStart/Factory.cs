@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.Network.Camera.RoiForFixedStart
     public class Factory : Generic.IComponentFactory
     {
         /// <summary>Property that returns component class name.</summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         /// <summary>ToString.</summary>
         /// <returns>Class name of containing assembly.</returns>
@@ -28,7 +28,7 @@ namespace MELSAVIA.Rig.Network.Camera.RoiForFixedStart
         }
 
         /// <summary>Default configuration of component.</summary>
-        public Generic.IComponentCfg DefaultConfig() { return new RoiCfg(GetType().Namespace.Substring(8), this); }
+        public Generic.IComponentCfg DefaultConfig() { return new RoiCfg(GetType().Namespace.Substring("MELSAVIA.Rig.".Length), this); }
 
         /// <param name="component"></param>
         public Generic.IComponentCfg CmpntCfgFromCmpntEntity(Component component) { return ComponentCfgBase.CreateFromDbEntity(RoiCfg.Serializer, component, this); }

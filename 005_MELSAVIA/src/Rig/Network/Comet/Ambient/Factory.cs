@@ -8,7 +8,7 @@ namespace MELSAVIA.Rig.Network.Comet.Ambient
     public string ClassName
     {
       // Drops the first 8 characters of the namespace, the length of "MELSAVIA".
-      get { return GetType().Namespace.Substring(8); }
+      get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
     }
     public override string ToString()
     {
@@ -25,7 +25,7 @@ namespace MELSAVIA.Rig.Network.Comet.Ambient
     }
     public IComponentCfg DefaultConfig()
     {
-      return new AmbientCfg(GetType().Namespace.Substring(8), this);
+      return new AmbientCfg(GetType().Namespace.Substring("MELSAVIA.Rig.".Length), this);
     }
 
     public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.Output.DB.AlrenoOracle
 		/// The name is the namespace with its first 8 characters dropped:
 		/// "Rig.Output.DB.AlrenoOracle".
 		/// </summary>
-		public string ClassName { get { return GetType().Namespace.Substring(8); } }
+		public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
 		public override string ToString() { return ClassName; }
 

@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.Output.DB.ProductionTracing {
 		/// "MELSAVIA.Rig.Output.DB.ProductionTracing" gives ".Rig.Output.DB.ProductionTracing", so
 		/// moving the class renames it.
 		/// </summary>
-		public string ClassName {get { return this.GetType().Namespace.Substring(8); }}
+		public string ClassName {get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }}
 		public override string ToString() { return ClassName; }
 		public IComponent DummyComponent() {return new Tracing();}
 

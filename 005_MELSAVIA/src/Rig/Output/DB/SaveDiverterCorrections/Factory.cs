@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.Output.DB.SaveDiverterCorrections
         /// Drops the first eight characters of the namespace, so "MELSAVIA.Rig.Output..." yields
         /// "Rig.Output.DB.SaveDiverterCorrections".
         /// </summary>
-        public string ClassName => GetType().Namespace.Substring(8);
+        public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
         public override string ToString()
         {

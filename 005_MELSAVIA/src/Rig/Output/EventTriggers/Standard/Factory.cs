@@ -16,7 +16,7 @@ namespace MELSAVIA.Rig.Output.EventTriggers.Standard
         /// The class name is the namespace with its first 8 characters removed. It depends on the
         /// namespace text staying as it is.
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
         #endregion
 
         #region Overrides
@@ -34,7 +34,7 @@ namespace MELSAVIA.Rig.Output.EventTriggers.Standard
         public IComponentCfg DefaultConfig()
         {
             // The default config name is the namespace with its first 15 characters removed.
-            return new TriggerCfg(GetType().Namespace.Substring(15), this);
+            return new TriggerCfg(GetType().Namespace.Substring("MELSAVIA.Rig.Output.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

@@ -15,13 +15,13 @@ namespace MELSAVIA.Rig.Output.EventTriggers.Teldafen
         /// <summary>
         /// Drops the first eight characters of the namespace to form the class name.
         /// </summary>
-        public string ClassName => GetType().Namespace.Substring(8);
+        public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
         public override string ToString() { return ClassName; }
         public IComponent DummyComponent() { return new Trigger(); }
         public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
             { return new Trigger(cfg); }
         public IComponentCfg DefaultConfig()
-            { return new TriggerCfg(GetType().Namespace.Substring(15), this); }
+            { return new TriggerCfg(GetType().Namespace.Substring("MELSAVIA.Rig.Output.".Length), this); }
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
             {
             return ComponentCfgBase.CreateFromDbEntity(TriggerCfg.Serializer, component, this);

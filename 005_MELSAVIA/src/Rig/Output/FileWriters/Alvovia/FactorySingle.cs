@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Alvovia
         {
             // Drops the first 8 characters of the namespace, e.g. "MELSAVIA.Rig.Output..." becomes
             // "Rig.Output.FileWriters.Alvovia.Single".
-            get { return GetType().Namespace.Substring(8) + ".Single"; }
+            get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".Single"; }
         }
 
         public override String ToString()

@@ -15,7 +15,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Basic
 		/// than that. For example, "MELSAVIA.Rig.Output.FileWriters.Basic" gives
 		/// "Rig.Output.FileWriters.Basic.Compound".
 		/// </summary>
-		public string ClassName => GetType().Namespace.Substring(8) + ".Compound";
+		public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".Compound";
 
 		public override string ToString() { return ClassName; }
 		public IComponent DummyComponent() { return new Writer(); }
@@ -40,7 +40,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Basic
 
 	public class FactoryHeatMeters : IComponentFactory
 	{
-		public string ClassName => GetType().Namespace.Substring(8) + ".HeatMeters";
+		public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".HeatMeters";
 
 		public override string ToString() { return ClassName; }
 		public IComponent DummyComponent() { return new Writer(); }

@@ -26,7 +26,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Basic
 		/// Substring(8) drops the first eight characters of the namespace, so the class name starts
 		/// after that prefix.
 		/// </summary>
-		public string ClassName { get { return GetType().Namespace.Substring(8) + ".Single"; } }
+		public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".Single"; } }
 		public override string ToString() { return ClassName; }
 
 		public IComponent DummyComponent() { return new Writer(); }

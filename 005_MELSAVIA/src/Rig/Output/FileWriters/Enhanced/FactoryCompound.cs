@@ -17,7 +17,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Enhanced
 		/// Substring(8) drops the first eight characters of the namespace, so the result depends on
 		/// the namespace keeping its current prefix length.
 		/// </summary>
-		public String ClassName { get { return GetType().Namespace.Substring(8) + ".Compound"; } }
+		public String ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".Compound"; } }
 
 		public override string ToString()
 		{

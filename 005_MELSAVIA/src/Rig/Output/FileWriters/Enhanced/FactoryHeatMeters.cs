@@ -18,7 +18,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Enhanced
         /// Substring(8) drops the first eight characters of the namespace, so renaming its prefix
         /// changes this class name.
         /// </summary>
-        public String ClassName { get { return GetType().Namespace.Substring(8) + ".HeatMeters"; } }
+        public String ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".HeatMeters"; } }
 
         public override string ToString()
         {

@@ -18,7 +18,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Enhanced
         /// Substring(8) cuts the first eight characters of the namespace; the class name changes if
         /// that prefix changes length.
         /// </summary>
-        public String ClassName { get { return GetType().Namespace.Substring(8) + ".Single"; } }
+        public String ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".Single"; } }
 
         public override string ToString()
         {

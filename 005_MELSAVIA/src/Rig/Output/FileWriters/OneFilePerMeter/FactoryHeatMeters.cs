@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
 			// "MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter" gives
 			// "Rig.Output.FileWriters.OneFilePerMeter.HeatMeters"; moving the class to another
 			// root namespace changes this name.
-			return GetType().Namespace.Substring(8) + ".HeatMeters";
+			return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".HeatMeters";
 		}}
 
 		public override string ToString() { return this.ClassName; }

@@ -13,7 +13,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
 			// "MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter" gives
 			// "Rig.Output.FileWriters.OneFilePerMeter.Single"; moving the class to another root
 			// namespace changes this name.
-			return GetType().Namespace.Substring(8) + ".Single";
+			return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".Single";
 		}}
 
 		public override string ToString() { return this.ClassName; }

@@ -14,7 +14,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Xml
         /// Drops the first eight characters of the namespace, so the three writer factories in this
         /// namespace differ only by their suffix.
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8)+ ".HeatMeters"; } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length)+ ".HeatMeters"; } }
         public override string ToString() { return ClassName; }
 
         public IComponent DummyComponent() { return new Writer(); }

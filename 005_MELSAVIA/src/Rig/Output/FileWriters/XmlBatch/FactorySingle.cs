@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.XmlBatch {
     /// <summary>
     /// Full class name of this component factory.
     /// </summary>
-    public string ClassName { get { return GetType().Namespace.Substring(8) + ".Single"; } }
+    public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".Single"; } }
 
     /// <summary>
     /// Full class name of this component factory.

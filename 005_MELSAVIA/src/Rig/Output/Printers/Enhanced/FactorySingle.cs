@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.Output.Printers.Enhanced
         /// Drops the first eight characters of the namespace before adding the suffix, so the
         /// namespace must be at least that long.
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8)+ ".Single"; } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length)+ ".Single"; } }
         public override string ToString() { return ClassName; }
 
         public IComponent DummyComponent() { return new Printer(); }

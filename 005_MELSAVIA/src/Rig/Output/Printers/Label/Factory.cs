@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.Output.Printers.Label
 		/// The class name is cut from this factory's namespace, so moving the class to another
 		/// namespace changes the name it is known by.
 		/// </summary>
-		public string ClassName { get { return GetType().Namespace.Substring(8); } }
+		public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
 		override public string ToString()
 		{
@@ -31,7 +31,7 @@ namespace MELSAVIA.Rig.Output.Printers.Label
 		{
 			// The default config name is also cut from the namespace, at a different offset than
 			// ClassName, so both change if the namespace is renamed.
-			return new PrinterCfg(GetType().Namespace.Substring(15), this);
+			return new PrinterCfg(GetType().Namespace.Substring("MELSAVIA.Rig.Output.".Length), this);
 		}
 		
 		public IComponentCfg CmpntCfgFromCmpntEntity(Component component){

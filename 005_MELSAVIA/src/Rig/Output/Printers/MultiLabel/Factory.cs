@@ -20,7 +20,7 @@ namespace MELSAVIA.Rig.Output.Printers.MultiLabel
     /// <summary>
     /// The component class name shared by all instances of this class.
     /// </summary>
-    public string ClassName => GetType().Namespace.Substring(8);
+    public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
     /// <summary>
     /// Class to string.
@@ -64,7 +64,7 @@ namespace MELSAVIA.Rig.Output.Printers.MultiLabel
     {
       // Default components are named from the namespace minus its first 15 characters, a shorter
       // cut than ClassName takes.
-      return new PrinterCfg(GetType().Namespace.Substring(15), this);
+      return new PrinterCfg(GetType().Namespace.Substring("MELSAVIA.Rig.Output.".Length), this);
     }
 
     /// <summary>

@@ -30,7 +30,7 @@ namespace MELSAVIA.Rig.Output.Printers.OnePerBatch
         /// <summary>
         /// The class name is the namespace with its first 8 characters removed.
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
         public override string ToString()
         {
             return ClassName;
@@ -46,7 +46,7 @@ namespace MELSAVIA.Rig.Output.Printers.OnePerBatch
         public IComponentCfg DefaultConfig()
         {
             // The default config's name is the namespace with its first 15 characters removed.
-            return new PrinterCfg(GetType().Namespace.Substring(15), this, MetersKind.Sxnn);
+            return new PrinterCfg(GetType().Namespace.Substring("MELSAVIA.Rig.Output.".Length), this, MetersKind.Sxnn);
         }
         public IComponentCfg CmpntCfgFromCmpntEntity(Component component)
         {

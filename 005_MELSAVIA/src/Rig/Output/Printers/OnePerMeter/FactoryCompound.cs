@@ -15,7 +15,7 @@ namespace MELSAVIA.Rig.Output.Printers.OnePerMeter
     /// Substring(8) drops the first eight characters of the namespace, so ClassName breaks if the
     /// namespace is shorter than eight characters.
     /// </summary>
-    public string ClassName { get { return GetType().Namespace.Substring(8) + ".Compound"; } }
+    public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".Compound"; } }
     public override string ToString() { return ClassName; }
     public IComponent DummyComponent() { return new Printer(); }
     public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components) { return new Printer(cfg); }

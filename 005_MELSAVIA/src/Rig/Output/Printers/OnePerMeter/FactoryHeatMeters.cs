@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.Output.Printers.OnePerMeter
   /// </summary>
   public class FactoryHeatMeters : IComponentFactory
   {
-    public string ClassName { get { return GetType().Namespace.Substring(8) + ".HeatMeters"; } }
+    public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".HeatMeters"; } }
     public override string ToString() { return ClassName; }
     public IComponent DummyComponent() { return new Printer(); }
     public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components) { return new Printer(cfg); }

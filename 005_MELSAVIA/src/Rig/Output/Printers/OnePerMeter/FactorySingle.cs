@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.Output.Printers.OnePerMeter
   /// </summary>
   public class FactorySingle : IComponentFactory
   {
-    public string ClassName { get { return GetType().Namespace.Substring(8) + ".Single"; } }
+    public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".Single"; } }
     public override string ToString() { return ClassName; }
     public IComponent DummyComponent() { return new Printer(); }
     public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components) { return new Printer(cfg); }

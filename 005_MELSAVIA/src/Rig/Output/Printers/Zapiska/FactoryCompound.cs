@@ -14,7 +14,7 @@ namespace MELSAVIA.Rig.Output.Printers.Zapiska
         {
             // Drops the first eight characters of the namespace, so the class name is its tail
             // plus ".Compound".
-            get { return GetType().Namespace.Substring(8) + ".Compound"; }
+            get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".Compound"; }
         }
 
         public override string ToString()

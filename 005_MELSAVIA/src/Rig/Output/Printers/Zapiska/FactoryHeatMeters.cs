@@ -14,7 +14,7 @@ namespace MELSAVIA.Rig.Output.Printers.Zapiska
         {
             // Drops the first eight characters of the namespace, so the class name is its tail
             // plus ".HeatMeters".
-            get { return GetType().Namespace.Substring(8) + ".HeatMeters"; }
+            get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".HeatMeters"; }
         }
 
         public override string ToString()

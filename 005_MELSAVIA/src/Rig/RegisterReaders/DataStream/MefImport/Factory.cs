@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.RegisterReaders.DataStream.MefImport
         /// <summary>
         /// Same rule as the Reader factory: namespace minus its first 8 characters.
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         public override string ToString()
         {

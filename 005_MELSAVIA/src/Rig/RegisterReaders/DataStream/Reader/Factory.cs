@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.RegisterReaders.DataStream.Reader
         /// ClassName is the namespace minus its first 8 characters, so it changes if the namespace
         /// is renamed or moved.
         /// </summary>
-        public string ClassName { get { return GetType().Namespace.Substring(8); } }
+        public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
         public override string ToString()
         {

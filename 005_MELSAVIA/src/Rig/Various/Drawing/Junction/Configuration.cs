@@ -49,7 +49,7 @@ namespace MELSAVIA.Rig.Various.Drawing.Junction
             Name = name;
             this.Factory = factory;
             this.ParentName = String.Empty;
-            this.Shape = Shape.CIRCLE;
+            this.Shape = Shape.Junction;
             // Size and label offsets are reset here after the shape has been set.
             this.InitializeAll();
         }
@@ -102,7 +102,7 @@ namespace MELSAVIA.Rig.Various.Drawing.Junction
                         str == "M" ? Sz.M :
                         str == "L" ? Sz.L :
                         str == "XL" ? Sz.XL :
-                        Sz.NULL;
+                        Sz.None;
                     return CfgUpdateFlags.UpdateValue;
                 default: break;
             }

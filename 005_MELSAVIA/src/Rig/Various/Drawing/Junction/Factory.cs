@@ -8,7 +8,7 @@ namespace MELSAVIA.Rig.Various.Drawing.Junction
     {
         public string ClassName
         {
-            get { return this.GetType().Namespace.Substring(8); }
+            get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
         public override string ToString()
         {

@@ -50,7 +50,7 @@ namespace MELSAVIA.Rig.Various.Drawing.Knee
         }
         public Configuration(string name, IComponentFactory factory) : this()
         {
-            this.Shape = Shape.PIPE_KNEE;
+            this.Shape = Shape.Knee;
             this.Sz = Sz.M;
             this.Name = name;
             this.ParentName = String.Empty;

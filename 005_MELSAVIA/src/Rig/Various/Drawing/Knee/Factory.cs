@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.Various.Drawing.Knee
         {
             // Drops the first eight characters of the namespace, so for this class the name begins
             // with ".Rig." rather than the full namespace.
-            get { return this.GetType().Namespace.Substring(8); }
+            get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
         public override string ToString()
         {

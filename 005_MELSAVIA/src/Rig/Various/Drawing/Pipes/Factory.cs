@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.Various.Drawing.Pipes
         public string ClassName
         {
             // Drops the first eight characters of the namespace, so the name begins with ".Rig.".
-            get { return this.GetType().Namespace.Substring(8); }
+            get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
         public override string ToString()
         {

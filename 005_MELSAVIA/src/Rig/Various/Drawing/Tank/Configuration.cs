@@ -56,8 +56,8 @@ namespace MELSAVIA.Rig.Various.Drawing.Tank
         {
             // Defaults used for a newly created element. Position starts at 0,0 until it is
             // placed.
-            Shape = Shape.Water_1;
-            Sz = Sz.Over1Byte;
+            Shape = Shape.Tank;
+            Sz = Sz.S;
             Name = name;
             ParentName = string.Empty;
             Factory = factory;

@@ -56,8 +56,8 @@ namespace MELSAVIA.Rig.Various.Drawing.Vacuum
         {
             // Defaults used for a newly created element. Position starts at 0,0 until it is
             // placed.
-            Shape = Shape.Vacuum_1;
-            Sz = Sz.Over1Byte;
+            Shape = Shape.Vacuum;
+            Sz = Sz.L;
             Name = name;
             ParentName = string.Empty;
             Factory = factory;

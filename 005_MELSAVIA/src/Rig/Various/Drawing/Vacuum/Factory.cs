@@ -15,7 +15,7 @@ namespace MELSAVIA.Rig.Various.Drawing.Vacuum
         public string ClassName
         {
             // Skips the first 8 characters of the namespace to form the class name.
-            get { return GetType().Namespace.Substring(8); }
+            get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
         public override string ToString()
         {

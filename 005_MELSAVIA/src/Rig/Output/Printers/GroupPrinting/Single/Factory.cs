@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.Output.Printers.GroupPrinting.Single
 		/// GroupPrinterUtils compares stored components' ClassName with this value to tell group
 		/// printers apart from plain printers, so it must stay stable.
 		/// </summary>
-		public string ClassName { get { return GetType().Namespace.Substring(8); } }
+		public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 
 		override public string ToString()
 		{
@@ -32,7 +32,7 @@ namespace MELSAVIA.Rig.Output.Printers.GroupPrinting.Single
 		{
 			// The default config name is cut from the namespace at a different offset than
 			// ClassName; renaming the namespace changes both.
-			return new PrinterCfg(GetType().Namespace.Substring(15), this);
+			return new PrinterCfg(GetType().Namespace.Substring("MELSAVIA.Rig.Output.".Length), this);
 		}
 		
 		public IComponentCfg CmpntCfgFromCmpntEntity(Component component){
