@@ -1,6 +1,6 @@
 // Run by .ci/start (csharp, mono's C# script runner) when the sample bench's databases have no
 // tables yet: creates them through the program's own create paths, and the operator's user row
-// in the users database (user "operator", password "operator1", administrator).
+// in the users database (user "operator", password "operator1", in every group).
 using Common;
 using NHibernate;
 using Users.Entities;
@@ -19,11 +19,14 @@ Users.DB.CreateEmptyDB();
 using (ISession session = Users.DB.CreateSession())
 using (ITransaction tx = session.BeginTransaction())
 {
-    var group = new Group(GID.ADMINISTRATOR);
-    session.Save(group);
     var user = new User { UserName = "operator", FullName = "Operator", Number = 1, LastPwChange = DateTime.Now };
     user.SetPassword("operator1");
-    user.AddGroup(group);
+    for (GID g = GID.TESTER; g < GID.Count; g++)
+    {
+        var group = new Group(g);
+        session.Save(group);
+        user.AddGroup(group);
+    }
     session.Save(user);
     tx.Commit();
 }

@@ -2,9 +2,8 @@ namespace Common
 {
     /// <summary>
     /// Group identifiers of the users' groups. The groups stored in the users' database are the
-    /// values 0 to 9 (from L1 up to below Count); a value outside them matches no group, so only a
-    /// power user passes a check for it. Several parts spell the same group differently; those
-    /// names stand for the same value.
+    /// values 0 to 9 (from L1 up to below Count). Several parts spell the same group differently;
+    /// those names stand for the same value.
     /// </summary>
     public enum GID
     {
@@ -39,19 +38,22 @@ namespace Common
         /// <summary>No group selected, after the groups; NULL - 1 ends the list of groups.</summary>
         NULL = 11,
 
-        // Groups that the program names and that no stored group stands for yet.
-        System,
-        Service,
-        Service_Group,
-        Powerusers,
-        Leakdetection,
-        Legalizator,
-        Engineer,
-        Engineering,
-        ENGINEERS,
-        MELSAVIA_001_Engineer,
-        Devel,
-        UiServicingAdminList,
-        ChiefOperator
+        // Other names of the stored groups, by what the program guards with them: the system,
+        // its servicing list, power users and development are the administrators' work; service
+        // is maintenance; engineering is the specialists'; leak detection is a tester's task;
+        // the legalizator is the metrological authority; the chief operator is the head of lab.
+        System = ADMINISTRATOR,
+        UiServicingAdminList = ADMINISTRATOR,
+        Powerusers = ADMINISTRATOR,
+        Devel = ADMINISTRATOR,
+        Service = MAINTENANCE,
+        Service_Group = MAINTENANCE,
+        Engineer = SPECIALIST,
+        Engineering = SPECIALIST,
+        ENGINEERS = SPECIALIST,
+        MELSAVIA_001_Engineer = SPECIALIST,
+        Leakdetection = TESTER,
+        Legalizator = METROLOGICAL_AUTHORITY,
+        ChiefOperator = HEAD_OF_LAB
     }
 }

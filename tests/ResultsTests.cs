@@ -10,7 +10,7 @@ namespace Tests
     [Collection("Database")]
     public class ResultsTests
     {
-        static BatchResults NewBatch(int batchNr)
+        internal static BatchResults NewBatch(int batchNr)
         {
             var procedure = new Procedure("Verification", 1) { Revision = 1, MetersKind = MetersKind.Single };
             procedure.Tests.Add(new Test("Q3", 0, procedure) { Repeats = 1, Publish = 2, DoEvaluate = true });
