@@ -49,6 +49,34 @@ namespace Tests
         }
 
         [Fact]
+        public void ReportPrinterPrintsTheBatchOnTheBenchsPrinter()
+        {
+            // The printer is the PDF printer that .ci/printer installs: its pages land in ~/PDF.
+            string pdfFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+            Directory.CreateDirectory(pdfFolder);
+            int printedBefore = Directory.GetFiles(pdfFolder, "*.pdf").Length;
+            var factory = new MELSAVIA.Rig.Output.Printers.Enhanced.FactorySingle();
+            var cfg = (MELSAVIA.Rig.Output.Printers.Enhanced.PrinterCfg)factory.DefaultConfig();
+            cfg.DebugLevel = Common.DebugMode.Off;
+            cfg.PrinterName = "PDF";
+            cfg.NrOfCopies = 1;
+            cfg.SelectedItems = WMeterRsltItemSpec.ToStrArray(new List<WMeterRsltItemSpec> { WMeterRsltItemSpec.GetItem(ItemID.Serial_Nr) });
+
+            var printer = (MELSAVIA.Rig.Output.Printers.Enhanced.Printer)factory.GetComponent(cfg, new List<IComponent>());
+            printer.Initialize();
+            IOperation op = printer.ProcessResultsOp(ResultsTests.NewBatch(10).Batch);
+            op.Start();
+            Assert.Equal(Event.ResultsPrinted, op.Run());
+
+            // mono hands the job to CUPS without its document name: a new PDF is the report.
+            for (int i = 0; i < 60 && Directory.GetFiles(pdfFolder, "*.pdf").Length == printedBefore; i++)
+            {
+                System.Threading.Thread.Sleep(500);
+            }
+            Assert.Equal(printedBefore + 1, Directory.GetFiles(pdfFolder, "*.pdf").Length);
+        }
+
+        [Fact]
         public void TracingRecordsTheMetersStepWithItsResult()
         {
             var factory = new Factory();
