@@ -1,17 +1,20 @@
 namespace Common
 {
     /// <summary>
-    /// The approval state of a test procedure; a new or copied procedure starts NotApproved.
+    /// The state of a revision of a test procedure. A new, edited or copied procedure is saved
+    /// NotApproved and is the one that the bench lists and runs (the main window, the login, the
+    /// bench panel and the sequence ask for it as Ready, InUse, Active or Pending); an edit leaves
+    /// the revision before it Disabled, and the history follows those (Tested, Canceled).
     /// </summary>
     public enum ProcedureState
     {
         NotApproved,
-        Ready,
-        Active,
-        InUse,
-        Pending,
-        Tested,
+        Ready = NotApproved,
+        Active = NotApproved,
+        InUse = NotApproved,
+        Pending = NotApproved,
         Disabled,
-        Canceled
+        Tested = Disabled,
+        Canceled = Disabled
     }
 }

@@ -50,6 +50,16 @@ namespace MELSAVIA.UI.Procedures
             this.sharedButtons.DownClicked += this.downButton_Click;
             this.sharedButtons.CopyClicked += this.copyButton_Click;
 
+            // The tabs' cells are edited in place through their lists' cell events.
+            this.metrology1ListViewEx.SubItemClicked += this.metrology1ListViewEx_SubItemClicked;
+            this.metrology1ListViewEx.SubItemEndEditing += this.metrology1ListViewEx_SubItemEndEditing;
+            this.metrology2ListViewEx.SubItemClicked += this.metrology2ListViewEx_SubItemClicked;
+            this.metrology2ListViewEx.SubItemEndEditing += this.metrology2ListViewEx_SubItemEndEditing;
+            this.processListViewEx.SubItemClicked += this.processListViewEx_SubItemClicked;
+            this.processListViewEx.SubItemEndEditing += this.processListViewEx_SubItemEndEditing;
+            this.parametersListViewEx.SubItemClicked += this.parametersListViewEx_SubItemClicked;
+            this.parametersListViewEx.SubItemEndEditing += this.parametersListViewEx_SubItemEndEditing;
+
             using( ISession session = DB.CreateSession( DBKind.Configuration ) )
             {
                 this.feedingPaths = session.QueryOver<FeedingPath>().OrderBy( x => x.ItemNr ).Asc.List();
@@ -77,7 +87,31 @@ namespace MELSAVIA.UI.Procedures
             }
             this.UsedTestMethods = this.TestMethods.Where( x => methodsOfTests.Contains( x.Name ) ).ToList();
 
+            // The General tab's combo boxes offer "---" (none) and the names of the bench's
+            // components, or transitions, of the fitting kind.
+            FillNamesComboBoxes( new ComboBox[] { this.dataEntryComboBox },
+                this.MelsaviaComponents.OfType<IDataEntry>().Select( x => x.Name ) );
+            FillNamesComboBoxes( new ComboBox[] { this.transitionStartComboBox, this.transitionEndComboBox },
+                this.transitionSequences.Select( x => x.Name ) );
+            FillNamesComboBoxes( new ComboBox[] { this.printer1ComboBox, this.printer2ComboBox, this.printer3ComboBox },
+                this.MelsaviaComponents.OfType<IResultsPrinter>().Select( x => x.Name ) );
+            FillNamesComboBoxes( new ComboBox[] { this.fileWriter1ComboBox, this.fileWriter2ComboBox, this.fileWriter3ComboBox,
+                    this.fileWriter4ComboBox, this.fileWriter5ComboBox },
+                this.MelsaviaComponents.OfType<IResultsWriter>().Select( x => x.Name ) );
+            FillNamesComboBoxes( new ComboBox[] { this.eventTrigger1ComboBox, this.eventTrigger2ComboBox, this.eventTrigger3ComboBox },
+                this.MelsaviaComponents.OfType<IEventTrigger>().Select( x => x.Name ) );
+
             CreateParamsTabs();
+        }
+
+        private static void FillNamesComboBoxes( ComboBox[] comboBoxes, IEnumerable<string> names )
+        {
+            foreach( ComboBox comboBox in comboBoxes )
+            {
+                comboBox.Items.Add( "---" );
+                foreach( string name in names )
+                    comboBox.Items.Add( name );
+            }
         }
 
         /// <summary>
