@@ -16,6 +16,10 @@ namespace Common
         SQLusers,
         /// <summary>Procedures of the remote (production) SQL database.</summary>
         SQLproduction,
+        /// <summary>Left and right operator panels: their procedures are the native ones of the
+        /// users' and of the production database.</summary>
+        OPLeft = SQLusers,
+        OPRight = SQLproduction,
         /// <summary>Procedures of the heat meters database.</summary>
         HeatDB,
         /// <summary>Procedures of the qualification (parallel) database.</summary>
@@ -24,9 +28,6 @@ namespace Common
         OracleSql,
         /// <summary>Orders of the production tracing database.</summary>
         TracingPrdctnDB,
-        /// <summary>Left and right operator panels.</summary>
-        OPLeft,
-        OPRight,
         OLGA,
         ChineseTest,
         DefaultGauge,
