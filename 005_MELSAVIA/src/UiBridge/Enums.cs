@@ -46,7 +46,7 @@ namespace MELSAVIA.UiBridge
             DrainTank1 = DrainTankBtn1En, StopDrainingTank1 = DrainTankBtn1En | DrainTankBtn1Hi, DrainTankBtn1Any = DrainTankBtn1En | DrainTankBtn1Hi,
             DrainTank2 = DrainTankBtn2En, StopDrainingTank2 = DrainTankBtn2En | DrainTankBtn2Hi, DrainTankBtn2Any = DrainTankBtn2En | DrainTankBtn2Hi,
             DrainTank3 = DrainTankBtn3En, StopDrainingTank3 = DrainTankBtn3En | DrainTankBtn3Hi, DrainTankBtn3Any = DrainTankBtn3En | DrainTankBtn3Hi,
-            SelectProcedureBtn = ProcedureCmbBoxEn, StopMeasurementBtn = StopBtnEn, RestoreMeasurementBtn = RestoreSession,
+            SelectProcedureBtn = ProcedureCmbBoxEn, StopMeasurementBtn = AcceptResultsBtnEn, RestoreMeasurementBtn = RestoreSession,
             PurgeBeginBtn = PurgeBeginBtnEn, PurgeEndBtn = PurgeEndBtnEn, BreakBtn = Break,
             /// <summary>
             /// Bits 20 to 22: reloading a batch (and fixing it) and closing the program are
