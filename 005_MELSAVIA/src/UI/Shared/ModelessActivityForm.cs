@@ -137,6 +137,17 @@ namespace MELSAVIA.UI.Shared
         }
 
         /// <summary>
+        /// Shows the form on the calling thread (a thread of its own) until it is closed. It runs
+        /// as that thread's form and not as a modal dialog: under mono a modal dialog disables the
+        /// windows of every thread, and the main window, disabled, would ignore its Close.
+        /// </summary>
+        public new DialogResult ShowDialog()
+        {
+            Application.Run(this);
+            return DialogResult;
+        }
+
+        /// <summary>
         /// Closes the form from any thread. When the form is not shown yet, it closes as soon as
         /// it is shown.
         /// </summary>

@@ -39,6 +39,8 @@ namespace MELSAVIA.UI.Bench.Paths
             this.pathsOutputCtrl = new MELSAVIA.UI.Bench.Paths.PathsOutputCtrl();
             this.metersTabPage = new System.Windows.Forms.TabPage();
             this.pathsMetersCtrl = new MELSAVIA.UI.Bench.Paths.PathsMetersCtrl();
+            this.heatMetersTabPage = new System.Windows.Forms.TabPage();
+            this.pathsHeatMetersCtrl = new MELSAVIA.UI.Bench.Paths.PathsHeatMetersCtrl();
             this.sharedButtons = new MELSAVIA.UI.Shared.SharedButtons();
             ((System.ComponentModel.ISupportInitialize)(this.splitContainer)).BeginInit();
             this.splitContainer.Panel1.SuspendLayout();
@@ -71,6 +73,7 @@ namespace MELSAVIA.UI.Bench.Paths
             this.pathsTabControl.Controls.Add(this.benchTabPage);
             this.pathsTabControl.Controls.Add(this.outputTabPage);
             this.pathsTabControl.Controls.Add(this.metersTabPage);
+            this.pathsTabControl.Controls.Add(this.heatMetersTabPage);
             resources.ApplyResources(this.pathsTabControl, "pathsTabControl");
             this.pathsTabControl.Name = "pathsTabControl";
             this.pathsTabControl.SelectedIndex = 0;
@@ -148,6 +151,17 @@ namespace MELSAVIA.UI.Bench.Paths
             this.pathsMetersCtrl.View = System.Windows.Forms.View.Details;
             this.pathsMetersCtrl.SelectedIndexChanged += new System.EventHandler(this.SelectedIndexChanged);
             // 
+            // heatMetersTabPage
+            // 
+            this.heatMetersTabPage.Controls.Add(this.pathsHeatMetersCtrl);
+            this.heatMetersTabPage.Name = "heatMetersTabPage";
+            this.heatMetersTabPage.UseVisualStyleBackColor = true;
+            // 
+            // pathsHeatMetersCtrl
+            // 
+            this.pathsHeatMetersCtrl.Name = "pathsHeatMetersCtrl";
+            this.pathsHeatMetersCtrl.SelectedIndexChanged += new System.EventHandler(this.SelectedIndexChanged);
+            // 
             // sharedButtons
             // 
             resources.ApplyResources(this.sharedButtons, "sharedButtons");
@@ -186,5 +200,7 @@ namespace MELSAVIA.UI.Bench.Paths
         private PathsBenchCtrl pathsBenchCtrl;
         private PathsOutputCtrl pathsOutputCtrl;
         private PathsMetersCtrl pathsMetersCtrl;
+        private System.Windows.Forms.TabPage heatMetersTabPage;
+        private PathsHeatMetersCtrl pathsHeatMetersCtrl;
     }
 }

@@ -98,6 +98,7 @@ namespace MELSAVIA.UI.Bench.Paths
             this.pathsTabControl.TabPages[(int)PathsDlgTabs.Bench].Tag = this.pathsBenchCtrl;
             this.pathsTabControl.TabPages[(int)PathsDlgTabs.Output].Tag = this.pathsOutputCtrl;
             this.pathsTabControl.TabPages[(int)PathsDlgTabs.WaterMeters].Tag = this.pathsMetersCtrl;
+            this.pathsTabControl.TabPages[(int)PathsDlgTabs.HeatMeters].Tag = this.pathsHeatMetersCtrl;
 
             // Each control gets this dialog as its parent, giving it access to Session, Valves,
             // the regulating-valve lists and UpdateButtonStates.
@@ -105,6 +106,7 @@ namespace MELSAVIA.UI.Bench.Paths
             this.pathsBenchCtrl.Initialize(this, this.pathsTabControl.TabPages[(int)PathsDlgTabs.Bench]);
             this.pathsOutputCtrl.Initialize(this, this.pathsTabControl.TabPages[(int)PathsDlgTabs.Output]);
             this.pathsMetersCtrl.Initialize(this, this.pathsTabControl.TabPages[(int)PathsDlgTabs.WaterMeters]);
+            this.pathsHeatMetersCtrl.Initialize(this, this.pathsTabControl.TabPages[(int)PathsDlgTabs.HeatMeters]);
         }
 
         private void PathsDlg_Load(object sender, EventArgs e)
@@ -120,6 +122,7 @@ namespace MELSAVIA.UI.Bench.Paths
             this.pathsTabControl.TabPages[(int)PathsDlgTabs.Bench].Text = Strings.BenchTabPageTitle;
             this.pathsTabControl.TabPages[(int)PathsDlgTabs.Output].Text = Strings.OutputTabPageTitle;
             this.pathsTabControl.TabPages[(int)PathsDlgTabs.WaterMeters].Text = Strings.MetersTabPageTitle;
+            this.pathsTabControl.TabPages[(int)PathsDlgTabs.HeatMeters].Text = Strings.HeatMetersTabPageTitle;
         }
 
         private void Unlocked(object sender, EventArgs e)

@@ -51,6 +51,25 @@ namespace MELSAVIA.UI.Bench.Paths
         {
             this.parent = parent;
             this.parentControl = parentControl;
+            MyItems = parent.Session.QueryOver<HeatMetersPath>().OrderBy(x => x.ItemNr).Asc.List();
+
+            SubItemClicked += new SubItemEventHandler(listViewEx_SubItemClicked);
+            SubItemRightClicked += new SubItemEventHandler(listViewEx_SubItemRightClicked);
+            SubItemEndEditing += new SubItemEndEditingEventHandler(listViewEx_SubItemEndEditing);
+
+            // Column titles follow the Column order; a saved width is used where one was stored.
+            string[] titles = { MELSAVIA.Resources.Strings.Name,
+                MELSAVIA.Resources.Strings.T_warm_from, MELSAVIA.Resources.Strings.T_warm_to,
+                MELSAVIA.Resources.Strings.T_cold_from, MELSAVIA.Resources.Strings.T_cold_to,
+                MELSAVIA.Resources.Strings.T_ref_warm + " 1", MELSAVIA.Resources.Strings.T_ref_warm + " 2",
+                MELSAVIA.Resources.Strings.T_ref_cold + " 1", MELSAVIA.Resources.Strings.T_ref_cold + " 2",
+                MELSAVIA.Resources.Strings.T_work_warm + " 1", MELSAVIA.Resources.Strings.T_work_warm + " 2",
+                MELSAVIA.Resources.Strings.T_work_cold + " 1", MELSAVIA.Resources.Strings.T_work_cold + " 2" };
+            LocalSettings ls = Program.LocalSettings;
+            for (int i = 0; i < fixedColumnsCount; i++)
+            {
+                Columns.Add(titles[i], ls.HeatMetersColumnCount > i ? ls.HeatMetersColumnWidths[i] : 60 * parent.Dpi / 96);
+            }
 
             IList<ITempMeter> tms = new List<ITempMeter>();
             foreach (IComponent c in parent.MelsaviaComponents)
@@ -62,8 +81,7 @@ namespace MELSAVIA.UI.Bench.Paths
             }
 
             // Columns before TMRefW1 use text boxes, and the rest use combos listing the
-            // thermometer names with "---" for none. No columns are added and no event handlers
-            // are attached here.
+            // thermometer names with "---" for none.
             editors = new Control[fixedColumnsCount];
             for (int i = 0; i < (int)Column.TMRefW1; i++)
             {
@@ -82,11 +100,10 @@ namespace MELSAVIA.UI.Bench.Paths
                 editors[i].Visible = false;
                 parent.Controls.Add(editors[i]);
             }
+
+            RedrawAll();
         }
 
-        /// <summary>
-        /// This handler and the two below are not attached in Initialize.
-        /// </summary>
         private void listViewEx_SubItemClicked(object sender, SubItemEventArgs e)
         {
             if (!Unlocked) return;
@@ -254,9 +271,17 @@ namespace MELSAVIA.UI.Bench.Paths
 
         public void OkBtnClicked()
         {
-            // Only the base commit runs here. The session and column widths are handled elsewhere,
-            // if at all.
             base.OkBtnClicked();
+            foreach (var oneItem in ToBeRemovedItems)
+            {
+                parent.Session.Delete(oneItem);
+            }
+            foreach (var oneItem in MyItems)
+            {
+                parent.Session.SaveOrUpdate(oneItem);
+            }
+
+            SaveUISettings();
         }
         #endregion
         private void SaveUISettings()
