@@ -733,7 +733,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
     public IOperation StopFlowRegulationOp()
     {
       StopAll(false);
-      return null;
+      return new MELSAVIA.Rig.Operations.ReturnGivenEventOp(Event.FlowRegulationStopped);
     }
     public IOperation StandingStartStopTestOp(Test test, int pulsesCount, bool withDiverter)
     {

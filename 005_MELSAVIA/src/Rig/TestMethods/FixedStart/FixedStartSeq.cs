@@ -628,10 +628,14 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart
             // results. The result enforces a minimum of 1 so that later divisions stay finite.
             ProcessData.StartTime = StateMachine.Time;
 
+            // The board's start/stop test counts the reference pulses of the volume and times them;
+            // it reports TestInProgress and, as the test-end query, TestCompleted.
+            IOperation startStopTestOp = cb.StandingStartStopTestOp(test, refPulsesMax, false);
             State.Create(
                 string.Format("{0}({1}) : Starting the test", test.Method, test.Name))
             .AddOperation(checkUiOp).AddOperations(measOps)
                            .AddOperation(cb.OpenStartValveOp())
+                           .AddOperation(startStopTestOp)
                        .EnterState();
 
             do
@@ -658,7 +662,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart
 
             // === QueryMeasurementEnd operation INIT START
 
-            queryEnd1 = cb.QueryMeasurementEndOp();
+            queryEnd1 = cb.QueryMeasurementEndOp() ?? startStopTestOp;
 
             // === QueryMeasurementEnd operation INIT END
 
