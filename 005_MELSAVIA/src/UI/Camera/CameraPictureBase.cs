@@ -36,6 +36,7 @@ namespace MELSAVIA.UI.Camera
             captionLabel.Location = new Point(22, 3);
             captionLabel.Size = new Size(pictureWidth - 22, captionHeight - 3);
             captionLabel.AutoEllipsis = true;
+            captionLabel.ForeColor = SystemColors.ControlText;
 
             pictureBox = new PictureBox();
             pictureBox.Location = new Point(0, captionHeight);

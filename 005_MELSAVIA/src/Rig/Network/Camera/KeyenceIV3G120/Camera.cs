@@ -29,7 +29,7 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
         public static string PrefixCameraName => prefixCameraName;
         public static string ImageExtension => imageExtension;
 
-        private static readonly string ftpCameraSource = @"C:\MELSAVIA\camera\";
+        private static string ftpCameraSource = @"C:\MELSAVIA\camera\";
         private static readonly string prefixCameraFolder = "camera";
         private static readonly string prefixCameraName = "cam";
         private static readonly string imageExtension = "bmp";
@@ -112,6 +112,8 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
         public override void Initialize()
         {
             this.cameraIdx = Camera.GetCameraIdx();
+            // The camera uploads its images by FTP into the folder of its FTP adapter.
+            ftpCameraSource = this.NetAdapter.Path.TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
             this.roisAndResults = new RoisAndResults();
 
             // useMjpeg is fixed at true. A Camera debug level is therefore always switched to the
