@@ -109,8 +109,9 @@ namespace Common
         CompoundWMType4 = HM,
         CMInst = HM,
 
-        /// <summary>First results of the middle and the small meter of meters with more parts.</summary>
-        Mid1st = 5,
-        Small1st = 6
+        /// <summary>The first result listed of each test (with Main1st): the pilot results, that of
+        /// the compound meter as a whole and that of a single meter.</summary>
+        Mid1st = Pilot,
+        Small1st = HcNc
     }
 }
