@@ -105,7 +105,6 @@ namespace Common
         Inconsistency = Error,
         tempteringWithWrongObject = Error,
         SuccessError = Error,
-        NonFunctional = Error,
 
         // Accepted, with a remark.
         Warning = 0x00000002,
@@ -180,6 +179,7 @@ namespace Common
         // The component (or the program) must be started again to apply the change.
         Restart = 0x00000020,
         AppRestartRequired = Restart,
+        NonFunctional = Restart,
         ChangeRequiresRestart = Restart,
         ComponentRestartRequired = Restart,
         ReInit = Restart,

@@ -221,6 +221,8 @@ namespace MELSAVIA.UI.Bench.Components
                 DialogResult = DialogResult.None;
                 return;
             }
+            // The edited configuration replaces the component's entity, which the components dialog saves on COMP.
+            Flags |= CfgUpdateFlags.COMP;
 
             DialogResult = DialogResult.OK;
             Close();
