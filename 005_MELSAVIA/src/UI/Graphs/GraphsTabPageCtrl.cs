@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Common;
 using SchematicDrawing;
 using MELSAVIA.Resources;
+using MELSAVIA.Rig.GenericDevices;
 using MELSAVIA.Rig.Sequences;
 using MELSAVIA.UiBridge;
 
@@ -14,9 +15,11 @@ namespace MELSAVIA.UI.Graphs
     /// <summary>
     /// The graphs tab: the process values of the running test plotted against time. Every
     /// component of the schematic drawing that measures something (flow, temperature, pressure,
-    /// valve position...) gives one curve, taken from the state machine's ticks; the list on the
-    /// left chooses the curves shown, each with its own scale. The curves start again when a test
-    /// is selected or the flow of a test is detected.
+    /// valve position...) gives one curve, taken from the state machine's ticks, and so does each
+    /// flow meter of the bench that is not on the drawing (IFlowMeter's MsrmntAvailable and
+    /// MeasuredVal are its line graph values); the list on the left chooses the curves shown, each
+    /// with its own scale. The curves start again when a test is selected or the flow of a test is
+    /// detected.
     /// </summary>
     public class GraphsTabPageCtrl : UserControl
     {
@@ -133,7 +136,8 @@ namespace MELSAVIA.UI.Graphs
             {
                 n = Math.Min(n, components.Count);
             }
-            UpdateCurveList(components, n);
+            IList<IFlowMeter> flowMeters = FlowMetersNotDrawn();
+            UpdateCurveList(components, n, flowMeters);
 
             float t = (float)(now - startTime).TotalSeconds;
             for (int i = 0; i < n; i++)
@@ -142,11 +146,13 @@ namespace MELSAVIA.UI.Graphs
                 {
                     continue;
                 }
-                List<PointF> points = curves[i].Points;
-                points.Add(new PointF(t, (float)args.MeasuredValues[i]));
-                if (points.Count > MaxPoints)
+                AddPoint(curves[i], t, args.MeasuredValues[i]);
+            }
+            for (int i = 0; i < flowMeters.Count; i++)
+            {
+                if (flowMeters[i].MsrmntAvailable)
                 {
-                    points.RemoveAt(0);
+                    AddPoint(curves[n + i], t, flowMeters[i].MeasuredVal);
                 }
             }
             if (Visible)
@@ -155,9 +161,34 @@ namespace MELSAVIA.UI.Graphs
             }
         }
 
-        private void UpdateCurveList(IList<IDrawingItCmpntWithMeasuredVal> components, int n)
+        private static void AddPoint(Curve curve, float t, double value)
         {
-            if (curves.Count == n)
+            curve.Points.Add(new PointF(t, (float)value));
+            if (curve.Points.Count > MaxPoints)
+            {
+                curve.Points.RemoveAt(0);
+            }
+        }
+
+        /// <summary>
+        /// The bench's flow meters that the drawing's components do not already give.
+        /// </summary>
+        private static IList<IFlowMeter> FlowMetersNotDrawn()
+        {
+            List<IFlowMeter> flowMeters = new List<IFlowMeter>();
+            foreach (IFlowMeter flowMeter in SequenceBase.FlowMeters ?? new List<IFlowMeter>())
+            {
+                if (!(flowMeter is IDrawingItCmpntWithMeasuredVal))
+                {
+                    flowMeters.Add(flowMeter);
+                }
+            }
+            return flowMeters;
+        }
+
+        private void UpdateCurveList(IList<IDrawingItCmpntWithMeasuredVal> components, int n, IList<IFlowMeter> flowMeters)
+        {
+            if (curves.Count == n + flowMeters.Count)
             {
                 return;
             }
@@ -176,10 +207,19 @@ namespace MELSAVIA.UI.Graphs
                         curve.Unit = measured.MsrdUnit;
                     }
                 }
-                curves.Add(curve);
-                string unit = curve.Unit == Unit.None ? string.Empty : " [" + curve.Unit.ToDescription() + "]";
-                curvesListBox.Items.Add(curve.Name + unit, i < 4);
+                AddCurve(curve);
             }
+            foreach (IFlowMeter flowMeter in flowMeters)
+            {
+                AddCurve(new Curve { Name = flowMeter.Name, Unit = flowMeter.MsrdUnit });
+            }
+        }
+
+        private void AddCurve(Curve curve)
+        {
+            curves.Add(curve);
+            string unit = curve.Unit == Unit.None ? string.Empty : " [" + curve.Unit.ToDescription() + "]";
+            curvesListBox.Items.Add(curve.Name + unit, curves.Count <= 4);
         }
 
         private void plotPanel_Paint(object sender, PaintEventArgs e)
