@@ -9,8 +9,8 @@ namespace Oracle.DataAccess.Client
     /// <summary>
     /// A connection given an Oracle connection string ("Data Source=...;User Id=...;Password=...;").
     /// The data source "host[:port][/service]" names the MariaDB server (port 3306 unless given);
-    /// as Oracle resolves unqualified table names in the user's own schema, the database used is
-    /// the one named like the user.
+    /// the service names the database used; without one, as Oracle resolves unqualified table
+    /// names in the user's own schema, the database used is the one named like the user.
     /// </summary>
     public class OracleConnection : IDisposable
     {
@@ -59,9 +59,13 @@ namespace Oracle.DataAccess.Client
                 else if (key == "password") password = value;
             }
 
-            string host = dataSource.TrimStart('/');
+            string host = dataSource.TrimStart('/'), database = user;
             int slash = host.IndexOf('/');
-            if (slash >= 0) host = host.Substring(0, slash);
+            if (slash >= 0)
+            {
+                database = host.Substring(slash + 1);
+                host = host.Substring(0, slash);
+            }
             uint port = 3306;
             int colon = host.IndexOf(':');
             if (colon >= 0)
@@ -76,7 +80,7 @@ namespace Oracle.DataAccess.Client
                 Port = port,
                 UserID = user,
                 Password = password,
-                Database = user
+                Database = database
             };
             return builder.ConnectionString;
         }

@@ -309,6 +309,13 @@ namespace MELSAVIA.Rig.Output.DB.AlrenoOracle
 					if (dbCfg.DebugLevel == DebugMode.none && SelectedDB != null)
 					{
 						log.WarnFormat("{0} : Run() : currentOp = {1}", Name, currentOpState);
+						// The batch's meters are added to the pieces done of the Oracle order picked for it.
+						OrderDetails order = ProcessData.OrderInfo as OrderDetails;
+						if (order != null && ReadOrderDetails(ref order))
+						{
+							order.CurrentPcsCount += batch.WaterMeters.Count(x => !x.Disabled);
+							anyError = UpdateOrderDetails(order) == 0;
+						}
 					}
 
 					opCompleted = true;

@@ -61,7 +61,7 @@ namespace MELSAVIA.Rig.Output.DB.AlrenoOracle
 
 		public override void InitializeAll()
 		{
-			DBUsed = DBUsed.None;
+			DBUsed = DBUsed.Production;
 			WMKind = WMKind.iPERL;
 			WMTypeId = -1;
 			CreateWztypIfMissing = false;

@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using MELSAVIA.Rig;
+using MELSAVIA.Rig.Generic;
+using MELSAVIA.Rig.Output.DB.AlrenoOracle;
+using MELSAVIA.Rig.Sequences;
+using MySql.Data.MySqlClient;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("Database")]
+    public class AlrenoOracleTests
+    {
+        [Fact]
+        public void BatchIsCountedToThePiecesDoneOfItsOracleOrder()
+        {
+            // The production database, its tables from the output's Tables.sql, with one order.
+            string connStr = TestDatabase.Create("melsavia_test_oracle");
+            using (var connection = new MySqlConnection(connStr))
+            {
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = File.ReadAllText(TablesSql()) +
+                    "INSERT INTO anbieter_sd VALUES (4, 'Alreno', 'Plant 1');" +
+                    "INSERT INTO vt_auftrag_pd (auftragsnummer, anbid, produktion_anbid, status, produktion_usestate, sollstueck, iststueck, znrlaenge) VALUES ('PO-21', 4, 4, 'NEU', 0, 100, 5, 8);" +
+                    "INSERT INTO vt_auft_zaehlernr_pd VALUES ('PO-21', 4, 1, 100, 6, 1, 100, '', '', 6);";
+                command.ExecuteNonQuery();
+            }
+
+            var factory = new Factory();
+            var cfg = (DatabaseCfg)factory.DefaultConfig();
+            cfg.ProductionDataSource = "127.0.0.1/melsavia_test_oracle";
+            cfg.ProductionUserId = "melsavia";
+            cfg.ProductionPassword = "melsavia";
+            cfg.ProcParams.SaveResults = true;
+            var database = (Database)factory.GetComponent(cfg, new List<IComponent>());
+            database.Initialize();
+
+            // As the data entry form sets it for the order picked from Oracle.
+            ProcessData.OrderInfo = database.ReadOrders().Single(x => x.POName == "PO-21");
+            IOperation op = database.ProcessResultsOp(ResultsTests.NewBatch(11).Batch);
+            op.Start();
+            Assert.Equal(Event.ResultsWritten, op.Run());
+            ProcessData.OrderInfo = null;
+
+            using (var connection = new MySqlConnection(connStr))
+            {
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = "SELECT iststueck FROM vt_auftrag_pd WHERE auftragsnummer = 'PO-21'";
+                Assert.Equal(6, System.Convert.ToInt32(command.ExecuteScalar()));
+            }
+        }
+
+        private static string TablesSql([CallerFilePath] string testFile = "")
+        {
+            return Path.Combine(Path.GetDirectoryName(testFile), "..", "005_MELSAVIA", "src", "Rig", "Output", "DB", "AlrenoOracle", "Tables.sql");
+        }
+    }
+}
