@@ -163,6 +163,8 @@ namespace MELSAVIA.UI.Procedures
             TabPage page = new TabPage( text );
             ctrl.Dock = DockStyle.Fill;
             page.Controls.Add( ctrl );
+            // The tab switch finds the params control under the page's Tag.
+            page.Tag = ctrl;
             this.tabControl.TabPages.Add( page );
         }
     }

@@ -301,6 +301,8 @@ namespace MELSAVIA.UI.Procedures
                     item.GetSerializer().Serialize(sw, item);
 
                     new ComponentTest(test.Method, sw.ToString(), test).SetParamsProvider(item);
+                    // The provider takes its own entity in the test, which UpdateAll writes back.
+                    (item as MELSAVIA.Rig.Generic.ITestParams).FromDbEntity(test.Method, test);
 
                     testParamsProviders.Add(item);
                 }

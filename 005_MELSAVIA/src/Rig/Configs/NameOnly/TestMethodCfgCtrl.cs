@@ -22,12 +22,12 @@ namespace MELSAVIA.Rig.Configs.NameOnly
     /// <summary>
     /// The configuration this control is for
     /// </summary>
-    private TestMethodCfg config;
+    private IComponentCfg config;
 
     /// <summary>
     /// Get and set the config
     /// </summary>
-    public IComponentCfg Config { get { return config; } set { config = value as TestMethodCfg; Redraw(); } }
+    public IComponentCfg Config { get { return config; } set { config = value; Redraw(); } }
 
     #region Contststruction and Load/Close handling
 
@@ -68,8 +68,7 @@ namespace MELSAVIA.Rig.Configs.NameOnly
     /// </summary>
     private void Redraw()
     {
-      // Config is set through an "as" cast, so a config of any other type leaves this null and the
-      // panel keeps its designer text.
+      // With no config set the panel keeps its designer text.
       if (config == null)  
         return;
 

@@ -90,7 +90,7 @@ namespace MELSAVIA.Rig.ControlBoard.Papouch
         public PapouchCBCfg(IComponentFactory factory) : this()
         {
             // A new default config is named "CB" under "Modbus", with only board 1 active.
-            Name = "CB"; ParentName = "Modbus"; InitializeAll();
+            Factory = factory; Name = "CB"; ParentName = "Modbus"; InitializeAll();
         }
         #region IComponentCfg methods
 

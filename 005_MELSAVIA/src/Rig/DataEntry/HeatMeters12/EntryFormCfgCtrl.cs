@@ -66,6 +66,7 @@ namespace MELSAVIA.Rig.DataEntry.HeatMeters12
             enterSNsAtTheEndCheckBox.Checked = config.EnterSerialNrsAtTheEnd;
             showEndStateFormCheckBox.Checked = config.ShowCycleEndForm;
             alrenoExtensionsCheckBox.Checked = config.AlrenoExtensions;
+            defaultUnitsComboBox.Text = config.DefaultUnits.ToString();
         }
 
         /// <summary>

@@ -80,6 +80,7 @@ namespace MELSAVIA.Rig.DataEntry.HeatMeters6 {
             this.enterSNsAtTheEndCheckBox.Checked = this.config.EnterSerialNrsAtTheEnd;
             this.showEndStateFormCheckBox.Checked = this.config.ShowCycleEndForm;
             this.alrenoExtensionsCheckBox.Checked = this.config.AlrenoExtensions;
+            this.defaultUnitsComboBox.Text = this.config.DefaultUnits.ToString();
         }
 
         /// <summary>Make value entry fields enabled</summary>

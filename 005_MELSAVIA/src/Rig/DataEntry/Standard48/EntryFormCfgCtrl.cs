@@ -88,9 +88,8 @@ namespace MELSAVIA.Rig.DataEntry.Standard48
 
         public CfgUpdateFlags UpdateCfg()
         {
-            // Once config is set, the result is always Error; the fields are still written back
-            // before returning.
-            CfgUpdateFlags flags = CfgUpdateFlags.Error;
+            // Once config is set, the fields are written back and the entity needs saving.
+            CfgUpdateFlags flags = CfgUpdateFlags.NeedsDbUpdate;
 
             // Without a config nothing is written and NotInitialized is returned.
             if (config == null)

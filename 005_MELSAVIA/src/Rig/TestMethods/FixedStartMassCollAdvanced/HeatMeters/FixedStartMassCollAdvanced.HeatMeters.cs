@@ -89,6 +89,8 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced.HeatMeters
 
         TestMethodCfg()
         {
+            // Also the XML serializer's constructor, so a loaded configuration has its test parameters too.
+            TestParams = new TestParams(true);
         }
 
         public TestMethodCfg(String name, Generic.IComponentFactory factory)
