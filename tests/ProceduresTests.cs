@@ -6,6 +6,7 @@ using Config;
 using Config.Entities;
 using MELSAVIA;
 using MELSAVIA.UI.Procedures;
+using MELSAVIA.UI.Procedures.TestWizard;
 using NHibernate;
 using Xunit;
 
@@ -45,6 +46,55 @@ namespace Tests
                 Assert.Equal("1", Assert.Single(history.Items.Cast<ListViewItem>()).SubItems[1].Text);
                 dlg.Close();
             }
+        }
+
+        [Fact]
+        public void TestAddedInTheProcedureDialogKeepsItsMethodParameters()
+        {
+            string connectionString = TestDatabase.Create("melsavia_test_procedures");
+            Assert.True(FluentCommon.CreateEmptyConfigDB(DBType.MySQL, connectionString));
+            DB.CurrentBench = new DatabaseSettings();
+            DB.CurrentBench.ProceduresDBSettings = new DBSettings { DbType = DBType.MySQL, ConnectionString = connectionString };
+            Program.LocalSettings = new LocalSettings();
+            var method = MELSAVIA.Rig.MelsaviaComponents.CmpntFactoryFromClassName("TestMethods.FlyingStartMassCollection.Single").DefaultConfig();
+            using (ISession session = DB.CreateSession())
+            using (ITransaction tx = session.BeginTransaction())
+            {
+                session.Save(method.CreateDbEntity());
+                tx.Commit();
+            }
+
+            // The add wizard: pick the method, pass the flow and volume steps; any other box is closed.
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    if (!(form is MethodSelection)) { form.DialogResult = DialogResult.OK; continue; }
+                    form.Controls.OfType<ListBox>().Single().SelectedItem = method.Name;
+                    form.Controls.OfType<Button>().Single(b => b.Visible && b.Enabled && b.DialogResult == DialogResult.None).PerformClick();
+                }
+            };
+            var procedure = new Procedure("Flying", 0) { Revision = 1, ProcedureState = ProcedureState.NotApproved };
+            using (var dlg = new ProcedureDlg(procedure, new List<string>(), ProcedureDlg.Mode.Unlocked, null))
+            {
+                dlg.Show();
+                ((TabControl)dlg.Controls.Find("tabControl", true).Single()).SelectedIndex = 2;
+                timer.Start();
+                ((Button)dlg.Controls.Find("addButton", true).Single()).PerformClick();
+                ((Button)dlg.Controls.Find("okButton", true).Single()).PerformClick();
+                timer.Dispose();
+                Assert.Equal(DialogResult.OK, dlg.DialogResult);
+            }
+            using (ISession session = DB.CreateSession())
+            using (ITransaction tx = session.BeginTransaction())
+            {
+                session.SaveOrUpdate(procedure);
+                tx.Commit();
+            }
+
+            using (ISession session = DB.CreateSession())
+                Assert.Equal(method.Name, Assert.Single(session.QueryOver<ComponentTest>().List()).CmpntName);
         }
     }
 }
