@@ -58,7 +58,7 @@ namespace Tests
         /// the reference period counts (5000 * ref / sum = frequency) and the 16-bit sum of bytes
         /// 1..300.
         /// </summary>
-        static string Frame(int refPulses, double testTimeSec, ulong testState, int freqRefCount)
+        internal static string Frame(int refPulses, double testTimeSec, ulong testState, int freqRefCount)
         {
             var b = new byte[GeneralData.MessageLen];
             b[0] = 0x10; b[1] = 0x01; b[2] = (byte)((GeneralData.MessageLen - 5) & 0xff); b[3] = GeneralData.MessageCode;

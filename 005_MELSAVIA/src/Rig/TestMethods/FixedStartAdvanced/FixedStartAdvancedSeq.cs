@@ -421,10 +421,14 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartAdvanced
             // The evaporation interval starts here and ends after the end mass is stable.
             endMassStartTime = StateMachine.Time;
             UiBridge.Bridge.OnActivity(this, Resources.Strings.Test_in_progress);
+            // The board's start/stop test counts the reference pulses of the volume and times them;
+            // it reports TestInProgress and, as the test-end query, TestCompleted.
+            IOperation startStopTestOp = controlBoard.StandingStartStopTestOp(test, timerEndPulses, false);
             State.Create("FixedStartAdvanced : Starting the test")
                 .AddOperation(checkUiOp)
                 .AddOperations(measOps)
                 .AddOperations(cameraOps)
+                .AddOperation(startStopTestOp)
                 .EnterState();
             do
             {
@@ -450,6 +454,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartAdvanced
                 .AddOperation(checkUiOp)
                 .AddOperations(measOps)
                 .AddOperation(((IValveControl)controlBoard).OpenStartValveOp())
+                .AddOperation(startStopTestOp)
                 .EnterState();
             do
             {
@@ -465,7 +470,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartAdvanced
             }
             while (true);
 
-            queryEnd1 = controlBoard.QueryMeasurementEndOp();
+            queryEnd1 = controlBoard.QueryMeasurementEndOp() ?? startStopTestOp;
 
             // The statistics sample count is the test time divided by 10, but never less than 5.
             ProcessData.StartNewStatistics(ProcessData.outPath.FlowMeter, ProcessData.BatchRslts.Batch.BatchNr,

@@ -587,9 +587,13 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval
             else
                 LogProcessDataHeaderHeatMeters(processDataLogger, @"Measurement");
             Bridge.OnActivity(this, Strings.Test_in_progress);
+            // The board's start/stop test counts the reference pulses of the volume and times them;
+            // it reports TestInProgress and, as the test-end query, TestCompleted.
+            IOperation startStopTestOp = controlBoard.StandingStartStopTestOp(test, finalPulses, false);
             State.Create(string.Format("{0}({1}) : Starting the test", test.Method, test.Name))
                 .AddOperation(checkUiOp)
                 .AddOperations(measurementOps)
+                .AddOperation(startStopTestOp)
                 .EnterState();
             do
             {
@@ -614,6 +618,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval
                 .AddOperation(checkUiOp)
                 .AddOperations(measurementOps)
                 .AddOperation(controlBoard.OpenStartValveOp())
+                .AddOperation(startStopTestOp)
                 .EnterState();
             do
             {
@@ -629,7 +634,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval
             // 0.25 s and is later passed to the error flag check.
             timeValveCloseFirst = 0.001f * controlBoard.ValveOpenCloseTime;
             log.WarnFormat("Start valve switch time on test start = {0} ms", controlBoard.ValveOpenCloseTime);
-            queryEnd1 = controlBoard.QueryMeasurementEndOp();
+            queryEnd1 = controlBoard.QueryMeasurementEndOp() ?? startStopTestOp;
             // Statistics use a sample interval of a tenth of the test time, but at least 5; a 30 s
             // test gives 5, a 120 s test gives 12.
             ProcessData.StartNewStatistics(ProcessData.outPath.FlowMeter, ProcessData.BatchRslts.Batch.BatchNr, test, repetitionNr, Math.Max((int)(test.TestTime / 10), 5));

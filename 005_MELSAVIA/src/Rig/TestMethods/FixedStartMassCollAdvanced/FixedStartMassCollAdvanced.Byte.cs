@@ -510,10 +510,14 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced
             // falls inside the test time.
             Sequences.ProcessData.StartTime = StateMachine.Time;
             Sequences.ProcessData.TestStartTime = DateTime.Now;
+            // The board's start/stop test counts the reference pulses of the volume and times them;
+            // it reports TestInProgress and, as the test-end query, TestCompleted.
+            IOperation startStopTestOp = controlBoard.StandingStartStopTestOp(test, limit, false);
             State.Create(String.Format("{0}({1}) : Start the test, open the start/stop valve", test.Method, test.Name))
                 .AddOperation(checkUiOp)
                 .AddOperations(readMtrOps)
                 .AddOperation(controlBoard.OpenStartValveOp())
+                .AddOperation(startStopTestOp)
                 .EnterState();
             do
             {
@@ -534,7 +538,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced
             log.WarnFormat("Start valve switch time on test start = {0} ms", controlBoard.ValveOpenCloseTime);
 
             // prepare query measurement
-            queryEnd1 = controlBoard.QueryMeasurementEndOp();
+            queryEnd1 = controlBoard.QueryMeasurementEndOp() ?? startStopTestOp;
 
             // The statistics interval is a tenth of the test time, but at least 5. Example: 120
             // gives 12, and 30 gives 5.

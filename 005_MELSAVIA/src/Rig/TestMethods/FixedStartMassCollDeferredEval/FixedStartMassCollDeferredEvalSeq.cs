@@ -686,10 +686,14 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollDeferredEval
                 LogProcessDataHeader(processDataLogger, "Measurement");
             else LogProcessDataHeaderHeatMeters(processDataLogger, "Measurement");
             Bridge.OnActivity(this, Resources.Strings.Test_in_progress);
+            // The board's start/stop test counts the reference pulses of the volume and times them;
+            // it reports TestInProgress and, as the test-end query, TestCompleted.
+            IOperation startStopTestOp = cb.StandingStartStopTestOp(test, pulsesToWait, false);
             State starttestState = State.Create(
                 string.Format("{0}({1}) : Starting the test", test.Method, test.Name))
                 .AddOperation(checkUiOp)
-                .AddOperations(readDataOps);
+                .AddOperations(readDataOps)
+                .AddOperation(startStopTestOp);
             starttestState.EnterState();
             do
             {
@@ -712,7 +716,8 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollDeferredEval
                 string.Format("{0}({1}) : Closing the start/stop valve at the end of the fixed start test", test.Method, test.Name))
                 .AddOperation(checkUiOp)
                 .AddOperations(readDataOps)
-                .AddOperation(cb.OpenStartValveOp());
+                .AddOperation(cb.OpenStartValveOp())
+                .AddOperation(startStopTestOp);
             // The state text says closing, but this opens the start valve to begin collection.
             setStartValve1.EnterState();
             do
@@ -728,7 +733,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollDeferredEval
             // diverter correction.
             tDivOpen = 0.001f*cb.ValveOpenCloseTime;
             log.WarnFormat("Start valve switch time on test start = {0} ms", cb.ValveOpenCloseTime);
-            queryEnd1 = cb.QueryMeasurementEndOp();
+            queryEnd1 = cb.QueryMeasurementEndOp() ?? startStopTestOp;
             // Statistics sampling interval is a tenth of the test time, with a minimum of 5.
             ProcessData.StartNewStatistics(ProcessData.outPath.FlowMeter, 
                 ProcessData.BatchRslts.Batch.BatchNr, test, repetitionNr, Math.Max((int)(test.TestTime / 10), 5));

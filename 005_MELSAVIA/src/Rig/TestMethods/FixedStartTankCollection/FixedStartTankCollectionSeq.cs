@@ -734,9 +734,13 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartTankCollection
 
 			Bridge.OnActivity(this, Strings.Test_in_progress);
 
+			// The board's start/stop test counts the reference pulses of the volume and times them;
+			// it reports TestInProgress and, as the test-end query, TestCompleted.
+			IOperation startStopTestOp = cb.StandingStartStopTestOp(test, stopPulses, false);
 			var state2 = State.Create($"{test.Method}({test.Name}) : Starting the test")
 						.AddOperation(checkUiOp)
-						.AddOperations(auxOps);
+						.AddOperations(auxOps)
+						.AddOperation(startStopTestOp);
 
 			//.............................
 			state2.EnterState();
@@ -767,7 +771,8 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartTankCollection
 			var state3 = State.Create($"{test.Method}({test.Name}) : Opening the start/stop valve at the beginning of the fixed start test")
 				.AddOperation(checkUiOp)
 				.AddOperations(auxOps)
-				.AddOperation(((IValveControl) cb).OpenStartValveOp());
+				.AddOperation(((IValveControl) cb).OpenStartValveOp())
+				.AddOperation(startStopTestOp);
 
 			//.............................
 			state3.EnterState();
@@ -792,7 +797,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartTankCollection
 			log.WarnFormat("Start valve switch time on test start = {0} ms", cb.ValveOpenCloseTime);
 
 			//.............................
-			queryEnd1 = cb.QueryMeasurementEndOp();
+			queryEnd1 = cb.QueryMeasurementEndOp() ?? startStopTestOp;
 
 			//.............................
 			ProcessData.StartNewStatistics(ProcessData.outPath.FlowMeter, ProcessData.BatchRslts.Batch.BatchNr, test, repetitionNr, Math.Max((int) (test.TestTime / 10), 5));
@@ -1280,7 +1285,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartTankCollection
 				Bridge.OnTestCompleted(this, new TestCompletedEventArgs(partTestId, testResult1));
 			}
 
-			Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.Finished));
+			Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.TestCompleted));
 
 			//..............................
 			allResults.Info(TestResult2CsvLine(partTestId, test.Part));
