@@ -68,15 +68,17 @@ namespace MELSAVIA.Rig.RegisterReaders.PulsesFromUniCB
 
         public int Filter { get { return rrCfg.ProcParams.Filter; } }
 
-        public int WMPulses { get { return wmPulses; } }
+        // Read from the board when asked: the sequences read the counts after the test and run no
+        // read operation of this reader.
+        public int WMPulses { get { return uniCB.PulsesWM(Position); } }
 
-        public int WMRefPulses { get { return wmRefPulses; } }
+        public int WMRefPulses { get { return uniCB.RefPulsesWM(Position); } }
 
         /// <summary>
         /// The counters start at zero with each test, so the volume is the pulses counted so far,
         /// e.g. 1000 pulses at 400 pulses/L give 2.5 L.
         /// </summary>
-        public double WMVolume { get { return wmPulses * LtrsPerPulse; } }
+        public double WMVolume { get { return WMPulses * LtrsPerPulse; } }
 
         public double BeginWMState { get { return 0.0; } }
 

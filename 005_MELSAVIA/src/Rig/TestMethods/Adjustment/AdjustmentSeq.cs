@@ -822,7 +822,7 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
 			{
 				String name = GetType().Namespace;
 				// Drops the "MELSAVIA.Rig." prefix of the namespace and appends ".Single".
-				return name.Substring(8) + ".Single";
+				return name.Substring("MELSAVIA.Rig.".Length) + ".Single";
 			}
 		}
 

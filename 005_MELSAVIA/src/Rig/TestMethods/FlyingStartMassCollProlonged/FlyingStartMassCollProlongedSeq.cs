@@ -683,17 +683,19 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
                     results.TestTime = controlBoardMain.TestTimeWM(readerChannel.Position);
                     results.VolumeStart = 0.0;
                     results.VolumeEnd = 0.0;
-                    results.VolumeRef = testRslt.VolumeCTV;
+                    // The meters' volume is taken over all reference pulses, so is the reference:
+                    // the weighed volume covers the mass-collection part only.
+                    results.VolumeRef = testRslt.ConstMaster * currentRefPulses;
                     results.VolumeMeter = results.PulsesMeter * (double) readerChannel.LtrsPerPulse;
                     if (results.PulsesMaster != 0.0)
                       results.VolumeMeter *= currentRefPulses / results.PulsesMaster;
-                    results.Error = Formulas.ErrorFromVolumes(results.VolumeMeter, testRslt.VolumeCTV);
+                    results.Error = Formulas.ErrorFromVolumes(results.VolumeMeter, results.VolumeRef);
                   }
                 }
                 MeterTestRslt calculatedRslt = ProcessData.BatchRslts.GetMeterTestRslt(testName, index, CompoundMeterId.Calculated);
                 if (calculatedRslt != null && meter1Rslt != null && meter2Rslt != null)
                 {
-                  calculatedRslt.VolumeRef = testRslt.VolumeCTV;
+                  calculatedRslt.VolumeRef = testRslt.ConstMaster * currentRefPulses;
                   calculatedRslt.VolumeMeter = meter1Rslt.VolumeMeter + meter2Rslt.VolumeMeter;
                   calculatedRslt.PulsesMaster = currentRefPulses;
                   calculatedRslt.TestTime = testRslt.TestTime;

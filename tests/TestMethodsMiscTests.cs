@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using Common;
+using MELSAVIA;
+using MELSAVIA.Rig;
+using MELSAVIA.Rig.GenericDevices;
+using Results.Entities;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The adjustment and compound detection test methods run on the replayed bench of
+    /// StartFamiliesTests; the forms the sequence opens through Program.MainWnd are on this (the
+    /// UI) thread, where the operator presses OK once the test result is in.
+    /// </summary>
+    [Collection("Database")]
+    public class TestMethodsMiscTests
+    {
+        [Fact]
+        public void AdjustmentMeasuresTheMetersErrorFromItsPulses()
+        {
+            MeterTestRslt meterRslt = Run("TestMethods.Adjustment.Single", true).Single();
+            Assert.Equal(6.0, meterRslt.VolumeMeter, 6);
+            Assert.Equal(20.0, meterRslt.Error, 6);
+            Assert.False(meterRslt.Passed);
+        }
+
+        // A compound meter's switching-flow detection in its simulation without a meter, in a
+        // compound procedure (one position, two readers); the main meter takes the 0.7 % error.
+        [Fact]
+        public void CombinedWithDetectionTestsACompoundMeter()
+        {
+            IList<MeterTestRslt> meterRslts = Run("TestMethods.CombinedWithDetection.Compound", false, MetersKind.Compound);
+            MeterTestRslt main = meterRslts.Single(m => m.CompoundMeterId == (byte)CompoundMeterId.CMMain);
+            Assert.Equal(0.7, main.Error, 3);
+            Assert.True(main.Passed);
+        }
+
+        /// <summary>
+        /// The bench of StartFamiliesTests with the meter's pulses on input 1 (6 over the test),
+        /// read by its RegisterReaders.PulsesFromUniCB (1 pulse/l), and its WaterMeter component;
+        /// a compound meter's two meters read the same input.
+        /// </summary>
+        static IList<MeterTestRslt> Run(string methodClass, bool pressOk, MetersKind kind = MetersKind.Single)
+        {
+            // The main window the sequences open their forms on: a bare form of its type.
+            Program.MainWnd = (MELSAVIA.UI.MainWnd)FormatterServices.GetUninitializedObject(typeof(MELSAVIA.UI.MainWnd));
+            typeof(Form).GetConstructor(Type.EmptyTypes).Invoke(Program.MainWnd, null);
+            Assert.NotEqual(IntPtr.Zero, Program.MainWnd.Handle);
+            try
+            {
+                return StartFamiliesTests.Run(methodClass, StartFamiliesTests.Replay(8, 6, 30),
+                    new[] { "RegisterReaders.PulsesFromUniCB", "Dummy.Balance", "Dummy.Diverter", "WaterMeter" }, bench =>
+                    {
+                        bench.Cfgs[5].DebugLevel = kind == MetersKind.Compound ? DebugMode.TestWithoutWaterMeter : DebugMode.Off;
+                        bench.Meters.SetSensor(0, bench.Cfgs[6].Name);
+                        bench.Meters.SetSensor(1, kind == MetersKind.Compound ? bench.Cfgs[6].Name : null);
+                        bench.Out.Scale = bench.Cfgs[7].Name;
+                        bench.Out.Diverter = bench.Cfgs[8].Name;
+                    }, kind, waiting: () =>
+                    {
+                        // The operator ticks the meters the form shows and presses OK once the result is in.
+                        Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is IHasCompleted);
+                        if (form != null && pressOk && StartFamiliesTests.TestResult.TestDone)
+                        {
+                            foreach (CheckBox box in All(form).OfType<CheckBox>()) box.Checked = true;
+                            form.GetType().GetMethod("okButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                        }
+                    });
+            }
+            finally { Program.MainWnd = null; }
+        }
+
+        static IEnumerable<Control> All(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+    }
+}
