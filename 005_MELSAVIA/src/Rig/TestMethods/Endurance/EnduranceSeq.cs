@@ -289,12 +289,14 @@ namespace MELSAVIA.Rig.TestMethods.Endurance
 						(regReader as IRegReaderDatastream).TestIsGoingToStartSoon(test, repetitionNr);
 
 				Bridge.OnActivity(this, Strings.Test_in_progress);
+				IOperation startStopTestOp = cb.StandingStartStopTestOp(test, pulsStop, false);
 				State waitMessageState = State.Create(String.Format("{0}({1}) : Starting the test", test.Method, test.Name));
 				waitMessageState.AddOperation(this.checkUiOp);
 				waitMessageState.AddOperations(measureOps);
 				waitMessageState.AddOperations(measurementOps);
 				waitMessageState.AddOperation(enduranceDataLoggingOp);
 				waitMessageState.AddOperation(processDataLoggingOp);
+				waitMessageState.AddOperation(startStopTestOp);
 				waitMessageState.EnterState();
 				do
 				{
@@ -312,7 +314,7 @@ namespace MELSAVIA.Rig.TestMethods.Endurance
 					}
 				} while (!events.Contains(Event.TestInProgress));
 
-				queryEnd1 = cb.QueryMeasurementEndOp();		//operation for detection of test end, works on device level.
+				queryEnd1 = cb.QueryMeasurementEndOp() ?? startStopTestOp;		//operation for detection of test end, works on device level.
 
 				int t = StateMachine.Time + (int)test.TestTime;
 				#region new statistics

@@ -33,6 +33,7 @@ namespace MELSAVIA.Rig.TestMethods.Evacuation
             // The start time is taken before the transition, so the recorded span covers the whole
             // evacuation.
             ProcessData.TestStartTime = DateTime.Now;
+            ProcessData.StartTime = StateMachine.Time;
             Event testResult = tSequence != null
                 ? Transition(tSequence, TransitionContext.PurgeEnd)
                 : Event.None;
@@ -42,6 +43,7 @@ namespace MELSAVIA.Rig.TestMethods.Evacuation
             bool testSucceeded = testResult == Event.Done;
 
             ProcessData.TestEndTime = DateTime.Now;
+            ProcessData.EndTime = StateMachine.Time;
 
             Bridge.OnActivity(this, Strings.Test_completed);
 
@@ -78,7 +80,7 @@ namespace MELSAVIA.Rig.TestMethods.Evacuation
 
                 Bridge.OnTestCompleted(this, new TestCompletedEventArgs(testName, testRslt));
             }
-            Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Common.Progress.Finished));
+            Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Common.Progress.TestCompleted));
             return new List<Event> { testResult };
         }
     }
