@@ -45,6 +45,8 @@ namespace Tests
                     .Select(name => MelsaviaComponents.CmpntFactoryFromClassName(name).DefaultConfig()).ToArray();
                 cfgs[0].DebugLevel = DebugMode.FromFile;
                 ((MELSAVIA.Rig.Uni.FlowMeter.FlowMeterCfg)cfgs[1]).NominalFlow = 4;
+                // The program builds its bench once; the flow meters of the runs before this one go.
+                MELSAVIA.Rig.Sequences.SequenceBase.FlowMeters.Clear();
                 StateMachine.InitializeBoardEtc(cfgs.Select(cfg => cfg.CreateDbEntity()).ToList());
                 StateMachine.InitializeDevices();
                 var graphs = new GraphsTabPageCtrl();
