@@ -19,8 +19,6 @@ namespace MELSAVIA.Rig.RegisterReaders.PulsesFromUniCB
 
         private readonly RRCfg rrCfg;
         private readonly UniCB uniCB;
-        private int wmPulses;
-        private int wmRefPulses;
 
         public override string ToString()
         {
@@ -43,13 +41,6 @@ namespace MELSAVIA.Rig.RegisterReaders.PulsesFromUniCB
 
         public override void Initialize()
         {
-            Clear();
-        }
-
-        public void Clear()
-        {
-            wmPulses = 0;
-            wmRefPulses = 0;
         }
 
         #region IRegReader
@@ -68,8 +59,7 @@ namespace MELSAVIA.Rig.RegisterReaders.PulsesFromUniCB
 
         public int Filter { get { return rrCfg.ProcParams.Filter; } }
 
-        // Read from the board when asked: the sequences read the counts after the test and run no
-        // read operation of this reader.
+        // Read from the board when asked: the sequences read the counts after the test.
         public int WMPulses { get { return uniCB.PulsesWM(Position); } }
 
         public int WMRefPulses { get { return uniCB.RefPulsesWM(Position); } }
@@ -93,23 +83,15 @@ namespace MELSAVIA.Rig.RegisterReaders.PulsesFromUniCB
             return this;
         }
 
-        private void ReadPulses()
-        {
-            wmPulses = uniCB.PulsesWM(Position);
-            wmRefPulses = uniCB.RefPulsesWM(Position);
-        }
-
         public void Start()
         {
-            ReadPulses();
         }
 
         /// <summary>
-        /// Samples the board's counters and is done at once.
+        /// The counts are the board's, read when asked: the operation is done at once.
         /// </summary>
         public Event Run()
         {
-            ReadPulses();
             return Event.ReadRegisterDone;
         }
 
