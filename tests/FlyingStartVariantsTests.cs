@@ -90,9 +90,7 @@ namespace Tests
                 {
                     bench.Cfgs[9].Name = "RR2";
                     ((MELSAVIA.Rig.RegisterReaders.PulsesFromUniCB.RRCfg)bench.Cfgs[9]).Position = 2;
-                    bench.Meters.SetSensor(0, bench.Cfgs[6].Name);
                     bench.Meters.SetSensor(1, bench.Cfgs[9].Name);
-                    bench.Out.Scale = bench.Cfgs[7].Name;
                     bench.Out.Diverter = bench.Cfgs[8].Name;
                     bench.Test.Volume = 20;
                 }, metersKind, () =>

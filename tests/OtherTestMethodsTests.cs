@@ -35,7 +35,7 @@ namespace Tests
         [Fact]
         public void EnduranceCountsTheVolumeAndTheMetersPulsesOnTheBoardsStartStopTest()
         {
-            MeterTestRslt meterRslt = Run("TestMethods.Endurance", bench => { });
+            MeterTestRslt meterRslt = Run("TestMethods.Endurance", null);
             TestRslt testRslt = StartFamiliesTests.TestResult;
             Assert.Equal(10000.0, testRslt.PulsesMaster, 6);
             Assert.Equal(10.0, testRslt.TestTime, 6);
@@ -47,12 +47,7 @@ namespace Tests
 
         static MeterTestRslt Run(string methodClass, System.Action<StartFamiliesTests.Bench> join)
         {
-            return StartFamiliesTests.Run(methodClass, StartFamiliesTests.Replay(8, 5), new[] { "RegisterReaders.PulsesFromUniCB", "Dummy.Balance" }, bench =>
-            {
-                bench.Meters.SetSensor(0, bench.Cfgs[6].Name);
-                bench.Out.Scale = bench.Cfgs[7].Name;
-                join(bench);
-            }).Single();
+            return StartFamiliesTests.Run(methodClass, StartFamiliesTests.Replay(8, 5), new[] { "RegisterReaders.PulsesFromUniCB", "Dummy.Balance" }, join).Single();
         }
     }
 }

@@ -66,7 +66,7 @@ namespace Tests
             string scale = "Dummy.Balance", string[] more = null, Action<Bench> join = null)
         {
             IList<MeterTestRslt> meterRslts = Run(methodClass, Replay(idleTicks), new[] { "RegisterReaders.StandingStartStop", scale }.Concat(more ?? new string[0]).ToArray(),
-                bench => { bench.Meters.SetSensor(0, bench.Cfgs[6].Name); bench.Out.Scale = bench.Cfgs[7].Name; join?.Invoke(bench); },
+                join,
                 ready: () =>
                 {
                     var reader = (MELSAVIA.Rig.RegisterReaders.StandingStartStop.RegisterReader)ProcessData.sensPath.RegisterReaders[0];
@@ -130,23 +130,23 @@ namespace Tests
 
         /// <summary>
         /// Runs the method on the replayed board with the Uni flow meter (1.8 m3/h at 1000 Hz), the
-        /// Dummy regulating valve, bench info and density; Cfgs[6] on are the more components,
-        /// joined by setUp. ready runs before the sequence, waiting on this (the UI) thread while
+        /// Dummy regulating valve, bench info and density; Cfgs[6] on are the more components: the
+        /// meter's register reader, the scale, then those that setUp joins. ready runs before the sequence, waiting on this (the UI) thread while
         /// the sequence runs on its worker thread, as StateMachine.Worker runs it. Runs in a folder
         /// of its own: the replay file and the folders the sequence makes (C:\Melsavia\Graphs\ ...)
         /// are literal names in the working folder under mono.
         /// </summary>
         internal static IList<MeterTestRslt> Run(string methodClass, IEnumerable<string> replay, string[] more, Action<Bench> setUp,
-            MetersKind kind = MetersKind.Single, Action ready = null, Action waiting = null, Event result = Event.Done)
+            MetersKind kind = MetersKind.Single, Action ready = null, Action waiting = null)
         {
             string folder = Environment.CurrentDirectory;
             Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "melsavia-start-families")).FullName;
-            try { return RunHere(methodClass, replay, more, setUp, kind, ready, waiting, result); }
+            try { return RunHere(methodClass, replay, more, setUp, kind, ready, waiting); }
             finally { Environment.CurrentDirectory = folder; }
         }
 
         static IList<MeterTestRslt> RunHere(string methodClass, IEnumerable<string> replay, string[] more, Action<Bench> setUp,
-            MetersKind kind, Action ready, Action waiting, Event result)
+            MetersKind kind, Action ready, Action waiting)
         {
             File.Delete(@"C:\MELSAVIA\Simulate\unicbsim.txt");
             File.WriteAllLines(@"C:\MELSAVIA\Simulate\unicbsim.txt", replay);
@@ -170,7 +170,9 @@ namespace Tests
                     Meters = new Config.Entities.MetersPath("Meters", 0), Session = session, Test = new Test("Q2", 0, procedure) { Method = cfgs[5].Name,
                     FeedingPath = "In", BenchPath = "Bench", OutputPath = "Out", MetersPath = "Meters", Qfrom = 1.7, Qto = 1.9, Volume = 5, TestTime = 10,
                     TimePump2StartV = 0, TimeBeforeFlow = 0 } };
-                setUp(bench);
+                bench.Meters.SetSensor(0, cfgs[6].Name);
+                bench.Out.Scale = cfgs[7].Name;
+                setUp?.Invoke(bench);
                 for (int i = 0; i < cfgs.Length; i++) { cfgs[i].ItemNr = i; session.Save(cfgs[i].CreateDbEntity()); }
                 session.Save(new Config.Entities.FeedingPath("In", 0));
                 session.Save(new Config.Entities.BenchPath("Bench", 0));
@@ -221,7 +223,7 @@ namespace Tests
             }
             Assert.False(worker.IsAlive, "The sequence still waits after 90 s");
             Assert.Null(error);
-            Assert.Equal(new[] { result }, events);
+            Assert.Equal(new[] { Event.Done }, events);
             Assert.True(TestResult.TestDone);
             Assert.Equal(methodClass, TestResult.MethodClass);
             IList<MeterTestRslt> meterRslts = ProcessData.BatchRslts.Batch.WaterMeters[0].MeterTestRslts;

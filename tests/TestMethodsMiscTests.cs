@@ -58,9 +58,7 @@ namespace Tests
                     new[] { "RegisterReaders.PulsesFromUniCB", "Dummy.Balance", "Dummy.Diverter", "WaterMeter" }, bench =>
                     {
                         bench.Cfgs[5].DebugLevel = kind == MetersKind.Compound ? DebugMode.TestWithoutWaterMeter : DebugMode.Off;
-                        bench.Meters.SetSensor(0, bench.Cfgs[6].Name);
                         bench.Meters.SetSensor(1, kind == MetersKind.Compound ? bench.Cfgs[6].Name : null);
-                        bench.Out.Scale = bench.Cfgs[7].Name;
                         bench.Out.Diverter = bench.Cfgs[8].Name;
                     }, kind, waiting: () =>
                     {
