@@ -30,23 +30,14 @@ namespace Tests
             Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "melsavia-graphs")).FullName;
             try
             {
-                var b = new byte[GeneralData.MessageLen];
-                b[0] = 0x10; b[1] = 0x01; b[2] = (byte)((GeneralData.MessageLen - 5) & 0xff); b[3] = GeneralData.MessageCode;
-                BitConverter.GetBytes(1UL | 0x80000UL).Take(5).ToArray().CopyTo(b, 5);
-                b[22] = 0x01;
-                BitConverter.GetBytes((ushort)5000).CopyTo(b, 258);
-                BitConverter.GetBytes((ushort)1050).CopyTo(b, 260);
-                int sum = b.Skip(1).Take(GeneralData.MessageLen - 3).Sum(x => x);
-                b[GeneralData.MessageLen - 2] = (byte)(sum & 0xff);
-                b[GeneralData.MessageLen - 1] = (byte)((sum >> 8) & 0xff);
-                File.WriteAllText(@"C:\MELSAVIA\Simulate\unicbsim.txt", string.Join(" ", b.Select(x => x.ToString("X2"))) + "\n");
+                File.WriteAllText(@"C:\MELSAVIA\Simulate\unicbsim.txt", StartFamiliesTests.Frame(0, 0, 0, periodCounts: 1050) + "\n");
 
                 IComponentCfg[] cfgs = new[] { "ControlBoard.Uni", "FlowMeter" }
                     .Select(name => MelsaviaComponents.CmpntFactoryFromClassName(name).DefaultConfig()).ToArray();
                 cfgs[0].DebugLevel = DebugMode.FromFile;
                 ((MELSAVIA.Rig.Uni.FlowMeter.FlowMeterCfg)cfgs[1]).NominalFlow = 4;
                 // The program builds its bench once; the flow meters of the runs before this one go.
-                MELSAVIA.Rig.Sequences.SequenceBase.FlowMeters.Clear();
+                MELSAVIA.Rig.Sequences.SequenceBase.FlowMeters?.Clear();
                 StateMachine.InitializeBoardEtc(cfgs.Select(cfg => cfg.CreateDbEntity()).ToList());
                 StateMachine.InitializeDevices();
                 var graphs = new GraphsTabPageCtrl();

@@ -94,10 +94,11 @@ namespace Tests
         /// selected, frequency measured, test in progress or completed, part 1 of a prolonged test),
         /// the inputs (bit 16: the emergency stop is not pressed), the reference pulses, those of
         /// the mass collection, the pulses of water meters 1 and 2, the test time in 0.2 ms steps,
-        /// the reference period counts (5000 * 1000 / sum = 1000 Hz) and the 16-bit sum of bytes
-        /// 1..300.
+        /// the reference period counts (5000 and, unless given, 1000 during a test; see UniCB's
+        /// reference frequency) and the 16-bit sum of bytes 1..300.
         /// </summary>
-        internal static string Frame(int refPulses, double testTimeSec, ulong testState, int massPulses = 0, int wmPulses = 0, int wm2Pulses = 0)
+        internal static string Frame(int refPulses, double testTimeSec, ulong testState, int massPulses = 0, int wmPulses = 0, int wm2Pulses = 0,
+            ushort? periodCounts = null)
         {
             var b = new byte[GeneralData.MessageLen];
             b[0] = 0x10; b[1] = 0x01; b[2] = (byte)((GeneralData.MessageLen - 5) & 0xff); b[3] = GeneralData.MessageCode;
@@ -109,7 +110,7 @@ namespace Tests
             BitConverter.GetBytes(wm2Pulses).Take(3).ToArray().CopyTo(b, 97);
             BitConverter.GetBytes((uint)Math.Round(testTimeSec / Const.TimeResolution)).CopyTo(b, 251);
             BitConverter.GetBytes((ushort)5000).CopyTo(b, 258);
-            BitConverter.GetBytes((ushort)(testState == 0 ? 0 : 1000)).CopyTo(b, 260);
+            BitConverter.GetBytes(periodCounts ?? (ushort)(testState == 0 ? 0 : 1000)).CopyTo(b, 260);
             int sum = b.Skip(1).Take(GeneralData.MessageLen - 3).Sum(x => x);
             b[GeneralData.MessageLen - 2] = (byte)(sum & 0xff);
             b[GeneralData.MessageLen - 1] = (byte)((sum >> 8) & 0xff);
