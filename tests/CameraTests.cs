@@ -5,7 +5,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using System.Windows.Forms;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.Network.AdapterFTP;
 using MELSAVIA.UI.Camera;
@@ -41,9 +40,7 @@ namespace Tests
                     bitmap.Save(Path.Combine(cameraFolder, string.Format("cam{0}_{1:yyMMdd}_{1:HHmmss}.bmp", camera.CameraIdx, DateTime.Now)), ImageFormat.Bmp);
                 }
 
-                Func<Control, IEnumerable<Control>> all = null;
-                all = c => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(all(x)));
-                ICameraPicture picture = all(picturesTab).OfType<ICameraPicture>().Single();
+                ICameraPicture picture = ProcessRunTests.Descendants(picturesTab).OfType<ICameraPicture>().Single();
                 for (int i = 0; i < 100 && picture.Image == null; i++)
                     Thread.Sleep(100);
 

@@ -20,11 +20,7 @@ namespace Tests
         [Fact]
         public void BenchInfoEditedInItsCfgControlIsSavedByTheComponentsDialog()
         {
-            string connectionString = TestDatabase.Create("melsavia_test_components");
-            Assert.True(FluentCommon.CreateEmptyConfigDB(DBType.MySQL, connectionString));
-            DB.CurrentBench = new DatabaseSettings();
-            DB.CurrentBench.ProceduresDBSettings = new DBSettings { DbType = DBType.MySQL, ConnectionString = connectionString };
-            Program.LocalSettings = new LocalSettings();
+            TestDatabase.CreateBenchConfig("melsavia_test_components");
             var factory = new BenchInfo.Factory();
             using (ISession session = DB.CreateSession())
             using (ITransaction tx = session.BeginTransaction())

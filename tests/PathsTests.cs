@@ -15,11 +15,7 @@ namespace Tests
         [Fact]
         public void HeatMetersPathAddedInPathsDialogIsSavedAndShownAgain()
         {
-            string connectionString = TestDatabase.Create("melsavia_test_paths");
-            Assert.True(FluentCommon.CreateEmptyConfigDB(DBType.MySQL, connectionString));
-            DB.CurrentBench = new DatabaseSettings();
-            DB.CurrentBench.ProceduresDBSettings = new DBSettings { DbType = DBType.MySQL, ConnectionString = connectionString };
-            Program.LocalSettings = new LocalSettings();
+            TestDatabase.CreateBenchConfig("melsavia_test_paths");
 
             using (var dlg = new PathsDlg())
             {

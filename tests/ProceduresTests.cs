@@ -18,11 +18,7 @@ namespace Tests
         [Fact]
         public void EditedProcedureShowsItsEarlierRevisionInHistory()
         {
-            string connectionString = TestDatabase.Create("melsavia_test_procedures");
-            Assert.True(FluentCommon.CreateEmptyConfigDB(DBType.MySQL, connectionString));
-            DB.CurrentBench = new DatabaseSettings();
-            DB.CurrentBench.ProceduresDBSettings = new DBSettings { DbType = DBType.MySQL, ConnectionString = connectionString };
-            Program.LocalSettings = new LocalSettings();
+            TestDatabase.CreateBenchConfig("melsavia_test_procedures");
 
             // An edit as ProceduresCtrl saves it: the revision before is disabled, its copy is in use.
             Procedure current;
@@ -51,11 +47,7 @@ namespace Tests
         [Fact]
         public void TestAddedInTheProcedureDialogKeepsItsMethodParameters()
         {
-            string connectionString = TestDatabase.Create("melsavia_test_procedures");
-            Assert.True(FluentCommon.CreateEmptyConfigDB(DBType.MySQL, connectionString));
-            DB.CurrentBench = new DatabaseSettings();
-            DB.CurrentBench.ProceduresDBSettings = new DBSettings { DbType = DBType.MySQL, ConnectionString = connectionString };
-            Program.LocalSettings = new LocalSettings();
+            TestDatabase.CreateBenchConfig("melsavia_test_procedures");
             var method = MELSAVIA.Rig.MelsaviaComponents.CmpntFactoryFromClassName("TestMethods.FlyingStartMassCollection.Single").DefaultConfig();
             using (ISession session = DB.CreateSession())
             using (ITransaction tx = session.BeginTransaction())

@@ -27,7 +27,8 @@ namespace Tests
             Assert.Equal(1.3.ToString(), grid.Items[0].SubItems[1].Text);
         }
 
-        private static IEnumerable<Control> Descendants(Control parent)
+        /// <summary>Every control below the given one, at any depth.</summary>
+        internal static IEnumerable<Control> Descendants(Control parent)
         {
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
         }

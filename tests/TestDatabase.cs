@@ -1,5 +1,9 @@
 using System;
+using Common;
+using Config;
+using MELSAVIA;
 using MySql.Data.MySqlClient;
+using Xunit;
 
 namespace Tests
 {
@@ -21,6 +25,19 @@ namespace Tests
                 command.ExecuteNonQuery();
             }
             return Server + ";Database=" + name;
+        }
+
+        /// <summary>
+        /// A fresh, empty configuration database as the current bench's, where the dialogs open
+        /// their sessions, and the local settings of a new installation.
+        /// </summary>
+        public static void CreateBenchConfig(string name)
+        {
+            string connectionString = Create(name);
+            Assert.True(FluentCommon.CreateEmptyConfigDB(DBType.MySQL, connectionString));
+            DB.CurrentBench = new DatabaseSettings();
+            DB.CurrentBench.ProceduresDBSettings = new DBSettings { DbType = DBType.MySQL, ConnectionString = connectionString };
+            Program.LocalSettings = new LocalSettings();
         }
     }
 }

@@ -66,14 +66,12 @@ namespace Tests
                         Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is IHasCompleted);
                         if (form != null && pressOk && StartFamiliesTests.TestResult.TestDone)
                         {
-                            foreach (CheckBox box in All(form).OfType<CheckBox>()) box.Checked = true;
+                            foreach (CheckBox box in ProcessRunTests.Descendants(form).OfType<CheckBox>()) box.Checked = true;
                             form.GetType().GetMethod("okButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
                         }
                     });
             }
             finally { Program.MainWnd = null; }
         }
-
-        static IEnumerable<Control> All(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
     }
 }
