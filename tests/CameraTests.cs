@@ -5,6 +5,8 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
+using MELSAVIA;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.Network.AdapterFTP;
 using MELSAVIA.UI.Camera;
@@ -17,10 +19,12 @@ namespace Tests
     public class CameraTests
     {
         [Fact]
-        public void PictureUploadedToTheFtpAdapterFolderIsShownOnThePicturesTab()
+        public void PictureUploadedToTheFtpAdapterFolderIsShownOnThePicturesTabAndItsButtonsReachTheCamera()
         {
             string ftpFolder = Path.Combine(Path.GetTempPath(), "melsavia_camera_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(ftpFolder);
+            string folder = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Directory.CreateDirectory(ftpFolder).FullName;
+            Directory.CreateDirectory(Program.ImagesDir);
             var picturesTab = new PicturesTabPageCtrl();
 
             var adapterCfg = (NetFtpadapterCfg)new MELSAVIA.Rig.Network.AdapterFTP.Factory().DefaultConfig();
@@ -28,6 +32,7 @@ namespace Tests
             var adapter = new NetFtpAdapter(adapterCfg);
             var cameraCfg = (KeyenceCameraCfg)new MELSAVIA.Rig.Network.Camera.KeyenceIV3G120.Factory().DefaultConfig();
             var camera = new KeyenceCamera(cameraCfg, new List<IComponent> { adapter });
+            camera.StartChangeHandler();
             adapter.Initialize();
             camera.Initialize();
             try
@@ -35,10 +40,13 @@ namespace Tests
                 // The camera uploads a picture into "camera<index>\" of the adapter's folder.
                 string cameraFolder = Path.Combine(ftpFolder, "camera" + camera.CameraIdx + @"\");
                 Directory.CreateDirectory(cameraFolder);
-                using (var bitmap = new Bitmap(320, 240))
+                void Upload(int width, DateTime time)
                 {
-                    bitmap.Save(Path.Combine(cameraFolder, string.Format("cam{0}_{1:yyMMdd}_{1:HHmmss}.bmp", camera.CameraIdx, DateTime.Now)), ImageFormat.Bmp);
+                    using (var bitmap = new Bitmap(width, 240))
+                        bitmap.Save(Path.Combine(cameraFolder, string.Format("cam{0}_{1:yyMMdd}_{1:HHmmss}.bmp", camera.CameraIdx, time)), ImageFormat.Bmp);
                 }
+                Upload(320, DateTime.Now);
+                void Click(string button) => ((Button)picturesTab.Controls.Find(button, true).Single()).PerformClick();
 
                 ICameraPicture picture = ProcessRunTests.Descendants(picturesTab).OfType<ICameraPicture>().Single();
                 for (int i = 0; i < 100 && picture.Image == null; i++)
@@ -47,11 +55,24 @@ namespace Tests
                 Assert.Equal(cameraCfg.Name + "  s/n 1", picture.Caption);
                 Assert.NotNull(picture.Image);
                 Assert.Equal(320, picture.Image.Width);
+
+                // The tab's buttons (camera -1: all): after Stop a new upload is not shown, Grab
+                // shows it, Save image writes it into the images folder.
+                Click("stopButton");
+                Thread.Sleep(200);
+                Upload(160, DateTime.Now.AddSeconds(1));
+                Thread.Sleep(1000);
+                Assert.Equal(320, picture.Image.Width);
+                Click("grabButton");
+                Assert.Equal(160, picture.Image.Width);
+                Click("saveImageButton");
+                Assert.Equal(160, Image.FromFile(Directory.GetFiles(Program.ImagesDir).Single()).Width);
             }
             finally
             {
                 camera.Stop();
                 camera.StopDevice2();
+                Environment.CurrentDirectory = folder;
                 Directory.Delete(ftpFolder, true);
             }
         }

@@ -2234,13 +2234,13 @@ namespace MELSAVIA.UI.Procedures
             foreach( TestParamsCtrl paramTab in this.testParamsCtrls )
             {
                 if( !paramTab.UpdateAll() )
-                    MessageBox.Show( string.Format( Resources.Strings.Error_saving_parameters_of_0, paramTab.Name ) );
+                    MessageBox.Show( string.Format( Resources.Strings.Error_saving_parameters_of_0, paramTab.Name, string.Empty ) );
             }
 
             foreach( IProcParamsCtrl paramTab in this.procedureParamsCtrls )
             {
                 if( !paramTab.UpdateAll() )
-                    MessageBox.Show( string.Format( Resources.Strings.Error_saving_parameters_of_0, paramTab.Name ) );
+                    MessageBox.Show( string.Format( Resources.Strings.Error_saving_parameters_of_0, paramTab.Name, string.Empty ) );
             }
 
             // The name is compared in lower case against usedNames. A conflict keeps the dialog
@@ -2933,13 +2933,13 @@ namespace MELSAVIA.UI.Procedures
                     foreach( TestParamsCtrl paramTab in this.testParamsCtrls )
                     {
                         if( !paramTab.UpdateAll() )
-                            MessageBox.Show( string.Format( Resources.Strings.Error_saving_parameters_of_0, paramTab.Name ) );
+                            MessageBox.Show( string.Format( Resources.Strings.Error_saving_parameters_of_0, paramTab.Name, string.Empty ) );
                     }
 
                     foreach( IProcParamsCtrl paramTab in this.procedureParamsCtrls )
                     {
                         if( !paramTab.UpdateAll() )
-                            MessageBox.Show( string.Format( Resources.Strings.Error_saving_parameters_of_0, paramTab.Name ) );
+                            MessageBox.Show( string.Format( Resources.Strings.Error_saving_parameters_of_0, paramTab.Name, string.Empty ) );
                     }
 
                     break;

@@ -297,7 +297,28 @@ namespace MELSAVIA.Rig.Network.Camera.CLP1611
                     }
                 }
             };
+            // The Pictures tab's Live and Stop, for all cameras (-1) or this one, start and stop the
+            // camera's live stream; like MeasurementOp, only with a terminal. Grab and Save image are
+            // not taken: the camera has no member for them outside a run.
+            UiBridge.Bridge.CameraUICmdHandler += (sender, args) =>
+            {
+                if(Telnet == null || (args.CameraIdx != -1 && args.CameraIdx != cameraIdx))
+                {
+                    return;
+                }
+                if(args.CameraUICmd == UiBridge.CameraUICmd.Live)
+                {
+                    liveStreamOp = LiveStreamOp(false);
+                    liveStreamOp.Start();
+                    liveStreamOp.Run();
+                }
+                else if(args.CameraUICmd == UiBridge.CameraUICmd.Stop && liveStreamOp != null)
+                {
+                    liveStreamOp.Stop();
+                }
+            };
         }
+        private IOperation liveStreamOp;
 
         private bool DetectCamera(int hwAddress, ref IPAddress ipAddress, bool setDateTime, out string hardware, out string revision, out string serial, out string sdCardVer)
         {

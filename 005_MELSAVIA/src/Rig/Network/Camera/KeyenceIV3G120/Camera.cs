@@ -46,6 +46,7 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
         /// </summary>
         private static int nextCameraIdx = 0;
         private string lastImageRtpListener = "";
+        private Image lastImage;
 
         private Thread rtpListenerThread;
 
@@ -107,6 +108,27 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
                 {
                     var command = args.Command;
                 }
+            };
+            // The Pictures tab's buttons, for all cameras (-1) or this one: Grab triggers the
+            // camera and shows its newest picture, Live and Stop start and stop the listener, Save
+            // image writes the picture last shown into the images folder.
+            Bridge.CameraUICmdHandler += (sender, args) =>
+            {
+                if (args.CameraIdx != -1 && args.CameraIdx != this.cameraIdx)
+                    return;
+                if (args.CameraUICmd == CameraUICmd.Grab)
+                {
+                    new CameraUtils().CallTrigger();
+                    string newest = CameraUtils.GetLastCreationTimeCandidate(Directory.GetFiles(ftpCameraSource + prefixCameraFolder + this.cameraIdx + @"\", "*.bmp", SearchOption.TopDirectoryOnly));
+                    CameraUtils.WaitForImageCompleteOnDisk(newest);
+                    Bridge.OnImage(this.cameraIdx, this.lastImage = CreateCopyOfImage(lastImageRtpListener = newest));
+                }
+                else if (args.CameraUICmd == CameraUICmd.Live)
+                    Start();
+                else if (args.CameraUICmd == CameraUICmd.Stop)
+                    Stop();
+                else if (args.CameraUICmd == CameraUICmd.SaveImage)
+                    this.lastImage.Save(Path.Combine(Program.ImagesDir, Path.GetFileName(lastImageRtpListener)), System.Drawing.Imaging.ImageFormat.Bmp);
             };
         }
         public override void Initialize()
@@ -337,6 +359,7 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
                                 // The file is marked as shown only after the bridge accepts it. On
                                 // failure it is tried again next pass.
                                 lastImageRtpListener = newCandidate;
+                                this.lastImage = loadedImage;
                                 log.Debug("Image success!, size: " + loadedImage?.Size);
                             }
                             catch (Exception ex)
