@@ -1,6 +1,11 @@
+using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using Common;
 using Events.Entities;
+using MELSAVIA.UI.EventLogs;
 using NHibernate;
 using Xunit;
 
@@ -40,6 +45,40 @@ namespace Tests
                 Assert.Equal("Bench1", loaded.Bench);
                 Assert.Single(loaded.Subscribers);
             }
+        }
+    
+        /// <summary>
+        /// The Event logs tab, filled with the events loaded at start and shown only when picked,
+        /// draws its column titles on the header strip (mono left the strip blank).
+        /// </summary>
+        [Fact]
+        public void EventLogsTabShowsItsColumnTitles()
+        {
+            Events.DB.RecentEvents = new List<Event> { new Event("Bench1", "Tests", EventClass.HW, Severity.Error, "Pump failed", "", null) };
+            using (var form = new Form { Size = new Size(800, 300) })
+            {
+                var tabs = new TabControl { Dock = DockStyle.Fill };
+                var page = new TabPage("Events");
+                var ctrl = new EventLogsTabPageCtrl { Dock = DockStyle.Fill };
+                page.Controls.Add(ctrl);
+                tabs.TabPages.Add(new TabPage("Hydraulics"));
+                tabs.TabPages.Add(page);
+                form.Controls.Add(tabs);
+                form.Show();
+                tabs.SelectedTab = page;
+                for (int i = 0; i < 20; i++, Thread.Sleep(50))
+                    Application.DoEvents();
+
+                ListView list = ProcessRunTests.Descendants(ctrl).OfType<ListView>().Single();
+                Rectangle strip = list.RectangleToScreen(new Rectangle(0, 0, list.Columns[0].Width, 12));
+                using (var shot = new Bitmap(strip.Width, strip.Height))
+                {
+                    using (Graphics g = Graphics.FromImage(shot))
+                        g.CopyFromScreen(strip.Location, Point.Empty, strip.Size);
+                    Assert.Contains(Enumerable.Range(0, strip.Width), x => shot.GetPixel(x, strip.Height / 2).ToArgb() != list.BackColor.ToArgb());
+                }
+            }
+            Events.DB.RecentEvents = null;
         }
     }
 }

@@ -116,6 +116,21 @@ namespace Common.Forms
             }
         }
 
+        /// <summary>
+        /// Mono lays the header strip out anew whenever columns or rows are added and, while the
+        /// list is hidden (in a tab page not shown), leaves the strip blank and deaf to clicks: it
+        /// is laid out again once the list shows.
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible)
+            {
+                BeginUpdate();
+                EndUpdate();
+            }
+        }
+
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);

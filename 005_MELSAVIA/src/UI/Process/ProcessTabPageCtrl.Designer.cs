@@ -17,9 +17,9 @@ namespace MELSAVIA.UI.Process
     {
       this.splitContainer1 = new System.Windows.Forms.SplitContainer();
       this.splitContainer2 = new System.Windows.Forms.SplitContainer();
-      this.testDataListView = new System.Windows.Forms.ListView();
+      this.testDataListView = new Common.Forms.ListViewEx();
       this.splitContainer3 = new System.Windows.Forms.SplitContainer();
-      this.metersListView = new System.Windows.Forms.ListView();
+      this.metersListView = new Common.Forms.ListViewEx();
       this.compoundDetectionTextBox = new System.Windows.Forms.TextBox();
       this.processDrawingCtrl = new SchematicDrawing.SchematicDrawingCtrl();
       ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).BeginInit();
@@ -159,10 +159,10 @@ namespace MELSAVIA.UI.Process
     }
 
     private System.Windows.Forms.SplitContainer splitContainer1;
-    private System.Windows.Forms.ListView metersListView;
+    private Common.Forms.ListViewEx metersListView;
     private System.Windows.Forms.SplitContainer splitContainer2;
     private SchematicDrawing.SchematicDrawingCtrl processDrawingCtrl;
-    private System.Windows.Forms.ListView testDataListView;
+    private Common.Forms.ListViewEx testDataListView;
     private System.Windows.Forms.SplitContainer splitContainer3;
     private System.Windows.Forms.TextBox compoundDetectionTextBox;
   }
