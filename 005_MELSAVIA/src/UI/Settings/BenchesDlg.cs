@@ -76,7 +76,7 @@ namespace MELSAVIA.UI.Settings
             var databaseSettings = new Common.DatabaseSettings();
             // The new settings object is filled in place by the sub-dialog and is only appended if
             // it returns OK.
-            DatabaseSettingsDlg dlg = new DatabaseSettingsDlg(databaseSettings, DB.CurrentBench.ProceduresDBSettings.ConnectionString, DB.CurrentBench.WaterMetersDBSettings.ConnectionString, DB.CurrentBench.EventsDBSettings.ConnectionString );
+            DatabaseSettingsDlg dlg = new DatabaseSettingsDlg(databaseSettings, DB.CurrentBench?.ProceduresDBSettings.ConnectionString, DB.CurrentBench?.WaterMetersDBSettings.ConnectionString, DB.CurrentBench?.EventsDBSettings.ConnectionString );
             DialogResult result = dlg.ShowDialog();
             // Accumulated before checking the result, so a cancelled sub-dialog that still reports
             // a change keeps the flag set.
@@ -113,7 +113,7 @@ namespace MELSAVIA.UI.Settings
                 // Cloned so edits in the sub-dialog do not touch the source bench; the copy is
                 // added as a new entry at the end.
                 var databaseSettings = (Common.DatabaseSettings)localSettings.TestBenches[testBenchesListBox.SelectedIndex].Clone();
-                DatabaseSettingsDlg dlg = new DatabaseSettingsDlg(databaseSettings, DB.CurrentBench.ProceduresDBSettings.ConnectionString, DB.CurrentBench.WaterMetersDBSettings.ConnectionString, DB.CurrentBench.EventsDBSettings.ConnectionString );
+                DatabaseSettingsDlg dlg = new DatabaseSettingsDlg(databaseSettings, DB.CurrentBench?.ProceduresDBSettings.ConnectionString, DB.CurrentBench?.WaterMetersDBSettings.ConnectionString, DB.CurrentBench?.EventsDBSettings.ConnectionString );
                 DialogResult result = dlg.ShowDialog();
                 this.CurrentDBChanged = this.CurrentDBChanged || dlg.CurrentDBChanged;
                 if (result == DialogResult.OK)
@@ -136,7 +136,7 @@ namespace MELSAVIA.UI.Settings
             {
                 // The stored object is passed directly, so the sub-dialog edits it in place;
                 // cancelling does not roll back changes it may already have made.
-                DatabaseSettingsDlg dlg = new DatabaseSettingsDlg(localSettings.TestBenches[testBenchesListBox.SelectedIndex], DB.CurrentBench.ProceduresDBSettings.ConnectionString, DB.CurrentBench.WaterMetersDBSettings.ConnectionString, DB.CurrentBench.EventsDBSettings.ConnectionString);
+                DatabaseSettingsDlg dlg = new DatabaseSettingsDlg(localSettings.TestBenches[testBenchesListBox.SelectedIndex], DB.CurrentBench?.ProceduresDBSettings.ConnectionString, DB.CurrentBench?.WaterMetersDBSettings.ConnectionString, DB.CurrentBench?.EventsDBSettings.ConnectionString);
                 DialogResult result = dlg.ShowDialog();
                 this.CurrentDBChanged = this.CurrentDBChanged || dlg.CurrentDBChanged;
                 if (result == DialogResult.OK)
