@@ -582,6 +582,9 @@ namespace Config.Entities
          if( val != TimeStop2Mass.ToString( ci ) )
             sb.AppendFormat( errInfo, "TimeStop2Mass", TimeStop2Mass.ToString( ci ), val );
          val = inp.ReadLine();
+         if( val != ShortPulses.ToString( ci ) )
+            sb.AppendFormat( errInfo, "ShortPulses", ShortPulses.ToString( ci ), val );
+         val = inp.ReadLine();
          if( val != FeedingPath )
             sb.AppendFormat( errInfo, "FeedingPath", FeedingPath, val );
          val = inp.ReadLine();
