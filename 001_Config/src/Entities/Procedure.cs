@@ -540,7 +540,7 @@ namespace Config.Entities
                 comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "Name", this.Name, name);
             }
             name = inp.ReadLine();
-            if (name != this.Description)
+            if (name != (this.Description ?? ""))
             {
                 comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "Description", this.Description, name);
             }
@@ -558,7 +558,7 @@ namespace Config.Entities
                 comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "MetersKind", this.MetersKind, name);
             }
             name = inp.ReadLine();
-            if (name != this.Watermeters)
+            if (name != (this.Watermeters ?? ""))
             {
                 comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "Watermeters", this.Watermeters, name);
             }
@@ -579,32 +579,32 @@ namespace Config.Entities
                 comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "ManualCtrlDisabled", this.ManualCtrlDisabled, name);
             }
             name = inp.ReadLine();
-            if (name != this.DataEntry)
+            if (name != (this.DataEntry ?? ""))
             {
                 comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "DataEntry", this.DataEntry, name);
             }
             name = inp.ReadLine();
-            if (name != this.ResultsPrinter)
+            if (name != (this.ResultsPrinter ?? ""))
             {
                 comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "ResultsPrinter", this.ResultsPrinter, name);
             }
             name = inp.ReadLine();
-            if (name != this.ResultsWriter)
+            if (name != (this.ResultsWriter ?? ""))
             {
                 comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "ResultsWriter", this.ResultsWriter, name);
             }
             name = inp.ReadLine();
-            if (name != this.EventTriggers)
+            if (name != (this.EventTriggers ?? ""))
             {
                 comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "EventTriggers", this.EventTriggers, name);
             }
             name = inp.ReadLine();
-            if (name != this.TransitionStart)
+            if (name != (this.TransitionStart ?? ""))
             {
                 comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "TransitionStart", this.TransitionStart, name);
             }
             name = inp.ReadLine();
-            if (name != this.TransitionEnd)
+            if (name != (this.TransitionEnd ?? ""))
             {
                 comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "TransitionEnd", this.TransitionEnd, name);
             }

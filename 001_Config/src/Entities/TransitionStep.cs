@@ -142,27 +142,27 @@ namespace Config.Entities
         res.AppendFormat(diffFormat, "Duration", Duration.ToString(ci), voltage);
 
       voltage = inp.ReadLine();
-      if (voltage != Message) 
+      if (voltage != (Message ?? "")) 
         res.AppendFormat(diffFormat, "Message", Message, voltage);
       
       voltage = inp.ReadLine();
-      if (voltage != EndCondition) 
+      if (voltage != (EndCondition ?? "")) 
         res.AppendFormat(diffFormat, "EndCondition", EndCondition, voltage);
       
       voltage = inp.ReadLine();
-      if (voltage != ValvesOpen) 
+      if (voltage != (ValvesOpen ?? "")) 
         res.AppendFormat(diffFormat, "ValvesOpen", ValvesOpen, voltage);
       
       voltage = inp.ReadLine();
-      if (voltage != ValvesClose) 
+      if (voltage != (ValvesClose ?? "")) 
         res.AppendFormat(diffFormat, "ValvesClose", ValvesClose, voltage);
       
       voltage = inp.ReadLine();
-      if (voltage != RegulValvesPct) 
+      if (voltage != (RegulValvesPct ?? "")) 
         res.AppendFormat(diffFormat, "RegulValvesPct", RegulValvesPct, voltage);
       
       voltage = inp.ReadLine();
-      if (voltage != PumpWithFMPcts) 
+      if (voltage != (PumpWithFMPcts ?? "")) 
         res.AppendFormat(diffFormat, "PumpWithFMPcts", PumpWithFMPcts, voltage);
 
       return res.ToString();
