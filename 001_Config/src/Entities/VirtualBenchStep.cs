@@ -27,8 +27,9 @@ namespace Config.Entities
     }
     public virtual VirtualBenchStep Clone()
     {
-      // The duration is not copied, so the clone goes back to the default of 5.
+      // The duration is copied, so the clone keeps the configured value.
       VirtualBenchStep theClone = new VirtualBenchStep(this.ItemNr, this.VirtualBenchSequence);
+      theClone.Duration = this.Duration;
       return theClone;
     }
 
