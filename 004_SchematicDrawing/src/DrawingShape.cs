@@ -201,9 +201,9 @@ namespace SchematicDrawing
             {
                 switch (item.Orient)
                 {
-                    case Orient.Up: return new Rectangle(item.X + OffsY, item.Y + OffsX, Hgh, Wid);
+                    case Orient.Up: return new Rectangle(item.X + 10 * SzY - Hgh - OffsY, item.Y + 10 * SzX - Wid - OffsX, Hgh, Wid);
                     case Orient.L: return new Rectangle(item.X + 10 * SzX - Wid - OffsX, item.Y + OffsY, Wid, Hgh);
-                    case Orient.Dn: return new Rectangle(item.X + 10 * SzY - Hgh - OffsY, item.Y + 10 * SzX - Wid - OffsX, Hgh, Wid);
+                    case Orient.Dn: return new Rectangle(item.X + OffsY, item.Y + OffsX, Hgh, Wid);
                     // Any Orient value not matched above is treated as R.
                     case Orient.R: default: return new Rectangle(item.X + OffsX, item.Y + 10 * SzY - Hgh - OffsY, Wid, Hgh);
                 }
