@@ -675,9 +675,9 @@ namespace SchematicDrawing
                 for (int i = 0; i < allPipes.Count; i++)
                 {
                     Pipe pipe = allPipes[i];
-                    // A pipe takes the distance of its start node; this indexes GNodes without a
-                    // bounds check, so StartNodeId must be valid for every pipe with a start item.
-                    DrawPipe(e, pipe, pipe.StartItem != null ? pipe.StartItem.GNodes[pipe.StartNodeId].Dist : int.MaxValue);
+                    // A pipe takes the distance of its start node; a pipe whose start node id is
+                    // outside the item's node list is painted as dry.
+                    DrawPipe(e, pipe, pipe.StartItem != null && pipe.StartItem.GNodes.Count > pipe.StartNodeId ? pipe.StartItem.GNodes[pipe.StartNodeId].Dist : int.MaxValue);
                 }
             }
 
