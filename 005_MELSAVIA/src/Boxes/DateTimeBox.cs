@@ -23,9 +23,9 @@ namespace MELSAVIA.Boxes
         /// <summary>Value constructor</summary>
         public DateTimeBox(DateTime val)
         {
-            // Assigns the field directly, so a box built with a value still reports Valid as false
-            // until Val is set.
+            // A box built with a value reports Valid as true.
             this.val = val;
+            valid = true;
         }
 
         /// <summary>Invalidate value</summary>
