@@ -118,8 +118,14 @@ namespace MELSAVIA
                         }
 
                         // Make the copied files unprotected from overwriting
-                        File.SetAttributes(LocalSettingsFileName, FileAttributes.Normal);
-                        File.SetAttributes(LocalSettingsBackupName, FileAttributes.Normal);
+                        if (File.Exists(LocalSettingsFileName))
+                        {
+                            File.SetAttributes(LocalSettingsFileName, FileAttributes.Normal);
+                        }
+                        if (File.Exists(LocalSettingsBackupName))
+                        {
+                            File.SetAttributes(LocalSettingsBackupName, FileAttributes.Normal);
+                        }
                         File.SetAttributes(log4netConfigFName, FileAttributes.Normal);
 
                     }
@@ -388,6 +394,7 @@ namespace MELSAVIA
                                 {
                                     //another instance is running
                                     MessageBox.Show(Strings.Another_instance_is_running, Strings.Error, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                                    LoadingConfigEnd();
                                     return;
                                 }
 
@@ -491,6 +498,7 @@ namespace MELSAVIA
                                 log.FatalFormat("Inner exception: {0}", ex.InnerException.Message);
                             }
 
+                            LoadingConfigEnd();
                             DialogResult result = noDatabaseDlg.ShowDialog();
                             switch (result)
                             {
