@@ -34,15 +34,15 @@ namespace MELSAVIA.Rig.BuiltIn.PumpTandem
         /// <summary>
         /// The tandem counts as on if either pump is on.
         /// </summary>
-        public bool State { get { return pump1.State || pump2.State; } }
+        public bool State { get { return pump1 != null && (pump1.State || pump2.State); } }
         /// <summary>
         /// Reports the mean of both powers, e.g. 80 and 40 give 60.
         /// </summary>
-        public double Power { get { return (pump1.Power + pump2.Power) / 2.0; } }
+        public double Power { get { return pump1 == null ? 0.0 : (pump1.Power + pump2.Power) / 2.0; } }
         /// <summary>
         /// The slower pump's delay governs, so callers wait for both.
         /// </summary>
-        public int Delay { get { return Math.Max(pump1.Delay, pump2.Delay); } }
+        public int Delay { get { return pump1 == null ? 0 : Math.Max(pump1.Delay, pump2.Delay); } }
         public ValveCategory Category { get { return ValveCategory.Feeding; } }
         public IValve CoupledTo { get { return null; } }
         public bool InvertCouple { get { return false; } }
@@ -112,22 +112,24 @@ namespace MELSAVIA.Rig.BuiltIn.PumpTandem
             }
             else if (pumpFm1 != null && pumpFm2 == null)
             {
-                // With only the first pump, the 0 to 100 request is folded onto 0 to 100 for one
-                // pump: 30 gives 60 and 75 gives 50.
+                // With only the first pump, the 0 to 100 request is scaled onto 0 to 100 for one
+                // pump: 30 gives 60 and 75 gives 100.
                 if (powerArg >= 50)
-                    pumpFm1.TurnOn(2.0d*(powerArg-50.0));
+                    pumpFm1.TurnOn(100.0);
                 else
                     pumpFm1.TurnOn(2.0d*powerArg);
             }
         }
         public void TurnOff()
         {
-            // When only one pump implements IPumpFM, nothing is switched off.
+            // When only the first pump implements IPumpFM, only it is switched off.
             if (pumpFm1 != null && pumpFm2 != null)
             {
                 pumpFm1.TurnOff();
                 pumpFm2.TurnOff();
             }
+            else if (pumpFm1 != null)
+                pumpFm1.TurnOff();
         }
         public IOperation TurnOnOp(double powerArg)
         {
