@@ -33,7 +33,7 @@ namespace MELSAVIA.Rig.BuiltIn
       // Remember where the main point goes, so coupled valves with zero lag join that same point
       // instead of adding one more.
       int swPointIx = swPoints.Count;
-      swPoints.Add(new SwitchPoint(time, valvesOpen, valvesClose));
+      swPoints.Add(new SwitchPoint(time, new List<IValve>(valvesOpen), new List<IValve>(valvesClose)));
 
       // Only a valve whose CoupledTo is being switched here is added, and only one level deep; a
       // valve coupled to a coupled valve is not followed.
