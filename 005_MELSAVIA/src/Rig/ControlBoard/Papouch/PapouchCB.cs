@@ -286,7 +286,7 @@ namespace MELSAVIA.Rig.ControlBoard.Papouch
         {
             byte address = (byte) modbusAddresses[quidoIx];
             byte function = 2;
-            modbus.SendMessage(new byte[] {address, function, 0, 0, 0, 2, 0, 0}, Name + (quidoIx + 1));
+            modbus.SendMessage(new byte[] {address, function, 0, 0, 0, (byte) InputsCount(quidoIx), 0, 0}, Name + (quidoIx + 1));
         }
 
         private void SendAllOutputs(UInt128 route)
