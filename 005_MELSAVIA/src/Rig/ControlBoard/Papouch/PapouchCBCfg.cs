@@ -203,8 +203,7 @@ namespace MELSAVIA.Rig.ControlBoard.Papouch
         {
             switch (i)
             {
-                // "None" and any unknown text both switch the board off, but report Nothing rather
-                // than CfgChanged.
+                // "None" and any unknown text both switch the board off and report CfgChanged.
                 case 0:
                     foreach (var enm in new[] { QuidoVariant.QuidoRS_4_4, QuidoVariant.QuidoRS_8_8, QuidoVariant.QuidoRS_2_16, QuidoVariant.QuidoRS_2_32 })
                     {
@@ -215,7 +214,7 @@ namespace MELSAVIA.Rig.ControlBoard.Papouch
                         }
                     }
                     Variant1 = QuidoVariant.None;
-                    return CfgUpdateFlags.Nothing;
+                    return CfgUpdateFlags.CfgChanged;
                 // Returns CfgChanged even when the value is the same as before.
                 case 1: ModbusAddress1 = (byte)int.Parse(str); return CfgUpdateFlags.CfgChanged;
                 case 2: OffsetOutputs1 = (byte)int.Parse(str); return CfgUpdateFlags.CfgChanged;
@@ -231,7 +230,7 @@ namespace MELSAVIA.Rig.ControlBoard.Papouch
                         }
                     }
                     Variant2 = QuidoVariant.None;
-                    return CfgUpdateFlags.Nothing;
+                    return CfgUpdateFlags.CfgChanged;
                 case 5: ModbusAddress2 = (byte)int.Parse(str); return CfgUpdateFlags.CfgChanged;
                 case 6: OffsetOutputs2 = (byte)int.Parse(str); return CfgUpdateFlags.CfgChanged;
                 case 7: OffsetInputs2 = (byte)int.Parse(str); return CfgUpdateFlags.CfgChanged;
@@ -246,7 +245,7 @@ namespace MELSAVIA.Rig.ControlBoard.Papouch
                         }
                     }
                     Variant3 = QuidoVariant.None;
-                    return CfgUpdateFlags.Nothing;
+                    return CfgUpdateFlags.CfgChanged;
                 case 9: ModbusAddress3 = (byte)int.Parse(str); return CfgUpdateFlags.CfgChanged;
                 case 10: OffsetOutputs3 = (byte)int.Parse(str); return CfgUpdateFlags.CfgChanged;
                 case 11: OffsetInputs3 = (byte)int.Parse(str); return CfgUpdateFlags.CfgChanged;
@@ -262,7 +261,7 @@ namespace MELSAVIA.Rig.ControlBoard.Papouch
                         }
                     }
                     Variant4 = QuidoVariant.None;
-                    return CfgUpdateFlags.Nothing;
+                    return CfgUpdateFlags.CfgChanged;
                 case 13: ModbusAddress4 = (byte)int.Parse(str); return CfgUpdateFlags.CfgChanged;
                 case 14: OffsetOutputs4 = (byte)int.Parse(str); return CfgUpdateFlags.CfgChanged;
                 case 15: OffsetInputs4 = (byte)int.Parse(str); return CfgUpdateFlags.CfgChanged;
