@@ -375,9 +375,9 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
 
         private bool CheckSharedSwitchDiverterArgs(Action action)
         {
-            // Because of the OR chain this passes whenever the combined action has no command yet
-            // or already holds Start, even with a different diverter id.
-            if (DivId == -1  ||  DivId == action.DivId  ||  (StartStop == Command.None  ||  StartStop == Command.Start))
+            // Passes when the diverter id is unset or matches, and the combined action has no
+            // command yet or already holds Start.
+            if ((DivId == -1  ||  DivId == action.DivId)  &&  (StartStop == Command.None  ||  StartStop == Command.Start))
             {
                 return true;
             }
