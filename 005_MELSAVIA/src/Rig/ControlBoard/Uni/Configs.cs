@@ -651,7 +651,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
 		/// <summary>
 		/// Returns the number of samples between the first threshold crossing and the opposite
 		/// crossing. Samples are multiplied by 4 before every comparison with the thresholds. If
-		/// either crossing is missing, the result is 0 or the start index is dropped. Example: a
+		/// either crossing is missing, the result is 0. Example: a
 		/// rise through Lo at index 10 and through Hi at index 35 gives 25.
 		/// </summary>
 		private static int CalculateDivTransitionTime(
@@ -704,8 +704,8 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
 			} //of for all samples
 
 			log.DebugFormat( "CalculateDivTransitionTime() ... thresholdLo={0} thresholdHi={1} startIx={2} endIx={3} time = {4} ms", 
-				thresholdLo, thresholdHi, startIx, endIx, 2*(endIx-startIx) );
-			return endIx - startIx;
+				thresholdLo, thresholdHi, startIx, endIx, ok ? 2*(endIx-startIx) : 0 );
+			return ok ? endIx - startIx : 0;
 		} //of CalculateDivTransitionTime
 
 		public static string Caption()
