@@ -86,9 +86,9 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
         public void Start()
         {
             log.InfoFormat("Op.Start() RV#={0} Et#={1} Div#={2} Qfrom={3} Qto={4}", regV.Idx1, flowMeter.Idx1, (diverter != null) ? diverter.DiverterNr : 0, qFrom, qTo);
-            // This tests withDiverter and not diverter, so a diverter device that is not a
-            // Diverter makes this line throw NullReferenceException.
-            if (withDiverter)
+            // This tests diverter, which stays null when the diverter device is not a
+            // Diverter.
+            if (diverter != null)
             {
                 uniCB.DivResolution = diverter.Resolution;
             }
