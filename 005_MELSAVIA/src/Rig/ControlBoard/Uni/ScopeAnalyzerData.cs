@@ -45,8 +45,8 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
         {
             return new ScopeAnalyzerData
             {
-                KonSc = Convert.ToInt32(rcvdData[4]) + 256 * Convert.ToInt32(rcvdData[5]),
-                ZacSc = Convert.ToInt32(rcvdData[6]) + 256 * Convert.ToInt32(rcvdData[7])
+                KonSc = Convert.ToInt32(rcvdData[offset + 4]) + 256 * Convert.ToInt32(rcvdData[offset + 5]),
+                ZacSc = Convert.ToInt32(rcvdData[offset + 6]) + 256 * Convert.ToInt32(rcvdData[offset + 7])
             };
         }
 
