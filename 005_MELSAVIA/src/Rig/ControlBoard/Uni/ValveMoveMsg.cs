@@ -26,6 +26,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
             msg[2] = (byte) PayloadLen;
             msg[3] = MessageCode;
             msg[4] = (byte) cmd;
+            msg[27] = (byte) regValveNr;
             msg[40] = 0;
             int sum = 0;
             // The sum covers every byte except the leading 0x10 and the checksum itself. It is
