@@ -192,11 +192,15 @@ namespace MELSAVIA.Rig.DataContainer.Buoyancy
         }
 
         /// <summary>
-        /// Only Buoyancy is copied.
+        /// Buoyancy and the calibration data are copied.
         /// </summary>
         void CopyContentTo(ComponentCfg prms)
         {
             prms.Buoyancy = this.Buoyancy;
+            prms.CalibCertificateNr = this.CalibCertificateNr;
+            prms.CertPath = this.CertPath;
+            prms.CalibDate = this.CalibDate;
+            prms.CalibValidDate = this.CalibValidDate;
         }
 
         public IParamsProvider Clone()
