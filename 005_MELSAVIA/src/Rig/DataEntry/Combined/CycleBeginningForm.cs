@@ -37,6 +37,7 @@ namespace MELSAVIA.Rig.DataEntry.Combined
         public bool[] Disabled;
         public string[] Remark;
         private IList<ComboBox> enabledComboBoxes;
+        private EventHandler<EventArgs> forceCloseHandler;
         private IContainer components = null;
         private Button okButton;
         private GroupBox groupBox1;
@@ -228,6 +229,11 @@ namespace MELSAVIA.Rig.DataEntry.Combined
             if (disposing && (this.components != null))
             {
                 this.components.Dispose();
+            }
+            if (disposing && (this.forceCloseHandler != null))
+            {
+                Bridge.CloseModelessFormHandler -= this.forceCloseHandler;
+                this.forceCloseHandler = null;
             }
             base.Dispose(disposing);
         }
@@ -668,7 +674,7 @@ namespace MELSAVIA.Rig.DataEntry.Combined
         {
             // The handler is attached to a static event and may be raised from another thread.
             // Invoke therefore moves the close onto the form's UI thread.
-            Bridge.CloseModelessFormHandler += new EventHandler<EventArgs>((object sender, EventArgs args) => {
+            this.forceCloseHandler = new EventHandler<EventArgs>((object sender, EventArgs args) => {
                 if (base.InvokeRequired)
                 {
                     base.Invoke(new EventHandler<EventArgs>(this.OnForceClose), sender, args);
@@ -676,6 +682,7 @@ namespace MELSAVIA.Rig.DataEntry.Combined
                 }
                 this.OnForceClose(sender, args);
             });
+            Bridge.CloseModelessFormHandler += this.forceCloseHandler;
         }
 
         private void UpdateAllCombos()

@@ -160,9 +160,8 @@ namespace MELSAVIA.Rig.DataEntry.Combined {
 
 		#region Forced close
 		public void StartForceCloseHandler() {
-			// An anonymous delegate cannot be removed later, so this subscription stays on the
-			// Bridge event for the life of the process.
-			Bridge.CloseModelessFormHandler += delegate (object sender, EventArgs args) {
+			// The subscription stays on the Bridge event until the form is disposed.
+			EventHandler<EventArgs> forceCloseHandler = delegate (object sender, EventArgs args) {
 				if (this.InvokeRequired) {
 					// Invoke runs OnForceClose synchronously on the UI thread, because closing a
 					// form from the event's raising thread is not allowed in Windows Forms.
@@ -171,6 +170,8 @@ namespace MELSAVIA.Rig.DataEntry.Combined {
 					OnForceClose(sender, args);
 				}
 			};
+			Bridge.CloseModelessFormHandler += forceCloseHandler;
+			Disposed += (s, e) => Bridge.CloseModelessFormHandler -= forceCloseHandler;
 		}
 
 		private void OnForceClose(object sender, EventArgs args) {

@@ -250,16 +250,18 @@ namespace MELSAVIA.Rig.DataEntry.Combined {
         }
 
         public void StartForceCloseHandler() {
-            // The handler is added once per form instance and is never removed in this class.
+            // The handler is added once per form instance and removed when the form is disposed.
             // Invoke moves the close onto the UI thread when the host raises the event from
             // another thread.
-            Bridge.CloseModelessFormHandler += delegate(object sender, EventArgs args) {
+            EventHandler<EventArgs> forceCloseHandler = delegate(object sender, EventArgs args) {
                 if (InvokeRequired) {
                     Invoke(new EventHandler<EventArgs>(OnForceClose), new object[] { sender, args });
                 } else {
                     OnForceClose(sender, args);
                 }
             };
+            Bridge.CloseModelessFormHandler += forceCloseHandler;
+            Disposed += (s, e) => Bridge.CloseModelessFormHandler -= forceCloseHandler;
         }
 
         private void OnForceClose(object sender, EventArgs args) {

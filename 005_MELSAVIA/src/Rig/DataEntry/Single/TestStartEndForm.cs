@@ -208,7 +208,7 @@ namespace MELSAVIA.Rig.DataEntry.Single
 		{
 			// Marshals onto the form's thread because the close event can be raised from the
 			// sequence thread.
-			Bridge.CloseModelessFormHandler += (object sender, EventArgs args) =>
+			EventHandler<EventArgs> forceCloseHandler = (object sender, EventArgs args) =>
 			{
 				if (this.InvokeRequired)
 				{
@@ -218,6 +218,8 @@ namespace MELSAVIA.Rig.DataEntry.Single
 				this.OnForceClose(sender, args);
 				return;
 			};
+			Bridge.CloseModelessFormHandler += forceCloseHandler;
+			this.Disposed += (s, e) => Bridge.CloseModelessFormHandler -= forceCloseHandler;
 		}
 
 		private void OnForceClose(object sender, EventArgs args)
