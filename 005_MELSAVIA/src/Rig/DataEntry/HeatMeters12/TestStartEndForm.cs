@@ -264,8 +264,8 @@ namespace MELSAVIA.Rig.DataEntry.HeatMeters12
                 int i = 0;
                 // Copies the controls in place from lower to higher indices. The source index is
                 // always at or above the target, so each slot is read before it is overwritten.
-                for (int line = 0; line < linesCount; line++)
-                    for (int item = 0; item < Data.LineSize; item++)
+                for (int line = 0; line <= linesCount; line++)
+                    for (int item = 0; item < Data.LineSize && i < Data.HeatMetersCount; item++)
                     {
                         // Source row is line*LineSize + line*dist + item. With line size 4 and a
                         // gap of 2, line 1 item 0 reads row 6 into slot 4.
@@ -452,9 +452,9 @@ namespace MELSAVIA.Rig.DataEntry.HeatMeters12
         /// </summary>
         public void StartForceCloseHandler()
         {
-            // Adds a lambda to a shared event each time this is called, and it is never removed in
-            // the code shown.
-            UiBridge.Bridge.CloseModelessFormHandler +=
+            // Adds a lambda to a shared event each time this is called; it is removed when the form
+            // is disposed.
+            EventHandler<EventArgs> forceCloseHandler =
                 (sender, args) =>
                 {
                     // The close request can arrive on a thread other than the UI thread, so it is
@@ -468,6 +468,8 @@ namespace MELSAVIA.Rig.DataEntry.HeatMeters12
                         OnForceClose(sender, args);
                     }
                 };
+            UiBridge.Bridge.CloseModelessFormHandler += forceCloseHandler;
+            Disposed += (s, e) => UiBridge.Bridge.CloseModelessFormHandler -= forceCloseHandler;
         }
 
         /// <summary>

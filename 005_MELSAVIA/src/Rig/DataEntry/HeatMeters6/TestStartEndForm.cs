@@ -160,9 +160,9 @@ namespace MELSAVIA.Rig.DataEntry.HeatMeters6
                 int diff = (TextBoxesCount - Data.HeatMetersCount) / chunksCount;
 
                 int idx = 0;
-                for (int chunkIdx = 0; chunkIdx < chunksCount; chunkIdx++)
+                for (int chunkIdx = 0; chunkIdx <= chunksCount; chunkIdx++)
                 {
-                    for (int lineIdx = 0; lineIdx < Data.LineSize; lineIdx++)
+                    for (int lineIdx = 0; lineIdx < Data.LineSize && idx < Data.HeatMetersCount; lineIdx++)
                     {
                         // The source index is never below idx, because chunkIdx * diff is never
                         // negative. Each entry is therefore read before it can be overwritten,
@@ -359,7 +359,7 @@ namespace MELSAVIA.Rig.DataEntry.HeatMeters6
             // The handler is attached to a shared bridge event that may be raised from a worker
             // thread. Invoke moves the close onto the UI thread, because WinForms controls must be
             // touched only from their own thread.
-            UiBridge.Bridge.CloseModelessFormHandler += delegate (object sender, EventArgs args)
+            EventHandler<EventArgs> forceCloseHandler = delegate (object sender, EventArgs args)
             {
                 if (this.InvokeRequired)
                 {
@@ -374,6 +374,8 @@ namespace MELSAVIA.Rig.DataEntry.HeatMeters6
                 }
                 return;
             };
+            UiBridge.Bridge.CloseModelessFormHandler += forceCloseHandler;
+            this.Disposed += (s, e) => UiBridge.Bridge.CloseModelessFormHandler -= forceCloseHandler;
         }
 
         private void OnForceClose(object sender, EventArgs args)

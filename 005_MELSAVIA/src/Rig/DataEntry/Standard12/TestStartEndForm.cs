@@ -185,9 +185,9 @@ namespace MELSAVIA.Rig.DataEntry.Standard12
 				
 				var cnt = 0;
 				
-				for (var wmIndx = 0; wmIndx < linesNumber; ++wmIndx)
+				for (var wmIndx = 0; wmIndx <= linesNumber; ++wmIndx)
 				{
-					for (var wmCol = 0; wmCol < Data.LineSize; ++wmCol)
+					for (var wmCol = 0; wmCol < Data.LineSize && cnt < WaterMetersCount; ++wmCol)
 					{
 						labels[cnt] = labels[wmIndx * Data.LineSize + wmIndx * minControlsNumber + wmCol];
 						startTextBoxes[cnt] = startTextBoxes[wmIndx * Data.LineSize + wmIndx * minControlsNumber + wmCol];
@@ -342,7 +342,7 @@ namespace MELSAVIA.Rig.DataEntry.Standard12
 		/// </summary>
 		public void StartForceCloseHandler()
 		{
-			Bridge.CloseModelessFormHandler += new EventHandler<EventArgs>((object sender, EventArgs args) => {
+			var forceCloseHandler = new EventHandler<EventArgs>((object sender, EventArgs args) => {
 				if (InvokeRequired)
 				{
 					Invoke(new EventHandler<EventArgs>(OnForceClose), new object[] { sender, args });
@@ -353,6 +353,8 @@ namespace MELSAVIA.Rig.DataEntry.Standard12
 				}
 			}
 			);
+			Bridge.CloseModelessFormHandler += forceCloseHandler;
+			Disposed += (s, e) => Bridge.CloseModelessFormHandler -= forceCloseHandler;
 		}
 
         /// <summary>
