@@ -323,9 +323,9 @@ namespace MELSAVIA.Rig.DataEntry.Standard24
                 int lineDist = (this.TextBoxesCount - Data.WMsCount) / textBoxLines;
                 
                 int p = 0;
-                for (int l = 0; l < textBoxLines; ++l)
+                for (int l = 0; l <= textBoxLines; ++l)
                 {
-                    for (int j = 0; j < Data.LineSize; ++j)
+                    for (int j = 0; j < Data.LineSize && p < Data.WMsCount; ++j)
                     {
                         // The source index is p + l*lineDist, which is never below p. Copying in
                         // place therefore never reads an entry this loop has already overwritten.
@@ -467,22 +467,24 @@ namespace MELSAVIA.Rig.DataEntry.Standard24
         }
 
         /// <summary>
-        /// Each call adds another anonymous delegate to a static event. Nothing shown removes it,
-        /// so the handler stays attached after this form closes.
+        /// Each call adds another handler to a static event. Dispose removes it, so the handler
+        /// stays attached until this form is disposed.
         /// </summary>
         public void StartForceCloseHandler()
         {
-            UiBridge.CloseModelessFormHandler += delegate (object sender, EventArgs args)
+            UiBridge.CloseModelessFormHandler += this.ForceCloseEventHandler;
+        }
+
+        private void ForceCloseEventHandler(object sender, EventArgs args)
+        {
+            // The event may be raised from a non-UI thread, so the close is marshalled onto
+            // the thread that owns the form.
+            if (this.InvokeRequired)
             {
-                // The event may be raised from a non-UI thread, so the close is marshalled onto
-                // the thread that owns the form.
-                if (this.InvokeRequired)
-                {
-                    this.Invoke(new EventHandler<EventArgs>(this.OnForceClose), new object[] { sender, args });
-                    return;
-                }
-                this.OnForceClose(sender, args);
-            };
+                this.Invoke(new EventHandler<EventArgs>(this.OnForceClose), new object[] { sender, args });
+                return;
+            }
+            this.OnForceClose(sender, args);
         }
 
         private void OnForceClose(object sender, EventArgs args)
@@ -1165,11 +1167,15 @@ namespace MELSAVIA.Rig.DataEntry.Standard24
         #region Windows Form Designer generated code
 
         /// <summary>
-        /// Releases designer-managed components. It does not detach the force-close delegate added
+        /// Releases designer-managed components and detaches the force-close handler added
         /// to UiBridge.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                UiBridge.CloseModelessFormHandler -= this.ForceCloseEventHandler;
+            }
             if (disposing && this.components != null)
             {
                 this.components.Dispose();
