@@ -179,8 +179,8 @@ namespace MELSAVIA.Rig.DataEntry.Standard24
         /// array are the rows to use, taken in equal blocks of Data.LineSize from each screen
         /// column and leaving a gap of vTab rows between blocks. For example, if Data.LineSize were
         /// 6 and there were 12 meters, clCount would be 2 and vTab would be (24 - 12) / 2 = 6.
-        /// Column 0 would then take rows 0..5 and column 1 would take rows 12..17. Entries past the
-        /// new count keep their old controls, so a control can appear twice in an array.
+        /// Column 0 would then take rows 0..5 and column 1 would take rows 12..17. A last, partial
+        /// block takes the remaining meters.
         /// </summary>
         private void ShuffleTextBoxes()
         {
@@ -189,9 +189,9 @@ namespace MELSAVIA.Rig.DataEntry.Standard24
                 int clCount = WaterMetersCount / Data.LineSize;
                 int vTab = (TextBoxesCount - WaterMetersCount) / clCount;
                 int k = 0;
-                for (int cl = 0; cl < clCount; cl++)
+                for (int cl = 0; cl <= clCount; cl++)
                 {
-                    for (int i = 0; i < Data.LineSize; i++)
+                    for (int i = 0; i < Data.LineSize && k < WaterMetersCount; i++)
                     {
                         // The source index is never below k, so an entry is always read before it
                         // can be overwritten in this pass.
@@ -316,6 +316,7 @@ namespace MELSAVIA.Rig.DataEntry.Standard24
                     {
                         WMStartState[i] = Common.Units.ConvertFrom(VolumeUnit, startValue);
                         WMEndState[i] = Common.Units.ConvertFrom(VolumeUnit, endValue);
+                        WMEndStateStr[i] = endTextBoxes[i].Text;
                     }
                 }
                 else
@@ -336,12 +337,11 @@ namespace MELSAVIA.Rig.DataEntry.Standard24
 
         /// <summary>
         /// Subscribes to the bridge event so that other code can close this form. The lambda
-        /// captures this form, so the form stays reachable from that event for as long as the
-        /// subscription exists.
+        /// captures this form, so the form stays reachable from that event until it is disposed.
         /// </summary>
         public void StartForceCloseHandler()
         {
-            MELSAVIA.UiBridge.Bridge.CloseModelessFormHandler += (sender, args) =>
+            EventHandler<EventArgs> forceCloseHandler = (sender, args) =>
             {
                 // The event may be raised off the UI thread, and Invoke marshals the close onto
                 // the thread that owns the form.
@@ -354,6 +354,8 @@ namespace MELSAVIA.Rig.DataEntry.Standard24
                     OnForceClose(sender, args);
                 }
             };
+            MELSAVIA.UiBridge.Bridge.CloseModelessFormHandler += forceCloseHandler;
+            this.Disposed += (s, e) => MELSAVIA.UiBridge.Bridge.CloseModelessFormHandler -= forceCloseHandler;
         }
 
         /// <summary>
