@@ -171,7 +171,7 @@ namespace MELSAVIA.Rig.DataEntry.Standard6
         /// Start mode for the meter count held by Data.
         /// </summary>
         public TestStartEndForm()
-          : this(Data.WMsCount, null, null)
+          : this(Data.WMsCount, null, new bool[Data.WMsCount])
         {
         }
 
@@ -370,7 +370,7 @@ namespace MELSAVIA.Rig.DataEntry.Standard6
         public void StartForceCloseHandler()
         {
             // Start ForceClose Handler
-            Bridge.CloseModelessFormHandler += (sender, args) =>
+            EventHandler<EventArgs> forceCloseHandler = (sender, args) =>
             {
                 // The event may be raised off the UI thread. Invoke marshals the close onto the
                 // thread that owns the form.
@@ -383,6 +383,8 @@ namespace MELSAVIA.Rig.DataEntry.Standard6
                     OnForceClose(sender, args);
                 }
             };
+            Bridge.CloseModelessFormHandler += forceCloseHandler;
+            this.Disposed += (s, e) => Bridge.CloseModelessFormHandler -= forceCloseHandler;
         }
 
         /// <summary>
