@@ -117,8 +117,7 @@ namespace MELSAVIA.Rig.DataEntry.StandardCamera
             enabledTextBoxes = new List<TextBox>();
             imageProcessingThread = null;
             this.completed = false;
-            // The handler subscribes to a static bridge event and is never removed, so the closed
-            // form stays referenced and reacts to later force-close requests.
+            // The handler subscribes to a static bridge event and is removed when the form closes.
             StartForceCloseHandler();
         }
         
@@ -213,7 +212,7 @@ namespace MELSAVIA.Rig.DataEntry.StandardCamera
         private void ConstructorCommon(IRegReader[] regReaders)
         {
             // Up to 6 meters fill a single row of exactly that many boxes; more meters use the
-            // shared line size, so the count should be a multiple of it.
+            // shared line size.
             int reservedLineSize = this.WaterMetersCount <= 6 ? this.WaterMetersCount : Data.LineSize;
 
             DeterminePhysPosWMPos(TextBoxesCount, this.WaterMetersCount, reservedLineSize, out this.phys2wm, out this.wm2phys);
@@ -242,10 +241,9 @@ namespace MELSAVIA.Rig.DataEntry.StandardCamera
             // past 24 keep -1 in wm2phys.
             if (waterMetersCount < textBoxesCount)
             {
-                // Meters are placed in whole rows only: a partial last row (e.g. 8 meters with
-                // lineSize 6) gets no text boxes, and waterMetersCount below lineSize gives
-                // rowsCount 0 and a division by zero in the next line.
-                int rowsCount = waterMetersCount / lineSize;
+                // Meters are placed row by row; a partial last row (e.g. 8 meters with lineSize 6)
+                // holds the remaining meters.
+                int rowsCount = (waterMetersCount + lineSize - 1) / lineSize;
                 // Leftover boxes are spread evenly after each row. Example: 12 meters, lineSize 6,
                 // 24 boxes gives 2 rows, emptySpace 6, so meter 7 lands on box 12, the first box
                 // of the right column.
@@ -253,7 +251,7 @@ namespace MELSAVIA.Rig.DataEntry.StandardCamera
                 int wmNr = 1;
                 for (int row = 0; row < rowsCount; row++)
                 {
-                    for (int col = 0; col < lineSize; col++)
+                    for (int col = 0; col < lineSize && wmNr <= waterMetersCount; col++)
                     {
                         // phys2wm uses 1-based meter numbers and 0 for an unused box; wm2phys
                         // index 0 stays -1 and every other index is a box position.
@@ -378,6 +376,7 @@ namespace MELSAVIA.Rig.DataEntry.StandardCamera
 
         private void TestStartEndForm_FormClosed(object sender, FormClosedEventArgs e)
         {
+            Bridge.CloseModelessFormHandler -= OnForceCloseRequested;
             if(imageProcessingThread != null && imageProcessingThread.IsAlive)
             {
                 // Waits at most 2 seconds; a worker still running after that can call Invoke on
@@ -609,15 +608,17 @@ namespace MELSAVIA.Rig.DataEntry.StandardCamera
 
         public void StartForceCloseHandler()
         {
-            Bridge.CloseModelessFormHandler += (sender, args) =>
+            Bridge.CloseModelessFormHandler += OnForceCloseRequested;
+        }
+
+        private void OnForceCloseRequested(object sender, EventArgs args)
+        {
+            if (this.InvokeRequired)
             {
-                if (this.InvokeRequired)
-                {
-                    this.Invoke(new EventHandler<EventArgs>(OnForceClose), sender, args);
-                    return;
-                }
-                this.OnForceClose(sender, args);
-            };
+                this.Invoke(new EventHandler<EventArgs>(OnForceClose), sender, args);
+                return;
+            }
+            this.OnForceClose(sender, args);
         }
        
         private void OnForceClose(object sender, EventArgs args)
