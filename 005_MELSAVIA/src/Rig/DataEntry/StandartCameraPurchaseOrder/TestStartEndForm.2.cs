@@ -101,19 +101,28 @@ namespace MELSAVIA.Rig.DataEntry.StandartCameraPurchaseOrder
 		/// <summary>Handles a close form event.</summary>
 		public void StartForceCloseHandler()
 		{
-			// Each call adds another subscription that holds a reference to this form. The handler
-			// can run once per call.
-			Bridge.CloseModelessFormHandler += (sender, args) =>
+			// The form holds at most one subscription, and it is removed when the form closes.
+			Bridge.CloseModelessFormHandler -= ForceCloseRequested;
+			Bridge.CloseModelessFormHandler += ForceCloseRequested;
+			this.FormClosed -= ForceCloseUnsubscribe;
+			this.FormClosed += ForceCloseUnsubscribe;
+		}
+
+		private void ForceCloseRequested(object sender, EventArgs args)
+		{
+			// The close request can arrive on a thread other than the UI thread. Invoke runs
+			// OnForceClose on the UI thread and blocks the caller until it finishes.
+			if (this.InvokeRequired)
 			{
-				// The close request can arrive on a thread other than the UI thread. Invoke runs
-				// OnForceClose on the UI thread and blocks the caller until it finishes.
-				if (this.InvokeRequired)
-				{
-					Invoke(new EventHandler<EventArgs>(this.OnForceClose), new object[] { sender, args });
-					return;
-				}
-				OnForceClose(sender, args);
-			};
+				Invoke(new EventHandler<EventArgs>(this.OnForceClose), new object[] { sender, args });
+				return;
+			}
+			OnForceClose(sender, args);
+		}
+
+		private void ForceCloseUnsubscribe(object sender, FormClosedEventArgs e)
+		{
+			Bridge.CloseModelessFormHandler -= ForceCloseRequested;
 		}
 
 		/// <summary>
