@@ -255,7 +255,7 @@ namespace MELSAVIA.Rig.DataEntry.StandartCameraPurchaseOrder
             {
                 // There are enough free locations in the Start/End 
                 // Number of WM lines / UI segments
-                int segmentsCount = waterMetersCount / lineSize;
+                int segmentsCount = (waterMetersCount + lineSize - 1) / lineSize;
                 // Gap size with which text boxes move-on to consecutive segments
                 int gapSize = (textBoxesCount - waterMetersCount) / segmentsCount;
                 //
@@ -266,7 +266,7 @@ namespace MELSAVIA.Rig.DataEntry.StandartCameraPurchaseOrder
                 for( int s = 0; s < segmentsCount; s++ )
                 {
                     // On each segment
-                    for( int i = 0; i < lineSize; i++, wmNr++ )
+                    for( int i = 0; i < lineSize && wmNr <= waterMetersCount; i++, wmNr++ )
                     {
                         // With 6 or fewer meters, lineSize equals the meter count, so there is a
                         // single segment starting at box 0. For example, 5 meters use boxes 0-4.
