@@ -318,7 +318,7 @@ namespace MELSAVIA.Rig.DataEntry.Uni
 		                                Name = $"{j}~{ix}",
 		                                Location = new Point(x0, y0),
 		                                Size = new Size(column.Width, this.meterHeight),
-		                                Enabled = column.Action != Ac.LoadReadOnly && !waterMeters[ix].Disabled,
+		                                Enabled = column.Action != Ac.LoadReadOnly && waterMeters[ix] != null && !waterMeters[ix].Disabled,
 		                                Font = font,
 				                        TabIndex = tabIndex++,
 		                                Parent = this
@@ -981,7 +981,7 @@ namespace MELSAVIA.Rig.DataEntry.Uni
         /// </summary>
         public void StartForceCloseHandler()
         {
-            UiBridge.Bridge.CloseModelessFormHandler += new EventHandler<EventArgs>((sender, args) =>
+            EventHandler<EventArgs> forceCloseHandler = new EventHandler<EventArgs>((sender, args) =>
             {
                 if (this.InvokeRequired)
                 {
@@ -990,6 +990,8 @@ namespace MELSAVIA.Rig.DataEntry.Uni
                 }
                 OnForceClose(sender, args);
             });
+            UiBridge.Bridge.CloseModelessFormHandler += forceCloseHandler;
+            this.Disposed += (s, e) => UiBridge.Bridge.CloseModelessFormHandler -= forceCloseHandler;
         }
 
         private void OnForceClose(object sender, EventArgs args)
