@@ -931,8 +931,7 @@ namespace MELSAVIA.Rig.DataEntry.Uni
                         return CfgUpdateFlags.NoChange;
                     case 3:
                         // int.Parse throws on non-numeric text. ValidateParam rejects such text
-                        // for these indices with TryParse. A negative count makes the array
-                        // allocation in the resize throw OverflowException.
+                        // and negative counts for these indices.
                         SetBgItemsCount(int.Parse(str));
                         return CfgUpdateFlags.UI;
                     case 4:
@@ -1152,7 +1151,7 @@ namespace MELSAVIA.Rig.DataEntry.Uni
         /// </summary>
         private Ct Str2Content(string str)
         {
-            for (Ct v = Ct.None; v <= Ct.YearOfCalibration; ++v)
+            foreach (Ct v in Enum.GetValues(typeof(Ct)))
                 if (str == Common.GetDescription.ToDescription(v))
                     return v;
             return Ct.None;
@@ -1204,9 +1203,8 @@ namespace MELSAVIA.Rig.DataEntry.Uni
                     case 12:
                     case 19:
                         message = string.Empty;
-                        // For count indices, any integer passes here, including zero and negative
-                        // values.
-                        if (int.TryParse(str, out n))
+                        // For count indices, any non-negative integer passes here, including zero.
+                        if (int.TryParse(str, out n) && n >= 0)
                             return true;
                         else
                             break;
