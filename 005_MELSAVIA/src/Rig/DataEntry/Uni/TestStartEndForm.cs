@@ -497,7 +497,7 @@ namespace MELSAVIA.Rig.DataEntry.Uni
 
 					for (int i = 0; i < wmsCount; i++) {
 						int j = (isCompound ? 2 : 1) * i;
-						textBoxes[k, i].Text = ! isEnd || waterMeters[i] == null || waterMeters[i].Disabled || i >= regReaders.Length || regReaders[i] == null || String.IsNullOrEmpty(WMStartStateStr[i])	? String.Empty : WMStartStateStr[j];
+						textBoxes[k, i].Text = ! isEnd || waterMeters[i] == null || waterMeters[i].Disabled || j >= regReaders.Length || regReaders[j] == null || String.IsNullOrEmpty(WMStartStateStr[j])	? String.Empty : WMStartStateStr[j];
 						textBoxes[k, i].Enabled = (isStartBoxAlwaysEn || ! isEnd) && waterMeters[i] != null && ! waterMeters[i].Disabled && j < regReaders.Length && regReaders[j] != null;
 					}
 				}
@@ -506,7 +506,7 @@ namespace MELSAVIA.Rig.DataEntry.Uni
 
 					for (int i = 0; i < wmsCount; i++) {
 						int j = 2 * i + 1;
-						textBoxes[k, i].Text = ! isEnd || ! isCompound || waterMeters[i] == null || waterMeters[i].Disabled || i >= regReaders.Length || regReaders[i] == null || String.IsNullOrEmpty(WMStartStateStr[i]) ? String.Empty : WMStartStateStr[j];
+						textBoxes[k, i].Text = ! isEnd || ! isCompound || waterMeters[i] == null || waterMeters[i].Disabled || j >= regReaders.Length || regReaders[j] == null || String.IsNullOrEmpty(WMStartStateStr[j]) ? String.Empty : WMStartStateStr[j];
 						textBoxes[k, i].Enabled = isCompound && (isStartBoxAlwaysEn || ! isEnd) && waterMeters[i] != null && ! waterMeters[i].Disabled && j < regReaders.Length && regReaders[j] != null;
 					}
 				}
@@ -798,19 +798,24 @@ namespace MELSAVIA.Rig.DataEntry.Uni
 			if (! isCameraPicture)
 				return;
 
+			int wmIx = isCompound ? rrIx / 2 : rrIx;
+			bool isAux = isCompound && rrIx % 2 == 1;
+			int endCol = isAux ? endStateColumnAux : endStateColumn;
+			int startCol = isAux ? startStateColumnAux : startStateColumn;
+
 			if (_isEnd)
 			{
-				if (   endStateColumn						>= 0
-						&& textBoxes[endStateColumn, rrIx]	   .Enabled) {
-					textBoxes[endStateColumn, rrIx].Text = text;
+				if (   endCol						>= 0
+						&& textBoxes[endCol, wmIx]	   .Enabled) {
+					textBoxes[endCol, wmIx].Text = text;
 					LoadImage(null, Tst.End, rrIx);
 				}
 			}
 			else
 			{
-				if (   startStateColumn						>= 0
-						&& textBoxes[startStateColumn, rrIx]   .Enabled) {
-					textBoxes[startStateColumn, rrIx].Text = text;
+				if (   startCol						>= 0
+						&& textBoxes[startCol, wmIx]   .Enabled) {
+					textBoxes[startCol, wmIx].Text = text;
 					LoadImage(null, Tst.Start, rrIx);
 				}
 			}
@@ -1321,7 +1326,7 @@ namespace MELSAVIA.Rig.DataEntry.Uni
 		{
 			// The bridge event may fire from another thread, so closing is marshalled onto the
 			// form's thread.
-			Bridge.CloseModelessFormHandler += (sender, args) => {
+			EventHandler<EventArgs> forceCloseHandler = (sender, args) => {
 				if (this.InvokeRequired) {
 					this.Invoke((EventHandler<EventArgs>) OnForceClose, new object[] { sender, args });
 				}
@@ -1329,6 +1334,8 @@ namespace MELSAVIA.Rig.DataEntry.Uni
 					this.OnForceClose(sender, args);
 				}
 			};
+			Bridge.CloseModelessFormHandler += forceCloseHandler;
+			this.Disposed += (s, e) => Bridge.CloseModelessFormHandler -= forceCloseHandler;
 		}
 
 		private void OnForceClose(object sender, EventArgs args)
