@@ -280,13 +280,15 @@ namespace MELSAVIA.Rig.DataEntry.iPerl
         {
             // Can be raised from another thread, so the call is marshalled to the UI thread before
             // the form is closed.
-            MELSAVIA.UiBridge.Bridge.CloseModelessFormHandler += (sender, args) => // force shutdown after test finish check
-            {
-                if (this.InvokeRequired) 
-                    this.Invoke(new EventHandler<EventArgs>(OnForceClose), new object[] { sender, args });
-                else 
-                    OnForceClose(sender, args);
-            };
+            MELSAVIA.UiBridge.Bridge.CloseModelessFormHandler += ForceCloseRequested; // force shutdown after test finish check
+        }
+
+        private void ForceCloseRequested(object sender, EventArgs args)
+        {
+            if (this.InvokeRequired) 
+                this.Invoke(new EventHandler<EventArgs>(OnForceClose), new object[] { sender, args });
+            else 
+                OnForceClose(sender, args);
         }
 
         private void OnForceClose(object sender, EventArgs args)
@@ -301,6 +303,7 @@ namespace MELSAVIA.Rig.DataEntry.iPerl
 
         protected override void Dispose(bool disposing)
         {
+            MELSAVIA.UiBridge.Bridge.CloseModelessFormHandler -= ForceCloseRequested;
             if (disposing && (components != null))
             {
                 components.Dispose();
