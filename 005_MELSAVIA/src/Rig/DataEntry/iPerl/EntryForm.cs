@@ -426,7 +426,7 @@ namespace MELSAVIA.Rig.DataEntry.iPerl
         {
             // Must match the condition in Start; this branch runs on every poll and returns before
             // resultSaved is set.
-            if (Sequences.ProcessData.SelectedProcedure.OrderInfo != null && entryFormCfg.Direction == Direction.S640) // no form was opened upon initialization of new cycle when order is selected by link
+            if (currentOp == CurrentOp.ShowFormAtCycleBeginning && Sequences.ProcessData.SelectedProcedure.OrderInfo != null && entryFormCfg.Direction == Direction.S640) // no form was opened upon initialization of new cycle when order is selected by link
             {                
                 for (int i = 0; i < waterMeters.Count; i++)
                 {
