@@ -56,8 +56,8 @@ namespace MELSAVIA.Rig.Dummy.FlowMeter
 
 		public double LtrPerPulseCorrected(double flow, float temperature)
 		{
-			// No correction is simulated: the flow argument is returned unchanged.
-			return flow;
+			// No correction is simulated: the uncorrected litres per pulse is returned.
+			return LtrPerPulse;
 		}
 
 		public int Idx1 => 1;
