@@ -136,9 +136,10 @@ namespace MELSAVIA.Rig.Hart.Common
                 message2[i] = message[i - preambLen];
             }
 
-            // Within 500 ms of the last write the telegram is queued instead, and RunDeviceAfter
-            // sends it later.
-            if (DateTime.Now - lastSerialPortWrite > new TimeSpan(0, 0, 0, 0, 500))
+            // Within 500 ms of the last write, or behind older queued telegrams, the telegram is
+            // queued instead, and RunDeviceAfter sends it later.
+            if (telegramsToSend.Count == 0 &&
+                DateTime.Now - lastSerialPortWrite > new TimeSpan(0, 0, 0, 0, 500))
             {
                 this.WriteMessageToSerialPort(message2);
             }
