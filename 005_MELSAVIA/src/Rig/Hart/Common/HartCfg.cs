@@ -34,11 +34,11 @@ namespace MELSAVIA.Rig.Hart.Common
             { 7, 8 };
 
         /// <summary>
-        /// StopBits.None is offered, but SerialPort rejects it when set, so choosing it makes
-        /// Initialize throw.
+        /// StopBits.None is not offered, because SerialPort rejects it when set and Initialize
+        /// would throw.
         /// </summary>
         private static readonly StopBits[] AllStopBits =
-            { StopBits.None, StopBits.One, StopBits.OnePointFive, StopBits.Two };
+            { StopBits.One, StopBits.OnePointFive, StopBits.Two };
 
         private static readonly Handshake[] AllHandshakes =
             { Handshake.None, Handshake.XOnXOff, Handshake.RequestToSend, Handshake.RequestToSendXOnXOff };
