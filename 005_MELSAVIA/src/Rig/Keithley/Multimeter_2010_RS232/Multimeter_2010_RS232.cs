@@ -147,6 +147,10 @@ namespace MELSAVIA.Rig.Keithley.Multimeter_2010_RS232
             if (!listOfReadOperations.Remove(channel))
                 return false;
 
+            // Another start entry for this channel is still open, so it stays in the scan.
+            if (listOfReadOperations.Contains(channel))
+                return true;
+
             for (int i = 0; i < listOfChannels.Count; i++)
             {
                 if (listOfChannels[i] == channel)
@@ -159,8 +163,13 @@ namespace MELSAVIA.Rig.Keithley.Multimeter_2010_RS232
                     // Stopping leaves the last readings in Resistance.
                     if (listOfChannels.Count == 0) // if no reading operations left
                         StopScanning(); // stop scanning cycle
-                    else if (nextChannelIx > i) // adjust the next channel index
-                        nextChannelIx--;
+                    else
+                    {
+                        if (nextChannelIx > i) // adjust the next channel index
+                            nextChannelIx--;
+                        if (nextChannelIx >= listOfChannels.Count) // removed entry was the last one and next
+                            nextChannelIx = 0;  // go back to the first item on the list
+                    }
                 }
             }
             return true;
