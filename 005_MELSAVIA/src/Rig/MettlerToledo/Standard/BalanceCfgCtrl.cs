@@ -165,7 +165,6 @@ namespace MELSAVIA.Rig.MettlerToledo.Standard
             parityComboBox.Items.Add(System.IO.Ports.Parity.Even.ToString());
             parityComboBox.Items.Add(System.IO.Ports.Parity.Odd.ToString());
 
-            stopBitsComboBox.Items.Add(System.IO.Ports.StopBits.None.ToString());
             stopBitsComboBox.Items.Add(System.IO.Ports.StopBits.One.ToString());
             stopBitsComboBox.Items.Add(System.IO.Ports.StopBits.OnePointFive.ToString());
             stopBitsComboBox.Items.Add(System.IO.Ports.StopBits.Two.ToString());
@@ -306,6 +305,24 @@ namespace MELSAVIA.Rig.MettlerToledo.Standard
                 message += Environment.NewLine + "'Data Bits' is not valid";
             }
 
+            if (!parityComboBox.Items.Contains(parityComboBox.Text))
+            {
+                retVal |= CfgUpdateFlags.BalanceInvalid;
+                message += Environment.NewLine + "Invalid 'Parity'";
+            }
+
+            if (!stopBitsComboBox.Items.Contains(stopBitsComboBox.Text))
+            {
+                retVal |= CfgUpdateFlags.BalanceInvalid;
+                message += Environment.NewLine + "Invalid 'Stop Bits'";
+            }
+
+            if (!handshakeComboBox.Items.Contains(handshakeComboBox.Text))
+            {
+                retVal |= CfgUpdateFlags.BalanceInvalid;
+                message += Environment.NewLine + "Invalid 'Handshake'";
+            }
+
             float f;
 
             // Capacity and both empty thresholds must parse and be strictly above zero, so "0" is
@@ -368,8 +385,8 @@ namespace MELSAVIA.Rig.MettlerToledo.Standard
         /// <summary>
         /// Writes the entries back into the configuration. It assumes VerifyCfg has passed first,
         /// because int.Parse and Utils.ParseUFloat are called without a fallback. Parity, stop bits
-        /// and handshake are read from SelectedItem, so each of those three combo boxes needs an
-        /// item selected.
+        /// and handshake are read from the combo box text, which VerifyCfg checks against the
+        /// listed items.
         /// </summary>
         public CfgUpdateFlags UpdateCfg()
         {
@@ -401,10 +418,10 @@ namespace MELSAVIA.Rig.MettlerToledo.Standard
                 }
             config.ComPortNr = int.Parse(comPortNrTextBox.Text);
             config.BaudRate = int.Parse(baudRateTextBox.Text);
-            config.Parity = GetParity(parityComboBox.SelectedItem.ToString());
+            config.Parity = GetParity(parityComboBox.Text);
             config.DataBits = int.Parse(dataBitsTextBox.Text);
-            config.StopBits = GetStopBits(stopBitsComboBox.SelectedItem.ToString());
-            config.Handshake = GetHandshake(handshakeComboBox.SelectedItem.ToString());
+            config.StopBits = GetStopBits(stopBitsComboBox.Text);
+            config.Handshake = GetHandshake(handshakeComboBox.Text);
             config.MsrdFormat = formatTextBox.Text;
             // Celsius is the fallback when the text matches no unit name. The loop below
             // overwrites it whenever the text names any unit.
