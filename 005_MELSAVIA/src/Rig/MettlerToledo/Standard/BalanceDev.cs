@@ -339,7 +339,7 @@ namespace MELSAVIA.Rig.MettlerToledo.Standard
             str = s;
           }
           // The trailing CR LF is cut off before splitting. A reply that matches none of the
-          // patterns below leaves the state Busy, so every later command is refused.
+          // patterns below sets the state to Failed, so later commands are accepted again.
           String[] strings = str.Substring( 0, str.Length - 2 ).Split( ' ' );
           if( strings.Length == 1 && strings[0] == "ZB" )
           {
@@ -405,9 +405,11 @@ namespace MELSAVIA.Rig.MettlerToledo.Standard
             mass = 0;
             msrmntState = MsrmntState.Overload;
           }
+          else
+            msrmntState = MsrmntState.Failed;
           if( strings.Length > 0 )
           {
-            // Busy still shows here when the reply was not recognised.
+            // An unrecognised reply shows as Failed here.
             if( msrmntState == MsrmntState.Valid || msrmntState == MsrmntState.Busy )
               log.InfoFormat( "{0} - Received \"{1}<cr><lf>\", Mass = {2}, MsrmntState = {3}", Name, str, mass, msrmntState );
             else
