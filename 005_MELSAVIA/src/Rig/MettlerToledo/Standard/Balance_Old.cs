@@ -154,13 +154,13 @@ namespace MELSAVIA.Rig.MettlerToledo.Standard
                         else if (arrStr.Length == 2 && arrStr[1] == "-")
                         {
                             mass = 0.0;
-                            msrmntState = MsrmntState.Valid;
+                            msrmntState = MsrmntState.Failed;
                             log.InfoFormat("{0} - Balance response = {1}, Mass = {2}", Name, strTmp.Replace("\r", "<cr>").Replace("\n", "<lf>"), mass);
                         }
                         else if (arrStr.Length == 2 && arrStr[1] == "+")
                         {
                             mass = this.Capacity;
-                            msrmntState = MsrmntState.Valid;
+                            msrmntState = MsrmntState.Overload;
                             log.InfoFormat("{0} - Balance response = {1}, Overload", Name, strTmp.Replace("\r", "<cr>").Replace("\n", "<lf>"));
                         }
                         else if (arrStr.Length >= 2 && arrStr[1] == "I")
@@ -216,9 +216,15 @@ namespace MELSAVIA.Rig.MettlerToledo.Standard
                         if (arrStr.Length >= 2 && arrStr[1] == "I")
                         {
                             mass = balanceCfg.Capacity;
-                            msrmntState = MsrmntState.Valid;
+                            msrmntState = MsrmntState.Overload;
                             log.WarnFormat("{0} - Balance response = \"{1}\", Overload.", Name, strTmp.Replace("\r", "<cr>").Replace("\n", "<lf>"));
                         }
+                    }
+
+                    // A reply that matches none of the above fails, so later commands are accepted.
+                    if (msrmntState == MsrmntState.Busy)
+                    {
+                        msrmntState = MsrmntState.Failed;
                     }
 
                 }
