@@ -61,10 +61,10 @@ namespace MELSAVIA.Rig.MettlerToledo
         public override void Initialize()
         {
             // Lookups use names from the settings; a missing evaporation component is allowed
-            // (EvaporationRate then reports 0), but a missing drain valve throws.
+            // (EvaporationRate then reports 0), but a named drain valve that is not found throws.
             drainValve = MelsaviaComponents.FindComponent(tankDrainingCfg.DrainValve) as IValve;
             evaporationCmpnt = MelsaviaComponents.FindComponent(tankDrainingCfg.Evaporation) as IEvaporation;
-            if (drainValve == null)
+            if (hasDrainValve && drainValve == null)
             {
                 throw new Exception(string.Format("{0} is missing a drain valve", Name));
             }
@@ -90,7 +90,7 @@ namespace MELSAVIA.Rig.MettlerToledo
 
         /// <summary>
         /// One step of the drain sequence per call: open the valve, wait until IsEmpty, close the
-        /// valve. The *_Stop states are never left here, so Stop runs again on every call until
+        /// valve. The closing Stop state is never left here, so Stop runs again on every call until
         /// drainState is changed elsewhere.
         /// </summary>
         protected void RunBefore()
@@ -111,6 +111,7 @@ namespace MELSAVIA.Rig.MettlerToledo
                     break;
                 case DrainState.OpeningDV_Stop:
                     openTheDrainValveOp.Stop();
+                    drainState = DrainState.Draining;
                     break;
 
 
