@@ -95,7 +95,7 @@ public class Ambient : ComponentBase, IDevice, IOperation, IAmbient, SchematicDr
       if (telegram.Length == 13 && telegram[1] == 3 && telegram[2] == 8) {
         // Registers are big-endian and scaled by 10, e.g. bytes 0x00 0xFA give 250, that is 25.0
         // °C.
-        int ia = telegram[3] * 256 + telegram[4];
+        int ia = (short)(telegram[3] * 256 + telegram[4]);
         temperature = ia / 10.0;
         ia = telegram[5] * 256 + telegram[6];
         humidity = ia / 10.0;
