@@ -403,9 +403,7 @@ namespace MELSAVIA.Rig.Ambient.Comet
                 case 3:  // DataBits
                     return new string[] { "7", "8" };
                 case 4:  // StopBits
-                    // StopBits.None is offered here, but System.IO.Ports.SerialPort rejects it
-                    // when set.
-                    return new string[] { StopBits.None.ToString(), StopBits.One.ToString(), StopBits.OnePointFive.ToString(), StopBits.Two.ToString() };
+                    return new string[] { StopBits.One.ToString(), StopBits.OnePointFive.ToString(), StopBits.Two.ToString() };
                 case 5:  // Handshake
                     return new string[] { Handshake.None.ToString(), Handshake.XOnXOff.ToString(), Handshake.RequestToSend.ToString(), Handshake.RequestToSendXOnXOff.ToString() };
                 case 6:  // Set DTR to one

@@ -179,7 +179,7 @@ namespace MELSAVIA.Rig.Ambient.Torladex
                 case 3:
                     return new string[] { "7", "8" };
                 case 4:
-                    return new string[] { StopBits.None.ToString(), StopBits.One.ToString(), StopBits.OnePointFive.ToString(), StopBits.Two.ToString() };
+                    return new string[] { StopBits.One.ToString(), StopBits.OnePointFive.ToString(), StopBits.Two.ToString() };
                 case 5:
                     return new string[] { Handshake.None.ToString(), Handshake.XOnXOff.ToString(), Handshake.RequestToSend.ToString(), Handshake.RequestToSendXOnXOff.ToString() };
                 case 6:

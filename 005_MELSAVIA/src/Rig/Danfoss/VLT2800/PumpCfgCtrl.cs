@@ -26,7 +26,6 @@ namespace MELSAVIA.Rig.Danfoss.VLT2800
       parityComboBox.Items.Add(Parity.None.ToString());
       parityComboBox.Items.Add(Parity.Even.ToString());
       parityComboBox.Items.Add(Parity.Odd.ToString());
-      stopBitsComboBox.Items.Add(StopBits.None.ToString());
       stopBitsComboBox.Items.Add(StopBits.One.ToString());
       stopBitsComboBox.Items.Add(StopBits.OnePointFive.ToString());
       stopBitsComboBox.Items.Add(StopBits.Two.ToString());

@@ -78,7 +78,7 @@ public class ModbusCfg :
       1 => ["150", "300", "600", "1200", "2400", "4800", "9600", "19200", "38400", "57600", "76800", "115200"],
       2 => [Parity.None.ToString(), Parity.Odd.ToString(), Parity.Even.ToString()],
       3 => ["7", "8"],
-      4 => [StopBits.None.ToString(), StopBits.One.ToString(), StopBits.OnePointFive.ToString(), StopBits.Two.ToString()],
+      4 => [StopBits.One.ToString(), StopBits.OnePointFive.ToString(), StopBits.Two.ToString()],
       5 => [Handshake.None.ToString(), Handshake.XOnXOff.ToString(), Handshake.RequestToSend.ToString(), Handshake.RequestToSendXOnXOff.ToString()],
       _ => null
     };
