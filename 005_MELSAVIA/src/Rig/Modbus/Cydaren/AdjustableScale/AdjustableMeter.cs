@@ -313,7 +313,7 @@ namespace MELSAVIA.Rig.Modbus.Cydaren.AdjustableScale
         {
             get
             {
-                return Units.ConvertFrom(MsrdUnit, _adjustableMtrCfg.CorrectionValLo);
+                return Units.ConvertFrom(Unit.A, _adjustableMtrCfg.CorrectionValLo);
             }
         }
 
@@ -321,7 +321,7 @@ namespace MELSAVIA.Rig.Modbus.Cydaren.AdjustableScale
         {
             get
             {
-                return Units.ConvertFrom(MsrdUnit, _adjustableMtrCfg.CorrectionValHi);
+                return Units.ConvertFrom(Unit.A, _adjustableMtrCfg.CorrectionValHi);
             }
         }
         #endregion
