@@ -17,8 +17,7 @@ namespace MELSAVIA.Rig.Modbus.QuidoRS
         private Modbus.Common.Modbus modbus;
         public UInt32 Inputs = 0;          // Current state of Inputs
         /// <summary>
-        /// Cast to UInt16 at every write, so only the low 16 bits are kept even though the
-        /// QuidoRS_2_32 variant sends 32.
+        /// Holds all 32 bits, so the QuidoRS_2_32 variant can drive every output it sends.
         /// </summary>
         private UInt32 currentOutputs = 0;    // Current state of Outputs, possibly including 2 Watchdog bits
         private DateTime lastOutputsChange;   // Timestamp of last change of current state of outputs
@@ -52,7 +51,7 @@ namespace MELSAVIA.Rig.Modbus.QuidoRS
             if (DebugLevel == global::Common.DebugMode.NoDebug)
             {
                 // Determine which bit is the watchdog bit
-                watchdogBitMask = (quidoRSCfg.WatchdogEnabled ? (UInt16)(1 << quidoRSCfg.WatchdogBitNr) : (UInt16)0);
+                watchdogBitMask = (quidoRSCfg.WatchdogEnabled ? (UInt32)(1 << quidoRSCfg.WatchdogBitNr) : (UInt32)0);
 
                 modbus = MelsaviaComponents.FindComponent(quidoRSCfg.ParentName) as Modbus.Common.Modbus;
                 if (modbus == null)
@@ -82,7 +81,7 @@ namespace MELSAVIA.Rig.Modbus.QuidoRS
                     // bench runs.
                     if (watchdogBitMask != 0 && DateTime.Now - lastOutputsChange > new TimeSpan(0, 0, 0, 0, 3000))
                     {
-                        currentOutputs = (UInt16)(currentOutputs ^ watchdogBitMask);
+                        currentOutputs = (UInt32)(currentOutputs ^ watchdogBitMask);
                         SendOutputs(currentOutputs);
                     }
                 }
@@ -131,7 +130,7 @@ namespace MELSAVIA.Rig.Modbus.QuidoRS
             {
                 // Poll(query) received Inputs
                 if (quidoRSCfg.ReadInputs && modbus.IsMyTurn(ticketNumber))
-                    modbus.SendMessage(quidoRSCfg.ModbusAddress, 0x02, 0, 2, Name); // Read Input State
+                    modbus.SendMessage(quidoRSCfg.ModbusAddress, 0x02, 0, (UInt16)(quidoRSCfg.Variant == QuidoVariant.QuidoRS_4_4 ? 4 : quidoRSCfg.Variant == QuidoVariant.QuidoRS_8_8 ? 8 : 2), Name); // Read Input State
             }
         }
 
@@ -151,9 +150,9 @@ namespace MELSAVIA.Rig.Modbus.QuidoRS
             {
                 // The caller's value replaces every output except the watchdog bit, which keeps
                 // its state and is then flipped.
-                currentOutputs = (UInt16)(outputs | (currentOutputs & watchdogBitMask));
+                currentOutputs = (UInt32)(outputs | (currentOutputs & watchdogBitMask));
                 if (watchdogBitMask != 0)
-                    currentOutputs = (UInt16)(currentOutputs ^ watchdogBitMask); // Toggle watchdog bit
+                    currentOutputs = (UInt32)(currentOutputs ^ watchdogBitMask); // Toggle watchdog bit
                 SendOutputs(currentOutputs);
             }
         }
@@ -162,9 +161,9 @@ namespace MELSAVIA.Rig.Modbus.QuidoRS
         {
             lock (this)
             {
-                currentOutputs = (UInt16)(currentOutputs | bitMask);
+                currentOutputs = (UInt32)(currentOutputs | bitMask);
                 if (watchdogBitMask != 0)
-                    currentOutputs = (UInt16)(currentOutputs ^ watchdogBitMask); // Toggle watchdog bit
+                    currentOutputs = (UInt32)(currentOutputs ^ watchdogBitMask); // Toggle watchdog bit
                 SendOutputs(currentOutputs);
             }
         }
@@ -173,9 +172,9 @@ namespace MELSAVIA.Rig.Modbus.QuidoRS
         {
             lock (this)
             {
-                currentOutputs = (UInt16)(currentOutputs & ~bitMask);
+                currentOutputs = (UInt32)(currentOutputs & ~bitMask);
                 if (watchdogBitMask != 0)
-                    currentOutputs = (UInt16)(currentOutputs ^ watchdogBitMask); // Toggle watchdog bit
+                    currentOutputs = (UInt32)(currentOutputs ^ watchdogBitMask); // Toggle watchdog bit
                 SendOutputs(currentOutputs);
             }
         }
