@@ -125,11 +125,24 @@ namespace MELSAVIA.Rig.Modbus.TempControl.Easytherm
                     }
 
 
+                case 1:
+                case 2:
+                case 3:
+                case 4:
+                    {
+                        double value;
+                        if (str == "-" || str == "--" || str == "---" || Utils.TryParseUDouble(str, out value))
+                        {
+                            return true;
+                        }
+                        break;
+                    }
+
                 default:
                     message = "Invalid index";
                     return false;
             }
-            // Reached when index 0 fails parsing or the range check.
+            // Reached when parsing fails, or when index 0 fails the range check.
             message = ParamName(i) + " is invalid";
             return false;
         }
