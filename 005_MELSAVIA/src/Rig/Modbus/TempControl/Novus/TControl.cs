@@ -152,7 +152,7 @@ namespace MELSAVIA.Rig.Modbus.TempControl.Novus
 			// SetpStep is in the controller's unit, so it is converted to Celsius when the
 			// controller runs in Fahrenheit.
 			double step = isFahrenheit ? 
-				Units.ConvertFrom(Unit.Fahrenheit, novusCfg.SetpStep) : 
+				(Units.ConvertFrom(Unit.Fahrenheit, novusCfg.SetpStep) - Units.ConvertFrom(Unit.Fahrenheit, 0.0)) : 
 				novusCfg.SetpStep;
 
 			double newSetpoint;
@@ -176,7 +176,7 @@ namespace MELSAVIA.Rig.Modbus.TempControl.Novus
 		public void DecreaseSetpoint()
 		{
 			double step = isFahrenheit ?
-				Units.ConvertFrom(Unit.Fahrenheit, novusCfg.SetpStep) :
+				(Units.ConvertFrom(Unit.Fahrenheit, novusCfg.SetpStep) - Units.ConvertFrom(Unit.Fahrenheit, 0.0)) :
 				novusCfg.SetpStep;
 
 			double newSetpoint;
@@ -399,7 +399,7 @@ namespace MELSAVIA.Rig.Modbus.TempControl.Novus
 				return true;
 
 			// if new setpoint value is zero, skip to sending command
-			if (temperatureC != 0)
+			if (temperatureC != 0 && novusCfg.DebugLevel != DebugMode.Hardware)
 			{
 				double value = isFahrenheit ? Units.ConvertTo(Unit.Fahrenheit, temperatureC) :
 					temperatureC;
