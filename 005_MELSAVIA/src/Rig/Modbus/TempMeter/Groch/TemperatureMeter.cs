@@ -347,7 +347,7 @@ namespace MELSAVIA.Rig.Modbus.TempMeter.Groch
                     for (int j = 0; j < ChannelsCount; j++)
                         addresses.Add(j.ToString());
                     return addresses;
-                case 8:
+                case 9:
                     return new string[] { "°C", "°F", "K" };
                 default:
                     return null;
