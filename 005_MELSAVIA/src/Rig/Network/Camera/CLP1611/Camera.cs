@@ -185,8 +185,8 @@ namespace MELSAVIA.Rig.Network.Camera.CLP1611
                 running = false;
                 // this is somewhat better than .Abort()
                 stopScpThreadFlag = true;
-                // These flags are static, so stopping one camera stops the RTP and measurement
-                // listeners of every camera.
+                // These flags belong to this camera, so only its own RTP and measurement
+                // listeners stop.
                 stopRtpListenerFlag = true;
                 stopMsrmntListenerFlag = true;
                 if(Telnet != null)
@@ -462,14 +462,28 @@ namespace MELSAVIA.Rig.Network.Camera.CLP1611
                                 // queued while this one runs; file names are read at transfer
                                 // time.
                                 scpCommand = ScpCommand.None;
-                                scpClient.Download(scpRemoteFileName, new FileInfo(scpLocalFileName));
+                                try
+                                {
+                                    scpClient.Download(scpRemoteFileName, new FileInfo(scpLocalFileName));
+                                }
+                                catch(Exception ex)
+                                {
+                                    log.ErrorFormat("{0} download of '{1}' failed: {2}", Name, scpRemoteFileName, ex.Message);
+                                }
                             }
                             break;
 
                             case ScpCommand.Put:
                             {
                                 scpCommand = ScpCommand.None;
-                                scpClient.Upload(new FileInfo(scpLocalFileName), scpRemoteFileName);
+                                try
+                                {
+                                    scpClient.Upload(new FileInfo(scpLocalFileName), scpRemoteFileName);
+                                }
+                                catch(Exception ex)
+                                {
+                                    log.ErrorFormat("{0} upload of '{1}' failed: {2}", Name, scpLocalFileName, ex.Message);
+                                }
                             }
                             break;
                             default:
@@ -542,9 +556,10 @@ namespace MELSAVIA.Rig.Network.Camera.CLP1611
         private int rtpUdpLocalPort;
         UdpClient rtpUdpClient;
         private Thread rtpListenerThread;
-        private static bool stopRtpListenerFlag = false;
+        private bool stopRtpListenerFlag = false;
         private void StartRtpListener(IPAddress localIP, int localPort)
         {
+            stopRtpListenerFlag = false;
             rtpUdpClient = new UdpClient(new IPEndPoint(localIP, localPort));
 
             rtpListenerThread = new Thread(RtpListener);
@@ -634,11 +649,12 @@ namespace MELSAVIA.Rig.Network.Camera.CLP1611
         private int msrmntUdpLocalPort;
         UdpClient msrmntUdpClient;
         private Thread msrmntListenerThread;
-        private static bool stopMsrmntListenerFlag;
+        private bool stopMsrmntListenerFlag;
         private RoisAndResults roisAndResults;
 
         private void StartMsrmntListener(IPAddress localIP, int localPort)
         {
+            stopMsrmntListenerFlag = false;
             msrmntUdpClient = new UdpClient(new IPEndPoint(localIP, localPort));
             msrmntListenerThread = new Thread(MsrmntListener);
             msrmntListenerThread.Start();
