@@ -54,6 +54,8 @@ namespace MELSAVIA.Rig.Network.Camera.CLP1611
 		{
 			this.grabImageCommandSent = false;
 			transferringGrabbedImage = false;
+			grabPassed = false;
+			grabFailed = false;
 
 			if ((imgFileNames != null) &&
 				(imgFileNames.Length > 0) &&
@@ -127,7 +129,7 @@ namespace MELSAVIA.Rig.Network.Camera.CLP1611
 					return Event.GrabPassed;
 				}
 
-				if (camera.DownloadFile(blackAndWhite ? "grabbed.jpg" : "grabbed.bmp", imgFileNames[0]) == 0)
+				if (camera.DownloadFile("grabbed.bmp", imgFileNames[0]) == 0)
 				{
 					transferringGrabbedImage = true;
 					return Event.GrabPassed;
@@ -148,7 +150,7 @@ namespace MELSAVIA.Rig.Network.Camera.CLP1611
 				{
 					grabPassed = true;
 
-					if (camera.DownloadFile(blackAndWhite ? "grabbed.jpg" : "grabbed.bmp", imgFileNames[0]) == 0)
+					if (camera.DownloadFile("grabbed.bmp", imgFileNames[0]) == 0)
 					{
 						transferringGrabbedImage = true;
 						return Event.GrabPassed;
