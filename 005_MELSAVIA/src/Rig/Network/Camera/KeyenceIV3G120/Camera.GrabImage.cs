@@ -206,9 +206,9 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
                     {
                         log.Error("Error (Event.Error) loading image: " + ex.Message);
                         grabFailed = true;
-                        // A failed move still reports GrabPassed but leaves grabImageDone false,
+                        // A failed move reports CameraBusy and leaves grabImageDone false,
                         // so a later Run searches again.
-                        return Event.GrabPassed;
+                        return Event.CameraBusy;
                     }
                 }
                 else
