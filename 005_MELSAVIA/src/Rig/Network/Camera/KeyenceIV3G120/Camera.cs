@@ -35,10 +35,10 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
         private static readonly string imageExtension = "bmp";
 
         /// <summary>
-        /// These flags are static, so stopping one camera stops the listener loop of every camera
-        /// instance.
+        /// The stop flag belongs to each camera instance, so stopping one camera stops only its own
+        /// listener loop.
         /// </summary>
-        private static bool stopRtpListenerFlag = false;
+        private volatile bool stopRtpListenerFlag = false;
         private static bool newImagePuls = false;
         /// <summary>
         /// Indexes are handed out in Initialize order from a process-wide counter with no locking.
@@ -151,8 +151,8 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
             if (useMjpeg)
             {
                 MELSAVIA.UiBridge.Bridge.OnCameraInfo(this.cameraIdx, string.Format("{0}  s/n {1}", (object)this.Name, (object)this.CameraCfg.HardwareAddress));
-                // Initialize already starts one listener thread, and Start creates another. Each
-                // call replaces the stored thread reference.
+                // Initialize already starts one listener thread. Start creates another only when
+                // this one is no longer running.
                 StartRtpListener();
             }
         }
@@ -211,11 +211,11 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
         public void RunDeviceAfter() { }
         public void StopDevice()
         {
+            // Setting the flag ends this camera's listener loop at its next check.
+            stopRtpListenerFlag = true;
             if (this.CameraCfg.DebugLevel == DebugMode.Nothing || this.CameraCfg.DebugLevel == DebugMode.BmpFileCameraSim)
                 return;
-                // Clearing the static flag ends the loop of every listener at its next check.
                 this.running = false;
-                stopRtpListenerFlag = true;
         }
         public void StopDevice2()
         {
@@ -245,7 +245,8 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
         {
             this.running = true;
             stopRtpListenerFlag = false;
-            StartRtpListener();
+            if (this.rtpListenerThread == null || !this.rtpListenerThread.IsAlive)
+                StartRtpListener();
 
             log.DebugFormat("Camera Start() - new implementation! ");
         }
@@ -258,10 +259,10 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
 
         public void Stop()
         {
+            stopRtpListenerFlag = true;
             if (this.CameraCfg.DebugLevel == DebugMode.Nothing || this.CameraCfg.DebugLevel == DebugMode.BmpFileCameraSim)
                 return;
             this.running = false;
-            stopRtpListenerFlag = true;
         }
         #endregion
 
