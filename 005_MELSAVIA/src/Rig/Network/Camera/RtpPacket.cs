@@ -28,9 +28,9 @@ namespace MELSAVIA.Rig.Network.Camera
             int Extension = 0;
             if (X && data.Length >= 16 + 4*CC)
             {
-                // The extension length word counts 32-bit words, but here it is added as bytes
-                // plus the 4-byte extension header. Length 2 gives Extension = 6.
-                Extension = data[14 + 4*CC] * 256 + data[15 + 4*CC] + 4;
+                // The extension length word counts 32-bit words, so it is converted to bytes
+                // plus the 4-byte extension header. Length 2 gives Extension = 12.
+                Extension = (data[14 + 4*CC] * 256 + data[15 + 4*CC]) * 4 + 4;
             }
             int PayloadPos = 12 + 4 * CC + Extension;
             int PayloadLen = data.Length - (12 + 4 * CC + Extension);
