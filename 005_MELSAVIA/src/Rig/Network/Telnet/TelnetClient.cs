@@ -438,10 +438,10 @@ namespace MELSAVIA.Rig.Network.Telnet
                                 OnVtTextChanged();
                             }
                             {
-                                // Only one bracketed block is taken per TCP read. Further complete
-                                // blocks in the same buffer wait for the next read.
+                                // Every complete bracketed block in the buffer is taken on each
+                                // TCP read.
                                 int          startPos = rcvMsmntData.ToString().IndexOf('[');
-                                if(startPos >= 0)
+                                while(startPos >= 0)
                                 {
                                   int        restLen  = rcvMsmntData.Length - startPos - 1;
                                   // endPos is counted from the character after '[', not from the
@@ -459,6 +459,11 @@ namespace MELSAVIA.Rig.Network.Telnet
                                       // the data is "12" and 6 characters are removed, leaving
                                       // "x".
                                       rcvMsmntData.Remove(0, startPos + endPos + 2);
+                                      startPos = rcvMsmntData.ToString().IndexOf('[');
+                                  }
+                                  else
+                                  {
+                                      startPos = -1;
                                   }
                                 }
                             }
@@ -678,8 +683,18 @@ namespace MELSAVIA.Rig.Network.Telnet
         void DisconnectCallback(IAsyncResult ar)
         {
             var sock = ar.AsyncState as Socket;
-            sock.EndDisconnect(ar);
-            disconnectDone.Set();
+            try
+            {
+                sock.EndDisconnect(ar);
+            }
+            catch (Exception exceptn)
+            {
+                log.Info("EndDisconnect failed: " + exceptn.Message);
+            }
+            finally
+            {
+                disconnectDone.Set();
+            }
         }
 
         private NvtEvent NvtWaitLoop(bool pollCmd, bool pollTcp, ref Command cmd, ref string ds)
@@ -715,6 +730,10 @@ namespace MELSAVIA.Rig.Network.Telnet
                         // readable data.
                         if (this.tcp.Client.Poll(TimeIncrementMs * 1000, System.Net.Sockets.SelectMode.SelectRead))
                         {
+                            if (this.tcp.Available == 0)
+                            {
+                                return NvtEvent.ConnectionLost;
+                            }
                             ds = ReadTcp(this.tcp);
                             return NvtEvent.TcpReceived;
                         }
