@@ -15,7 +15,7 @@ namespace MELSAVIA.Rig.Operations {
 
 
 		/// <summary>
-		/// Widens the form to the measured text plus 80 px and shifts Continue right by half the
+		/// Widens the form to the measured text plus 80 px and shifts both buttons right by half the
 		/// growth. For example, text of 1100 px on a form 1010 wide gives a width of 1180 and a
 		/// shift of 85.
 		/// </summary>
@@ -33,6 +33,7 @@ namespace MELSAVIA.Rig.Operations {
 				int dWith = (width - this.Width) / 2;
 				this.Width = width;
 				continueButton.Left += dWith;
+				abortButton.Left += dWith;
 			}
 
 			CompletedContinue = false;
