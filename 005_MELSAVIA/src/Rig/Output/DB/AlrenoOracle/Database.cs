@@ -129,15 +129,14 @@ namespace MELSAVIA.Rig.Output.DB.AlrenoOracle
 
 			// In any debug mode nothing is opened and the type list stays empty, so
 			// GetOracleTestInfo finds nothing.
-			if (dbCfg.DebugLevel == DebugMode.none)
+			if (dbCfg.DebugLevel == DebugMode.none && SelectedDB != null)
 			{
 				DateTime t0 = DateTime.Now;
 				SelectedDB.Open();
 
 				string hersteller = "none", standort = "nowhere";
-				// This query uses ProductionDB, which is open only when DBUsed is Production; with
-				// another DBUsed it runs on a closed connection and throws.
-				OracleCommand cmd = new OracleCommand("SELECT hersteller, standort FROM anbieter_sd WHERE anbid = :1", ProductionDB);
+				// This query uses the selected connection opened above.
+				OracleCommand cmd = new OracleCommand("SELECT hersteller, standort FROM anbieter_sd WHERE anbid = :1", SelectedDB);
 				cmd.Parameters.Add(new OracleParameter() { OracleDbType = OracleDbType.Decimal, Value = ProducerAnbid });
 				OracleDataReader rdr = cmd.ExecuteReader();
 				if (rdr.Read())
@@ -191,7 +190,7 @@ namespace MELSAVIA.Rig.Output.DB.AlrenoOracle
 		/// </summary>
 		public IList<AlrenoTestInfo> GetOracleTestInfo(OracleConnection conn, int wmTypeId, out VtWztypSd found)
 		{
-			found = vtWztypSdList.FirstOrDefault(x => x.IdWztyp == wmTypeId);
+			found = vtWztypSdList == null ? null : vtWztypSdList.FirstOrDefault(x => x.IdWztyp == wmTypeId);
 			if (found == null)
 				return null;
 
