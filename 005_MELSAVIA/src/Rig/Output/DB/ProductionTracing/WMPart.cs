@@ -60,7 +60,9 @@ namespace MELSAVIA.Rig.Output.DB.ProductionTracing {
 				command.Dispose();
 
 
-			} catch { }
+			} catch { } finally {
+				dbConn.Close();
+			}
 
 			return parts;
 		}
