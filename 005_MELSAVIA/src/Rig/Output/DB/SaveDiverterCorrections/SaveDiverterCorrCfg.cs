@@ -63,7 +63,6 @@ namespace MELSAVIA.Rig.Output.DB.SaveDiverterCorrections
                 case 4: return Diverter4;
                 case 5: return Diverter5;
                 case 6: return Diverter6;
-                case 7: return ShortTestDiversionsCount.ToString();
                 default: return null;
             }
         }
