@@ -44,6 +44,13 @@ namespace MELSAVIA.Rig.Output.FileWriters.Basic
             set
             {
                 config = value as WriterCfg;
+                if (config != null)
+                {
+                    header = config.Header;
+                    commonItems = config.CommonItems;
+                    selectedItems = config.SelectedItems;
+                    footer = config.Footer;
+                }
                 Redraw();
             }
             get
@@ -83,7 +90,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Basic
             {
                 this.separatorComboBox.Items.Add(s.ToString());
             }
-            // Header, items and footer are copied here and not in Redraw. Config must therefore be
+            // Header, items and footer are copied here and in the Config setter. Config must therefore be
             // set before Load fires, or this dereferences null.
             header = config.Header;
             commonItems = config.CommonItems;
@@ -227,7 +234,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Basic
             if (config.DestinationPath2 != destination2TextBox.Text)
             {
                 config.DestinationPath2 = destination2TextBox.Text;
-                if (!config.DestinationPath2.EndsWith(@"\")) config.DestinationPath2 += @"\";
+                if (config.DestinationPath2.Length > 0 && !config.DestinationPath2.EndsWith(@"\")) config.DestinationPath2 += @"\";
                 update |= CfgUpdateFlags.ReRun | CfgUpdateFlags.Files;
             }
             // Matches the box text to an enum name. Text that matches no name leaves the config
