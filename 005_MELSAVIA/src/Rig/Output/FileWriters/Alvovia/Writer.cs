@@ -28,6 +28,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Alvovia
         string footer = null;
 
         Rslt.Entities.Batch batch = null;
+        bool anyError = false;
 
         public override string ToString()
         {
@@ -256,6 +257,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Alvovia
             {
                 Thread.CurrentThread.CurrentCulture = new CultureInfo(writerCfg.Culture.ToString());
             }
+            anyError = false;
             WriteRslts(batch, writerCfg.DestinationPath);
             // The second destination is optional; WriteRslts skips an empty path.
             WriteRslts(batch, writerCfg.DestinationPath2);
@@ -264,7 +266,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Alvovia
         }
         public Event Run()
         {
-            return Event.ResultsWritten;
+            return anyError ? Event.ErrorProcessingResults : Event.ResultsWritten;
         }
         public void Stop() { }
 
@@ -288,6 +290,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Alvovia
                 {
                     // Any failure is logged and swallowed so the second destination is still
                     // attempted.
+                    anyError = true;
                     log.ErrorFormat("Error writing batch {0} by {1} to file {2}", batch.BatchNr, Name, destination);
                 }
                 finally

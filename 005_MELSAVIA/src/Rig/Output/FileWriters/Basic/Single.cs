@@ -58,6 +58,8 @@ namespace MELSAVIA.Rig.Output.FileWriters.Basic
 
 		private Batch batch;
 
+		private bool anyError;
+
 		public override string ToString()
 		{ return string.Format(@"{0}({1})", ClassName, Cfg.ToString(-1)); }
 
@@ -220,6 +222,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Basic
 			if (writerCfg.Culture != Culture.system)
 				Thread.CurrentThread.CurrentCulture = new CultureInfo(writerCfg.Culture.ToString());
 
+			anyError = false;
 			WriteRslts(batch, writerCfg.DestinationPath);
 			// The second destination is optional; WriteRslts returns at once when its path is
 			// empty.
@@ -228,7 +231,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Basic
 			Thread.CurrentThread.CurrentCulture = ci;
 		}
 
-		public Event Run() { return Event.ResultsWritten; }
+		public Event Run() { return anyError ? Event.ErrorProcessingResults : Event.ResultsWritten; }
 
 		public void Stop() { }
 
@@ -251,6 +254,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Basic
 			}
 			catch
 			{
+				anyError = true;
 				log.ErrorFormat(@"Error writing batch {0} by {1} to file {2}",
 					batch.BatchNr, Name, destination);
 			}

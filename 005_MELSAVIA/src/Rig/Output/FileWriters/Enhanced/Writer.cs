@@ -12,7 +12,8 @@ namespace MELSAVIA.Rig.Output.FileWriters.Enhanced
 {
     /// <summary>
     /// Writes one batch as a text report to up to two destinations; ProcessResultsOp stores the
-    /// batch, Start writes it and Run reports Event.ResultsWritten.
+    /// batch, Start writes it and Run reports Event.ResultsWritten, or
+    /// Event.ErrorProcessingResults when a write failed.
     /// </summary>
     public class Writer : ComponentBase, IOperation, IResultsWriter
     {
@@ -27,6 +28,8 @@ namespace MELSAVIA.Rig.Output.FileWriters.Enhanced
         private string footer;
 
         private Results.Entities.Batch batch;
+
+        private bool anyError;
 
         public override string ToString() => $"{ClassName}({Cfg.ToString(-1)})";
 
@@ -214,6 +217,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Enhanced
             if (writerCfg.Culture != Culture.system)
                 Thread.CurrentThread.CurrentCulture = new CultureInfo(writerCfg.Culture.ToString());
 
+            anyError = false;
             WriteRslts(batch, writerCfg.DestinationPath);
             WriteRslts(batch, writerCfg.DestinationPath2);
 
@@ -221,7 +225,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Enhanced
             // is restored after a failed write too.
             Thread.CurrentThread.CurrentCulture = oldCulture;
         }
-        public Event Run() => Event.ResultsWritten;
+        public Event Run() => anyError ? Event.ErrorProcessingResults : Event.ResultsWritten;
 
         public void Stop()
         {
@@ -247,9 +251,10 @@ namespace MELSAVIA.Rig.Output.FileWriters.Enhanced
                     WriteRsltsEx(batch, wrtr);
                     log.WarnFormat("Batch {0} written by {1} to file {2}", batch.BatchNr, Name, destination);
                 }
-                catch
+                catch (Exception ex)
                 {
-                    log.ErrorFormat("Error writing batch {0} by {1} to file {2}", batch.BatchNr, Name, destination);
+                    anyError = true;
+                    log.Error(string.Format("Error writing batch {0} by {1} to file {2}", batch.BatchNr, Name, destination), ex);
                 }
                 finally
                 {

@@ -25,6 +25,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Xml
         private IList <WMeterRsltItemSpec> commonItems;
         private IList <WMeterRsltItemSpec> testItems;
         private Batch batch;
+        private bool anyError;
         private static readonly ILog log = LogManager.GetLogger(typeof(Writer));
         public override string ToString()
         {
@@ -186,6 +187,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Xml
             if (writerCfg.Culture != MELSAVIA.Rig.Output.Culture.system)
                 Thread.CurrentThread.CurrentCulture = new CultureInfo(writerCfg.Culture.ToString());
 
+            anyError = false;
             WriteRslts(batch, writerCfg.DestinationPath);
             WriteRslts(batch, writerCfg.DestinationPath2);
             // If a write throws outside the per-meter catch, the thread keeps the changed culture.
@@ -193,7 +195,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Xml
         }
         public Event Run()
         {
-            return Event.ResultsWritten;
+            return anyError ? Event.ErrorProcessingResults : Event.ResultsWritten;
         }
         public void Stop() { }
 
@@ -219,6 +221,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Xml
                 {
                     // Failures are logged per meter, so one bad meter does not stop the remaining
                     // ones.
+                    anyError = true;
                     log.ErrorFormat("Error writing batch {0}/watermeter {1} by {2} to file {3}", batch.BatchNr, wm.WMPosition, Name, destination);
                 }
                 finally { wr.Close(); }

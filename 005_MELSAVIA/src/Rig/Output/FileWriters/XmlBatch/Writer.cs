@@ -29,6 +29,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.XmlBatch
         private IList<WMeterRsltItemSpec> meterItems;
         private IList<WMeterRsltItemSpec> testItems;
         private Batch batch;
+        private bool anyError;
 
         public override string ToString()
         {
@@ -219,6 +220,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.XmlBatch
             if (this.writerCfg.Culture != Culture.system)
                 Thread.CurrentThread.CurrentCulture = new CultureInfo(this.writerCfg.Culture.ToString());
 
+            this.anyError = false;
             this.WriteRslts(batch, this.writerCfg.DestinationPath);
             this.WriteRslts(batch, this.writerCfg.DestinationPath2);
             // If WriteRslts threw, this restore would be skipped. WriteRslts catches its own write
@@ -228,7 +230,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.XmlBatch
 
         public Event Run()
         {
-            return Event.ResultsWritten;
+            return this.anyError ? Event.ErrorProcessingResults : Event.ResultsWritten;
         }
 
         public void Stop()
@@ -260,6 +262,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.XmlBatch
             {
                 // The exception itself is not logged, only the batch number, the writer and the
                 // destination.
+                this.anyError = true;
                 log.ErrorFormat("Error writing batch {0} by {1} to file {2}", batch.BatchNr, this.Name, destination);
             }
             finally
