@@ -131,6 +131,8 @@ namespace MELSAVIA.Rig.Output.FileWriters.IperlLogger
                         log.Warn($"{Name} : Going to write Iperl Log to file {fileName}");
 
                         // File.Create truncates any existing file with the same name.
+                        try
+                        {
                         using (TextWriter logger = new StreamWriter(File.Create(fileName)))
                         {
                             // write
@@ -150,6 +152,16 @@ namespace MELSAVIA.Rig.Output.FileWriters.IperlLogger
                                 log.Warn($"{Name} : Failed to write batch #{batch.BatchNr}: {ex.Message}");
                             }
                         }
+                        }
+                        catch (Exception ex)
+                        {
+                            anyError = true;
+                            log.Warn($"{Name} : Failed to write batch #{batch.BatchNr}: {ex.Message}");
+                        }
+                    }
+                    else
+                    {
+                        anyError = true;
                     }
 
                     opCompleted = true;
@@ -339,7 +351,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.IperlLogger
                 if (iWm == null || ((iWm.ErrorFlags & 0x0E000000L) != 0))
                 {
                     logger.WriteLine();
-                    logger.WriteLine($"[Zählerdaten_{iWm.WMPosition}]");
+                    logger.WriteLine($"[Zählerdaten_{iWm?.WMPosition ?? i + 1}]");
                     logger.WriteLine("geprüft=0");
                 }
                 else
