@@ -31,6 +31,8 @@ namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
 
         Batch batch;
 
+        bool anyError;
+
         public override string ToString()
         {
             return string.Format("{0}({1})", ClassName, Cfg.ToString(-1));
@@ -233,6 +235,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
                 Thread.CurrentThread.CurrentCulture = new CultureInfo(writerCfg.Culture.ToString());
             }
 
+            anyError = false;
             WriteRslts(batch, writerCfg.DestinationPath);
             // The second destination gets identical content. It is skipped when its path is empty.
             WriteRslts(batch, writerCfg.DestinationPath2);
@@ -245,7 +248,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
         /// </summary>
         public Event Run()
         {
-            return Event.ResultsWritten;
+            return anyError ? Event.ErrorProcessingResults : Event.ResultsWritten;
         }
 
         public void Stop() { }
@@ -266,11 +269,12 @@ namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
                     log.WarnFormat(
                        "Batch {0} written by {1} to file {2}", batch.BatchNr, Name, destination);
                 }
-                catch
+                catch (Exception ex)
                 {
-                    log.ErrorFormat(
+                    anyError = true;
+                    log.Error(string.Format(
                        "Error writing batch {0} by {1} to file {2}",
-                       batch.BatchNr, Name, destination);
+                       batch.BatchNr, Name, destination), ex);
                 }
                 finally
                 {
