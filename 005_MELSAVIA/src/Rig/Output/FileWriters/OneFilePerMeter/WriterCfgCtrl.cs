@@ -67,6 +67,13 @@ namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
                 // Any config that is not a WriterCfg becomes null here. Redraw then leaves the
                 // controls as they are, and UpdateCfg returns Error.
                 config = value as WriterCfg;
+                if (config != null)
+                {
+                    header = config.Header;
+                    commonItems = config.CommonItems;
+                    testItems = config.SelectedItems;
+                    footer = config.Footer;
+                }
 
                 Redraw();
             }
@@ -96,12 +103,15 @@ namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
             {
                 separatorComboBox.Items.Add(separator.ToString());
             }
-            // The header, footer and item lists are copied when the panel loads. Dialog edits
-            // change only these copies until UpdateCfg writes them back.
-            header = config.Header;
-            commonItems = config.CommonItems;
-            testItems = config.SelectedItems;
-            footer = config.Footer;
+            // The header, footer and item lists are copied when the panel loads and when a config
+            // is assigned. Dialog edits change only these copies until UpdateCfg writes them back.
+            if (config != null)
+            {
+                header = config.Header;
+                commonItems = config.CommonItems;
+                testItems = config.SelectedItems;
+                footer = config.Footer;
+            }
 
             Redraw();
         }
@@ -237,7 +247,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
             {
                 config.DestinationPath2 = destination2TextBox.Text;
                 // The second destination gets the same trailing-backslash rule as the first.
-                if (!config.DestinationPath2.EndsWith("\\"))
+                if (config.DestinationPath2.Length > 0 && !config.DestinationPath2.EndsWith("\\"))
                     config.DestinationPath2 += "\\";
                 cuf |= CfgUpdateFlags.ObjectConfig | CfgUpdateFlags.BranchUpdate;
             }
