@@ -180,7 +180,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Alvovia
 			if (config.DestinationPath2 != destination2TextBox.Text)
 			{
 				config.DestinationPath2 = destination2TextBox.Text;
-				if (!config.DestinationPath2.EndsWith("\\"))
+				if (config.DestinationPath2.Length > 0 && !config.DestinationPath2.EndsWith("\\"))
 					config.DestinationPath2 += "\\";
 				flags |= CfgUpdateFlags.DescriptionUpdated | CfgUpdateFlags.ConfigCommitNeeded;
 			}

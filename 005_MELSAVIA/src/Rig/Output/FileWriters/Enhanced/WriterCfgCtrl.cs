@@ -666,7 +666,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Enhanced
             if (config.DestinationPath2 != destination2TextBox.Text)
             {
                 config.DestinationPath2 = destination2TextBox.Text;
-                if (!config.DestinationPath2.EndsWith("\\"))
+                if (config.DestinationPath2.Length > 0 && !config.DestinationPath2.EndsWith("\\"))
                     config.DestinationPath2 += "\\";
                 flags |= CfgUpdateFlags.Content;
             }

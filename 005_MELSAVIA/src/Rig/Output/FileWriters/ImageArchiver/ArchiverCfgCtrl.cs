@@ -177,7 +177,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.ImageArchiver
 			if (config.DestinationPath2 != destination2TextBox.Text)
 			{
 				config.DestinationPath2 = destination2TextBox.Text;
-                if (!config.DestinationPath2.EndsWith(@"\")) config.DestinationPath2 += @"\";
+                if (config.DestinationPath2.Length > 0 && !config.DestinationPath2.EndsWith(@"\")) config.DestinationPath2 += @"\";
 				updateFlags |= CfgUpdateFlags.CfgChange | CfgUpdateFlags.ReInit;
 			}
 			// A text matching no member, or matching the current value, leaves the config

@@ -210,7 +210,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Xml {
       }
       if(config.DestinationPath2 != destination2TextBox.Text) {
         config.DestinationPath2 = destination2TextBox.Text;
-        if(!config.DestinationPath2.EndsWith("\\"))
+        if(config.DestinationPath2.Length > 0 && !config.DestinationPath2.EndsWith("\\"))
           config.DestinationPath2 += "\\";
         result |= CfgUpdateFlags.SettingsChg | CfgUpdateFlags.ItemChg;
       }
