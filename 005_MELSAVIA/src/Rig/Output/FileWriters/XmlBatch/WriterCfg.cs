@@ -64,9 +64,9 @@ namespace MELSAVIA.Rig.Output.FileWriters.XmlBatch
             this.Factory = factory;
             this.MetersKind = metersKind;
             this.ParentName = String.Empty;
-            // Default destination without a trailing "\": GetFilename appends folder names
-            // directly, producing paths like "Xml2024\".
-            this.DestinationPath = System.IO.Path.Combine(@"C:\Melsavia\", "Results" + @"\" + "Xml");
+            // Default destination with a trailing "\": GetFilename appends folder names
+            // directly, producing paths like "Xml\2024\".
+            this.DestinationPath = System.IO.Path.Combine(@"C:\Melsavia\", "Results" + @"\" + "Xml" + @"\");
             this.DestinationPath2 = String.Empty;
             this.YearFolders = Output.FileWriters.YearFolders.FourDigit;
             this.MonthFolders = Output.FileWriters.MonthFolders.Digit;
