@@ -35,6 +35,13 @@ namespace MELSAVIA.Rig.Output.FileWriters.XmlBatch
 			set
 			{
 				config = value as WriterCfg;
+				if(config != null)
+				{
+					header = config.Header;
+					commonItems = config.CommonItems;
+					meterItems = config.MeterItems;
+					testItems = config.TestItems;
+				}
 				Redraw();
 			}
 			get { return config; }
@@ -228,22 +235,23 @@ namespace MELSAVIA.Rig.Output.FileWriters.XmlBatch
 				result |= CfgUpdateFlags.HeaderChange |
 					CfgUpdateFlags.NameChange;
 			}
-			if(config.DestinationPath != destinationTextBox.Text)
+			// The path is stored with a trailing backslash, e.g. "D:\out" becomes "D:\out\",
+			// and the text box is compared in that form.
+			string path = destinationTextBox.Text;
+			if(!path.EndsWith(@"\"))
+				path += @"\";
+			if(config.DestinationPath != path)
 			{
-				config.DestinationPath = destinationTextBox.Text;
-				// The path is stored with a trailing backslash, e.g. "D:\out" becomes "D:\out\",
-				// so the stored value then differs from the text box and the next call sees a
-				// change again unless the user typed the backslash.
-				if(!config.DestinationPath.EndsWith(@"\"))
-					config.DestinationPath += @"\";
+				config.DestinationPath = path;
 				result |= CfgUpdateFlags.ConfigChange |
 					CfgUpdateFlags.AccumClear;
 			}
-			if(config.DestinationPath2 != destination2TextBox.Text)
+			string path2 = destination2TextBox.Text;
+			if(path2.Length > 0 && !path2.EndsWith(@"\"))
+				path2 += @"\";
+			if(config.DestinationPath2 != path2)
 			{
-				config.DestinationPath2 = destination2TextBox.Text;
-				if(!config.DestinationPath2.EndsWith(@"\"))
-					config.DestinationPath2 += @"\";
+				config.DestinationPath2 = path2;
 				result |= CfgUpdateFlags.ConfigChange |
 					CfgUpdateFlags.AccumClear;
 			}
