@@ -190,9 +190,10 @@ namespace MELSAVIA.Rig.Output.Printers.Enhanced
         if (statusDlgShown)
         {
           statusDlgShown = false;
-          if (modelessForm != null)
+          ModelessForm shownForm = modelessForm;
+          if (shownForm != null && shownForm.IsHandleCreated)
           {
-            modelessForm.Close();
+            shownForm.BeginInvoke(new MethodInvoker(shownForm.Close));
           }
         }
 

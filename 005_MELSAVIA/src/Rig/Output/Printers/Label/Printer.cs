@@ -118,7 +118,8 @@ namespace MELSAVIA.Rig.Output.Printers.Label {
             if (PrinterStatus.IsOnline(printerCfg.PrinterName, out msg)) {
                 if (statusDlgShown) {
                     statusDlgShown = false;
-                    modelessForm?.Close();
+                    if (modelessForm != null && modelessForm.IsHandleCreated)
+                        modelessForm.BeginInvoke(new System.Windows.Forms.MethodInvoker(modelessForm.Close));
                 }
 
                 CultureInfo orgCulture = Thread.CurrentThread.CurrentCulture;
