@@ -382,7 +382,8 @@ namespace MELSAVIA.Rig.Output.Printers.Enhanced
             {
                 if (bt.ToString().Equals(barcodeTypeComboBox.Text))
                 {
-                    config.BarcodeType = bt; res |= CfgUpdateFlags.Redraw; break;
+                    if (config.BarcodeType != bt) { config.BarcodeType = bt; res |= CfgUpdateFlags.Redraw; }
+                    break;
                 }
             }
             res |= UpdateDifferent(ref config.BarcodeWidth, barcodeWidthTextBox.Text, CfgUpdateFlags.Redraw);
