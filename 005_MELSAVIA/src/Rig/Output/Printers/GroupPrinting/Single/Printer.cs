@@ -151,9 +151,17 @@ namespace MELSAVIA.Rig.Output.Printers.GroupPrinting.Single
 				if (statusDlgShown)
 				{
 					statusDlgShown = false;
-					if (modelessForm != null)
+					var form = modelessForm;
+					if (form != null)
 					{
-						modelessForm.Close();
+						if (form.InvokeRequired)
+						{
+							form.BeginInvoke(new MethodInvoker(form.Close));
+						}
+						else
+						{
+							form.Close();
+						}
 					}
 				}
 
