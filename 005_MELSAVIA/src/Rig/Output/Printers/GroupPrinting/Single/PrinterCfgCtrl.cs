@@ -146,7 +146,11 @@ namespace MELSAVIA.Rig.Output.Printers.GroupPrinting.Single {
             foreach( var entity in cmpntEntities ) {
                 cmpntEntityPrints.Add( PrinterDef.fromComponent( entity ).ToString() );
             }
-            config.ItemsToPrint = cmpntEntityPrints.ToArray<string>();
+            String[] newItemsToPrint = cmpntEntityPrints.ToArray<string>();
+            if (!(config.ItemsToPrint ?? Enumerable.Empty<string>()).SequenceEqual(newItemsToPrint)) {
+                updateFlags |= (CfgUpdateFlags.SuccessUpdate | CfgUpdateFlags.SaveRequired);
+            }
+            config.ItemsToPrint = newItemsToPrint;
             return updateFlags;
         }
 
