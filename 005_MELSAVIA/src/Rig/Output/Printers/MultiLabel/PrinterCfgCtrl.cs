@@ -35,6 +35,7 @@ namespace MELSAVIA.Rig.Output.Printers.MultiLabel
             set
             {
                 config = value as PrinterCfg;
+                if (config != null) itemsToPrint = config.ItemsToPrint;
                 Redraw();
             }
         }
