@@ -172,8 +172,8 @@ namespace MELSAVIA.Rig.RegisterReaders.DataStream.Reader
                 // plug-in reports.
                 if (Position < 1 || Position > Math.Min(MELSAVIA.Data.WMsCount, mefImport.DataStreamIFace.GetMetersCount()))
                     throw new ArgumentException("Position is out of range");
-                // samplesDict is created only here, so Clear throws on a Reader that was
-                // simulated.
+                // samplesDict is created again here, so each initialization starts with an
+                // empty cache.
                 samplesDict = new Dictionary<long, DataFrame>();
                 log.FatalFormat("{0} initialized: {1}", Name, this);
             }
@@ -193,7 +193,7 @@ namespace MELSAVIA.Rig.RegisterReaders.DataStream.Reader
 
         private long startIx;
         private long endIx;
-        private Dictionary<long, DataFrame> samplesDict;
+        private Dictionary<long, DataFrame> samplesDict = new Dictionary<long, DataFrame>();
 
 
         private DataStreamInterface.Unit timeUnit;
