@@ -106,7 +106,8 @@ namespace MELSAVIA.Rig.RegisterReaders.SerialStream
 					VolumeRawExt = tmpExt - ff.VolumeWrapIncrement;
 				else
 					VolumeRawExt = tmpExt;
-				volumeRawExtLast = VolumeRawExt;
+				if (flag1)
+					volumeRawExtLast = VolumeRawExt;
 			}
             if (ff.TimeFieldFormat == FieldFormat.HexadecimalWindow)
             {
@@ -120,7 +121,8 @@ namespace MELSAVIA.Rig.RegisterReaders.SerialStream
 					TimestampExt = tmpExt - ff.TimeWrapIncrement;
 				else
 					TimestampExt = tmpExt;
-				timestampExtLast = TimestampExt;
+				if (flag2)
+					timestampExtLast = TimestampExt;
 			} else if (ff.TimeFieldFormat == FieldFormat.None) {
 				// With no time field, time is made from the frame index. For example, an increment
 				// of 100 per frame gives frame 7 a raw time of 700.
