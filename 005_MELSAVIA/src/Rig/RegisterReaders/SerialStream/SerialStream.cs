@@ -568,7 +568,10 @@ namespace MELSAVIA.Rig.RegisterReaders.SerialStream {
 					return;
 				}
 				if (streamState == DatastreamState.Read) {
-					if (endOfTelegramIx < (ff.FrameLength-2)) {
+					if (datastreamFramesCount >= datastreamFrames.Length) {
+						// frame array is full, drop the telegram
+						sToBeParsed = sToBeParsed.Substring(endOfTelegramIx + 2);
+					} else if (endOfTelegramIx < (ff.FrameLength-2)) {
 						sToBeParsed = sToBeParsed.Substring(endOfTelegramIx + 2);
 						if (synchronized) {
 							// discard telegram as we have lost syncrhonization
@@ -587,8 +590,8 @@ namespace MELSAVIA.Rig.RegisterReaders.SerialStream {
 						} else  {
 							datastreamFrames[datastreamFramesCount].Counter = datastreamFramesCount;
 							// A failed parse still takes up a slot, so frame indexes keep matching
-							// arrival order. Note that nothing here stops the index from passing
-							// MaxDatastreamFramesCount.
+							// arrival order. Telegrams arriving once the array is full are
+							// dropped.
 							datastreamFramesCount++;
 							sToBeParsed = sToBeParsed.Substring(endOfTelegramIx + 2);
 						}
