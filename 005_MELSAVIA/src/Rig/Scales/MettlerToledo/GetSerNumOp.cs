@@ -45,7 +45,7 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo
       // . . . . . . . . . . . . . . . . . . = = = = = - - - - - . . . . . . . . .
       public void Start()
       {
-         if (scale.Activity == Activity.Idle)
+         if (scale.Activity == Activity.Idle && scale.MsrmntState != MsrmntState.Busy)
          {
             scale.SendGetSerialNumberCmd();   // pend cmds are deleted, so the new one will always be performed
             activityStarted = true;
@@ -61,7 +61,7 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo
       // . . . . . . . . . . . . . . . . . . = = = = = - - - - - . . . . . . . . .
       public Event Run()
       {
-         if (!activityStarted && scale.Activity == Activity.Idle)
+         if (!activityStarted && scale.Activity == Activity.Idle && scale.MsrmntState != MsrmntState.Busy)
          {
             scale.SendGetSerialNumberCmd();   // pend cmds are deleted, so the new one will always be performed
             activityStarted = true;
@@ -69,6 +69,11 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo
             return Event.Busy;
          }
          else
+            if (!activityStarted && scale.Activity == Activity.RunningOperation)
+            {
+               return Event.Busy;
+            }
+            else
             if (scale.MsrmntState == MsrmntState.Valid)
             {
                // The value is stored only in this operation's field. Callers read it from
