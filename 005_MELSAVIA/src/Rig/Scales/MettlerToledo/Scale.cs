@@ -182,8 +182,7 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo
          }
 
          // The port is opened only with debugging off. Any other debug level leaves serialPort
-         // null. The Send*Cmd methods return early only in Simulation mode, so under other non-Off
-         // levels they would reach a null port.
+         // null, and the Send*Cmd methods then return early.
          if (scaleCfg.DebugLevel == DebugMode.Off)
          {
             string com = @"COM" + scaleCfg.ComPortNr.ToString();
@@ -268,7 +267,7 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo
       // ..Scale command: send zero when stable..................................
       public virtual void SendZeroWhenStableCmd()
       {
-         if (scaleCfg.DebugLevel == DebugMode.Simulation)
+         if (scaleCfg.DebugLevel == DebugMode.Simulation || serialPort == null)
          {
             return;
          }
@@ -296,7 +295,7 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo
       // ..Scale command: autotare when stable....................................
       public virtual void SendTaraCmd()
       {
-         if (scaleCfg.DebugLevel == DebugMode.Simulation)
+         if (scaleCfg.DebugLevel == DebugMode.Simulation || serialPort == null)
          {
             return;
          }
@@ -322,7 +321,7 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo
       // ..Scale command: measure stable . . . . . . . . . . . . . . . . . . . . .
       public void SendStableMeasurementCmd()
       {
-         if (scaleCfg.DebugLevel == DebugMode.Simulation)
+         if (scaleCfg.DebugLevel == DebugMode.Simulation || serialPort == null)
          {
             return;
          }
@@ -374,7 +373,7 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo
       // ..Scale command: set measurement units . . . . . . . . . . . . . . . . .
       public void SendSetUnitsCmd(Unit unit)
       {
-         if (scaleCfg.DebugLevel == DebugMode.Simulation)
+         if (scaleCfg.DebugLevel == DebugMode.Simulation || serialPort == null)
          {
             return;
          }
@@ -426,7 +425,7 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo
       // ..Scale command: get the unit's serial number ...........................
       public void SendGetSerialNumberCmd()
       {
-         if (scaleCfg.DebugLevel == DebugMode.Simulation)
+         if (scaleCfg.DebugLevel == DebugMode.Simulation || serialPort == null)
          {
             return;
          }
