@@ -196,7 +196,7 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo
                 case 1: return new string[] { "150", "300", "600", "1200", "2400", "4800", "9600", "19200", "38400", "57600", "76800", "115200" };
                 case 2: return new string[] { Parity.None.ToString(), Parity.Odd.ToString(), Parity.Even.ToString() };
                 case 3: return new string[] { "7", "8" };
-                case 4: return new string[] { StopBits.None.ToString(), StopBits.One.ToString(), StopBits.OnePointFive.ToString(), StopBits.Two.ToString() };
+                case 4: return new string[] { StopBits.One.ToString(), StopBits.OnePointFive.ToString(), StopBits.Two.ToString() };
                 case 5: return new string[] { Handshake.None.ToString(), Handshake.XOnXOff.ToString(), Handshake.RequestToSend.ToString(), Handshake.RequestToSendXOnXOff.ToString() };
                 case 6: return new string[] { Protocol.SICS.ToString(), Protocol.ID1.ToString() };
                 
@@ -373,6 +373,7 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo
             prms.MsrdFormat = MsrdFormat;
             prms.BuoyancyPress = BuoyancyPress;
             prms.BuoyancyHumi = BuoyancyHumi;
+            prms.WeightStandardDensity = WeightStandardDensity;
         }
 
         public IParamsProvider Clone()
