@@ -45,10 +45,10 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo
       {
          log.DebugFormat("{0} - SetUnitsOp - Start()", scale.Name);
 
-         if (scale.Activity == Activity.Idle)
+         // The command is sent only once no reply is pending, so Run does not take an earlier
+         // Valid for its acknowledgement.
+         if (scale.Activity == Activity.Idle && scale.MsrmntState != MsrmntState.Busy)
          {
-            // Returning from the send does not guarantee that the state became Busy. If it did
-            // not, Run may see an earlier Valid and report success without an acknowledgement.
             scale.SendSetUnitsCmd(units);   // pend cmds are deleted, so the new one will always be performed
             activityStarted = true;
             scale.Activity = Activity.RunningOperation;
@@ -63,11 +63,15 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo
       // . . . . . . . . . . . . . . . . . . = = = = = - - - - - . . . . . . . . .
       public Event Run()
       {
-         if (!activityStarted && scale.Activity == Activity.Idle)
+         if (!activityStarted && scale.Activity == Activity.Idle && scale.MsrmntState != MsrmntState.Busy)
          {
             scale.SendSetUnitsCmd(units);   // pend cmds are deleted, so the new one will always be performed
             activityStarted = true;
             scale.Activity = Activity.RunningOperation;
+            return Event.None;
+         }
+         else if (!activityStarted && scale.Activity == Activity.RunningOperation)
+         {
             return Event.None;
          }
          else if (scale.MsrmntState == MsrmntState.Valid)
