@@ -51,7 +51,7 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo
 
          done = false;
 
-         if (scale.Activity == Activity.Idle)
+         if (scale.Activity == Activity.Idle && scale.MsrmntState != MsrmntState.Busy)
          {
             scale.SendTaraCmd();   // pend cmds are deleted, so the new one will always be performed
             activityStarted = true;
@@ -67,11 +67,17 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo
       // . . . . . . . . . . . . . . . . . . = = = = = - - - - - . . . . . . . . .
       public Event Run()
       {
-         if (!activityStarted && scale.Activity == Activity.Idle)
+         if (!activityStarted && scale.Activity == Activity.Idle && scale.MsrmntState != MsrmntState.Busy)
          {
             scale.SendTaraCmd();   // pend cmds are deleted, so the new one will always be performed
             activityStarted = true;
             scale.Activity = Activity.RunningOperation;
+            return Event.Busy;
+         }
+
+         // While another operation holds the scale, its readings are not this tare.
+         if (!activityStarted && scale.Activity == Activity.RunningOperation)
+         {
             return Event.Busy;
          }
 

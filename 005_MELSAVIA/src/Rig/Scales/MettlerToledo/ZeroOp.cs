@@ -35,7 +35,7 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo {
 			done = false;
 			// The command is sent only to an idle scale. Otherwise Run keeps retrying until the
 			// scale becomes idle.
-			if (scale.Activity == Activity.Idle) {
+			if (scale.Activity == Activity.Idle && scale.MsrmntState != MsrmntState.Busy) {
 				scale.SendZeroWhenStableCmd();
 				activityStarted = true;
 				scale.Activity = Activity.RunningOperation;
@@ -48,12 +48,15 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo {
 
 		public Event Run() {
 			if (!activityStarted) {
-				if (scale.Activity == Activity.Idle) {
+				if (scale.Activity == Activity.Idle && scale.MsrmntState != MsrmntState.Busy) {
 					scale.SendZeroWhenStableCmd();
 					activityStarted = true;
 					scale.Activity = Activity.RunningOperation;
 					return Event.Busy;
 				}
+				// While another operation holds the scale, its readings are not this zeroing.
+				if (scale.Activity == Activity.RunningOperation)
+					return Event.Busy;
 			}
 
 			// Once a terminal state has been reported, later calls return ScaleDone without
