@@ -81,13 +81,13 @@ namespace MELSAVIA.Rig.Scales
 
         public override void Initialize()
         {
-            // A missing or wrongly typed drain valve becomes null here and stops Initialize, even
-            // when the config would only use the level thresholds.
+            // A missing or wrongly typed drain valve becomes null here and stops Initialize only
+            // when the config names a drain valve.
             drainValve = MelsaviaComponents.FindComponent(tankDrainingCfg.DrainValve) as IValve;
             // Evaporation may stay null; EvaporationRate then returns 0.0 instead of failing.
             evaporationCmpnt = MelsaviaComponents.FindComponent(tankDrainingCfg.Evaporation) as IEvaporation;
     
-            if (drainValve == null)
+            if (hasDrainValve && drainValve == null)
                 throw new Exception(string.Format("{0} is missing a drain valve", Name));
 
             // The first valve list is the set to open and the second the set to close, so these
@@ -112,8 +112,8 @@ namespace MELSAVIA.Rig.Scales
 
         protected void RunBefore()
         {
-            // Each valve move runs Start, then repeated Run until ValvesSet, then Stop. The Stop
-            // states do not advance drainState, so every later call repeats Stop until something
+            // Each valve move runs Start, then repeated Run until ValvesSet, then Stop. The closing
+            // Stop state does not advance drainState, so every later call repeats Stop until something
             // outside this method changes the state.
             switch (drainState)
             {
@@ -130,6 +130,7 @@ namespace MELSAVIA.Rig.Scales
 
                 case DrainState.OpeningDV_Stop:
                     openTheDrainValveOp.Stop();
+                    drainState = DrainState.Draining;
                     break;
 
                 // Draining hands over to closing as soon as IsEmpty reports true; with the base
