@@ -1427,6 +1427,7 @@ namespace MELSAVIA.Rig.Sequences
                     // number. Any mismatch goes to except with no procedure loaded.
                     if (selection == Selection.RestoreInterruptedSession)
                     {
+                        StateMachine.Procedure = null;
                         if (!ProcessData.LoadProcessDataHeader(out int batchNr, out string programVersion, out dbName, out isHeatProcedure))
                         {
                             Bridge.OnError(this, "Invalid process data");
@@ -1641,7 +1642,7 @@ namespace MELSAVIA.Rig.Sequences
             // Start info readers are taken from the results writer list, so every writer that can
             // read start info contributes an operation. A reader that throws is logged and
             // skipped, and the others still run.
-            string[] startInfoReaders = StateMachine.Procedure.ResultsWriter.Split('~');
+            string[] startInfoReaders = StateMachine.Procedure.ResultsWriter is not null ? StateMachine.Procedure.ResultsWriter.Split('~') : new string[0];
             foreach (string s in startInfoReaders)
             {
                 if ((MelsaviaComponents.FindComponent(s) as IStartInfoReader) is IStartInfoReader iir)
@@ -2140,6 +2141,14 @@ namespace MELSAVIA.Rig.Sequences
                         // the test runs.
                         if (eventsBefore != Event.Done)
                         {
+                            if (eventsBefore == Event.Error)
+                            {
+                                goto ieven;
+                            }
+                            else if (eventsBefore == Event.UiCmdStop)
+                            {
+                                goto endCycle;
+                            }
                             break;      // Do not execute any test               
                         }
 
@@ -2358,7 +2367,7 @@ namespace MELSAVIA.Rig.Sequences
                     // In a single test, the collector runs only after a completed test.
                     if (endCompleted && collectorComp != null && true == collectorShouldRun)        // Run collector in single test
                     {
-                        events = RunCollector(collectorComp, test, repetNr);
+                        events = RunCollector(collectorComp, test, repetNr) ?? events;
                     }
 
                     if (testMethod.DoTransitions())
