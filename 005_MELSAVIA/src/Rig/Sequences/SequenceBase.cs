@@ -329,9 +329,8 @@ namespace MELSAVIA.Rig.Sequences
                 while (!tank.IsEmpty() && !e.Contains(Event.TimerExpired));
 
                 // The second phase is skipped when the tank emptied during the first one. It is
-                // also skipped on a stop, because the loop above ends with the tank still not
-                // empty only when the timer has expired.
-                if (!tank.IsEmpty())
+                // also skipped on a stop, so the closing steps below run at once.
+                if (!aborted && !tank.IsEmpty())
                 {
                     // second valve
 
