@@ -571,6 +571,7 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
 							// reporting.
 							if (WaitBeginFormClosed() == UIFlowControl.Stop)
 							{
+								theEvent = Event.UiCmdStop;
 								aborted = true;
 							}
 							else
@@ -656,7 +657,7 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
 												meter.VolumeEnd = 0.0;
 												meter.VolumeMeter = meter.PulsesMeter * reader.LtrsPerPulse;
 												meter.VolumeRef = meter.PulsesMaster * newTest.ConstMaster;
-												meter.TestTime = cb.PulsesWM(i + 1);
+												meter.TestTime = newTest.TestTime;
 
 												meter.Error = Common.Formulas.ErrorFromVolumes(meter.VolumeMeter, meter.VolumeRef);
 												// Uncertainty narrows the pass window from both
