@@ -68,17 +68,19 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
 
       // Bridge events can arrive on a non-UI thread, so the handler is marshalled onto the form's
       // thread before it touches any controls.
-      Bridge.AdjustmentInProgressHandler += (sender, args) =>
+      Bridge.AdjustmentInProgressHandler += BridgeAdjustmentInProgress;
+    }
+
+    private void BridgeAdjustmentInProgress(object sender, AdjustmentInProgressEventArgs args)
+    {
+      if (InvokeRequired)
       {
-        if (InvokeRequired)
-        {
-          Invoke(new EventHandler<AdjustmentInProgressEventArgs>(OnAdjustmentInProgress), sender, args);
-        }
-        else
-        {
-          OnAdjustmentInProgress(sender, args);
-        }
-      };
+        Invoke(new EventHandler<AdjustmentInProgressEventArgs>(OnAdjustmentInProgress), sender, args);
+      }
+      else
+      {
+        OnAdjustmentInProgress(sender, args);
+      }
     }
 
     private void Localize()
@@ -181,7 +183,7 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
 
     private void WMErrorsForm_Paint(object sender, PaintEventArgs e)
     {
-      Graphics g = this.CreateGraphics();
+      Graphics g = e.Graphics;
 
       for (int i = 0; i < waterMetersCount; i++)
       {
@@ -234,19 +236,19 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
 
     public void StartForceCloseHandler()
     {
-      Bridge.CloseModelessFormHandler +=
-      (sender, args) =>
-      {
+      Bridge.CloseModelessFormHandler += BridgeForceClose;
+    }
 
-        if (InvokeRequired)
-        {
-          Invoke(new EventHandler<EventArgs>(OnForceClose), sender, args);
-        }
-        else
-        {
-          OnForceClose(sender, args);
-        }
-      };
+    private void BridgeForceClose(object sender, EventArgs args)
+    {
+      if (InvokeRequired)
+      {
+        Invoke(new EventHandler<EventArgs>(OnForceClose), sender, args);
+      }
+      else
+      {
+        OnForceClose(sender, args);
+      }
     }
 
     /// <summary>
@@ -260,6 +262,11 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
 
     protected override void Dispose(bool disposing)
     {
+      if (disposing)
+      {
+        Bridge.AdjustmentInProgressHandler -= BridgeAdjustmentInProgress;
+        Bridge.CloseModelessFormHandler -= BridgeForceClose;
+      }
       if (disposing && (components != null))
       {
         components.Dispose();
