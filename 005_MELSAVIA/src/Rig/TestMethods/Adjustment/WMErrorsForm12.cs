@@ -28,6 +28,8 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
         private double[] error;
         private double errLimLo, errLimHi;
         private bool completed;
+        private EventHandler<AdjustmentInProgressEventArgs> adjustmentInProgressHandler;
+        private EventHandler<EventArgs> forceCloseHandler;
         public bool Completed { get { return completed; } }
 
         public WMErrorsForm12()
@@ -55,7 +57,7 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
             StartForceCloseHandler();
             // Results arrive on other threads, so the handler marshals onto the UI thread before
             // touching controls.
-            Bridge.AdjustmentInProgressHandler += (sender, args) =>
+            adjustmentInProgressHandler = (sender, args) =>
             {
                 if (InvokeRequired)
                 {
@@ -64,6 +66,7 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
                 }
                 OnAdjustmentInProgress(sender, args);
             };
+            Bridge.AdjustmentInProgressHandler += adjustmentInProgressHandler;
         }
 
         public WMErrorsForm12(IList<IWaterMeter> waterMeters) : this()
@@ -96,7 +99,7 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
                 int ind = 0;
                 for (int line = 0; line < linesCount; line++)
                 {
-                    for(int i = 0; i < lineSize; i++)
+                    for(int i = 0; i < lineSize && ind < wmsCount; i++)
                     {
                         // Picks controls from the full grid, skipping 'space' slots after each
                         // line, so the kept controls are spread across lines instead of packed at
@@ -181,7 +184,7 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
 
         private void WMErrorsForm_Paint(object sender, PaintEventArgs e)
         {
-            Graphics gr = CreateGraphics();
+            Graphics gr = e.Graphics;
             for (int ind = 0; ind < waterMetersCount; ind++)
             {
                 // Disabled meters get no bar, matching their hidden label and text box.
@@ -230,7 +233,7 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
         {
             // Invoked from the constructor; the request may come from another thread, so closing
             // is marshalled onto the UI thread.
-            Bridge.CloseModelessFormHandler += (sender, args) =>
+            forceCloseHandler = (sender, args) =>
             {
                 if (InvokeRequired)
                 {
@@ -239,6 +242,7 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
                 }
                 OnForceClose(sender, args);
             };
+            Bridge.CloseModelessFormHandler += forceCloseHandler;
         }
 
         /// <summary>Closes the form after receiving a force close request</summary>
@@ -257,6 +261,8 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
         {
             if( disposing )
             {
+                Bridge.AdjustmentInProgressHandler -= adjustmentInProgressHandler;
+                Bridge.CloseModelessFormHandler -= forceCloseHandler;
                 if(components != null)
                 {
                     components.Dispose();
