@@ -48,13 +48,15 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
             }
             completed = false;
             StartForceCloseHandler();
-            Bridge.AdjustmentInProgressHandler += (sender, args) =>
+            EventHandler<AdjustmentInProgressEventArgs> adjustmentHandler = (sender, args) =>
             {
                 // Adjustment events can arrive on a non-UI thread, so they are marshalled onto the
                 // form's thread before any controls are touched.
                 if (InvokeRequired) { Invoke(new EventHandler<AdjustmentInProgressEventArgs>(OnAdjustmentInProgress), sender, args); }
                 else { OnAdjustmentInProgress(sender, args); }
             };
+            Bridge.AdjustmentInProgressHandler += adjustmentHandler;
+            Disposed += (s, e) => Bridge.AdjustmentInProgressHandler -= adjustmentHandler;
         }
 
         public WMErrorsForm24(IList<IWaterMeter> waterMeters):this()
@@ -83,7 +85,7 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
                 int n = 0;
                 for (int ln = 0; ln < lines; ln++)
                 {
-                    for (int i = 0; i < lineSize; i++)
+                    for (int i = 0; i < lineSize && n < wmsCount; i++)
                     {
                         // The source index is never below n, so copying forward in place reads
                         // each slot before it is overwritten.
@@ -167,7 +169,7 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
 
         private void WMErrorsForm_Paint(object sender, PaintEventArgs e)
         {
-            Graphics g = CreateGraphics();
+            Graphics g = e.Graphics;
             for (int i = 0; i < waterMetersCount; i++)
             {
                 // Disabled meters get no tolerance bar.
@@ -214,13 +216,15 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
 
         public void StartForceCloseHandler()
         {
-            Bridge.CloseModelessFormHandler += (sender, args) =>
+            EventHandler<EventArgs> forceCloseHandler = (sender, args) =>
             {
                 // Same marshalling as the adjustment event, because the close request may come
                 // from another thread.
                 if (InvokeRequired) { Invoke(new EventHandler<EventArgs>(OnForceClose), sender, args); }
                 else { OnForceClose(sender, args); }
             };
+            Bridge.CloseModelessFormHandler += forceCloseHandler;
+            Disposed += (s, e) => Bridge.CloseModelessFormHandler -= forceCloseHandler;
         }
 
         private void OnForceClose(object sender, EventArgs args)
