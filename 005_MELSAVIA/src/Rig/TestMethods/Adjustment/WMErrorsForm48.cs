@@ -187,15 +187,17 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
 
             // Events may be raised off the UI thread. The handler marshals them with Invoke before
             // touching controls.
-            UiBridge.Bridge.AdjustmentInProgressHandler += (sender, args) =>
-                {
-                    if (InvokeRequired)
-                    {
-                        Invoke(new EventHandler<AdjustmentInProgressEventArgs>(OnAdjustmentInProgress), new object[] { sender, args });
-                        return;
-                    }
-                    OnAdjustmentInProgress(sender, args);
-                };
+            UiBridge.Bridge.AdjustmentInProgressHandler += OnAdjustmentInProgressRaised;
+        }
+
+        private void OnAdjustmentInProgressRaised(object sender, AdjustmentInProgressEventArgs args)
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new EventHandler<AdjustmentInProgressEventArgs>(OnAdjustmentInProgress), new object[] { sender, args });
+                return;
+            }
+            OnAdjustmentInProgress(sender, args);
         }
 
         public WMErrorsForm48(IList<IWaterMeter> waterMeters) : this()
@@ -239,7 +241,7 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
                 int idxNew = 0;
                 for (int i = 0; i < linesCount; i++)
                 {
-                    for (int j = 0; j < lineSize; j++)
+                    for (int j = 0; (j < lineSize) && (idxNew < wmsCount); j++)
                     {
                         // Reading the source index never falls behind idxNew, so a slot is only
                         // overwritten after it has been read.
@@ -324,10 +326,11 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
 
         private void Redraw()
         {
-            for (int i = 0; i < textBoxesCount; i++)
+            int count = (error == null) ? 0 : Math.Min(textBoxesCount, error.Length);
+            for (int i = 0; i < count; i++)
             {
-                // Every box gets a value, and the bar areas are invalidated so that Paint redraws
-                // the markers.
+                // Every box with a meter gets a value, and the bar areas are invalidated so that
+                // Paint redraws the markers.
                 errors[i].Text = error[i].ToString("F1");
                 Invalidate(rects[i]);
             }
@@ -335,7 +338,7 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
 
         private void WMErrorsForm_Paint(object sender, PaintEventArgs e)
         {
-            Graphics g = CreateGraphics();
+            Graphics g = e.Graphics;
             for (int i = 0; i < waterMetersCount; i++)
             {
                 if (!disabled[i])
@@ -393,15 +396,17 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
         /// </summary>
         public void StartForceCloseHandler()
         {
-            Bridge.CloseModelessFormHandler += (sender, args) =>
-                {
-                    if (InvokeRequired)
-                    {
-                        Invoke(new EventHandler<EventArgs>(OnForceClose), new object[] { sender, args });
-                        return;
-                    }
-                    OnForceClose(sender, args);
-                };
+            Bridge.CloseModelessFormHandler += OnForceCloseRaised;
+        }
+
+        private void OnForceCloseRaised(object sender, EventArgs args)
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new EventHandler<EventArgs>(OnForceClose), new object[] { sender, args });
+                return;
+            }
+            OnForceClose(sender, args);
         }
 
         private void OnForceClose(object sender, EventArgs args)
@@ -414,6 +419,11 @@ namespace MELSAVIA.Rig.TestMethods.Adjustment
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                UiBridge.Bridge.AdjustmentInProgressHandler -= OnAdjustmentInProgressRaised;
+                Bridge.CloseModelessFormHandler -= OnForceCloseRaised;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
