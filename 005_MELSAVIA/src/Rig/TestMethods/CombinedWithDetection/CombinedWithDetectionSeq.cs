@@ -324,13 +324,14 @@ namespace MELSAVIA.Rig.TestMethods.CombinedWithDetection
                 Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.TestPreparing));
                 if (TestAndLogUiCmdStop(test, evts))
                 {
-                    // This exit and the timeout exit below leave ret at Done, so the caller sees a
-                    // normal finish.
+                    // This exit and the timeout exit below report their outcome to the caller.
+                    ret = Event.UiCmdStop;
                     goto Conclude;
                 }
                 if (evts.Contains(Event.RegulValveTimeOut))
                 {
                     MELSAVIA.UiBridge.Bridge.OnError(this, MELSAVIA.Resources.Strings.Flow_adjustment_failed);
+                    ret = Event.RecoverableError;
                     goto Conclude;
                 }
             } while (!evts.Contains(Event.Next) && !evts.Contains(Event.FlowReached));
@@ -591,11 +592,13 @@ namespace MELSAVIA.Rig.TestMethods.CombinedWithDetection
 
                     if (TestAndLogUiCmdStop(test, evts))
                     {
+                        ret = Event.UiCmdStop;
                         goto Conclude;
                     }
                     if (evts.Contains(Event.RegulValveTimeOut))
                     {
                         MELSAVIA.UiBridge.Bridge.OnError(this, MELSAVIA.Resources.Strings.Flow_adjustment_failed);
+                        ret = Event.RecoverableError;
                         goto Conclude;
                     }
                 } while (!evts.Contains(Event.FlowReached));
@@ -616,8 +619,20 @@ namespace MELSAVIA.Rig.TestMethods.CombinedWithDetection
             {
                 evts = StateMachine.WaitRunDevsRunOps(false);
                 Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.TestInProgress));
+                if (evts.Contains(Event.Error))
+                {
+                    ret = Event.Error;
+                    goto Conclude;
+                }
                 if (TestAndLogUiCmdStop(test, evts))
                 {
+                    ret = Event.UiCmdStop;
+                    goto Conclude;
+                }
+                if (evts.Contains(Event.RegulValveTimeOut))
+                {
+                    MELSAVIA.UiBridge.Bridge.OnError(this, MELSAVIA.Resources.Strings.Flow_adjustment_failed);
+                    ret = Event.RecoverableError;
                     goto Conclude;
                 }
             } while (!evts.Contains(Event.FlowReached));
@@ -1063,6 +1078,10 @@ namespace MELSAVIA.Rig.TestMethods.CombinedWithDetection
                 {
                     ret = Event.ErrorFlagsStop;
                 }
+            }
+            else
+            {
+                ret = Event.UiCmdStop;
             }
         #endregion
         //note: this goto jumps in time, but variables before jumping are initialized
