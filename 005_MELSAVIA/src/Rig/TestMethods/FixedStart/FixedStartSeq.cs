@@ -161,9 +161,12 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart
             if (heatMetersTestParams != null && !string.IsNullOrEmpty(heatMetersTestParams.Prompt))
             {
                 // The prompt is shown only after the begin form is closed. A stop there ends the
-                // test with finalEvent still Done.
+                // test as a stop.
                 if (UIFlowControl.Stop == WaitBeginFormClosed())
+                {
+                    finalEvent = Event.UiCmdStop;
                     goto Finished;
+                }
                 promptOp = new MessageBoxOp(heatMetersTestParams.Prompt);
             }
 
@@ -498,7 +501,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart
                     {
                         IRegReaderStillCamera regReader = ProcessData.sensPath.RegisterReaders[i] as IRegReaderStillCamera;
                         if (regReader == null) continue;
-                        regRoiValve = regReader.GetValve();
+                        regRoiValve = regReader.GetValve() ?? regRoiValve;
                         // A shared valve is opened only once for all camera readers, before the
                         // first image state is entered.
                         if (regRoiValve != null && !roiValveInInitialStateAndOpenned)
@@ -522,9 +525,9 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart
                         if (events.Contains(Event.Error))
                         {
                             finalEvent = Event.Error;
-                            // Here a break is used instead of goto Finished, so a camera error or
-                            // stop still leads on to data entry. finalEvent is kept and can be
-                            // overwritten later.
+                            // Here a break is used instead of goto Finished, so a camera error
+                            // still leads on to data entry and a stop first closes the valve.
+                            // finalEvent is kept and can be overwritten later.
                             break;
                         }
                         if (TestAndLogUiCmdStop(test, events))
@@ -540,6 +543,8 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart
                 // data entry form opens.
                 if (regRoiValve != null)
                     CloseValveGrabImage(cb, null, regRoiValve, events, string.Format("{0}({1}) : Grabbing images - valve close", test.Method, test.Name));
+                if (finalEvent == Event.UiCmdStop)
+                    goto Finished;
 
                 Bridge.OnActivity(this, Strings.Enter_water_meter_data);
 
@@ -817,7 +822,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart
                     {
                         IRegReaderStillCamera regReader = ProcessData.sensPath.RegisterReaders[i] as IRegReaderStillCamera;
                         if (regReader == null) continue;
-                        regRoiValve = regReader.GetValve();
+                        regRoiValve = regReader.GetValve() ?? regRoiValve;
                         if (regRoiValve != null && !roiValveInInitialStateAndOpenned)
                         {
                             OpenValveGrabImage(cb, null, regRoiValve, events, string.Format("{0}({1}) : Grabbing images - valve open", test.Method, test.Name));
@@ -903,6 +908,8 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart
                             (regReader as RegisterReaders.StandingStartStop.RegisterReader).EndWMState = dataEntryCmpnt.WMEndState(i);
                         if (regReader is Roi)
                             (regReader as Roi).EndWMState = dataEntryCmpnt.WMEndState(i);
+                        if (regReader is Network.Camera.RoiForFixedStartKeyence.Roi)
+                            (regReader as Network.Camera.RoiForFixedStartKeyence.Roi).EndWMState = dataEntryCmpnt.WMEndState(i);
                     }
                 }
 
@@ -1180,6 +1187,8 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart
                 if (errorFlagsStop)
                     finalEvent = Event.ErrorFlagsStop;
             }
+            else
+                finalEvent = Event.UiCmdStop;
 
             // Every abort path comes here. Statistics are stopped again so an aborted run also
             // stops recording.
