@@ -167,7 +167,10 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced
             if (heatMetersTestParams != null && !String.IsNullOrEmpty(heatMetersTestParams.Prompt))
             {
                 if (UIFlowControl.Stop == WaitBeginFormClosed())
+                {
+                    result = Event.UiCmdStop;
                     goto exit;
+                }
                 msbox = new MELSAVIA.Rig.Operations.MessageBoxOp(heatMetersTestParams.Prompt);
             }
             #endregion create message prompt
@@ -272,7 +275,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced
                     result = Event.UiCmdStop;
                     goto exit;
                 }
-                if (events.Contains(Event.TimerExpired))
+                if (events.Contains(Event.ScaleTimeout))
                 {
                     Bridge.OnError(this, MELSAVIA.Resources.Strings.Mass_measurement_timeout);
                     result = Event.RecoverableError;
@@ -329,7 +332,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced
                         if (TestAndLogUiCmdStop(test, events))
                         {
                             result = Event.UiCmdStop;
-                            break;
+                            goto exit;
                         }
                     } while (events.Contains(Event.CameraBusy));
 
@@ -717,9 +720,13 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced
             double massStart = Config.Entities.MeasurementCorrection.CorrectedValue(Sequences.ProcessData.StartMass.Val, scale.Corrections);
             double massEnd = Config.Entities.MeasurementCorrection.CorrectedValue(Sequences.ProcessData.EndMass.Val, scale.Corrections);
             // Density is taken at the mean of the upstream and downstream averages for both
-            // temperature and pressure over the run.
+            // temperature and pressure over the run; a missing meter's average is left out.
             double water_density = Formulas.WaterDensityFromTempPress(
+                Sequences.ProcessData.benchPath.TempMtrUp == null ? Sequences.ProcessData.TempDownStat.Average :
+                Sequences.ProcessData.benchPath.TempMtrDown == null ? Sequences.ProcessData.TempUpStat.Average :
                 (Sequences.ProcessData.TempUpStat.Average + Sequences.ProcessData.TempDownStat.Average) / 2d,
+                Sequences.ProcessData.benchPath.PressMtrUp == null ? Sequences.ProcessData.PressDownStat.Average :
+                Sequences.ProcessData.benchPath.PressMtrDown == null ? Sequences.ProcessData.PressUpStat.Average :
                 (Sequences.ProcessData.PressUpStat.Average + Sequences.ProcessData.PressDownStat.Average) / 2d);
             double buoyancy = Formulas.Buoyancy();
             // Evaporation loss is the time between the two stable mass readings multiplied by the
@@ -830,6 +837,8 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced
                             (regReader as RegisterReader).EndWMState = dataEntry.WMEndState(position);
                         if (regReader is Network.Camera.RoiForFixedStart.Roi)
                             (regReader as Network.Camera.RoiForFixedStart.Roi).EndWMState = dataEntry.WMEndState(position);
+                        if (regReader is Network.Camera.RoiForFixedStartKeyence.Roi)
+                            (regReader as Network.Camera.RoiForFixedStartKeyence.Roi).EndWMState = dataEntry.WMEndState(position);
                     }
                 }
                 #region copy end images if selected
@@ -1145,6 +1154,8 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced
                 if (stopError)
                     result = Event.ErrorFlagsStop;
             }
+            else
+                result = Event.UiCmdStop;
             #endregion show tolerance & save results
         exit:
             Sequences.ProcessData.StopRecordingStatistics();
