@@ -375,7 +375,9 @@ namespace MELSAVIA.Rig.TestMethods.Endurance
 				Bridge.OnActivity(this, Strings.Test_completed);
 
 				ProcessData.TestEndTime = DateTime.Now;
-				if (WaitBeginFormClosed() != UIFlowControl.Stop && test.Part <= 2)//final test has not data about flow etc., only results from head.
+				bool beginFormStop = WaitBeginFormClosed() == UIFlowControl.Stop;
+				if (beginFormStop) result = Event.UiCmdStop;
+				if (!beginFormStop && test.Part <= 2)//final test has not data about flow etc., only results from head.
 				{
 					TestRslt test_rslt = ProcessData.BatchRslts.GetTestRslt(testName, test.Part);
 					bool lifeTestFlag = false;

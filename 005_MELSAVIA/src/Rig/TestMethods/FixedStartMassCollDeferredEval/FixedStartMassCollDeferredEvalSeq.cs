@@ -200,7 +200,10 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollDeferredEval
             if (heatMetersTestParams != null && !string.IsNullOrEmpty(heatMetersTestParams.Prompt))
             {
                 if (UIFlowControl.Stop == WaitBeginFormClosed())
+                {
+                    eventToReturn = Event.UiCmdStop;
                     goto ret;
+                }
                 messageBox = new MessageBoxOp(heatMetersTestParams.Prompt);
             }
             // The tank is drained first if draining is requested or if the collected volume would
@@ -589,7 +592,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollDeferredEval
                     if (TestAndLogUiCmdStop(test, events))
                     {
                         eventToReturn = Event.UiCmdStop;
-                        break;
+                        goto ret;
                     }
                 } while (events.Contains(Event.CameraBusy));
                 // Images saved in this branch use the form-chosen names. The copy that follows
@@ -870,8 +873,12 @@ ret2:
             var massStart = Config.Entities.MeasurementCorrection.CorrectedValue(ProcessData.StartMass.Val, scale.Corrections);
             var massEnd = Config.Entities.MeasurementCorrection.CorrectedValue(ProcessData.EndMass.Val, scale.Corrections);
             var waterDensity = Common.Formulas
-                .WaterDensityFromTempPress((ProcessData.TempUpStat.Average + ProcessData.TempDownStat.Average)/2,
-                                           (ProcessData.PressUpStat.Average + ProcessData.PressDownStat.Average)/2);
+                .WaterDensityFromTempPress(ProcessData.benchPath.TempMtrUp == null ? ProcessData.TempDownStat.Average :
+                                           ProcessData.benchPath.TempMtrDown == null ? ProcessData.TempUpStat.Average :
+                                           (ProcessData.TempUpStat.Average + ProcessData.TempDownStat.Average) / 2,
+                                           ProcessData.benchPath.PressMtrUp == null ? ProcessData.PressDownStat.Average :
+                                           ProcessData.benchPath.PressMtrDown == null ? ProcessData.PressUpStat.Average :
+                                           (ProcessData.PressUpStat.Average + ProcessData.PressDownStat.Average) / 2);
             var buoyancy = Common.Formulas.Buoyancy();
             var massOfEvapWater = (tTestEnd - tTestBegin)*ProcessData.outPath.Scale.EvaporationRate(ProcessData.TempDivStat.Average);
             // Reference volume in litres from the net mass gain plus the water estimated to have
@@ -921,7 +928,7 @@ ret2:
                     if (TestAndLogUiCmdStop(test, events))
                     {
                         eventToReturn = Event.UiCmdStop;
-                        break;
+                        goto ret;
                     }
                 } while (events.Contains(Event.CameraBusy));
             }
@@ -979,9 +986,12 @@ ret2:
                 }
             }
             Bridge.OnActivity(this, Resources.Strings.Test_completed);
-            // Stopping at the begin form skips storing results but still exits through ret.
+            // Stopping at the begin form skips storing results and exits through ret as a stop.
             if (UIFlowControl.Stop == WaitBeginFormClosed())
+            {
+                eventToReturn = Event.UiCmdStop;
                 goto ret;
+            }
             // store the results for later publishing
             var testRslt = ProcessData.BatchRslts.GetTestRslt(testName, test.Part);
             bool testAborted = false;
