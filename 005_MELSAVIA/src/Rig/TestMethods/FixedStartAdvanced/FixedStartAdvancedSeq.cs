@@ -594,8 +594,13 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartAdvanced
             double massEnd = Config.Entities.MeasurementCorrection.CorrectedValue(ProcessData.EndMass.Val, scale.Corrections);
 
             // Density comes from the mean upstream and downstream temperature and pressure over
-            // the statistics period.
-            double dens = Common.Formulas.WaterDensityFromTempPress((ProcessData.TempUpStat.Average + ProcessData.TempDownStat.Average) / 2.0,
+            // the statistics period; a missing meter's average is left out.
+            double dens = Common.Formulas.WaterDensityFromTempPress(
+                ProcessData.benchPath.TempMtrUp == null ? ProcessData.TempDownStat.Average :
+                ProcessData.benchPath.TempMtrDown == null ? ProcessData.TempUpStat.Average :
+                (ProcessData.TempUpStat.Average + ProcessData.TempDownStat.Average) / 2.0,
+                ProcessData.benchPath.PressMtrUp == null ? ProcessData.PressDownStat.Average :
+                ProcessData.benchPath.PressMtrDown == null ? ProcessData.PressUpStat.Average :
                 (ProcessData.PressUpStat.Average + ProcessData.PressDownStat.Average) / 2.0);
             double bouyancy = Common.Formulas.Buoyancy();
 
@@ -758,6 +763,8 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartAdvanced
                 if (stopTest)
                     result = Event.ErrorFlagsStop;
             }
+            else
+                result = Event.UiCmdStop;
             #endregion
 
             End:

@@ -181,9 +181,12 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval
             // state, after the begin form is closed.
             if (heatMetersTestParams != null && !String.IsNullOrEmpty(heatMetersTestParams.Prompt))
             {
-                // A stop from the begin form skips the whole run with the result still Done.
+                // A stop from the begin form skips the whole run as a stop.
                 if (UIFlowControl.Stop == WaitBeginFormClosed())
+                {
+                    error = Event.UiCmdStop;
                     goto labelEnd;
+                }
                 questionOpInterupt = new MessageBoxOp(heatMetersTestParams.Prompt);
             }
             Bridge.OnActivity(this, Strings.Starting_the_pump);
@@ -507,7 +510,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval
                     if (TestAndLogUiCmdStop(test, res))
                     {
                         error = Event.UiCmdStop;
-                        break;
+                        goto labelEnd;
                     }
                 }
                 while (res.Contains(Event.CameraBusy));
@@ -844,7 +847,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval
             }
             Bridge.OnActivity(this, Strings.Test_completed);
             // Results are filled only when the begin form is not stopped; otherwise the first pass
-            // returns Done or the last error without results.
+            // returns a stop without results.
             if (UIFlowControl.Stop != WaitBeginFormClosed())
             {
                 Results.Entities.TestRslt tst = ProcessData.BatchRslts.GetTestRslt(testName, test.Part);
@@ -908,6 +911,8 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval
                 error = Event.MakeSecondPass;
                 Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.TEST_DONE_FIRST_PASS));
             }
+            else
+                error = Event.UiCmdStop;
         labelEnd:
             ProcessData.StopRecordingStatistics();
             // The board is stopped on the last repetition or on any error or stop, so later

@@ -617,15 +617,15 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartTankCollection
 						if(evs.Contains(Event.Error))
 						{
 							testResult = Event.Error;
-							// A camera error or stop ends only the image loop. The start form is
-							// still shown, and testResult keeps the error state to the end.
+							// A camera error ends only the image loop. The start form is still
+							// shown, and testResult keeps the error state to the end.
 							break;
 						}
 
 						if(TestAndLogUiCmdStop(test, evs))
 						{
 							testResult = Event.UiCmdStop;
-							break;
+							goto ExitSub;
 						}
 					}
 					
@@ -1116,6 +1116,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartTankCollection
 			// A stop at the final form skips result storage but still runs the cleanup at ExitSub.
 			if(UIFlowControl.Stop == WaitBeginFormClosed())
 			{
+				testResult = Event.UiCmdStop;
 				goto ExitSub;
 			}
 

@@ -200,9 +200,9 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       Rig.Operations.MessageBoxOp messageBoxOp = (Rig.Operations.MessageBoxOp) null;
       if (heatMetersTestParams != null && !string.IsNullOrEmpty(heatMetersTestParams.Prompt))
       {
-        // Stopping here returns Done, because evt has not been changed yet.
+        // Stopping here ends the test as a stop.
         if (UIFlowControl.Stop == WaitBeginFormClosed())
-          return EndExecution(evt, isLastRepetition, controlBoardMain);
+          return EndExecution(Event.UiCmdStop, isLastRepetition, controlBoardMain);
         else
           messageBoxOp = new Rig.Operations.MessageBoxOp(heatMetersTestParams.Prompt);
       }
@@ -863,6 +863,8 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
         if (flag)
           evt = Event.ErrorFlagsStop;
       }
+      else
+        evt = Event.UiCmdStop;
       return EndExecution(evt, isLastRepetition, controlBoardMain);
     }
 

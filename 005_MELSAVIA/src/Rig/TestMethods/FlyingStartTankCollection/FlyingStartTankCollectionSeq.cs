@@ -970,6 +970,8 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartTankCollection
                 if (setErrorStop) resultEvent = Event.ErrorFlagsStop;
                 #endregion
             }
+            else
+                resultEvent = Event.UiCmdStop;
             #endregion
 
         // Reached by normal completion and by every early exit.
