@@ -175,7 +175,10 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStart
             if (msgOp != null)
             {
                 if (UIFlowControl.Stop == WaitBeginFormClosed())
+                {
+                    stopEvent = Event.UiCmdStop;
                     goto label;
+                }
             }
 
             Bridge.OnActivity(this, Strings.Starting_the_pump);
@@ -663,7 +666,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStart
                                         // Volume is judged only when EvaluateVolume is set;
                                         // otherwise the flow part passes whatever its error. The
                                         // limits are narrowed by the uncertainty on both sides,
-                                        // and any error flag on the test fails it.
+                                        // and, when judged, any error flag on the test fails it.
                                         rsltMtrFlow.Passed =
                                             !heatMetersTestParams.EvaluateVolume || rsltMtrFlow.Error >=
                                             test.GetErrLimLo(testRslt.VolumeCTV, testRslt.TestTime) +
@@ -872,6 +875,8 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStart
                 if (stopTestBecauseOfErrorFlags)
                     stopEvent = Event.ErrorFlagsStop;
             }
+            else
+                stopEvent = Event.UiCmdStop;
 
             // All stop paths jump here, so statistics recording and the controller are stopped
             // whatever the outcome.
