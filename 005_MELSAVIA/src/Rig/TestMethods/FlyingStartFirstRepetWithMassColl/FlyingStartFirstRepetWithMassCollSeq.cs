@@ -290,13 +290,15 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartFirstRepetWithMassColl
 
                 IOperation messageBoxOp = null;
 
-                // A heat-meter prompt first needs the begin form closed. The returned events stay
-                // Done, because lastEvent is unchanged.
+                // A heat-meter prompt first needs the begin form closed. A Stop on the form ends
+                // the run as a stop command.
                 if (heatMetersTestParams != null &&
                     !string.IsNullOrEmpty(heatMetersTestParams.Prompt))
                 {
                     if (UIFlowControl.Stop == WaitBeginFormClosed())
                     {
+                        lastEvent = Event.UiCmdStop;
+
                         goto fail;
                     }
                     messageBoxOp = new MessageBoxOp(heatMetersTestParams.Prompt);
@@ -912,7 +914,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartFirstRepetWithMassColl
                 ProcessData.TestEndTime = DateTime.Now;
 
                 // When a prompt was shown, the begin form is not waited for again. Otherwise a
-                // Stop on the form skips the evaluation, and the returned event stays Done.
+                // Stop on the form skips the evaluation and ends the run as a stop.
                 if (messageBoxOp != null || UIFlowControl.Stop != WaitBeginFormClosed())
                 {
                     TestRslt testRslt = ProcessData.BatchRslts.GetTestRslt(testName, test.Part);
@@ -1279,6 +1281,10 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartFirstRepetWithMassColl
                     {
                         lastEvent = Event.ErrorFlagsStop;
                     }
+                }
+                else
+                {
+                    lastEvent = Event.UiCmdStop;
                 }
 
                 // All failure paths arrive here with lastEvent set. A completed run arrives with
