@@ -271,7 +271,10 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollComparative
                 // When a prompt is set, the operator form must be closed before the pump starts.
                 // Stop ends the run.
                 if (UIFlowControl.Stop == WaitBeginFormClosed())
+                {
+                    ev = Event.UiCmdStop;
                     goto finish;
+                }
 
                 messageBoxOp = new MessageBoxOp(heatMetersTestParams.Prompt);
             }
@@ -846,7 +849,10 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollComparative
 
                 // When no prompt was shown earlier, the operator form is awaited here instead.
                 if (messageBoxOp == null && UIFlowControl.Stop == WaitBeginFormClosed())
+                {
+                    ev = Event.UiCmdStop;
                     goto finish;
+                }
 
                 var testRslt = ProcessData.BatchRslts.GetTestRslt(testName, test.Part);
                 var errorFlagsStop = false;
