@@ -281,6 +281,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection
             // step below skips waiting on it a second time.
             if (UIFlowControl.Stop == WaitBeginFormClosed())
             {
+               endingEvent = Event.UiCmdStop;
                goto Halt;
             }
 
@@ -1333,6 +1334,10 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection
             {
                endingEvent = Event.ErrorFlagsStop;
             }
+         }
+         else
+         {
+            endingEvent = Event.UiCmdStop;
          }
 
          //finish the test properly
