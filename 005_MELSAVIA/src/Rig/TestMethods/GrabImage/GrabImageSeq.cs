@@ -47,7 +47,7 @@ namespace MELSAVIA.Rig.TestMethods.GrabImage
             for (int i = 0; i < ProcessData.sensPath.RegisterReaders.Length; i++) {
                 IRegReaderStillCamera srr = ProcessData.sensPath.RegisterReaders[i] as IRegReaderStillCamera;
                 if (srr == null) continue;
-                valve = srr.GetValve();
+                if (!valveOpened) valve = srr.GetValve();
 
                 // The valve is opened only once, using the first valve found, even if several
                 // cameras report one.
