@@ -185,6 +185,12 @@ namespace MELSAVIA.Rig.TestMethods.LeakTest
                   goto End;
                 }
 
+                if (evLst.Contains(Event.Error))
+                {
+                  ev = Event.Error;
+                  goto End;
+                }
+
                 if (evLst.Contains(Event.Next))
                 goto Done;
               }
@@ -516,7 +522,7 @@ namespace MELSAVIA.Rig.TestMethods.LeakTest
             }
 
             // Results are written only if the begin form was not closed with Stop. Otherwise
-            // control falls through to End with ev still Done.
+            // the stop is returned.
             if (WaitBeginFormClosed() != UIFlowControl.Stop)
             {
               TestRslt rslt = ProcessData.BatchRslts.GetTestRslt(repeatName, test.Part);
@@ -654,6 +660,8 @@ namespace MELSAVIA.Rig.TestMethods.LeakTest
               if (hasMeterErrors2Output)
                 ev = Event.ErrorFlagsStop;
             }
+            else
+              ev = Event.UiCmdStop;
         End:
             ProcessData.StopRecordingStatistics();
             Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.LeakTest_3));
