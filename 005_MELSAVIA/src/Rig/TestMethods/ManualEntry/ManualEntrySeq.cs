@@ -143,10 +143,10 @@ namespace MELSAVIA.Rig.TestMethods.ManualEntry
                                 events = StateMachine.WaitRunDevsRunOps(false);
                             } while (!events.Contains(Event.Error) && !TestAndLogUiCmdStop(test, events) && !(modelessDlg as GenericDevices.IHasCompleted).Completed);
                             // Closed here on every exit from the loop, not only on success.
-                            modelessDlg.Close();
+                            Program.MainWnd.Invoke(new MethodInvoker(modelessDlg.Close));
                             if (events.Contains(Event.Error) || events.Contains(Event.UiCmdStop))
                             {
-                                modelessDlg.Close();
+                                Program.MainWnd.Invoke(new MethodInvoker(modelessDlg.Close));
                                 // Spins until the form reports Completed before the field is
                                 // cleared and the stop or error is returned.
                                 do { } while (!(modelessDlg as GenericDevices.IHasCompleted).Completed);
@@ -168,7 +168,7 @@ namespace MELSAVIA.Rig.TestMethods.ManualEntry
                 {
                     // Indexes WaterMeters by position count, so the list must hold at least
                     // WMPositionsCount entries.
-                    for (int i = 0; i < ProcessData.BatchRslts.WMPositionsCount; i++) if (!ProcessData.BatchRslts.Batch.WaterMeters[i].Disabled)
+                    for (int i = 0; i < ProcessData.BatchRslts.WMPositionsCount; i++) if (ProcessData.BatchRslts.Batch.WaterMeters[i] != null && !ProcessData.BatchRslts.Batch.WaterMeters[i].Disabled)
                         {
                             ProcessData.BatchRslts.Batch.WaterMeters[i].ErrorFlags =
                                 ProcessData.ErrorFlagsComp.GetWMtrErrorFlags(ProcessData.BatchRslts.Batch.WaterMeters[i].MeterTestRslts, out long infoFlags);
