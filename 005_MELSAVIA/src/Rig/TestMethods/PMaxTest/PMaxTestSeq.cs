@@ -164,6 +164,9 @@ namespace MELSAVIA.Rig.TestMethods.PMaxTest
                     if (TestAndLogUiCmdStop(test, events)) {
                         return Event.UiCmdStop;
                     }
+                    if (events.Contains(Event.Error)) {
+                        return Event.Error;
+                    }
                     // A timeout gives a recoverable error, so Execute stops the devices.
                     if (testParams.PressSetTimeout>0 && DateTime.Now - ProcessData.TestStartTime >= new TimeSpan(0,0,testParams.PressSetTimeout)) {
                         return Event.RecoverableError;
@@ -229,7 +232,7 @@ namespace MELSAVIA.Rig.TestMethods.PMaxTest
             ProcessData.StopRecordingStatistics();
             Bridge.OnActivity(this, Resources.Strings.Test_completed);
 
-            // If the user chooses Stop, no results are recorded, but Done is still returned.
+            // If the user chooses Stop, no results are recorded and the stop is returned.
             if (UIFlowControl.Stop != WaitBeginFormClosed()) {
 
                 TestRslt rslt = ProcessData.BatchRslts.GetTestRslt(testName, test.Part);
@@ -307,6 +310,9 @@ namespace MELSAVIA.Rig.TestMethods.PMaxTest
                 }
                 Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Common.Progress.Done));
                 allResults.Info(TestResult2CsvLine(testName, test.Part));
+            }
+            else {
+                return Event.UiCmdStop;
             }
 
             return Event.Done;
