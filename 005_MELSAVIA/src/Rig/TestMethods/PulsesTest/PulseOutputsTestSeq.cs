@@ -321,10 +321,10 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
         }
         Bridge.OnActivity((object) this, Strings.Adjustment_in_progress);
         ProcessData.TestEndTime = DateTime.Now;
-        // If the operator stops while the begin form is being closed, the method returns Done, not
-        // UiCmdStop, and nothing is recorded.
+        // If the operator stops while the begin form is being closed, the method returns UiCmdStop
+        // and nothing is recorded.
         if (UIFlowControl.Stop == this.WaitBeginFormClosed())
-          return Event.Done;
+          return Event.UiCmdStop;
         TestRslt byTestName1 = ProcessData.BatchRslts.GetTestRslt(testName, test.Part);
         bool estError = false;
         if (byTestName1 != null)
