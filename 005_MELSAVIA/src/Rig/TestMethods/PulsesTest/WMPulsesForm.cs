@@ -55,13 +55,16 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
             StartForceCloseHandler();
             // Bridge events may arrive on a worker thread, so they are marshalled to the UI thread
             // before touching controls.
-            Bridge.PulsesTestInProgressHandler += (sender, args) => {
+            Bridge.PulsesTestInProgressHandler += BridgePulsesTestInProgress;
+            this.Disposed += (s, e) => Bridge.PulsesTestInProgressHandler -= BridgePulsesTestInProgress;
+        }
+
+        private void BridgePulsesTestInProgress(object sender, PulsesTestInProgressEventArgs args) {
                 if (this.InvokeRequired) {
                     Invoke(new EventHandler<PulsesTestInProgressEventArgs>(OnPulsesTestInProgress), new object[] {sender, args});
                     return;
                 }
-                OnPulsesTestInProgress(sender, args);};
-        }
+                OnPulsesTestInProgress(sender, args);}
 
         private void Localize() {
             this.Text = Resources.Strings.Water_Meter_States;
@@ -171,7 +174,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
         /// </summary>
         private void WMPulsesForm_Paint(object sender, PaintEventArgs e)
         {
-            Graphics g = CreateGraphics();
+            using (Graphics g = CreateGraphics())
             for (int i = 0; i < waterMetersCount; i++)
             {
                 if (!disabled[i])
@@ -203,16 +206,19 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
 
 
         /// <summary>
-        /// Subscribes for the form's life; the handler is never removed here.
+        /// Subscribes for the form's life; the handler is removed when the form is disposed.
         /// </summary>
         public void StartForceCloseHandler() {
-            Bridge.CloseModelessFormHandler += (sender, args) => {
+            Bridge.CloseModelessFormHandler += BridgeForceClose;
+            this.Disposed += (s, e) => Bridge.CloseModelessFormHandler -= BridgeForceClose;
+        }
+
+        private void BridgeForceClose(object sender, EventArgs args) {
                 if (this.InvokeRequired) {
                     Invoke(new EventHandler<EventArgs>(OnForceClose), new object[] {sender, args});
                     return;
                 }
-                OnForceClose(sender, args);};
-        }
+                OnForceClose(sender, args);}
 
         private void OnForceClose(object sender, EventArgs args)
         {
