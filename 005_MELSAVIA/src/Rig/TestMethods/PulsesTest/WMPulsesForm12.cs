@@ -65,15 +65,22 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
 			completed = false;
 			minPulsesCount = 1.0;
 			StartForceCloseHandler();
-			Bridge.PulsesTestInProgressHandler += (sender, args) =>
+			Bridge.PulsesTestInProgressHandler += OnPulsesTestInProgressRelay;
+			FormClosed += (s, e) =>
 			{
-				// Progress events may come from another thread, so UI updates are marshalled onto
-				// the form's thread.
-				if (InvokeRequired)
-				  	Invoke(new EventHandler<PulsesTestInProgressEventArgs>(OnPulsesTestInProgress), new object[] { sender, args });
-				else
-					OnPulsesTestInProgress(sender, args);
+				Bridge.PulsesTestInProgressHandler -= OnPulsesTestInProgressRelay;
+				Bridge.CloseModelessFormHandler -= OnForceCloseRelay;
 			};
+		}
+
+		private void OnPulsesTestInProgressRelay(object sender, PulsesTestInProgressEventArgs args)
+		{
+			// Progress events may come from another thread, so UI updates are marshalled onto
+			// the form's thread.
+			if (InvokeRequired)
+				Invoke(new EventHandler<PulsesTestInProgressEventArgs>(OnPulsesTestInProgress), new object[] { sender, args });
+			else
+				OnPulsesTestInProgress(sender, args);
 		}
 		
 		public WMPulsesForm12(IList<IWaterMeter> waterMeters)
@@ -107,7 +114,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
                 int n = 0;
                 for (int m = 0; m < iterationsCount; ++m)
                 {
-                    for (int i = 0; i < lineSize; ++i)
+                    for (int i = 0; i < lineSize && n < wmsCount; ++i)
                     {
                         // Copies in place from an index that is never below n, so slots still to
                         // be read are not overwritten first.
@@ -168,7 +175,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
 	
 		private void Redraw()
 		{
-			for(int i = 0; i < textBoxesCount; i++)
+			for(int i = 0; pulsesCount != null && i < textBoxesCount && i < pulsesCount.Length; i++)
 			{
 				pulsesCountTextBox[i].Text = pulsesCount[i].ToString("F0");
 				Invalidate(rects[i]);
@@ -177,9 +184,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
 
 		private void WMPulsesForm12_Paint(object sender, PaintEventArgs e)
 		{
-			// Paints through a new Graphics object for the whole form, not the event's clipped
-			// one.
-			Graphics g = CreateGraphics();
+			Graphics g = e.Graphics;
 			for(int i = 0; i < waterMetersCount; i++)
 			{
 		        if (!disabled[i])
@@ -209,13 +214,15 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
 
         public void StartForceCloseHandler()
         {
-            Bridge.CloseModelessFormHandler += (sender, args) =>
-            {
-                if (InvokeRequired)
-                    Invoke(new EventHandler<EventArgs>(OnForceClose), new object[] { sender, args });
-                else
-                    OnForceClose(sender, args);
-            };
+            Bridge.CloseModelessFormHandler += OnForceCloseRelay;
+        }
+
+        private void OnForceCloseRelay(object sender, EventArgs args)
+        {
+            if (InvokeRequired)
+                Invoke(new EventHandler<EventArgs>(OnForceClose), new object[] { sender, args });
+            else
+                OnForceClose(sender, args);
         }
 
         private void OnForceClose(object sender, EventArgs args)
