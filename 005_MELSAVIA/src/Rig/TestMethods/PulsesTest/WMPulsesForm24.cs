@@ -81,7 +81,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
             StartForceCloseHandler();
             // Progress events can arrive on a worker thread, so the handler is marshalled to the
             // UI thread before any control is touched.
-            Bridge.PulsesTestInProgressHandler += (sender, args) =>
+            EventHandler<PulsesTestInProgressEventArgs> pulsesHandler = (sender, args) =>
             {
                 if (InvokeRequired)
                 {
@@ -92,6 +92,8 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
                     OnPulsesTestInProgress(sender, args);
                 }
             };
+            Bridge.PulsesTestInProgressHandler += pulsesHandler;
+            Disposed += (s, e) => Bridge.PulsesTestInProgressHandler -= pulsesHandler;
         }
 
         /// <summary>
@@ -134,7 +136,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
                 // never below the target j, so each source is read before it can be overwritten.
                 for (int i = 0, j = 0; i < fullLinesCount; i++)
                 {
-                    for (int k = 0; k < lineSize; k++, j++)
+                    for (int k = 0; k < lineSize && j < wmsCount; k++, j++)
                     {
                         // labels,textboxes,rectangles
                         // have to shift right,
@@ -217,7 +219,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
         /// </summary>
         private void WMPulsesForm24_Paint(object sender, PaintEventArgs e)
         {
-            Graphics g = CreateGraphics();
+            Graphics g = e.Graphics;
             for (int i = 0; i < waterMetersCount; i++)
             {
                 if (!disabled[i])
@@ -256,7 +258,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
         /// </summary>
         public void StartForceCloseHandler()
         {
-            Bridge.CloseModelessFormHandler += (sender, args) =>
+            EventHandler<EventArgs> forceCloseHandler = (sender, args) =>
             {
                 if (InvokeRequired)
                 {
@@ -267,6 +269,8 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
                     OnForceClose(sender, args);
                 }
             };
+            Bridge.CloseModelessFormHandler += forceCloseHandler;
+            Disposed += (s, e) => Bridge.CloseModelessFormHandler -= forceCloseHandler;
         }
 
         private void OnForceClose(object sender, EventArgs args)
