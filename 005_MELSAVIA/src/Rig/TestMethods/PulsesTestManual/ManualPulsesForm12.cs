@@ -116,7 +116,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTestManual
             // With 12 or more meters, or no line size, the designer order is kept unchanged.
             if (wmsCount < textBoxesCount && lineSize > 0)
             {
-                // Rows fill whole lines of lineSize, leaving a gap of unused slots between lines.
+                // Rows fill lines of lineSize, the last possibly partial, leaving a gap of unused slots between lines.
                 // For example, 4 meters with lineSize 2 give 2 lines and a gap of (12 - 4) / 2 =
                 // 4, so meters use slots 0, 1, 6 and 7.
                 int linesCount = (wmsCount + lineSize - 1) / lineSize;
@@ -125,7 +125,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTestManual
                 int k = 0;
                 for (int i = 0; i < linesCount; i++)
                 {
-                    for (int j = 0; j < lineSize; j++)
+                    for (int j = 0; j < lineSize && k < wmsCount; j++)
                     {
                         // The source index is never below k, so the in-place compaction reads each
                         // slot before any later step overwrites it.
@@ -191,10 +191,8 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTestManual
         /// </summary>  
         public void StartForceCloseHandler()
         {
-            MELSAVIA.UiBridge.Bridge.CloseModelessFormHandler += (sender, args) =>
+            EventHandler<EventArgs> forceCloseHandler = (sender, args) =>
             {
-                // The handler subscribes with an anonymous lambda, so it cannot be unsubscribed by
-                // reference later.
                 if (InvokeRequired)
                 {
                     // The bridge event may be raised on another thread, and controls must be
@@ -205,6 +203,8 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTestManual
 
                 OnForceClose(sender, args);
             };
+            MELSAVIA.UiBridge.Bridge.CloseModelessFormHandler += forceCloseHandler;
+            Disposed += (s, e) => MELSAVIA.UiBridge.Bridge.CloseModelessFormHandler -= forceCloseHandler;
         }
 
         /// <summary>  
