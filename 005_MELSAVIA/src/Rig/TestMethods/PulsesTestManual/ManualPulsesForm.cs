@@ -114,7 +114,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTestManual
                 int k = 0;
                 for (int i = 0; i < linesCount; i++)
                 {
-                    for (int j = 0; j < lineSize; j++)
+                    for (int j = 0; j < lineSize && k < wmsCount; j++)
                     {
                         // The source index is never below k, so the in-place compaction reads each
                         // slot before any later step overwrites it.
@@ -180,10 +180,8 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTestManual
         /// </summary>  
         public void StartForceCloseHandler()
         {
-            MELSAVIA.UiBridge.Bridge.CloseModelessFormHandler += (sender, args) =>
+            EventHandler<EventArgs> forceCloseHandler = (sender, args) =>
             {
-                // The handler subscribes with an anonymous lambda, so it cannot be unsubscribed by
-                // reference later.
                 if (InvokeRequired)
                 {
                     // The bridge event may be raised on another thread, and controls must be
@@ -194,6 +192,8 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTestManual
 
                 OnForceClose(sender, args);
             };
+            MELSAVIA.UiBridge.Bridge.CloseModelessFormHandler += forceCloseHandler;
+            Disposed += (s, e) => MELSAVIA.UiBridge.Bridge.CloseModelessFormHandler -= forceCloseHandler;
         }
 
         /// <summary>  

@@ -124,10 +124,9 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTestManual
             // Ceiling division, so a partial last line still counts as a group.
             int groups = (wmsCount + lineSize - 1) / lineSize;
             int space = (textBoxesCount - wmsCount) / groups;
-            // Every group copies a full lineSize, so z can run past wmsCount. Only the first
-            // wmsCount slots are used afterwards, because textBoxesCount is cut to wmsCount below.
+            // The last group stops at wmsCount, so a partial last line copies only its meters.
             for (int i = 0, z = 0; i < groups; ++i) {
-                for (int j = 0; j < lineSize; ++j) {
+                for (int j = 0; j < lineSize && z < wmsCount; ++j) {
                     int o = i * lineSize + i * space + j;
                     labels[z] = labels[o];
                     pulsesCountOKCheckBox[z] = pulsesCountOKCheckBox[o];
@@ -190,13 +189,15 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTestManual
         /// </summary>
         public void StartForceCloseHandler()
         {
-            Bridge.CloseModelessFormHandler += delegate (object sender, EventArgs args) {
+            EventHandler<EventArgs> forceCloseHandler = delegate (object sender, EventArgs args) {
                 if (InvokeRequired) {
                     Invoke(new EventHandler<EventArgs>(OnForceClose), new [] { sender, args });
                     return;
                 }
                 OnForceClose(sender, args);
             };
+            Bridge.CloseModelessFormHandler += forceCloseHandler;
+            Disposed += (s, e) => Bridge.CloseModelessFormHandler -= forceCloseHandler;
         }
 
         /// <summary>
