@@ -425,7 +425,9 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTestManual
                     // Waits for the operator to close the form; if the operator stops, the results
                     // are not saved.
                     if (UIFlowControl.Stop == WaitBeginFormClosed())
-                        goto PrepareExit;
+                    {
+                        ev = Event.UiCmdStop; goto PrepareExit;
+                    }
                     #endregion
                     #region save results to DB
                     TestRslt rslt = ProcessData.BatchRslts.GetTestRslt(testName, test.Part);
