@@ -347,7 +347,7 @@ namespace MELSAVIA.Rig.TestMethods.RoiDetection
                 if (!events.Contains(Event.Retry)) break;
 
                 // Only selected cameras are cleared, so the next pass re-detects just those.
-                for (int i = 0; i < display.SelectedImages.Length; ++i)
+                for (int i = 0; display != null && i < display.SelectedImages.Length; ++i)
                 {
                     var camRegReader = ProcessData.sensPath.RegisterReaders[i] as IRegReaderLiveCamera;
                     if (camRegReader != null && display.SelectedImages[i])
