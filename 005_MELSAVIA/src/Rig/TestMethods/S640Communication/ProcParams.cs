@@ -232,14 +232,12 @@ namespace MELSAVIA.Rig.TestMethods.S640Communication
                     this.FactoryCalibration = int.Parse(str);
                     return CfgUpdateFlags.None;
                 case 6:
-                    // str is not read here. Whatever Units value was chosen, the field is set to
-                    // CubicMeters.
-                    this.Units = S640Units.CubicMeters;
+                    // str is parsed as an S640Units name and stored in the field.
+                    this.Units = (S640Units)Enum.Parse(typeof(S640Units), str);
                     return CfgUpdateFlags.None;
                 case 25:
-                    // str is not read here. Whatever mode was chosen, KeyMode is set to
-                    // AlrenoKey.
-                    this.KeyMode = EncryptionKeyMode.AlrenoKey;
+                    // str is parsed as an EncryptionKeyMode name and stored in KeyMode.
+                    this.KeyMode = (EncryptionKeyMode)Enum.Parse(typeof(EncryptionKeyMode), str);
                     return CfgUpdateFlags.None;
                 case 7:
                     this.MeterSize = str;
