@@ -171,7 +171,7 @@ namespace MELSAVIA.Rig.TestMethods.SensitivityTest {
                 rcvdEvents = StateMachine.WaitRunDevsRunOps();
                 Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.Started));
                 if (TestAndLogUiCmdStop(test, rcvdEvents)) {
-                    // This stop leaves ret at Done, unlike the stops that set UiCmdStop.
+                    ret = Event.UiCmdStop;
                     goto quit;
                 }
                 else if (rcvdEvents.Contains(Event.ValvesSet)) {
@@ -259,6 +259,7 @@ namespace MELSAVIA.Rig.TestMethods.SensitivityTest {
                             rcvdEvents = StateMachine.WaitRunDevsRunOps();
                             Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.Started));
                             if (TestAndLogUiCmdStop(test, rcvdEvents)) {
+                                ret = Event.UiCmdStop;
                                 goto quit;
                             }
                             if (rcvdEvents.Contains(Event.PositionReached)) {
@@ -315,8 +316,8 @@ namespace MELSAVIA.Rig.TestMethods.SensitivityTest {
                             var dif = new double[DetectionKernelSize];
                             var dif2 = new double[DetectionKernelSize];
                             for (var i = 0; i < DetectionKernelSize; i++) {
-                                dif[i] = qCtv[4 + i];
-                                dif2[i] = qCtv[0 + i];
+                                dif[i] = qCtv[0 + i];
+                                dif2[i] = qCtv[4 + i];
                             }
                             Array.Sort(dif);
                             Array.Sort(dif2);
@@ -341,8 +342,8 @@ namespace MELSAVIA.Rig.TestMethods.SensitivityTest {
                                     var difWm = new double[DetectionKernelSize];
                                     var difWm2 = new double[DetectionKernelSize];
                                     for (var j = 0; j < DetectionKernelSize; j++) {
-                                        difWm[j] = qWM[i, 4 + j];
-                                        difWm2[j] = qWM[i, 0 + j];
+                                        difWm[j] = qWM[i, 0 + j];
+                                        difWm2[j] = qWM[i, 4 + j];
                                     }
                                     var wmFlow = 0.0;
                                     var oldWmFlow = 0.0;
@@ -356,7 +357,6 @@ namespace MELSAVIA.Rig.TestMethods.SensitivityTest {
                                     // of all five samples.
                                     wmFlow = wmFlow / DetectionKernelSize;
                                     oldWmFlow = oldWmFlow / DetectionKernelSize;
-                                    detectedMeanQ[i] = averageNewQ;
                                     if (delta > 0) {
                                         // With rising flow a meter reacts when its old mean is
                                         // below the new mean reduced by DetectionThreshold.
@@ -369,6 +369,9 @@ namespace MELSAVIA.Rig.TestMethods.SensitivityTest {
                                     } else {
                                         detected[i] = (oldWmFlow > wmFlow * (1 + testParams.DetectionThreshold));
                                         targetQReached = (averageNewQ + averageOldQ) / 2 < testParams.TargetQ;
+                                    }
+                                    if (detected[i]) {
+                                        detectedMeanQ[i] = averageNewQ;
                                     }
                                 }
                             }
@@ -398,6 +401,7 @@ namespace MELSAVIA.Rig.TestMethods.SensitivityTest {
                     for (;;) {
                         rcvdEvents = StateMachine.WaitRunDevsRunOps();
                         if (TestAndLogUiCmdStop(test, rcvdEvents)) {
+                            ret = Event.UiCmdStop;
                             goto quit;
                         }
                         else if (rcvdEvents.Contains(Event.ValvesSet)) {
@@ -517,6 +521,7 @@ namespace MELSAVIA.Rig.TestMethods.SensitivityTest {
                                     return new List<Event> { Event.ErrorFlagsStop };
                                 }
                             }
+                            ret = Event.UiCmdStop;
                             break;
                         }
                     }
