@@ -236,11 +236,12 @@ namespace MELSAVIA.Rig.TestMethods.StandingStart
             string testName = Results.Utils.GetTestName(test.Name, test.Repeats, repetitionNr);
             IOperation messageBoxOp = null;
             // A prompt exists only for heat meter tests. If the operator stops at the begin form,
-            // the method jumps to the end and the result is still Done.
+            // the method jumps to the end with a stop result.
             if (heatMetersTestParams != null && !string.IsNullOrEmpty(heatMetersTestParams.Prompt))
             {
                 if (UIFlowControl.Stop == WaitBeginFormClosed())
                 {
+                    result = Event.UiCmdStop;
                     goto EndFunction;
                 }
                 messageBoxOp = new MessageBoxOp(heatMetersTestParams.Prompt);
@@ -656,8 +657,8 @@ namespace MELSAVIA.Rig.TestMethods.StandingStart
                         }
                     }
                     takeImage.EnterState();
-                    // An error or stop here only breaks out of the grab loop. The start images are
-                    // still handed to the form and the sequence continues to the begin-state form.
+                    // An error or stop here ends the test. Otherwise the start images are handed
+                    // to the form and the sequence continues to the begin-state form.
                     do
                     {
                         // Wait fo event
@@ -666,12 +667,12 @@ namespace MELSAVIA.Rig.TestMethods.StandingStart
                         if (eventsList.Contains(Event.Error))
                         {
                             result = Event.Error;
-                            break;
+                            goto EndFunction;
                         }
                         if (TestAndLogUiCmdStop(test, eventsList))
                         {
                             result = Event.UiCmdStop;
-                            break;
+                            goto EndFunction;
                         }
                     }
                     while (eventsList.Contains(Event.CameraBusy));
@@ -1041,7 +1042,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStart
                 else
                 {
                     // Uses Data.WMsCount here, while the begin state used outMtrRegRdPntsMax. Only
-                    // RegisterReader and Roi readers receive an end state.
+                    // the reader types that got a begin state receive an end state.
                     for (int regReadPos = 0; regReadPos < Data.WMsCount; regReadPos++)
                     {
                         IRegReader regReader = ProcessData.sensPath.RegisterReaders[regReadPos];
@@ -1052,6 +1053,10 @@ namespace MELSAVIA.Rig.TestMethods.StandingStart
                         if (regReader is Roi)
                         {
                             (regReader as Roi).EndWMState = DES.WMEndState(regReadPos);
+                        }
+                        if (regReader is MELSAVIA.Rig.Network.Camera.RoiForFixedStartKeyence.Roi)
+                        {
+                            (regReader as MELSAVIA.Rig.Network.Camera.RoiForFixedStartKeyence.Roi).EndWMState = DES.WMEndState(regReadPos);
                         }
                     }
                 }
@@ -1087,8 +1092,8 @@ namespace MELSAVIA.Rig.TestMethods.StandingStart
 
             Bridge.OnActivity(this, Strings.Test_completed);
             
-            // Results are evaluated only if the operator did not stop at the form. A stop leaves
-            // the result as it is, with no meter results written.
+            // Results are evaluated only if the operator did not stop at the form. A stop ends the
+            // test as a stop, with no meter results written.
             if (UIFlowControl.Stop != WaitBeginFormClosed())
             {
                 Results.Entities.TestRslt testRslt = ProcessData.BatchRslts.GetTestRslt(testName, test.Part);
@@ -1316,6 +1321,10 @@ namespace MELSAVIA.Rig.TestMethods.StandingStart
                 {
                     result = Event.ErrorFlagsStop;
                 }
+            }
+            else
+            {
+                result = Event.UiCmdStop;
             }
 
         // Every exit path, including early jumps, stops statistics recording here.
