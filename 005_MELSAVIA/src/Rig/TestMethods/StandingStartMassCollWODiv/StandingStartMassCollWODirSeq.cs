@@ -605,15 +605,14 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollWODiv
                         if (resultEvents.Contains(Event.Error))
                         {
                             failEvent = Event.Error;
-                            // A camera error or stop only breaks out of the grab loop. Operator
-                            // data entry still follows, and a stop is handled again in the next
-                            // loop.
+                            // A camera error only breaks out of the grab loop, and operator data
+                            // entry still follows. A stop ends the test.
                             break;
                         }
                         if (TestAndLogUiCmdStop(test, resultEvents))
                         {
                             failEvent = Event.UiCmdStop;
-                            break;
+                            goto failExit;
                         }
                     } while (resultEvents.Contains(Event.CameraBusy));
 
@@ -952,7 +951,11 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollWODiv
 
             // water density
             double rho = Formulas.WaterDensityFromTempPress( // Temp. distribution is uniform at this point!
+                ProcessData.benchPath.TempMtrUp == null ? ProcessData.TempDownStat.Average :
+                ProcessData.benchPath.TempMtrDown == null ? ProcessData.TempUpStat.Average :
                 (ProcessData.TempUpStat.Average + ProcessData.TempDownStat.Average) / 2.0,
+                ProcessData.benchPath.PressMtrUp == null ? ProcessData.PressDownStat.Average :
+                ProcessData.benchPath.PressMtrDown == null ? ProcessData.PressUpStat.Average :
                 (ProcessData.PressUpStat.Average + ProcessData.PressDownStat.Average) / 2.0);
 
             // buoyancy
@@ -1047,7 +1050,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollWODiv
                     }
                 } while (resultEvents.Contains(Event.ModelessFormClosed) == false);
 
-                // Unlike the start state, the Keyence ROI type is not given an end state here.
+                // As for the start state, each fixed-start reader type is given its end state here.
                 for (int i = 0; i < maxSlots; i++)
                 {
                     IRegReader rr = ProcessData.sensPath.RegisterReaders[i];
@@ -1060,6 +1063,10 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollWODiv
                     if (rr is Network.Camera.RoiForFixedStart.Roi)
                     {
                         (rr as Network.Camera.RoiForFixedStart.Roi).EndWMState = hasWMStatesForm.WMEndState(i);
+                    }
+                    if (rr is Network.Camera.RoiForFixedStartKeyence.Roi)
+                    {
+                        (rr as Network.Camera.RoiForFixedStartKeyence.Roi).EndWMState = hasWMStatesForm.WMEndState(i);
                     }
                 }
 
@@ -1123,7 +1130,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollWODiv
                         DateTimeBox.DurationSec(firstFlowTimer, lastFlowTimer)));      // [s]
 
                     // reference master
-                    testRslt.PulsesMaster = Convert.ToDouble(cb.RefPulses);     // [-] 
+                    testRslt.PulsesMaster = Convert.ToDouble(cb.RefPulses - pulsesOnStart);     // [-] 
 
                     // reference mass
                     testRslt.MassStartRaw = ProcessData.StartMass.Val;                          // mass at start
@@ -1184,7 +1191,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollWODiv
                         if (test.IsPartCompatible(Utils.PartNr(i + 1, ProcessData.BatchRslts.Batch.Compound)))
                         {
                             MeterTestRslt meterRslt = ProcessData.BatchRslts.GetMeterTestRslt(name, i, CompoundMeterId.Primary);
-                            IRegReader rr = ProcessData.sensPath.RegisterReaders[i];
+                            IRegReader rr = i < ProcessData.sensPath.RegisterReaders.Length ? ProcessData.sensPath.RegisterReaders[i] : null;
                             if ((meterRslt != null) && (rr != null))
                             {
                                 meterRslt.RegReaderType = (int)rr.RegisterReaderType;
@@ -1256,6 +1263,8 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollWODiv
                     failEvent = Event.ErrorFlagsStop;
 
             }
+            else
+                failEvent = Event.UiCmdStop;
             #endregion
 
         failExit:
