@@ -374,6 +374,8 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
         string startImageName = string.Format("{0}-{1}-start.bmp", (object) test.Name, (object) repetitionNr);
         IValve valve = (IValve) null;
         bool valveOpened = false;
+        bool startMassDone = false;
+        bool startFormClosed = false;
         if (component is IDataEntryForCamera)
         {
           string[] startImages = new string[ProcessData.sensPath.RegisterReaders.Length];
@@ -383,7 +385,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
             IRegReaderStillCamera registerReader = ProcessData.sensPath.RegisterReaders[index] as IRegReaderStillCamera;
             if (registerReader != null)
             {
-              valve = registerReader.GetValve();
+              valve = registerReader.GetValve() ?? valve;
               if (valve != null && !valveOpened)
               {
                 this.OpenValveGrabImage(mControlBoard, standingStartStopOp, valve, flags, string.Format("{0}({1}) : Grabbing images - valve open", (object) test.Method, (object) test.Name));
@@ -406,13 +408,13 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
           {
             flags = StateMachine.WaitRunDevsRunOps(false);
             Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.Testing));
-            // An error or a stop while grabbing images does not return. It only sets result and
-            // leaves the loop, and the sequence carries on to the form and the end, where result
-            // is reported.
+            if (flags.Contains(Event.ScaleDone))
+              startMassDone = true;
+            // An error while grabbing images ends the sequence. A stop sets result and leaves the
+            // loop, and the sequence ends once the valve is closed.
             if (flags.Contains(Event.Error))
             {
-              result = Event.Error;
-              break;
+              return this.EndSequence(mControlBoard, Event.Error, isLastRepetition);
             }
             else if (this.TestAndLogUiCmdStop(test, flags))
             {
@@ -425,6 +427,8 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
         }
         if (valve != null)
           this.CloseValveGrabImage(mControlBoard, standingStartStopOp, valve, flags, string.Format("{0}({1}) : Grabbing images - valve close", (object) test.Method, (object) test.Name));
+        if (result == Event.UiCmdStop)
+          return this.EndSequence(mControlBoard, Event.UiCmdStop, isLastRepetition);
         Bridge.OnActivity((object) this, Strings.Enter_water_meter_data);
         State.Create(string.Format("{0}({1}) : Enter start states of water meters", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).AddOperation(startMassOp).AddOperation(standingStartStopOp).AddOperation(component.ShowTestStartFormOp(ProcessData.sensPath.RegisterReaders)).AddOperation((IOperation) this.processDataLoggingOp).EnterState();
         do
@@ -432,8 +436,17 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
           flags = StateMachine.WaitRunDevsRunOps(false);
           if (this.TestAndLogUiCmdStop(test, flags))
             return this.EndSequence(mControlBoard, Event.UiCmdStop, isLastRepetition);
+          if (flags.Contains(Event.ScaleTimeout))
+          {
+            Bridge.OnError((object) this, Strings.Mass_measurement_timeout);
+            return this.EndSequence(mControlBoard, Event.RecoverableError, isLastRepetition);
+          }
+          if (flags.Contains(Event.ScaleDone) || flags.Contains(Event.Next))
+            startMassDone = true;
+          if (flags.Contains(Event.ModelessFormClosed))
+            startFormClosed = true;
         }
-        while (!flags.Contains(Event.ModelessFormClosed));
+        while (!startMassDone || !startFormClosed);
         if (heatMetersTestParams != null)
         {
           for (int index = 0; index < Data.HeatMetersCount; ++index)
@@ -634,7 +647,13 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
       // separately.
       double massStart = MeasurementCorrection.CorrectedValue(ProcessData.StartMass.Val, scale.Corrections);
       double massEnd = MeasurementCorrection.CorrectedValue(ProcessData.EndMass.Val, scale.Corrections);
-      double density = Formulas.WaterDensityFromTempPress((ProcessData.TempUpStat.Average + ProcessData.TempDownStat.Average) / 2.0, (ProcessData.PressUpStat.Average + ProcessData.PressDownStat.Average) / 2.0);
+      double density = Formulas.WaterDensityFromTempPress(
+        ProcessData.benchPath.TempMtrUp == null ? ProcessData.TempDownStat.Average :
+        ProcessData.benchPath.TempMtrDown == null ? ProcessData.TempUpStat.Average :
+        (ProcessData.TempUpStat.Average + ProcessData.TempDownStat.Average) / 2.0,
+        ProcessData.benchPath.PressMtrUp == null ? ProcessData.PressDownStat.Average :
+        ProcessData.benchPath.PressMtrDown == null ? ProcessData.PressUpStat.Average :
+        (ProcessData.PressUpStat.Average + ProcessData.PressDownStat.Average) / 2.0);
       double buoyancy = Formulas.Buoyancy();
       // Evaporation is compensated over the time between the two weighings at the diverter
       // temperature average.
@@ -664,7 +683,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
             IRegReaderStillCamera registerReader = ProcessData.sensPath.RegisterReaders[index] as IRegReaderStillCamera;
             if (registerReader != null)
             {
-              endValve = registerReader.GetValve();
+              endValve = registerReader.GetValve() ?? endValve;
               if (endValve != null && !endValveOpened)
               {
                 this.OpenValveGrabImage(mControlBoard, standingStartStopOp, endValve, flags, string.Format("{0}({1}) : Grabbing images - valve open", (object) test.Method, (object) test.Name));
@@ -991,6 +1010,8 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
         if (errorFlagsStop)
           result = Event.ErrorFlagsStop;
       }
+      else
+        result = Event.UiCmdStop;
       return this.EndSequence(mControlBoard, result, isLastRepetition);
     }
 
