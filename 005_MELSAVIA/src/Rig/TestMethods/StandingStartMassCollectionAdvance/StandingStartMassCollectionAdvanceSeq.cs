@@ -212,7 +212,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvance
                 !String.IsNullOrEmpty(heatMetersTestParams.Prompt))
             {
                 if (UIFlowControl.Stop == WaitBeginFormClosed())
-                { goto exit; }
+                { startRes = Event.UiCmdStop; goto exit; }
 
                 endPromptOp = new MessageBoxOp(heatMetersTestParams.Prompt);
             }
@@ -690,7 +690,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvance
                         var rrCam = ProcessData.sensPath.RegisterReaders[i] as IRegReaderStillCamera;
                         if (rrCam != null)
                         {
-                            waterRefill = rrCam.GetValve();
+                            waterRefill = rrCam.GetValve() ?? waterRefill;
                             // The refill valve is opened only once for all cameras, even when
                             // several readers report one.
                             if (waterRefill != null && !valveOpened)
@@ -718,8 +718,8 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvance
                         {
                             startRes = Event.Error;
                             // A break here leaves only the image loop; the sequence carries on
-                            // with the error or stop result already set, so the results step can
-                            // still see it.
+                            // with the error result already set, so the results step can still
+                            // see it. A stop ends the test once the valve is closed.
                             break;
                         }
                         if (TestAndLogUiCmdStop(test, evs))
@@ -737,6 +737,8 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvance
                 {
                     CloseValveGrabImage(mainCB, standingStartStopOp, waterRefill, evs, String.Format("{0}({1}) : Grabbing images - valve close", test.Method, test.Name));
                 }
+                if (startRes == Event.UiCmdStop)
+                    goto exit;
             #endregion
 
                 Bridge.OnActivity(this, MELSAVIA.Resources.Strings.Grabbing_images);
@@ -1093,10 +1095,14 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvance
             double StartMassCorrectedVal = MeasurementCorrection.CorrectedValue(ProcessData.StartMass.Val, scale.Corrections);
             double EndMassCorrectedVal = MeasurementCorrection.CorrectedValue(ProcessData.EndMass.Val, scale.Corrections);
             // Density uses the mean of the upstream and downstream temperature and pressure
-            // averages gathered during the measurement; if either meter is absent its statistics
-            // still take part in the mean.
-            double T = (ProcessData.TempUpStat.Average + ProcessData.TempDownStat.Average) / 2f;
-            double P = (ProcessData.PressUpStat.Average + ProcessData.PressDownStat.Average) / 2f;
+            // averages gathered during the measurement; if either meter is absent only the other
+            // meter's averages are used.
+            double T = ProcessData.benchPath.TempMtrUp == null ? ProcessData.TempDownStat.Average :
+                ProcessData.benchPath.TempMtrDown == null ? ProcessData.TempUpStat.Average :
+                (ProcessData.TempUpStat.Average + ProcessData.TempDownStat.Average) / 2f;
+            double P = ProcessData.benchPath.PressMtrUp == null ? ProcessData.PressDownStat.Average :
+                ProcessData.benchPath.PressMtrDown == null ? ProcessData.PressUpStat.Average :
+                (ProcessData.PressUpStat.Average + ProcessData.PressDownStat.Average) / 2f;
             double density = Formulas.WaterDensityFromTempPress(T, P);
             double buoyancy = Formulas.Buoyancy();
 
@@ -1146,7 +1152,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvance
                         var rrCam = ProcessData.sensPath.RegisterReaders[i] as IRegReaderStillCamera;
                         if (rrCam != null)
                         {
-                            waterRefill = rrCam.GetValve();
+                            waterRefill = rrCam.GetValve() ?? waterRefill;
                             if (waterRefill != null && !valveOpened)
                             {
                                 OpenValveGrabImage(mainCB, standingStartStopOp, waterRefill, evs, String.Format("{0}({1}) : Grabbing images - valve open", test.Method, test.Name));
@@ -1315,7 +1321,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvance
                     tR.TestTime = Math.Max(1,
                        DateTimeBox.DurationSec(startTestTime, endTestTime));
 
-                    tR.PulsesMaster = Convert.ToDouble(mainCB.RefPulses);
+                    tR.PulsesMaster = Convert.ToDouble(mainCB.RefPulses - pulsesStart);
 
                     tR.MassStartRaw = ProcessData.StartMass.Val;
                     tR.MassEndRaw = ProcessData.EndMass.Val;
@@ -1568,6 +1574,8 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvance
                 if (errorFlagsOccured)
                     startRes = Event.ErrorFlagsStop;
             } // end if(UIFlowControl.Stop != WaitBeginFormClosed())
+            else
+                startRes = Event.UiCmdStop;
 
             // All early exits jump here; statistics are stopped again in case the jump skipped the
             // normal stop.
