@@ -159,7 +159,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvanceCollect
 							if (test.IsPartCompatible(Utils.PartNr(i + 1, ProcessData.BatchRslts.Batch.Compound)))
 							{
 								MeterTestRslt meterTestRslt = ProcessData.BatchRslts.GetMeterTestRslt(testName, i);
-								IRegReader reader = ProcessData.sensPath.RegisterReaders[i];
+								IRegReader reader = i < ProcessData.sensPath.RegisterReaders.Length ? ProcessData.sensPath.RegisterReaders[i] : null;
 
 								if (meterTestRslt != null && reader != null)
 								{
@@ -223,6 +223,8 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvanceCollect
 				if (errorFlagsStop)
 					endEvent = Event.ErrorFlagsStop;
 			}
+			else
+				endEvent = Event.UiCmdStop;
             // Reached on every path, including an operator stop, so statistics recording always
             // ends.
             Test_Done:
