@@ -641,9 +641,8 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication.iPerlHead
               {
                 // error in a telegram: count as received, mark as illegal, allocate next idx in the buffer
                 optoData[idx].Counter = optoDataCount;
-                // A failed parse advances the count here and again below, so a bad telegram uses
-                // two slot indices.
-                optoDataCount++;
+                // A failed parse advances the count once below, so a bad telegram uses one slot
+                // index.
                 strData = strData.Substring(ix + 2);
               }
               optoDataCount++;
