@@ -78,16 +78,16 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication.iPerlHead
             if (fifoCount == FIFO_SIZE)
             { 
                 // remove oldest taken from FIFO
-                sumXX += -timestampFifo[fifoIx] * timestampFifo[fifoIx];
+                sumXX += -(decimal)timestampFifo[fifoIx] * timestampFifo[fifoIx];
                 sumX += -timestampFifo[fifoIx];
-                sumXY += -timestampFifo[fifoIx] * volumeRawFifo[fifoIx];
+                sumXY += -(decimal)timestampFifo[fifoIx] * volumeRawFifo[fifoIx];
                 sumY += -volumeRawFifo[fifoIx];
                 N -= 1;
             }
             // add latest to summation
-            sumXX += timestamp * timestamp;
+            sumXX += (decimal)timestamp * timestamp;
             sumX += timestamp;    
-            sumXY += timestamp * volumeRaw;
+            sumXY += (decimal)timestamp * volumeRaw;
             sumY += volumeRaw;    
             N += 1;
 
