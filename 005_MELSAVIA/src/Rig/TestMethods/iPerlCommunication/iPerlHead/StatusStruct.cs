@@ -122,7 +122,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication.iPerlHead
             result.AlarmCount[4] = data[43];
             result.AlarmCount[5] = data[44];
             result.AlarmCount[6] = data[45];
-            result.FlipTime = (ushort)(data[46] * 256 + data[47]);
+            result.FlipTime = (ushort)(data[46] + 256 * data[47]);
             return result;
         }
 
