@@ -26,6 +26,7 @@ namespace MELSAVIA.Rig.Uni
         public class Diverter : ComponentBase, IDiverter, ISequenceCondition, IHasCalendarEvents
         {
             public static event EventHandler<CfgChangeArgs> CfgChangeHandler;
+            private static readonly Dictionary<string, EventHandler<CfgChangeArgs>> changeHandlers = new Dictionary<string, EventHandler<CfgChangeArgs>>();
             private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(Diverter));
             private readonly DiverterCfg divCfg;
             private readonly UniCB uniCB;
@@ -167,12 +168,12 @@ namespace MELSAVIA.Rig.Uni
             }
 
             /// <summary>
-            /// Adds another handler on every call, so calling it twice makes each command run
-            /// twice.
+            /// Replaces any handler registered earlier under this diverter's name, so each command
+            /// runs once.
             /// </summary>
             public override void StartChangeHandler()
             {
-                CfgChangeHandler += delegate(object sender, CfgChangeArgs args)
+                EventHandler<CfgChangeArgs> handler = delegate(object sender, CfgChangeArgs args)
                 {
                     var dCfg = args.Cfg as DiverterCfg;
                     // Only commands aimed at this diverter by name are handled; plain
@@ -200,6 +201,13 @@ namespace MELSAVIA.Rig.Uni
                         }
                     }
                 };
+                lock (changeHandlers)
+                {
+                    EventHandler<CfgChangeArgs> old;
+                    if (changeHandlers.TryGetValue(Name, out old)) CfgChangeHandler -= old;
+                    changeHandlers[Name] = handler;
+                    CfgChangeHandler += handler;
+                }
             }
         }
     }

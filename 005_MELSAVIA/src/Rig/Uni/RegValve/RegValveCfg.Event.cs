@@ -3,14 +3,16 @@ using System;
 namespace MELSAVIA.Rig.Uni.RegValve {
   public partial class RegValve {
     static public event EventHandler<CfgChangeArgs> CfgChangeHandler;
+    static readonly System.Collections.Generic.Dictionary<string, EventHandler<CfgChangeArgs>> changeHandlers = new System.Collections.Generic.Dictionary<string, EventHandler<CfgChangeArgs>>();
     static public void OnCfgChange(Object sender, CfgChangeArgs args) {
       if (CfgChangeHandler == null) { return; }
       // Exceptions from subscribers are logged, not rethrown to the sender.
       try { CfgChangeHandler(sender, args); } catch (Exception e) { log.Error("CfgChangeHandler(...) failed", e); }
     }
 
+    // Replaces any handler registered earlier under this valve's name, so each command runs once.
     public override void StartChangeHandler() {
-      CfgChangeHandler += delegate (object sender, CfgChangeArgs args) {
+      EventHandler<CfgChangeArgs> handler = delegate (object sender, CfgChangeArgs args) {
         RegValveCfg regValveCfg = args.Cfg as RegValveCfg;
         // Every valve sees every event; only the one whose name matches acts.
         if (regValveCfg != null && regValveCfg.Name.Equals(Name)) {
@@ -30,6 +32,12 @@ namespace MELSAVIA.Rig.Uni.RegValve {
           }
         }
       };
+      lock (changeHandlers) {
+        EventHandler<CfgChangeArgs> old;
+        if (changeHandlers.TryGetValue(Name, out old)) { CfgChangeHandler -= old; }
+        changeHandlers[Name] = handler;
+        CfgChangeHandler += handler;
+      }
     }
   }
 }
