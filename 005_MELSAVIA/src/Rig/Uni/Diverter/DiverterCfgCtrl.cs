@@ -469,15 +469,7 @@ namespace MELSAVIA.Rig.Uni.Diverter
         {
             // ADC changes may come from another thread. Marshalling to the UI thread through
             // Invoke is needed before touching adcTextBox.
-            Handlers.AdcChangedHandler += (sndr, args) =>
-            {
-                if (InvokeRequired)
-                {
-                    Invoke(new EventHandler<CmdResponseArgs>(OnAdcChanged), new object[] { sndr, args });
-                    return;
-                }
-                OnAdcChanged(sndr, args);
-            };
+            Handlers.AdcChangedHandler += HandleAdcChanged;
 
             // Replies to Get fill the matching calibration point. A new reading is used by the
             // next Set but does not itself change the sink and tank values.
@@ -501,6 +493,17 @@ namespace MELSAVIA.Rig.Uni.Diverter
             // Clears every subscriber of the static event, including those added by any other
             // instance.
             CmdResponseHandler = null;
+            Handlers.AdcChangedHandler -= HandleAdcChanged;
+        }
+
+        private void HandleAdcChanged(object sndr, CmdResponseArgs args)
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new EventHandler<CmdResponseArgs>(OnAdcChanged), new object[] { sndr, args });
+                return;
+            }
+            OnAdcChanged(sndr, args);
         }
 
         private void OnAdcChanged(object sender, CmdResponseArgs data)
