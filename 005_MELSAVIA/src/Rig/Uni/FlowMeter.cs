@@ -116,9 +116,10 @@ namespace MELSAVIA.Rig.Uni
                 }
 
 
-                // nominalFreq is not reset here, so a second Initialize adds the frequencies on
-                // top of the previous total.
+                // nominalFreq is reset here as well, so a second Initialize starts the sums from
+                // zero.
                 nominalFlow = .0;
+                nominalFreq = .0;
                 flowMetersCount = 0;
                 flowMetersBitfield = 0;
                 if (flowMtr1 != null)
