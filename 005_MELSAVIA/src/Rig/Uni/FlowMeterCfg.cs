@@ -112,7 +112,7 @@ namespace MELSAVIA.Rig.Uni
                     case 1:
                     case 2:
                     case 3:
-                        // A null result here makes ValidateParam throw for indices 0 to 3 before
+                        // A null result here makes ValidateParam reject indices 0 to 3 before
                         // GetControl has run.
                         if (flowMeters == null) return null;
                         var tmp = new List<string>();
@@ -173,7 +173,8 @@ namespace MELSAVIA.Rig.Uni
                     case 2:
                     case 3:
                     case 5:
-                        if (ParamValues(i).Contains(str)) return true;
+                        var values = ParamValues(i);
+                        if (values != null && values.Contains(str)) return true;
                         break;
                     case 4:
                         return true;
