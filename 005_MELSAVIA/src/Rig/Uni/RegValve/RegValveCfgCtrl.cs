@@ -262,24 +262,31 @@ namespace MELSAVIA.Rig.Uni.RegValve
                 config.StoredPositionReuse = posReuse;
                 res |= CfgUpdateFlags.Restart;
             }
-            // The Update notice is sent before SetpFormat and SetpUnit are written below, so those
-            // two values are not yet set when it goes out.
-            if ((res & CfgUpdateFlags.Update) != CfgUpdateFlags.None)
+            // The format and unit are written before the Update notice goes out, and a change to
+            // either of them sets Update.
+            if (!formatTextBox.Text.Equals(config.SetpFormat))
             {
-                RegValve.OnCfgChange(this, new CfgChangeArgs(CfgChangeCmd.CfgChange, config));
+                config.SetpFormat = formatTextBox.Text;
+                res |= CfgUpdateFlags.Update;
             }
-            // The format and unit are written on every call and never raise a flag, so changing
-            // only these reports None.
-            config.SetpFormat = formatTextBox.Text;
             // Unit 0 stays the fallback when the text matches no unit name.
-            config.SetpUnit = 0;
+            Unit unit = 0;
             for (Unit i = 0; i < Unit.NumOf; i++)
             {
                 if (unitsComboBox.Text == i.ToString())
                 {
-                    config.SetpUnit = i;
+                    unit = i;
                     break;
                 }
+            }
+            if (config.SetpUnit != unit)
+            {
+                config.SetpUnit = unit;
+                res |= CfgUpdateFlags.Update;
+            }
+            if ((res & CfgUpdateFlags.Update) != CfgUpdateFlags.None)
+            {
+                RegValve.OnCfgChange(this, new CfgChangeArgs(CfgChangeCmd.CfgChange, config));
             }
             return res;
         }
@@ -362,19 +369,9 @@ namespace MELSAVIA.Rig.Uni.RegValve
 
         public void StartResponseHandler()
         {
-            // This lambda is never removed: StopResponseHandler clears only CmdResponseHandler, so
-            // each Load adds one more subscriber that keeps this control alive. Replies may arrive
-            // off the UI thread, hence the Invoke.
-            Handlers.AdcChangedHandler += (sndr, args) => {    
-                if (InvokeRequired)
-                {
-                    Invoke(new EventHandler<CmdResponseArgs>(OnAdcChanged), sndr, args);
-                }
-                else
-                {
-                    OnAdcChanged(sndr, args);
-                }
-            };
+            // StopResponseHandler removes this subscriber again. Replies may arrive off the UI
+            // thread, hence the Invoke in AdcChangedDispatch.
+            Handlers.AdcChangedHandler += AdcChangedDispatch;
 
             // CmdResponseHandler is static, so every open instance shares it; a GetAdc1/GetAdc2
             // reply updates each subscribed panel. The lambda writes to controls directly, so it
@@ -398,7 +395,19 @@ namespace MELSAVIA.Rig.Uni.RegValve
         /// Setting the field to null drops every subscriber from every instance, not only this
         /// control's lambda.
         /// </summary>
-        public void StopResponseHandler() { CmdResponseHandler = null; }
+        public void StopResponseHandler() { CmdResponseHandler = null; Handlers.AdcChangedHandler -= AdcChangedDispatch; }
+
+        private void AdcChangedDispatch(object sndr, CmdResponseArgs args)
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new EventHandler<CmdResponseArgs>(OnAdcChanged), sndr, args);
+            }
+            else
+            {
+                OnAdcChanged(sndr, args);
+            }
+        }
 
         private void OnAdcChanged(object sender, CmdResponseArgs data)
         {
