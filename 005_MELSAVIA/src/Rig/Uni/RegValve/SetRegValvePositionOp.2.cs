@@ -55,7 +55,7 @@ namespace MELSAVIA.Rig.Uni.RegValve
         public void Start()
         {
             positionReached = false;
-            expireTime = StateMachine.Time + timeout;
+            expireTime = (int)System.Math.Min((long)StateMachine.Time + timeout, int.MaxValue);
             log.InfoFormat("Start(): {0} reqPosLo={1}%, reqPosHi={2}%", regV.Name, posLoPct.ToString("F1"), posHiPct.ToString("F1"));
             opState = OpState.MoveToPosition;
         }
@@ -91,14 +91,16 @@ namespace MELSAVIA.Rig.Uni.RegValve
                 // sent again on the next call.
                 if (regV.RegValveState != RegValveState.DacValueRegul)
                 {
+                    if (StateMachine.Time > expireTime)
+                        return Event.RegulValveTimeOut;
                     opState = OpState.MoveToPosition;   // if the regulation was not started => it means that the CB was restarted -> restart 
                     return Event.None;
                 }
                 opState = OpState.MovingToPosition;
                 return Event.None;
             }
-            // The timeout is checked only after the first check, so a valve already in range still
-            // succeeds after expiry. An int.MaxValue timeout wraps when added here.
+            // The timeout is checked only after the range check, so a valve already in range still
+            // succeeds after expiry.
             if (StateMachine.Time > expireTime)
                 return Event.RegulValveTimeOut;
 
