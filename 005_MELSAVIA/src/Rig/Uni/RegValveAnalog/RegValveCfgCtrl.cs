@@ -152,9 +152,10 @@ namespace MELSAVIA.Rig.Uni.RegValveAnalog
       bool checkedF = storedPosReuseCheckBox.Checked;
       if( config.StoredPositionReuse != checkedF) { config.StoredPositionReuse = checkedF; flags |= CfgUpdateFlags.UpdateFirst; }
 
+      if( config.SetpFormat != formatTextBox.Text) { config.SetpFormat = formatTextBox.Text; flags |= CfgUpdateFlags.UpdateFirst; }
+
       // Falls back to Unit value 0 when the text matches none of the first 73 units. Unlike the
-      // other fields, this never sets an update flag, and the setpoint format is not written back
-      // here.
+      // other fields, the unit never sets an update flag.
       config.SetpUnit = 0;
       for( Unit qty = 0; ( int)qty < 73; qty++ )
       {
