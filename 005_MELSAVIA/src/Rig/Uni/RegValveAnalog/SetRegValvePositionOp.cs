@@ -56,9 +56,9 @@ namespace MELSAVIA.Rig.Uni.RegValveAnalog
         public void Start()
         {
             positionReached = false;
-            // With the default timeout of int.MaxValue this sum wraps negative and the op times
-            // out on the first check after CheckState.
-            expireTime = StateMachine.Time + timeout;
+            // The expiry is capped at int.MaxValue, so the default timeout of int.MaxValue
+            // never expires.
+            expireTime = (timeout > int.MaxValue - StateMachine.Time) ? int.MaxValue : StateMachine.Time + timeout;
             log.InfoFormat("Start(): RV#={0}, reqPosLo={1}%, reqPosHi={2}%", regV.Idx1, posLoPct.ToString("F1"), posHiPct.ToString("F1"));
             opState = OpState.MoveToPosition;
         }
@@ -95,6 +95,9 @@ namespace MELSAVIA.Rig.Uni.RegValveAnalog
                     positionReached= true;
                     return Event.PositionReached;
                 } else if (regV.Idx1 < 6) {
+                    if (StateMachine.Time > expireTime) {
+                        return Event.RegulValveTimeOut;
+                    }
                     opState = OpState.MoveToPosition;
                     return Event.None; 
                 } else {
@@ -102,8 +105,8 @@ namespace MELSAVIA.Rig.Uni.RegValveAnalog
                     return Event.None;      
                 }
             }
-            // The timeout is not checked in MoveToPosition or CheckState, so valves below 6 keep
-            // cycling between them and never time out here.
+            // The timeout is not checked in MoveToPosition; valves below 6 check it in CheckState
+            // before the move command is sent again.
             if (StateMachine.Time > expireTime) {
                 return Event.RegulValveTimeOut;  
             }
