@@ -274,6 +274,10 @@ namespace MELSAVIA.Rig.Uni.RegValveTandem
                 {
                     opState = OpState.IssueSetPositionCommand_FixedRV;
                 }
+                else if (StateMachine.Time > expireTime)
+                {
+                    return Event.RegulValveTimeOut;
+                }
                 return Event.None;
             }
 
@@ -291,6 +295,10 @@ namespace MELSAVIA.Rig.Uni.RegValveTandem
                 if (fixedPctLo <= actFixedPosition && actFixedPosition <= fixedPctHi)
                 {
                     opState = OpState.IssueSetFlowCommand;
+                }
+                else if (StateMachine.Time > expireTime)
+                {
+                    return Event.RegulValveTimeOut;
                 }
                 return Event.None;
             }
