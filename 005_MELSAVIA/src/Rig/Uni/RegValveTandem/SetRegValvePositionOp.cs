@@ -52,9 +52,8 @@ namespace MELSAVIA.Rig.Uni.RegValveTandem
         }
 
         /// <summary>
-        /// Int32.MaxValue as the timeout makes StateMachine.Time + timeout overflow for any
-        /// positive time, so expireTime goes negative and the time check fires on the first
-        /// out-of-band call.
+        /// Int32.MaxValue as the timeout caps expireTime at Int32.MaxValue, so the operation
+        /// waits for the position without a time limit.
         /// </summary>
         public SetRegValvePositionOp(IControlBoard controlBoard, RegValveTandem regValve, float posLoPct, float posHiPct)
             : this(controlBoard, regValve, posLoPct, posHiPct, Int32.MaxValue)
@@ -65,7 +64,7 @@ namespace MELSAVIA.Rig.Uni.RegValveTandem
         {
             this.firstRun = true;
             this.positionReached = false;
-            expireTime = StateMachine.Time + this.timeout;
+            expireTime = (int)Math.Min((long)StateMachine.Time + this.timeout, Int32.MaxValue);
             log.InfoFormat("Start(): RV#={0}, reqPosLo={1}%, reqPosHi={2}%", regValve.Idx1, this.posLoPct.ToString("F1"), this.posHiPct.ToString("F1"));
         }
 
