@@ -444,7 +444,11 @@ namespace MELSAVIA.UI.Bench.Components
             // changes and COMP from component edits.
             if ((this.flags & CfgUpdateFlags.TO_DB) != CfgUpdateFlags.NOF || (this.flags & CfgUpdateFlags.COMP) != CfgUpdateFlags.NOF)
             {
-                SaveDBChanges(session);
+                if (!SaveDBChanges(session))
+                {
+                    MessageBox.Show(Resources.Strings.Cannot_save_changes, Resources.Strings.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
                 this.flags = CfgUpdateFlags.NOF;
             }
 
@@ -710,8 +714,9 @@ namespace MELSAVIA.UI.Bench.Components
             other.ItemNr++;
             cmpnt.ItemNr--;
 
-            this.cmpntEntities.RemoveAt(i);
-            this.cmpntEntities.Insert(i - 1, cmpnt);
+            int otherIdx = this.cmpntEntities.IndexOf(other);
+            this.cmpntEntities[this.cmpntEntities.IndexOf(cmpnt)] = other;
+            this.cmpntEntities[otherIdx] = cmpnt;
 
             this.flags |= CfgUpdateFlags.TO_DB;
             RedrawAll();
@@ -741,8 +746,9 @@ namespace MELSAVIA.UI.Bench.Components
 
             // The lower item is moved above the upper one, which is equivalent to moving the
             // selected row down by one.
-            this.cmpntEntities.RemoveAt(i + 1);
-            this.cmpntEntities.Insert(i, cmpnt);
+            int otherIdx = this.cmpntEntities.IndexOf(other);
+            this.cmpntEntities[this.cmpntEntities.IndexOf(cmpnt)] = other;
+            this.cmpntEntities[otherIdx] = cmpnt;
 
             this.flags |= CfgUpdateFlags.TO_DB;
             RedrawAll();
