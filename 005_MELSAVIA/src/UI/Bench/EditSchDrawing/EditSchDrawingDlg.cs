@@ -118,19 +118,16 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 				}
 			}
 
-			// With a size missing, the control keeps its empty pipe arrays. Adding or deleting a
-			// pipe of that size does nothing, because the matching cfg is null.
+			// With a size missing, the control keeps its empty pipe array for that size. Adding or
+			// deleting a pipe of that size does nothing, because the matching cfg is null.
 			if(pipesScfg == null || pipesMcfg == null || pipesLcfg == null || pipesXLcfg == null)
 			{
 				MessageBox.Show("Missing at least one 'pipes' component");
 			}
-			else
-			{
-				drawingCtrl.PipesS = pipesScfg.Pipes;
-				drawingCtrl.PipesM = pipesMcfg.Pipes;
-				drawingCtrl.PipesL = pipesLcfg.Pipes;
-				drawingCtrl.PipesXL = pipesXLcfg.Pipes;
-			}
+			if(pipesScfg != null) drawingCtrl.PipesS = pipesScfg.Pipes;
+			if(pipesMcfg != null) drawingCtrl.PipesM = pipesMcfg.Pipes;
+			if(pipesLcfg != null) drawingCtrl.PipesL = pipesLcfg.Pipes;
+			if(pipesXLcfg != null) drawingCtrl.PipesXL = pipesXLcfg.Pipes;
 
 
 			// Ensure that there are enough structures to store all values
@@ -237,7 +234,11 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 
 		private void okButton_Click(object sender, EventArgs e)
 		{
-			SaveDBChanges(session);
+			if(!SaveDBChanges(session))
+			{
+				MessageBox.Show(Strings.Cannot_save_changes, Strings.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return;
+			}
 			SaveUISettings();
 			DialogResult = DialogResult.OK;
 			Close();
@@ -445,7 +446,7 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 
 					// The transaction is committed before the session is flushed. Any exception in
 					// the loop rolls back every entity change from this pass and returns false;
-					// okButton_Click ignores that result and closes the dialog anyway.
+					// okButton_Click then reports the failure and keeps the dialog open.
 					transaction.Commit();
 					session.Flush();
 					return true;
