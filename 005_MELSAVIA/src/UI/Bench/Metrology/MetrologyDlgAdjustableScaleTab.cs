@@ -191,7 +191,7 @@ namespace MELSAVIA.UI.Bench.Metrology
             }
             // Rejected input puts back the item text and cancels the edit, so the cell is not left
             // with unparsed text.
-            e.DisplayText = e.Item.Text;
+            e.DisplayText = e.Item.SubItems[e.SubItem].Text;
             e.Cancel = true;
         } // listViewEx_SubItemEndEditing
 

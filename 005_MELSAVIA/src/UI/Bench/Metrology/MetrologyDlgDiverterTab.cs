@@ -171,7 +171,7 @@ namespace MELSAVIA.UI.Bench.Metrology
             // On a failed parse the edit is cancelled, so the entity keeps its previous value.
             if (!ParseItem(e.Item, e.SubItem, e.DisplayText))
             {
-                e.DisplayText = e.Item.Text;
+                e.DisplayText = e.Item.SubItems[e.SubItem].Text;
                 e.Cancel = true;
             }
         }

@@ -182,7 +182,7 @@ namespace MELSAVIA.UI.Bench.Metrology
             {
                 // On a failed parse the edit is cancelled and the cell is left unchanged, so the
                 // entity keeps its previous value.
-                e.DisplayText = e.Item.Text;
+                e.DisplayText = e.Item.SubItems[e.SubItem].Text;
                 e.Cancel = true;
             }
         }

@@ -169,7 +169,7 @@ namespace MELSAVIA.UI.Bench.Uncertainties
             // A rejected value cancels the edit, so the Uncertainty keeps its previous value.
             if (!ParseItem(e.Item, e.SubItem, e.DisplayText))
             {
-                e.DisplayText = e.Item.Text;
+                e.DisplayText = e.Item.SubItems[e.SubItem].Text;
                 e.Cancel = true;
             }
         }

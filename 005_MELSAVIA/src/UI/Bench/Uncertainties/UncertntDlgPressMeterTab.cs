@@ -108,7 +108,7 @@ public class UncertntDlgPressMeterTab : UserControl, IUncetaintiesDlgTab, ITabWi
 		if (ParseItem(e.Item, e.SubItem, e.DisplayText)) {
 			return;
 		}
-		e.DisplayText = e.Item.Text;
+		e.DisplayText = e.Item.SubItems[e.SubItem].Text;
 		e.Cancel      = true;
 	}
 

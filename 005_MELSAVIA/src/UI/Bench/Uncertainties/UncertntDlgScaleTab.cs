@@ -116,7 +116,7 @@ public class UncertntDlgScaleTab : UserControl, IUncetaintiesDlgTab, ITabWithLis
 			return;
 		}
 		// On a failed parse the edit is cancelled so the object keeps its old value.
-		e.DisplayText = e.Item.Text;
+		e.DisplayText = e.Item.SubItems[e.SubItem].Text;
 		e.Cancel      = true;
 	}
 
