@@ -233,7 +233,7 @@ namespace MELSAVIA.UI.Bench.Metrology
             }
             // On a failed parse the edit is cancelled, so the entity and the other cells keep
             // their previous values.
-            e.DisplayText = e.Item.Text;
+            e.DisplayText = e.Item.SubItems[e.SubItem].Text;
             e.Cancel = true;
         }
 
