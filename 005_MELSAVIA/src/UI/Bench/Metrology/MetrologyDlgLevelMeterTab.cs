@@ -191,7 +191,7 @@ namespace MELSAVIA.UI.Bench.Metrology
             // keeps its old number.
             if (!ParseItem(e.Item, e.SubItem, e.DisplayText))
             {
-                e.DisplayText = e.Item.Text;
+                e.DisplayText = e.Item.SubItems[e.SubItem].Text;
                 e.Cancel = true;
             }
         }
