@@ -201,7 +201,7 @@ namespace MELSAVIA.UI.Bench.Metrology
         {
             if (ParseItem(e.Item, e.SubItem, e.DisplayText))
                 return;
-            e.DisplayText = e.Item.Text;
+            e.DisplayText = e.Item.SubItems[e.SubItem].Text;
             e.Cancel = true;
         }
 
