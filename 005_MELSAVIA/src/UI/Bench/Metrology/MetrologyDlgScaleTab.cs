@@ -210,7 +210,7 @@ namespace MELSAVIA.UI.Bench.Metrology
 			else
 			{
 				// restore previous values
-				e.DisplayText = e.Item.Text;
+				e.DisplayText = e.Item.SubItems[e.SubItem].Text;
 				// Cancelling puts the item's previous text back in place of the typed value.
 				e.Cancel = true;
 			}
