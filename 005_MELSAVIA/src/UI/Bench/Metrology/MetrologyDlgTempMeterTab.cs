@@ -194,7 +194,7 @@ namespace MELSAVIA.UI.Bench.Metrology
                 return; // ok
             // A failed parse cancels the edit and restores the displayed text, so no half-parsed
             // value reaches the entity.
-            e.DisplayText = e.Item.Text;
+            e.DisplayText = e.Item.SubItems[e.SubItem].Text;
             e.Cancel = true;
         }
 
