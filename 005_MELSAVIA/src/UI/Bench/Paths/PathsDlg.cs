@@ -209,6 +209,8 @@ namespace MELSAVIA.UI.Bench.Paths
                     Cursor.Current = Cursors.Default;
                     MessageBox.Show(Strings.Cannot_save_changes, Strings.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     PathsDlg.log.ErrorFormat("Update of paths in the database failed: {0}", exception.Message);
+                    this.DialogResult = DialogResult.None;
+                    return;
                 }
             }
             Cursor.Current = Cursors.Default;
