@@ -209,6 +209,10 @@ namespace MELSAVIA.UI.Bench.Paths
                         lvi.SubItems[col].Text = s;
                         lvi.SubItems[col].BackColor = backClr;
 
+                        FeedingPath tfp = lvi.Tag as FeedingPath;
+                        if (tfp != null && col == (int)Column.Qfrom) tfp.QfromTextChngd = true;
+                        if (tfp != null && col == (int)Column.Qto) tfp.QtoTextChngd = true;
+
                         // Index 3 is Column.FlowUnit. Copying a unit down also converts each
                         // target row's Qfrom and Qto text into that unit.
                         if (col == 3)
@@ -357,7 +361,7 @@ namespace MELSAVIA.UI.Bench.Paths
             string sRegVPositions = String.Empty;
             for (int j = fixedColumnsCount; j < (fixedColumnsCount + regvCount); j++)
             {
-                if (sRegVPositions.Length > 0) sRegVPositions += ";";
+                if (j > fixedColumnsCount) sRegVPositions += ";";
                 float pos;
                 // An entry that is not "---" and not a number from 0 to 100 is stored as empty.
                 // Its ';' slot is kept, so later positions stay aligned.
@@ -494,6 +498,7 @@ namespace MELSAVIA.UI.Bench.Paths
         public void UpdateRelatedItems(Dictionary<string, string> renameInfo)
         {
             // The tests are updated in the session only. Committing them is left to the caller.
+            var pending = new List<KeyValuePair<Test, string>>();
             foreach (KeyValuePair<String, String> ri in renameInfo)
             {
                 var tests = parent.Session.QueryOver<Test>()
@@ -502,9 +507,13 @@ namespace MELSAVIA.UI.Bench.Paths
 
                 foreach (Test t in tests)
                 {
-                    t.FeedingPath = ri.Value;
-                    parent.Session.Update(t);
+                    pending.Add(new KeyValuePair<Test, string>(t, ri.Value));
                 }
+            }
+            foreach (var p in pending)
+            {
+                p.Key.FeedingPath = p.Value;
+                parent.Session.Update(p.Key);
             }
         }
 
