@@ -272,6 +272,7 @@ namespace MELSAVIA.UI.Bench.Paths
 
         public void UpdateRelatedItems(Dictionary<string, string> renameInfo)
         {
+            var pending = new List<KeyValuePair<Test, string>>();
             foreach (var ri in renameInfo)
             {
                 // Tests are looked up by the original name. Each one is set to the new name, or to
@@ -279,9 +280,13 @@ namespace MELSAVIA.UI.Bench.Paths
                 var tests = parent.Session.QueryOver<Test>().Where(x => x.MetersPath == ri.Key).List();
                 foreach (Test e in tests)
                 {
-                    e.MetersPath = ri.Value;
-                    parent.Session.Update(e);
+                    pending.Add(new KeyValuePair<Test, string>(e, ri.Value));
                 }
+            }
+            foreach (var p in pending)
+            {
+                p.Key.MetersPath = p.Value;
+                parent.Session.Update(p.Key);
             }
         }
 
