@@ -212,6 +212,9 @@ namespace MELSAVIA.UI.Bench.Paths
                         {
                             lvi.SubItems[n].Text = val;
                             lvi.SubItems[n].BackColor = backClr;
+                            BenchPath tbp = lvi.Tag as BenchPath;
+                            if (tbp != null && n == (int)Column.Qfrom) tbp.QfromTextChngd = true;
+                            if (tbp != null && n == (int)Column.Qto) tbp.QtoTextChngd = true;
                             if (n == (int)Column.FlowUnit)
                             {
                                 // A copied unit must also convert that row's Q values, as a direct
@@ -535,14 +538,19 @@ namespace MELSAVIA.UI.Bench.Paths
 
         public void UpdateRelatedItems(Dictionary<string, string> renameInfo)
         {
+            var pending = new List<KeyValuePair<Test, string>>();
             foreach(KeyValuePair<string, string> ri in renameInfo)
             {
                 // related tests
                 foreach (Test t in parent.Session.QueryOver<Test>().Where(x => x.BenchPath == ri.Key).List())
                 {
-                    t.BenchPath = ri.Value;
-                    parent.Session.Update(t);
+                    pending.Add(new KeyValuePair<Test, string>(t, ri.Value));
                 }
+            }
+            foreach (var p in pending)
+            {
+                p.Key.BenchPath = p.Value;
+                parent.Session.Update(p.Key);
             }
         }
 

@@ -276,6 +276,12 @@ namespace MELSAVIA.UI.Bench.Paths
                         item.SubItems[subitemIndex].Text = spreadText;
                         item.SubItems[subitemIndex].BackColor = spreadColor;
 
+                        OutputPath spreadOp = item.Tag as OutputPath;
+                        if (spreadOp != null && subitemIndex == (int)Column.Qfrom)
+                            spreadOp.QfromTextChngd = true;
+                        if (spreadOp != null && subitemIndex == (int)Column.Qto)
+                            spreadOp.QtoTextChngd = true;
+
                         // Spreading a unit also converts that row's Qfrom and Qto, so the numbers
                         // keep their meaning.
                         if (subitemIndex == (int)Column.FlowUnit)
@@ -672,6 +678,7 @@ namespace MELSAVIA.UI.Bench.Paths
 
         public void UpdateRelatedItems(Dictionary<string, string> renameInfo)
         {
+            var pending = new List<KeyValuePair<Test, string>>();
             foreach (var key in renameInfo.Keys)
             {
                 // Tests are matched against the name stored in the database, that is, the old
@@ -679,9 +686,13 @@ namespace MELSAVIA.UI.Bench.Paths
                 var tests = parent.Session.QueryOver<Test>().Where(x => x.OutputPath == key).List();
                 foreach (Test t in tests)
                 {
-                    t.OutputPath = renameInfo[key];
-                    parent.Session.Update(t);
+                    pending.Add(new KeyValuePair<Test, string>(t, renameInfo[key]));
                 }
+            }
+            foreach (var p in pending)
+            {
+                p.Key.OutputPath = p.Value;
+                parent.Session.Update(p.Key);
             }
         }
 
