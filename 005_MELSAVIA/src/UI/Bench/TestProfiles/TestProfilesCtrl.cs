@@ -264,6 +264,10 @@ namespace MELSAVIA.UI.Bench.TestProfiles
 						transaction.Rollback();
 						log.ErrorFormat("Exception when saving Profile '{0}' : {1}",
 							newProfile.Name, ex.Message);
+						MyItems.Remove(newProfile);
+						RedrawAll();
+						MessageBox.Show(Strings.Cannot_save_changes, Strings.Error,
+							MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					}
 				}
 			}
@@ -342,6 +346,7 @@ namespace MELSAVIA.UI.Bench.TestProfiles
 						profile.LastChgUser = CurrentUser.UserName();
 						profile.LastChgTime = DateTime.Now;
 						session.SaveOrUpdate(profile);
+						session.Flush();
 
 						transaction.Commit();
 						// The position is shown 1-based, matching the first column.
@@ -354,9 +359,9 @@ namespace MELSAVIA.UI.Bench.TestProfiles
 						log.ErrorFormat("Exception when saving Profile '{0}' : {1}",
 							profile.Name, ex.Message);
 						transaction.Rollback();
+						session.Clear();
 					}
 				}
-				session.Flush();
 			}
 
 			// Reloads the list whether or not the edit dialog was confirmed.
@@ -386,15 +391,28 @@ namespace MELSAVIA.UI.Bench.TestProfiles
 				parent.Unlock();
 				using (ITransaction transaction = session.BeginTransaction())
 				{
-					newProfile.LastChgUser = CurrentUser.UserName();
-					newProfile.LastChgTime = DateTime.Now;
+					try
+					{
+						newProfile.LastChgUser = CurrentUser.UserName();
+						newProfile.LastChgTime = DateTime.Now;
 
-					AddOne(newProfile);
-					session.SaveOrUpdate(newProfile);
-					transaction.Commit();
+						AddOne(newProfile);
+						session.SaveOrUpdate(newProfile);
+						transaction.Commit();
 
-					MessageBox.Show(string.Format(Strings.Procedure_0_added, newProfile.Name), Strings.Confirmation,
-									MessageBoxButtons.OK, MessageBoxIcon.Information);
+						MessageBox.Show(string.Format(Strings.Procedure_0_added, newProfile.Name), Strings.Confirmation,
+										MessageBoxButtons.OK, MessageBoxIcon.Information);
+					}
+					catch (Exception ex)
+					{
+						transaction.Rollback();
+						log.ErrorFormat("Exception when saving Profile '{0}' : {1}",
+							newProfile.Name, ex.Message);
+						MyItems.Remove(newProfile);
+						RedrawAll();
+						MessageBox.Show(Strings.Cannot_save_changes, Strings.Error,
+							MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					}
 				}
 			}
 		}
