@@ -90,7 +90,10 @@ namespace MELSAVIA.UI.Procedures
         /// </summary>
         private void ProceduresDlg_FormClosed(object sender, FormClosedEventArgs e)
         {
-            proceduresCtrl.OkBtnClicked();
+            if (e != null && DialogResult != DialogResult.OK)
+                proceduresCtrl.CancelBtnClicked();
+            else
+                proceduresCtrl.OkBtnClicked();
             SaveUISettings();
         }
 

@@ -92,7 +92,10 @@ namespace MELSAVIA.UI.Bench.TestProfiles
 
 		private void ProceduresDlg_FormClosed(object sender, FormClosedEventArgs e)
 		{
-			testProfilesCtrl.OkBtnClicked();
+			if (e != null && DialogResult != DialogResult.OK)
+				testProfilesCtrl.CancelBtnClicked();
+			else
+				testProfilesCtrl.OkBtnClicked();
 			SaveUISettings();
 		}
 
