@@ -423,7 +423,7 @@ namespace MELSAVIA.UI.Bench.Transitions
                     // reads back its own column.
                     string str = lvi.SubItems[FixedCount + offset++].Text;
 
-                    if (fmPumpPcts.Length > 0) fmPumpPcts += ";";
+                    if (offset > 1) fmPumpPcts += ";";
                     // Each pump always adds one entry, even "---", so entry i of the saved string
                     // stays at pump i. A value that fails to parse adds an empty entry between the
                     // separators instead of dropping the slot.
@@ -465,7 +465,7 @@ namespace MELSAVIA.UI.Bench.Transitions
             {
                 // As with the pumps, every regulating valve keeps its slot. An invalid cell leaves
                 // an empty entry, so with 3 valves the result can be "50;;---".
-                if (regvalvesPcts.Length > 0)
+                if (i > 0)
                     regvalvesPcts += ";";
 
                 int index = FixedCount + fmPumpCount + i;
