@@ -551,10 +551,11 @@ namespace MELSAVIA.UI.Bench.Transitions
           Cursor.Current = Cursors.Default;
           MessageBox.Show(Strings.Cannot_save_changes, Strings.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
           log.ErrorFormat("Update of sequences in the database failed: {0}", ex.Message);
+          return;
         }
       }
 
-      // The dialog closes with OK even after a failed save, after the error has been shown.
+      // The dialog closes with OK only after a successful save.
       Cursor.Current = Cursors.Default;
 
       SaveUISettings();
