@@ -55,6 +55,39 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void BenchOnTheQualityDatabaseReadsItsMeterTypes()
+        {
+            // The quality database, its tables from the output's Tables.sql, with one meter type.
+            string connStr = TestDatabase.Create("melsavia_test_oracle_quality");
+            using (var connection = new MySqlConnection(connStr))
+            {
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = File.ReadAllText(TablesSql()) +
+                    "INSERT INTO anbieter_sd VALUES (4, 'Alreno', 'Plant 1');" +
+                    "INSERT INTO vt_wztyp_sd (id_wztyp, rev_wztyp, wztyp) VALUES (12, 1, 'WM-15');" +
+                    "INSERT INTO vt_pruefpunkt_soll_sd VALUES (12, 1, 1, 'Q3', 2.5, 60, 95, 105, -2, 2);";
+                command.ExecuteNonQuery();
+            }
+
+            var factory = new Factory();
+            var cfg = (DatabaseCfg)factory.DefaultConfig();
+            cfg.QualityDataSource = "127.0.0.1/melsavia_test_oracle_quality";
+            cfg.QualityUserId = "melsavia";
+            cfg.QualityPassword = "melsavia";
+            cfg.ProcParams.DBUsed = DBUsed.Quality;
+            var database = (Database)factory.GetComponent(cfg, new List<IComponent>());
+            database.Initialize();
+
+            database.QualityDB.Open();
+            VtWztypSd type;
+            var tests = database.GetOracleTestInfo(database.QualityDB, 12, out type);
+            database.QualityDB.Close();
+            Assert.Equal("WM-15", type.Wztyp);
+            Assert.Equal("Q3", Assert.Single(tests).QBezeichnungDB);
+        }
+
         private static string TablesSql([CallerFilePath] string testFile = "")
         {
             return Path.Combine(Path.GetDirectoryName(testFile), "..", "005_MELSAVIA", "src", "Rig", "Output", "DB", "AlrenoOracle", "Tables.sql");

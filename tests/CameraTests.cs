@@ -6,7 +6,9 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using Common;
 using MELSAVIA;
+using MELSAVIA.Rig;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.Network.AdapterFTP;
 using MELSAVIA.UI.Camera;
@@ -74,6 +76,44 @@ namespace Tests
                 camera.StopDevice2();
                 Environment.CurrentDirectory = folder;
                 Directory.Delete(ftpFolder, true);
+            }
+        }
+
+        [Fact]
+        public void KeyenceGrabWhoseImageCannotBeMovedIsNotPassedAndIsTakenOnTheNextRun()
+        {
+            string folder = Environment.CurrentDirectory;
+            string work = Path.Combine(Path.GetTempPath(), "melsavia_grab_" + Guid.NewGuid().ToString("N"));
+            Environment.CurrentDirectory = Directory.CreateDirectory(work).FullName;
+            var adapterCfg = (NetFtpadapterCfg)new MELSAVIA.Rig.Network.AdapterFTP.Factory().DefaultConfig();
+            var cameraCfg = (KeyenceCameraCfg)new MELSAVIA.Rig.Network.Camera.KeyenceIV3G120.Factory().DefaultConfig();
+            var camera = new KeyenceCamera(cameraCfg, new List<IComponent> { new NetFtpAdapter(adapterCfg) });
+            // The camera's picture waits in its upload folder (the camera is not initialized, so it
+            // keeps the folder last set); the grab's target folder is missing.
+            string source = KeyenceCamera.FtpCameraSource;
+            bool sourceMade = !Directory.Exists(source);
+            string cameraFolder = source + KeyenceCamera.PrefixCameraFolder + camera.CameraIdx + @"\";
+            Directory.CreateDirectory(cameraFolder);
+            string target = Path.Combine(work, "images", "grab.bmp");
+            try
+            {
+                using (var bitmap = new Bitmap(320, 240))
+                    bitmap.Save(Path.Combine(cameraFolder, string.Format("cam{0}_{1:yyMMdd}_{1:HHmmss}.bmp", camera.CameraIdx, DateTime.Now)), ImageFormat.Bmp);
+                IOperation grab = camera.GrabImagesOp(new[] { target }, false, false, ImageRotation.Degrees_0);
+                grab.Start();
+
+                Assert.Equal(Event.CameraBusy, grab.Run());
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                Assert.Equal(Event.GrabPassed, grab.Run());
+                Assert.True(File.Exists(target));
+            }
+            finally
+            {
+                Directory.Delete(cameraFolder, true);
+                if (sourceMade && Directory.Exists(source))
+                    Directory.Delete(source);
+                Environment.CurrentDirectory = folder;
+                Directory.Delete(work, true);
             }
         }
     }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using Common;
 using Config;
 using Config.Entities;
@@ -37,6 +38,25 @@ namespace Tests
                 Assert.Equal(new[] { "Q1", "Q3" }, new[] { loaded.Tests[0].Name, loaded.Tests[1].Name });
                 Assert.Equal(3, loaded.Tests[1].Repeats);
             }
+        }
+
+        [Fact]
+        public void TestAndStepCompareEqualToTheirOwnExport()
+        {
+            var test = new Test("Q3", 1, null) { Method = "Flying", FeedingPath = "Tank", BenchPath = "Line 1",
+                                                 OutputPath = "Scale", MetersPath = "DN20", ShortPulses = 2 };
+            var step = new TransitionStep(1, null);
+
+            var buffer = new MemoryStream();
+            var writer = new StreamWriter(buffer);
+            test.Export(writer);
+            step.Export(writer);
+            writer.Flush();
+            buffer.Position = 0;
+            var reader = new StreamReader(buffer);
+            Assert.Equal("", test.Compare(reader));
+            reader.ReadLine(); // the blank line that ends the test's component parameters
+            Assert.Equal("", step.Compare(reader));
         }
     }
 

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using MELSAVIA;
 using MELSAVIA.Rig.DataEntry;
 using MELSAVIA.Rig.DataEntry.S620;
+using MELSAVIA.Rig.GenericDevices;
 using Results.Entities;
 using Xunit;
 
@@ -74,6 +75,59 @@ namespace Tests
                 Assert.True(form.Visible);
                 Assert.Equal(new[] { "", "" }, form.BodyNrText);
             }
+        }
+
+        [Fact]
+        public void Standard24EndFormGivesEveryMeterItsOwnRowAndHandsOnTheTypedEndReadings()
+        {
+            // 10 meters in 4 lines: a line holds 3 meters, so the last line holds one.
+            Data.SetData(10, 0, 4);
+            string[] startTexts = Enumerable.Range(1, 10).Select(n => (n * 100).ToString()).ToArray();
+            using (var form = new MELSAVIA.Rig.DataEntry.Standard24.TestStartEndForm(
+                10, new IRegReader[0], startTexts, new bool[10], 1000, -2, 2, Common.Unit.L))
+            {
+                form.Show();
+                // Each shown row is labelled with its meter number; its end box is typed into.
+                var rows = Enumerable.Range(1, 24).Select(k => form.Controls.Find("label" + k, true).Single())
+                    .Where(label => label.Visible).ToList();
+                Assert.Equal(Enumerable.Range(1, 10).Select(n => n.ToString()), rows.Select(label => label.Text).OrderBy(t => int.Parse(t)));
+                foreach (var label in rows)
+                    Type(form, "endTextBox" + label.Name.Substring("label".Length), (int.Parse(label.Text) * 100 + 7).ToString());
+                OkButton(form).PerformClick();
+
+                Assert.True(form.Completed);
+                Assert.Equal(Enumerable.Range(1, 10).Select(n => (n * 100 + 7).ToString()), form.WMEndStateStr);
+            }
+        }
+
+        [Fact]
+        public void HeatMeterFormOnAOneLineBenchGivesEachOfFewerMetersItsOwnRow()
+        {
+            // 16 positions in one line hold 8 heat meters, fewer than the form's 12 rows.
+            Data.SetData(16, 0, 1);
+            var cfg = (MELSAVIA.Rig.DataEntry.HeatMeters12.EntryFormCfg)new MELSAVIA.Rig.DataEntry.HeatMeters12.Factory().DefaultConfig();
+            using (var form = new MELSAVIA.Rig.DataEntry.HeatMeters12.TestStartEndForm(cfg, 8, new IRegReader[0], new bool[8]))
+            {
+                form.Show();
+                var shown = Enumerable.Range(1, 12).Select(k => form.Controls.Find("label" + k, true).Single())
+                    .Where(label => label.Visible).Select(label => label.Text).ToList();
+                Assert.Equal(8, shown.Count);
+                Assert.Equal(8, shown.Distinct().Count());
+            }
+        }
+
+        [Fact]
+        public void UniFormSettingsKeepTheChosenColumnContentAndRefuseANegativeColumnsCount()
+        {
+            var cfg = (MELSAVIA.Rig.DataEntry.Uni.EntryFormCfg)new MELSAVIA.Rig.DataEntry.Uni.Factory().DefaultConfig();
+            int content = Enumerable.Range(0, cfg.ParamsCount()).Single(i => cfg.ParamName(i) == "Test start/end: Column B content");
+            string message;
+            Assert.True(cfg.ValidateParam(content, "Start state", out message));
+            cfg.UpdateParam(content, "Start state");
+            Assert.Equal(Ct.StartState, cfg.TestColumnContent[1]);
+
+            int count = Enumerable.Range(0, cfg.ParamsCount()).Single(i => cfg.ParamName(i) == "Test start/end: Columns count");
+            Assert.False(cfg.ValidateParam(count, "-1", out message));
         }
     }
 }

@@ -1,6 +1,8 @@
+using System;
 using Common;
 using Config;
 using MELSAVIA.Rig;
+using MELSAVIA.UiBridge;
 using Xunit;
 
 namespace Tests
@@ -43,6 +45,41 @@ namespace Tests
                     tank.DrainValve = bench.Cfgs[10].Name;
                 });
             Assert.Equal(5.0, StartFamiliesTests.TestResult.VolumeMaster, 6);
+        }
+
+        /// <summary>
+        /// The procedure's data entry has a cycle begin form only (no test forms); the operator
+        /// presses Stop as the tank collection waits for that form at its end: the test ends as a
+        /// stop, its result not stored.
+        /// </summary>
+        [Fact]
+        public void FixedStartTankCollectionEndsAsAStopWhenStoppedAtTheFinalForm()
+        {
+            Type bridge = typeof(MELSAVIA.Program).Assembly.GetType("MELSAVIA.UiBridge.Bridge");
+            EventHandler<StateChangedEventArgs> pressStop = (sender, e) =>
+            {
+                if (e.StateChangedMsg == "MainSeq : Stopping modeless form")
+                    bridge.GetMethod("Ui2Bench").Invoke(null, new object[] { UI2BenchCmd.Stop });
+            };
+            bridge.GetEvent("StateChangedHandler").AddEventHandler(null, pressStop);
+            try
+            {
+                StartFamiliesTests.Run("TestMethods.FixedStartTankCollection.Single", StartFamiliesTests.Replay(7),
+                    new[] { "RegisterReaders.StandingStartStop", "Various.TankWithLevelMsrmnt", "Modbus.Common", "Modbus.UltrasoundLevelMeter",
+                        "Dummy.Valve", "DataEntry-Standard-6-NoStartEnd" }, bench =>
+                    {
+                        var tank = (MELSAVIA.Rig.Various.TankWithLevelMsrmnt.TankCfg)bench.Cfgs[7];
+                        bench.Cfgs[8].DebugLevel = bench.Cfgs[9].DebugLevel = DebugMode.DebugAllWOHW;
+                        ((ComponentCfgBase)bench.Cfgs[9]).ParentName = bench.Cfgs[8].Name;
+                        tank.LevelMeasurement = bench.Cfgs[9].Name;
+                        tank.DrainValve = bench.Cfgs[10].Name;
+                        bench.Test.Procedure.DataEntry = bench.Cfgs[11].Name;
+                        // A name of its own: the test method names of the runs before it stay known.
+                        bench.Test.Method = bench.Cfgs[5].Name = "FixedStartTankCollectionStopped";
+                    }, result: Event.UiCmdStop);
+            }
+            finally { bridge.GetEvent("StateChangedHandler").RemoveEventHandler(null, pressStop); }
+            Assert.False(StartFamiliesTests.TestResult.TestDone);
         }
     }
 }

@@ -45,6 +45,21 @@ namespace Tests
             Assert.Equal(0.0, meterRslt.Error, 6);
         }
 
+        /// <summary>
+        /// An iPerl head whose millisecond clock stands past 3.04e9 (35 days running) sends a
+        /// telegram every 0.5 s while its volume rises by 0.25 l: the flow rises, as a meter
+        /// counting forward only wants.
+        /// </summary>
+        [Fact]
+        public void IperlHeadSeesTheRisingFlowOfAHeadRunningForWeeks()
+        {
+            var detection = new MELSAVIA.Rig.TestMethods.iPerlCommunication.iPerlHead.FlowDirectionDetection();
+            for (long i = 0; i < 64; i++)
+                detection.WriteToFifo(1000000 + 250 * i, 3500000000 + 500 * i);
+            Assert.Equal(MELSAVIA.Rig.TestMethods.iPerlCommunication.iPerlHead.OptoHeadState.OptoAvailable,
+                detection.CheckFlowDirection(MELSAVIA.Rig.TestMethods.iPerlCommunication.iPerlHead.Counting.IncreaseFlowOnly, "head"));
+        }
+
         static MeterTestRslt Run(string methodClass, System.Action<StartFamiliesTests.Bench> join)
         {
             return StartFamiliesTests.Run(methodClass, StartFamiliesTests.Replay(8, 5), new[] { "RegisterReaders.PulsesFromUniCB", "Dummy.Balance" }, join).Single();

@@ -49,6 +49,27 @@ namespace Tests
         }
 
         [Fact]
+        public void ReportWriterTellsOfAFailedWrite()
+        {
+            // The destination folder cannot be made: a file stands where its parent should be.
+            string blocker = Path.Combine(Path.GetTempPath(), "melsavia_test_blocker_" + Guid.NewGuid().ToString("N"));
+            File.WriteAllText(blocker, string.Empty);
+            var factory = new MELSAVIA.Rig.Output.FileWriters.Enhanced.FactorySingle();
+            var cfg = (MELSAVIA.Rig.Output.FileWriters.Enhanced.WriterCfg)factory.DefaultConfig();
+            cfg.DestinationPath = blocker + "/results/";
+            cfg.YearFolders = YearFolders.None;
+            cfg.MonthFolders = MonthFolders.None;
+            cfg.DayFolders = DayFolders.None;
+
+            var writer = (MELSAVIA.Rig.Output.FileWriters.Enhanced.Writer)factory.GetComponent(cfg, new List<IComponent>());
+            writer.Initialize();
+            IOperation op = writer.ProcessResultsOp(ResultsTests.NewBatch(12).Batch);
+            op.Start();
+            Assert.Equal(Event.ErrorProcessingResults, op.Run());
+            File.Delete(blocker);
+        }
+
+        [Fact]
         public void ReportPrinterPrintsTheBatchOnTheBenchsPrinter()
         {
             // The printer is the PDF printer that .ci/printer installs: its pages land in ~/PDF.

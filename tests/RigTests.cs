@@ -63,5 +63,97 @@ namespace Tests
             Assert.Equal(sum & 0xff, message[41]);
             Assert.Equal(sum >> 8, message[42]);
         }
+
+        [Fact]
+        public void UniBoardKeepsTheTestsDiverterWhenASwitchOfAnotherDiverterIsQueued()
+        {
+            var queue = new Queue<MELSAVIA.Rig.ControlBoard.Uni.Action>();
+            queue.Enqueue(MELSAVIA.Rig.ControlBoard.Uni.Action.StartTest(false, 1, 2, 0, true, true, false, false, false, 1000));
+            queue.Enqueue(MELSAVIA.Rig.ControlBoard.Uni.Action.SwitchDiverter(false, 3, true));
+
+            var combined = MELSAVIA.Rig.ControlBoard.Uni.Action.FetchNonConflictingActions(queue);
+
+            Assert.Equal(2, combined.DivId);
+            Assert.Equal(1, OutputMessage.GetMessage(combined, 0, 0)[6]);
+            Assert.Equal(ActionID.SwitchDiverter, Assert.Single(queue).ActionId);
+        }
+
+        [Fact]
+        public void UniBoardScopeCountersAreReadFromTheFrameWhereverItStarts()
+        {
+            byte[] received = new byte[3 + ScopeAnalyzerData.MessageLen];
+            received[3 + 4] = 0x34;
+            received[3 + 5] = 0x12;
+            received[3 + 6] = 0x78;
+            received[3 + 7] = 0x56;
+
+            ScopeAnalyzerData data = ScopeAnalyzerData.GetData(received, 3);
+
+            Assert.Equal(0x1234, data.KonSc);
+            Assert.Equal(0x5678, data.ZacSc);
+        }
+
+        [Fact]
+        public void DummyFlowMeterCorrectsToLitresPerPulse()
+        {
+            var cfg = (FlowMeterCfg)new MELSAVIA.Rig.Dummy.FlowMeter.Factory().DefaultConfig();
+            cfg.NominalFlow = 2.5;
+            var meter = new MELSAVIA.Rig.Dummy.FlowMeter.FlowMeter(cfg, null);
+
+            Assert.Equal(2.5 / 7200.0, meter.LtrPerPulseCorrected(1.8, 20f), 12);
+        }
+
+        [Fact]
+        public void ModbusLineRecordsAFrostyAmbientAndDrivesTheUpperQuidoOutputs()
+        {
+            IComponentCfg[] cfgs = new[] { "ControlBoard.Uni", "Modbus.Common", "Modbus.Ambient.Comet", "Modbus.QuidoRS" }
+                .Select(name => MelsaviaComponents.CmpntFactoryFromClassName(name).DefaultConfig()).ToArray();
+            // Neither the board nor the Modbus line opens a port.
+            cfgs[0].DebugLevel = DebugMode.Simulation;
+            cfgs[1].DebugLevel = DebugMode.Simulation;
+            ((MELSAVIA.Rig.Modbus.QuidoRS.QuidoRSCfg)cfgs[3]).Variant = MELSAVIA.Rig.Modbus.QuidoRS.QuidoVariant.QuidoRS_2_32;
+            MELSAVIA.Rig.Sequences.SequenceBase.FlowMeters?.Clear();
+            StateMachine.InitializeBoardEtc(cfgs.Select(cfg => cfg.CreateDbEntity()).ToList());
+            StateMachine.InitializeDevices();
+            var modbus = (MELSAVIA.Rig.Modbus.Common.Modbus)MelsaviaComponents.FindComponent(cfgs[1].Name);
+
+            // The sensor at address 1 answers -5.0 degrees C, 40.0 % and 1.0130 bar.
+            modbus.ReceivedTelegrams[1].Enqueue(new byte[] { 1, 3, 8, 0xFF, 0xCE, 0x01, 0x90, 0, 0, 0x27, 0x92, 0, 0 });
+            ((IDevice)MelsaviaComponents.FindComponent(cfgs[2].Name)).RunDeviceBefore();
+            Assert.Equal(-5.0, MELSAVIA.Rig.Sequences.ProcessData.AmbTemp.Val, 6);
+
+            // Outputs 0 and 16 of the 32-output module: the coil bytes go out low byte first.
+            ((MELSAVIA.Rig.Modbus.QuidoRS.QuidoRS)MelsaviaComponents.FindComponent(cfgs[3].Name)).SetOutputs(0x00010001);
+            var sent = (Queue<MELSAVIA.Rig.Modbus.Common.TelegramMeno>)typeof(MELSAVIA.Rig.Modbus.Common.Modbus)
+                .GetField("telegramsToSend", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(modbus);
+            Assert.Equal(new byte[] { 0x01, 0x00, 0x01, 0x00 }, sent.Last().Telegram.Skip(7).Take(4));
+        }
+
+        [Fact]
+        public void SimulatedNovusControllerTakesASetpoint()
+        {
+            IComponentFactory factory = MelsaviaComponents.CmpntFactoryFromClassName("Modbus.TempControl.Novus");
+            IComponentCfg cfg = factory.DefaultConfig();
+            cfg.DebugLevel = DebugMode.Hardware;
+            var controller = (MELSAVIA.Rig.Modbus.TempControl.Novus.TControl)factory.GetComponent(cfg, new List<IComponent>());
+            controller.Initialize();
+            controller.SetpointVal = 40.0;
+            Assert.Equal(40.0, controller.SetpointVal);
+        }
+
+        [Fact]
+        public void SerialStreamFrameWithBadHexKeepsTheVolumeWrap()
+        {
+            // Four hex digits of volume, two of checksum, CR LF; no time field.
+            var ff = new MELSAVIA.Rig.RegisterReaders.SerialStream.FrameFormat(10, 1, default(Common.Unit), 1, 0, 3,
+                MELSAVIA.Rig.RegisterReaders.SerialStream.FieldFormat.HexadecimalWindow, default(Common.Unit), 1, -1, -2,
+                MELSAVIA.Rig.RegisterReaders.SerialStream.FieldFormat.None);
+            long volumeLast = 0, timeLast = 0;
+            var frame = new MELSAVIA.Rig.RegisterReaders.SerialStream.DatastreamFrame();
+            Assert.True(frame.UpdateFromString("7F000000\r\n", ff, 0, ref volumeLast, ref timeLast));
+            Assert.False(frame.UpdateFromString("7FZZ0000\r\n", ff, 1, ref volumeLast, ref timeLast));
+            Assert.True(frame.UpdateFromString("81000000\r\n", ff, 2, ref volumeLast, ref timeLast));
+            Assert.Equal(0x8100, frame.VolumeRawExt);
+        }
     }
 }

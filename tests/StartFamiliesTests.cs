@@ -59,6 +59,22 @@ namespace Tests
         }
 
         /// <summary>
+        /// The standing start mass collection without diverter takes its pulse baseline when it
+        /// opens the start valve: the board's counter still holds the 2000 pulses of the flow
+        /// regulation, and the test counts 10000 more. The reference master is those 10000.
+        /// </summary>
+        [Fact]
+        public void StandingStartMassCollWODivCountsTheMastersPulsesFromTheTestsStart()
+        {
+            var replay = Enumerable.Repeat(Frame(2000, 0, 0), 14)
+                .Concat(Enumerable.Range(1, 10).Select(s => Frame(2000 + 1000 * s, s, 0x08)))
+                .Concat(new[] { Frame(12000, 10, 0x10) });
+            Run("TestMethods.StandingStartMassCollWODiv", replay, new[] { "RegisterReaders.StandingStartStop", "Dummy.Balance" }, null);
+            Assert.Equal(10000.0, TestResult.PulsesMaster, 6);
+            Assert.Equal(5.0, TestResult.VolumeMaster, 6);
+        }
+
+        /// <summary>
         /// The bench with the meter's standing start/stop register reader, holding the readings
         /// the operator enters; the board's test counts 10000 pulses.
         /// </summary>
@@ -135,19 +151,20 @@ namespace Tests
         /// meter's register reader, the scale, then those that setUp joins. ready runs before the sequence, waiting on this (the UI) thread while
         /// the sequence runs on its worker thread, as StateMachine.Worker runs it. Runs in a folder
         /// of its own: the replay file and the folders the sequence makes (C:\Melsavia\Graphs\ ...)
-        /// are literal names in the working folder under mono.
+        /// are literal names in the working folder under mono. A run that ends otherwise than Done
+        /// (result) returns no meter results.
         /// </summary>
         internal static IList<MeterTestRslt> Run(string methodClass, IEnumerable<string> replay, string[] more, Action<Bench> setUp,
-            MetersKind kind = MetersKind.Single, Action ready = null, Action waiting = null)
+            MetersKind kind = MetersKind.Single, Action ready = null, Action waiting = null, Event result = Event.Done)
         {
             string folder = Environment.CurrentDirectory;
             Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "melsavia-start-families")).FullName;
-            try { return RunHere(methodClass, replay, more, setUp, kind, ready, waiting); }
+            try { return RunHere(methodClass, replay, more, setUp, kind, ready, waiting, result); }
             finally { Environment.CurrentDirectory = folder; }
         }
 
         static IList<MeterTestRslt> RunHere(string methodClass, IEnumerable<string> replay, string[] more, Action<Bench> setUp,
-            MetersKind kind, Action ready, Action waiting)
+            MetersKind kind, Action ready, Action waiting, Event result)
         {
             File.Delete(@"C:\MELSAVIA\Simulate\unicbsim.txt");
             File.WriteAllLines(@"C:\MELSAVIA\Simulate\unicbsim.txt", replay);
@@ -224,7 +241,9 @@ namespace Tests
             }
             Assert.False(worker.IsAlive, "The sequence still waits after 90 s");
             Assert.Null(error);
-            Assert.Equal(new[] { Event.Done }, events);
+            Assert.Equal(new[] { result }, events);
+            if (result != Event.Done)
+                return null;
             Assert.True(TestResult.TestDone);
             Assert.Equal(methodClass, TestResult.MethodClass);
             IList<MeterTestRslt> meterRslts = ProcessData.BatchRslts.Batch.WaterMeters[0].MeterTestRslts;

@@ -27,6 +27,7 @@ namespace Tests
             MeterTestRslt meterRslt = Run("TestMethods.Adjustment.Single", true).Single();
             Assert.Equal(6.0, meterRslt.VolumeMeter, 6);
             Assert.Equal(20.0, meterRslt.Error, 6);
+            Assert.Equal(10.0, meterRslt.TestTime, 6);
             Assert.False(meterRslt.Passed);
         }
 
@@ -39,6 +40,36 @@ namespace Tests
             MeterTestRslt main = meterRslts.Single(m => m.CompoundMeterId == (byte)CompoundMeterId.CMMain);
             Assert.Equal(0.7, main.Error, 3);
             Assert.True(main.Passed);
+        }
+
+        /// <summary>
+        /// A bench of 21 meters in 5 lines (lines of 5, the last holding one) and one of 41 in 5
+        /// (lines of 9, the last holding 5): the forms the adjustment and the pulse tests open show
+        /// one numbered row per meter.
+        /// </summary>
+        [Fact]
+        public void MeterFormsOpenForABenchWhoseLastLineIsShort()
+        {
+            foreach (int metersCount in new[] { 21, 41 })
+            {
+                Data.SetData(metersCount, 0, 5);
+                IList<IWaterMeter> meters = Enumerable.Range(0, metersCount).Select(i => (IWaterMeter)new MELSAVIA.Rig.WaterMeters.WaterMeter.WaterMeter()).ToList();
+                Func<Form>[] opens = metersCount > 24
+                    ? new Func<Form>[] { () => new MELSAVIA.Rig.TestMethods.Adjustment.WMErrorsForm48(meters) }
+                    : new Func<Form>[] { () => new MELSAVIA.Rig.TestMethods.Adjustment.WMErrorsForm24(meters),
+                        () => new MELSAVIA.Rig.TestMethods.PulsesTest.WMPulsesForm24(meters),
+                        () => new MELSAVIA.Rig.TestMethods.PulsesTestManual.ManualPulsesForm24(meters) };
+                foreach (Func<Form> open in opens)
+                {
+                    using (Form form = open())
+                    {
+                        form.Show();
+                        IEnumerable<int> rows = ProcessRunTests.Descendants(form).OfType<Label>().Where(l => l.Visible)
+                            .Select(l => int.Parse(System.Text.RegularExpressions.Regex.Match(l.Text, @"\d+").Value));
+                        Assert.Equal(Enumerable.Range(1, metersCount), rows.OrderBy(n => n));
+                    }
+                }
+            }
         }
 
         /// <summary>
