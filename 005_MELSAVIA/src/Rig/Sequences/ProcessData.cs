@@ -280,6 +280,19 @@ namespace MELSAVIA.Rig.Sequences
         public static Statistics VolumeForEnergy = new Statistics();
 
         /// <summary>
+        /// The water density at the mean of the upstream and downstream temperature and pressure
+        /// averages; the average of a meter that the bench path lacks is left out.
+        /// </summary>
+        public static double WaterDensityFromStats()
+        {
+            double temp = benchPath.TempMtrUp == null ? TempDownStat.Average :
+                benchPath.TempMtrDown == null ? TempUpStat.Average : (TempUpStat.Average + TempDownStat.Average) / 2.0;
+            double press = benchPath.PressMtrUp == null ? PressDownStat.Average :
+                benchPath.PressMtrDown == null ? PressUpStat.Average : (PressUpStat.Average + PressDownStat.Average) / 2.0;
+            return Formulas.WaterDensityFromTempPress(temp, press);
+        }
+
+        /// <summary>
         /// The statistics that StartNewStatistics, UpdateAllStatistics and StopRecordingStatistics
         /// handle, with the box each of them records.
         /// </summary>

@@ -595,13 +595,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartAdvanced
 
             // Density comes from the mean upstream and downstream temperature and pressure over
             // the statistics period; a missing meter's average is left out.
-            double dens = Common.Formulas.WaterDensityFromTempPress(
-                ProcessData.benchPath.TempMtrUp == null ? ProcessData.TempDownStat.Average :
-                ProcessData.benchPath.TempMtrDown == null ? ProcessData.TempUpStat.Average :
-                (ProcessData.TempUpStat.Average + ProcessData.TempDownStat.Average) / 2.0,
-                ProcessData.benchPath.PressMtrUp == null ? ProcessData.PressDownStat.Average :
-                ProcessData.benchPath.PressMtrDown == null ? ProcessData.PressUpStat.Average :
-                (ProcessData.PressUpStat.Average + ProcessData.PressDownStat.Average) / 2.0);
+            double dens = ProcessData.WaterDensityFromStats();
             double bouyancy = Common.Formulas.Buoyancy();
 
             // Evaporated mass is the evaporation rate at the mean diverter temperature, multiplied

@@ -721,13 +721,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced
             double massEnd = Config.Entities.MeasurementCorrection.CorrectedValue(Sequences.ProcessData.EndMass.Val, scale.Corrections);
             // Density is taken at the mean of the upstream and downstream averages for both
             // temperature and pressure over the run; a missing meter's average is left out.
-            double water_density = Formulas.WaterDensityFromTempPress(
-                Sequences.ProcessData.benchPath.TempMtrUp == null ? Sequences.ProcessData.TempDownStat.Average :
-                Sequences.ProcessData.benchPath.TempMtrDown == null ? Sequences.ProcessData.TempUpStat.Average :
-                (Sequences.ProcessData.TempUpStat.Average + Sequences.ProcessData.TempDownStat.Average) / 2d,
-                Sequences.ProcessData.benchPath.PressMtrUp == null ? Sequences.ProcessData.PressDownStat.Average :
-                Sequences.ProcessData.benchPath.PressMtrDown == null ? Sequences.ProcessData.PressUpStat.Average :
-                (Sequences.ProcessData.PressUpStat.Average + Sequences.ProcessData.PressDownStat.Average) / 2d);
+            double water_density = Sequences.ProcessData.WaterDensityFromStats();
             double buoyancy = Formulas.Buoyancy();
             // Evaporation loss is the time between the two stable mass readings multiplied by the
             // scale's rate at the mean diverter temperature. It is added back to the mass gain in

@@ -872,13 +872,7 @@ ret2:
             cb.StopAll(false);
             var massStart = Config.Entities.MeasurementCorrection.CorrectedValue(ProcessData.StartMass.Val, scale.Corrections);
             var massEnd = Config.Entities.MeasurementCorrection.CorrectedValue(ProcessData.EndMass.Val, scale.Corrections);
-            var waterDensity = Common.Formulas
-                .WaterDensityFromTempPress(ProcessData.benchPath.TempMtrUp == null ? ProcessData.TempDownStat.Average :
-                                           ProcessData.benchPath.TempMtrDown == null ? ProcessData.TempUpStat.Average :
-                                           (ProcessData.TempUpStat.Average + ProcessData.TempDownStat.Average) / 2,
-                                           ProcessData.benchPath.PressMtrUp == null ? ProcessData.PressDownStat.Average :
-                                           ProcessData.benchPath.PressMtrDown == null ? ProcessData.PressUpStat.Average :
-                                           (ProcessData.PressUpStat.Average + ProcessData.PressDownStat.Average) / 2);
+            var waterDensity = ProcessData.WaterDensityFromStats();
             var buoyancy = Common.Formulas.Buoyancy();
             var massOfEvapWater = (tTestEnd - tTestBegin)*ProcessData.outPath.Scale.EvaporationRate(ProcessData.TempDivStat.Average);
             // Reference volume in litres from the net mass gain plus the water estimated to have

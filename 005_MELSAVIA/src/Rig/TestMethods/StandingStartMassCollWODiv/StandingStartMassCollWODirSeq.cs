@@ -950,13 +950,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollWODiv
                                     ProcessData.EndMass.Val, scale.Corrections);
 
             // water density
-            double rho = Formulas.WaterDensityFromTempPress( // Temp. distribution is uniform at this point!
-                ProcessData.benchPath.TempMtrUp == null ? ProcessData.TempDownStat.Average :
-                ProcessData.benchPath.TempMtrDown == null ? ProcessData.TempUpStat.Average :
-                (ProcessData.TempUpStat.Average + ProcessData.TempDownStat.Average) / 2.0,
-                ProcessData.benchPath.PressMtrUp == null ? ProcessData.PressDownStat.Average :
-                ProcessData.benchPath.PressMtrDown == null ? ProcessData.PressUpStat.Average :
-                (ProcessData.PressUpStat.Average + ProcessData.PressDownStat.Average) / 2.0);
+            double rho = ProcessData.WaterDensityFromStats(); // Temp. distribution is uniform at this point!
 
             // buoyancy
             double lambda = Common.Formulas.Buoyancy();

@@ -647,13 +647,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
       // separately.
       double massStart = MeasurementCorrection.CorrectedValue(ProcessData.StartMass.Val, scale.Corrections);
       double massEnd = MeasurementCorrection.CorrectedValue(ProcessData.EndMass.Val, scale.Corrections);
-      double density = Formulas.WaterDensityFromTempPress(
-        ProcessData.benchPath.TempMtrUp == null ? ProcessData.TempDownStat.Average :
-        ProcessData.benchPath.TempMtrDown == null ? ProcessData.TempUpStat.Average :
-        (ProcessData.TempUpStat.Average + ProcessData.TempDownStat.Average) / 2.0,
-        ProcessData.benchPath.PressMtrUp == null ? ProcessData.PressDownStat.Average :
-        ProcessData.benchPath.PressMtrDown == null ? ProcessData.PressUpStat.Average :
-        (ProcessData.PressUpStat.Average + ProcessData.PressDownStat.Average) / 2.0);
+      double density = ProcessData.WaterDensityFromStats();
       double buoyancy = Formulas.Buoyancy();
       // Evaporation is compensated over the time between the two weighings at the diverter
       // temperature average.

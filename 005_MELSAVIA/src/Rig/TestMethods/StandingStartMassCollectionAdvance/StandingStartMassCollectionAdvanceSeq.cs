@@ -1097,13 +1097,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvance
             // Density uses the mean of the upstream and downstream temperature and pressure
             // averages gathered during the measurement; if either meter is absent only the other
             // meter's averages are used.
-            double T = ProcessData.benchPath.TempMtrUp == null ? ProcessData.TempDownStat.Average :
-                ProcessData.benchPath.TempMtrDown == null ? ProcessData.TempUpStat.Average :
-                (ProcessData.TempUpStat.Average + ProcessData.TempDownStat.Average) / 2f;
-            double P = ProcessData.benchPath.PressMtrUp == null ? ProcessData.PressDownStat.Average :
-                ProcessData.benchPath.PressMtrDown == null ? ProcessData.PressUpStat.Average :
-                (ProcessData.PressUpStat.Average + ProcessData.PressDownStat.Average) / 2f;
-            double density = Formulas.WaterDensityFromTempPress(T, P);
+            double density = ProcessData.WaterDensityFromStats();
             double buoyancy = Formulas.Buoyancy();
 
 
