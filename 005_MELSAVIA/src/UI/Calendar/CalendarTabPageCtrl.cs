@@ -152,7 +152,7 @@ namespace MELSAVIA.UI.Calendar
                 lastTimeCalendarEventsServed = DateTime.Now;
 
                 // Serve notifications, warnings, errors and fatals *only* if the user just started the calendar
-                ServeCalendarEventsNotifWarnErrorFatal(lastTimeCalendarEventsServed, session, customEvents);
+                ServeCalendarEventsNotifWarnErrorFatal(lastTimeCalendarEventsServed, session);
             }
             catch (System.Exception)
             {
@@ -175,8 +175,8 @@ namespace MELSAVIA.UI.Calendar
 
         /// <summary>
         /// Serves at most once per half-hour slot within an hour. For example, 10:05 and 10:25
-        /// share slot 5 and 25 mod 30, so they differ; a serve at 10:05 and a tick at 10:35 both
-        /// give 5 and the same hour, so the tick is skipped.
+        /// share slot 0 (minute / 30), so a tick at 10:25 after a serve at 10:05 is skipped; a
+        /// tick at 10:35 falls in slot 1 and is served.
         /// </summary>
         void timer_Tick(object sender, EventArgs args)
         {
@@ -185,7 +185,7 @@ namespace MELSAVIA.UI.Calendar
             // is 30 minutes. We can thus get the same notification event twice. 
             // If the resolution of events is in hours, then we could only serve triggers only once per hour.
             if (
-                currentTime.Hour != lastTimeCalendarEventsServed.Hour || currentTime.Minute % 30 != lastTimeCalendarEventsServed.Minute % 30)
+                currentTime.Hour != lastTimeCalendarEventsServed.Hour || currentTime.Minute / 30 != lastTimeCalendarEventsServed.Minute / 30)
             {
                 ServeCalendarEventsNotifWarnErrorFatal(currentTime);
                 lastTimeCalendarEventsServed = currentTime;
@@ -231,8 +231,8 @@ namespace MELSAVIA.UI.Calendar
             // Process local config DB events
             try
             {
-                // When the start-up session and rows are passed in, a Delete or SaveOrUpdate on a
-                // shift copy acts on an object that was never persisted.
+                // The rows are read again, from the start-up session when it is passed in: only
+                // the persisted events are served, not the shift copies, which were never saved.
                 ISession session = parentSession != null ? parentSession : DB.CreateSession(DBKind.Config);
 
                 IList<CustomEvent> lCustomEvents =
