@@ -916,6 +916,7 @@ namespace MELSAVIA.UI
          if (StateMachine.MachineState == MachineState.BrandNew || 
              StateMachine.MachineState == MachineState.Disabled ||
              StateMachine.MachineState == MachineState.FailedToStart ||
+             StateMachine.MachineState == MachineState.SimulationMode ||
              StateMachine.MachineState == MachineState.Off)
          {
             if (closingMelsaviaMessageForm != null)
@@ -1293,10 +1294,15 @@ namespace MELSAVIA.UI
             process.StartInfo.UseShellExecute = false;
             process.StartInfo.CreateNoWindow = true;
             process.Start();
-            // The method returns true once the dump process has exited; its exit code is not read.
+            // The method returns true once the dump process has exited with exit code 0.
             process.WaitForExit();
 
             System.IO.File.Delete("tempfile");
+            if (process.ExitCode != 0)
+            {
+               log.FatalFormat("Failed to export database {0} to file {1}: exit code {2}", databaseName, outputFileName, process.ExitCode);
+               return false;
+            }
             log.ErrorFormat("Database {0} exported into file {1}", databaseName, outputFileName);
             return true;
          }
