@@ -50,15 +50,19 @@ namespace MELSAVIA.UI.Procedures
             this.sharedButtons.DownClicked += this.downButton_Click;
             this.sharedButtons.CopyClicked += this.copyButton_Click;
 
-            // The tabs' cells are edited in place through their lists' cell events.
+            // The tabs' cells are edited in place through their lists' cell events; a right click copies a cell down.
             this.metrology1ListViewEx.SubItemClicked += this.metrology1ListViewEx_SubItemClicked;
             this.metrology1ListViewEx.SubItemEndEditing += this.metrology1ListViewEx_SubItemEndEditing;
+            this.metrology1ListViewEx.SubItemRightClicked += this.metrology1ListViewEx_SubItemRightClicked;
             this.metrology2ListViewEx.SubItemClicked += this.metrology2ListViewEx_SubItemClicked;
             this.metrology2ListViewEx.SubItemEndEditing += this.metrology2ListViewEx_SubItemEndEditing;
+            this.metrology2ListViewEx.SubItemRightClicked += this.metrology2ListViewEx_SubItemRightClicked;
             this.processListViewEx.SubItemClicked += this.processListViewEx_SubItemClicked;
             this.processListViewEx.SubItemEndEditing += this.processListViewEx_SubItemEndEditing;
+            this.processListViewEx.SubItemRightClicked += this.processListViewEx_SubItemRightClicked;
             this.parametersListViewEx.SubItemClicked += this.parametersListViewEx_SubItemClicked;
             this.parametersListViewEx.SubItemEndEditing += this.parametersListViewEx_SubItemEndEditing;
+            this.parametersListViewEx.SubItemRightClicked += this.parametersListViewEx_SubItemRightClicked;
 
             using( ISession session = DB.CreateSession( DBKind.Configuration ) )
             {

@@ -1046,6 +1046,18 @@ namespace MELSAVIA.UI.Procedures
                                 case MtrlgyClmn.IsFromToInPct:
                                     UpdateQfromQto( item, copyStr == Resources.Strings.yes );
                                     break;
+                                case MtrlgyClmn.Qtg:
+                                    ( (Test)item.Tag ).QtgTextChngd = true;
+                                    break;
+                                case MtrlgyClmn.Qfrom:
+                                    ( (Test)item.Tag ).QfromTextChngd = true;
+                                    break;
+                                case MtrlgyClmn.Qto:
+                                    ( (Test)item.Tag ).QtoTextChngd = true;
+                                    break;
+                                case MtrlgyClmn.Volume:
+                                    ( (Test)item.Tag ).VolumeTextChngd = true;
+                                    break;
                             }   //end switch( clmnIdx )
                         }   //end else if( copyStr != null )
                     }   //end if( clmnIdx < item.SubItems.Count )
@@ -1357,6 +1369,10 @@ namespace MELSAVIA.UI.Procedures
                         // A copied temperature unit also converts that row's limits.
                         if( clmnIdx == (int)Mtrlgy2Clmn.TempUnit )
                             this.UpdateTemperature( item, Units.FromDescription( copyStr ) );
+                        else if( clmnIdx == (int)Mtrlgy2Clmn.TempLimLo )
+                            ( (Test)item.Tag ).TempLimLoTextChngd = true;
+                        else if( clmnIdx == (int)Mtrlgy2Clmn.TempLimHi )
+                            ( (Test)item.Tag ).TempLimHiTextChngd = true;
                     }
                     else if( item == e.Item )
                     {
