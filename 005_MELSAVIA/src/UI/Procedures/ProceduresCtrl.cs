@@ -514,10 +514,9 @@ namespace MELSAVIA.UI.Procedures
 
                         // 2) Save the procedures, including the list order !!!!
                         int position = 0;
-                        // Unlike OkBtnClicked, this renumbers only the filtered Procedures list.
-                        // With a filter active, the ItemNr values of hidden procedures can collide
-                        // with the new values.
-                        foreach (Procedure procedure in this.Procedures)
+                        // As in OkBtnClicked, every loaded procedure is renumbered, including
+                        // those hidden by a filter.
+                        foreach (Procedure procedure in this.AllProcedures)
                         {
                             procedure.ItemNr = position++;
                             session.SaveOrUpdate(procedure);
@@ -750,6 +749,7 @@ namespace MELSAVIA.UI.Procedures
                         session.SaveOrUpdate(procedure);
                         session.SaveOrUpdate(cloned);
 
+                        session.Flush();
                         transaction.Commit();
 
                         // Update list
@@ -764,11 +764,11 @@ namespace MELSAVIA.UI.Procedures
                             log.ErrorFormat("InnerException: {0}", ex.InnerException.Message);
 
                         transaction.Rollback();
+                        // The session still holds the original as Disabled and the unsaved copy;
+                        // the next commit would write them.
+                        session.Clear();
                     }
                 }
-
-                // Runs after a rollback as well.
-                session.Flush();
             }
 
             // Redraw all, since revert asks to reload from DB...
@@ -1121,6 +1121,10 @@ namespace MELSAVIA.UI.Procedures
 
 
                         // Save all the other embedded entities
+                        foreach (IParamsProvider provider in procedureParamsProviders)
+                        {
+                            provider.UpdateEmbeddedDbEntity();
+                        }
                         foreach (IParamsProvider provider in testParamsProviders)
                         {
                             provider.UpdateEmbeddedDbEntity();
