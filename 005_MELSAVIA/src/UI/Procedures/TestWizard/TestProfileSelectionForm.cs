@@ -356,16 +356,17 @@ namespace MELSAVIA.UI.Procedures.TestWizard
             if (SelectedProfile != profile)
             {
                 SelectedProfile = profile;
-                qpQiRatioGroupBox.Visible = SelectedProfile.ProfileType == ProfileType.Type_COZIF;
-                metroClassGroupBox.Visible = SelectedProfile.ProfileType != ProfileType.Undefined;
+                qpQiRatioGroupBox.Visible = SelectedProfile != null && SelectedProfile.ProfileType == ProfileType.Type_COZIF;
+                metroClassGroupBox.Visible = SelectedProfile != null && SelectedProfile.ProfileType != ProfileType.Undefined;
                 // The aux flow and aux class inputs are shown only for the hybrid simulator
                 // profile types, which is the same set that IsFormValid requires aux values for.
-                qnAuxLabel.Visible = qnAuxTextBox.Visible = metroClassAuxComboBox.Visible = SelectedProfile.ProfileType == ProfileType.Type_HybridSimq3meter_Q3 || 
+                qnAuxLabel.Visible = qnAuxTextBox.Visible = metroClassAuxComboBox.Visible = SelectedProfile != null && (SelectedProfile.ProfileType == ProfileType.Type_HybridSimq3meter_Q3 || 
                     SelectedProfile.ProfileType == ProfileType.Type_HybridSimqnmeter_Qn || SelectedProfile.ProfileType == ProfileType.Type_HybridSimq3meter_Qn || 
-                    SelectedProfile.ProfileType == ProfileType.Type_HybridSimqnmeter_Q3 || SelectedProfile.ProfileType == ProfileType.Type_HybridSimcomposite_Qp;
+                    SelectedProfile.ProfileType == ProfileType.Type_HybridSimqnmeter_Q3 || SelectedProfile.ProfileType == ProfileType.Type_HybridSimcomposite_Qp);
                 profileTypeLabel.Text = profile != null ? profile.ProfileType.ToString() : String.Empty;
                 profileDescriptionLabel.Text = profile != null ? profile.Description : String.Empty;
-                RedrawQn(profile);
+                if (profile != null)
+                    RedrawQn(profile);
                 RedrawMClassCombo(profile);
                 if (IsFormValid())
                 {
