@@ -199,7 +199,7 @@ namespace MELSAVIA.UI.Procedures.TestWizard
                 volumeUnit = u;
                 // The number already entered is kept and read in the new unit, so only the
                 // duration is recomputed.
-                if (Utils.TryParseUDouble(volumeTextBox.Text, out double volumeValue))
+                if (test != null && Utils.TryParseUDouble(volumeTextBox.Text, out double volumeValue))
                 {
                     double m3ph = (test.QfromM3ph() + test.QtoM3ph()) / 7.2;
                     supressNotifications = true;
