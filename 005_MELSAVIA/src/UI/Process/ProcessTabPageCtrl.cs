@@ -946,18 +946,18 @@ namespace MELSAVIA.UI.Process
 
       // Slots follow the indices reserved in InitializeDrawing. A device that does not implement
       // the interface leaves its slot null, and the slot then shows as unavailable.
-      cmpntWithMeasuredVal[scaleMsrdIx] = (args.OutputPath.Scale as IDrawingItCmpntWithMeasuredVal);
-      cmpntWithMeasuredVal[flowMeterMsrdIx] = (args.OutputPath.FlowMeter as IDrawingItCmpntWithMeasuredVal);
-      cmpntWithMeasuredVal[tempMtrUpMsrdIx] = (args.BenchPath.TempMtrUp as IDrawingItCmpntWithMeasuredVal);
-      cmpntWithMeasuredVal[tempMtrDownMsrdIx] = (args.BenchPath.TempMtrDown as IDrawingItCmpntWithMeasuredVal);
-      cmpntWithMeasuredVal[tempMtrDivMsrdIx] = (args.OutputPath.TempMtrDiv as IDrawingItCmpntWithMeasuredVal);
-      cmpntWithMeasuredVal[pressMtrUpMsrdIx] = (args.BenchPath.PressMtrUp as IDrawingItCmpntWithMeasuredVal);
-      cmpntWithMeasuredVal[pressMtrDownMsrdIx] = (args.BenchPath.PressMtrDown as IDrawingItCmpntWithMeasuredVal);
-      cmpntWithMeasuredVal[electricMtrUpMsrdIx] = (args.BenchPath.ElectricMtrUp as IDrawingItCmpntWithMeasuredVal);
-      cmpntWithMeasuredVal[electricMtrDownMsrdIx] = (args.BenchPath.ElectricMtrDown as IDrawingItCmpntWithMeasuredVal);
+      cmpntWithMeasuredVal[scaleMsrdIx] = (args.OutputPath != null) ? (args.OutputPath.Scale as IDrawingItCmpntWithMeasuredVal) : null;
+      cmpntWithMeasuredVal[flowMeterMsrdIx] = (args.OutputPath != null) ? (args.OutputPath.FlowMeter as IDrawingItCmpntWithMeasuredVal) : null;
+      cmpntWithMeasuredVal[tempMtrUpMsrdIx] = (args.BenchPath != null) ? (args.BenchPath.TempMtrUp as IDrawingItCmpntWithMeasuredVal) : null;
+      cmpntWithMeasuredVal[tempMtrDownMsrdIx] = (args.BenchPath != null) ? (args.BenchPath.TempMtrDown as IDrawingItCmpntWithMeasuredVal) : null;
+      cmpntWithMeasuredVal[tempMtrDivMsrdIx] = (args.OutputPath != null) ? (args.OutputPath.TempMtrDiv as IDrawingItCmpntWithMeasuredVal) : null;
+      cmpntWithMeasuredVal[pressMtrUpMsrdIx] = (args.BenchPath != null) ? (args.BenchPath.PressMtrUp as IDrawingItCmpntWithMeasuredVal) : null;
+      cmpntWithMeasuredVal[pressMtrDownMsrdIx] = (args.BenchPath != null) ? (args.BenchPath.PressMtrDown as IDrawingItCmpntWithMeasuredVal) : null;
+      cmpntWithMeasuredVal[electricMtrUpMsrdIx] = (args.BenchPath != null) ? (args.BenchPath.ElectricMtrUp as IDrawingItCmpntWithMeasuredVal) : null;
+      cmpntWithMeasuredVal[electricMtrDownMsrdIx] = (args.BenchPath != null) ? (args.BenchPath.ElectricMtrDown as IDrawingItCmpntWithMeasuredVal) : null;
 
-      cmpntWithSetpoint[regValveSetpIx] = (args.OutputPath.RegValve as IDrawingItCmpntWithSetpoint);
-      cmpntWithSetpoint[pumpSetpIx] = (args.FeedingPath.Pump as IDrawingItCmpntWithSetpoint);
+      cmpntWithSetpoint[regValveSetpIx] = (args.OutputPath != null) ? (args.OutputPath.RegValve as IDrawingItCmpntWithSetpoint) : null;
+      cmpntWithSetpoint[pumpSetpIx] = (args.FeedingPath != null) ? (args.FeedingPath.Pump as IDrawingItCmpntWithSetpoint) : null;
 
       // Without a main control board the route is 0, so no path is highlighted.
       UpdateRouteMsrdValuesAndSetpoints((StateMachine.ControlBoardMain != null) ? StateMachine.ControlBoardMain.Route : 0);
@@ -1250,7 +1250,7 @@ namespace MELSAVIA.UI.Process
         // wmsCount is the number of meters. Compound meters have three list rows each and single
         // meters one row each.
         int wmsCount = (metersKind == MetersKind.Compound) ? Data.CompoundWMsCount : Data.WMsCount;
-        int rMeasuredValCount = ((metersKind == MetersKind.Compound) ? 2 * Data.CompoundWMsCount : Data.WMsCount);
+        int rMeasuredValCount = ((metersKind == MetersKind.Compound) ? 3 * Data.CompoundWMsCount : Data.WMsCount);
 
         if (metersListView.Items.Count != rMeasuredValCount)
         {
