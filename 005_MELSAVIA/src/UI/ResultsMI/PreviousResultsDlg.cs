@@ -301,6 +301,7 @@ namespace MELSAVIA.UI.ResultsMI
             flowLayoutPanel1.FlowDirection = FlowDirection.TopDown;
             flowLayoutPanel1.Controls.Clear();
             if(batches == null || batches.Count == 0) {
+                this.ResumeLayout();
                 return;
             }
             // Shows the window of up to LinesCount batches ending at lastDisplayedIx, oldest
