@@ -157,7 +157,7 @@ namespace MELSAVIA.UI.ResultsMI
         {
             // This runs on every close, including Cancel. The main window is refreshed only when
             // Restore reports a change.
-            if (CurrentUser.Restore(this))
+            if (CurrentUser.Restore(this) && Program.MainWnd != null)
                 Program.MainWnd.UpdateUser();
         }
     }
