@@ -184,6 +184,12 @@ namespace MELSAVIA.UI.Settings
             try
             {
                 string connectionString = bench.ProceduresDBSettings.ConnectionString;
+                string dbServer = DatabaseSettings.GetDBServer(connectionString);
+                if (dbServer != "localhost" && dbServer != "127.0.0.1")
+                {
+                    MessageBox.Show(Strings.Remote_database_cannot_be_imported, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    return;
+                }
                 string databaseName = DatabaseSettings.GetDBName(connectionString);
                 string userName = DatabaseSettings.GetDBUser(connectionString);
                 string password = DatabaseSettings.GetDBPassword(connectionString);
@@ -202,7 +208,7 @@ namespace MELSAVIA.UI.Settings
                 log.ErrorFormat("Going to create an empty configuration database '{0}'", databaseName);
                 // The order is fixed: drop, recreate with utf8 / utf8_unicode_ci, then build the
                 // schema. The schema step expects an empty database to exist already.
-                ExecuteMySqlCmd(string.Format("DROP DATABASE `{0}`;", EscapeIdentifier(databaseName)), userName, password);
+                ExecuteMySqlCmd(string.Format("DROP DATABASE IF EXISTS `{0}`;", EscapeIdentifier(databaseName)), userName, password);
                 ExecuteMySqlCmd(string.Format("CREATE DATABASE `{0}` CHARACTER SET utf8 COLLATE utf8_unicode_ci;", EscapeIdentifier(databaseName)), userName, password);
                 // This goes through the DbType and connection string from the form, not the local
                 // mysql client used for the drop and create.
@@ -246,6 +252,12 @@ namespace MELSAVIA.UI.Settings
             try
             {
                 string connectionString = bench.WaterMetersDBSettings.ConnectionString;
+                string dbServer = DatabaseSettings.GetDBServer(connectionString);
+                if (dbServer != "localhost" && dbServer != "127.0.0.1")
+                {
+                    MessageBox.Show(Strings.Remote_database_cannot_be_imported, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    return;
+                }
                 string databaseName = DatabaseSettings.GetDBName(connectionString);
                 string userName = DatabaseSettings.GetDBUser(connectionString);
                 string password = DatabaseSettings.GetDBPassword(connectionString);
@@ -258,7 +270,7 @@ namespace MELSAVIA.UI.Settings
                 Cursor.Current = Cursors.WaitCursor;
 
                 log.ErrorFormat("Going to create an empty results database '{0}'", databaseName);
-                ExecuteMySqlCmd(string.Format("DROP DATABASE `{0}`;", EscapeIdentifier(databaseName)), userName, password);
+                ExecuteMySqlCmd(string.Format("DROP DATABASE IF EXISTS `{0}`;", EscapeIdentifier(databaseName)), userName, password);
                 ExecuteMySqlCmd(string.Format("CREATE DATABASE `{0}` CHARACTER SET utf8 COLLATE utf8_unicode_ci;", EscapeIdentifier(databaseName)), userName, password);
 
                 // DB is static state, so its type and connection string must be set before
@@ -302,6 +314,12 @@ namespace MELSAVIA.UI.Settings
             try
             {
                 string connectionString = bench.EventsDBSettings.ConnectionString;
+                string dbServer = DatabaseSettings.GetDBServer(connectionString);
+                if (dbServer != "localhost" && dbServer != "127.0.0.1")
+                {
+                    MessageBox.Show(Strings.Remote_database_cannot_be_imported, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    return;
+                }
                 string databaseName = DatabaseSettings.GetDBName(connectionString);
                 string userName = DatabaseSettings.GetDBUser(connectionString);
                 string password = DatabaseSettings.GetDBPassword(connectionString);
@@ -313,7 +331,7 @@ namespace MELSAVIA.UI.Settings
                 Cursor.Current = Cursors.WaitCursor;
 
                 log.ErrorFormat("Going to create an empty events database '{0}'", databaseName);
-                ExecuteMySqlCmd(string.Format("DROP DATABASE `{0}`;", EscapeIdentifier(databaseName)), userName, password);
+                ExecuteMySqlCmd(string.Format("DROP DATABASE IF EXISTS `{0}`;", EscapeIdentifier(databaseName)), userName, password);
                 ExecuteMySqlCmd(string.Format("CREATE DATABASE `{0}` CHARACTER SET utf8 COLLATE utf8_unicode_ci;", EscapeIdentifier(databaseName)), userName, password);
 
                 // Same as for DB: the shared EventsDB object is repointed to this connection
@@ -481,7 +499,7 @@ namespace MELSAVIA.UI.Settings
                 }
 
                 log.ErrorFormat("Going to import database '{0}' from file {1}", databaseName, inputFileName);
-                ExecuteMySqlCmd(string.Format("DROP DATABASE `{0}`;", EscapeIdentifier(databaseName)), userName, password);
+                ExecuteMySqlCmd(string.Format("DROP DATABASE IF EXISTS `{0}`;", EscapeIdentifier(databaseName)), userName, password);
                 ExecuteMySqlCmd(string.Format("CREATE DATABASE `{0}` CHARACTER SET utf8 COLLATE utf8_unicode_ci;", EscapeIdentifier(databaseName)), userName, password);
                 // Runs with --database set, so the statements in the backup file apply to the
                 // freshly created database.
@@ -490,13 +508,16 @@ namespace MELSAVIA.UI.Settings
             }
             catch (Exception ex)
             {
-                // Import failures are only logged, and nothing is rethrown. The caller therefore
-                // always reaches DBImportMessageEnd, and the user sees no error box.
+                // Import failures are logged and shown, and nothing is rethrown. The busy message
+                // closes first, so that it does not cover the error box; the caller's
+                // DBImportMessageEnd then finds nothing left to close.
                 if (File.Exists(CredFileName))
                 {
                     File.Delete(CredFileName);
                 }
                 log.FatalFormat("Failed to import database '{0}' from file {1}: {2}", databaseName, inputFileName, ex.Message);
+                DBImportMessageEnd();
+                MessageBox.Show(ex.Message, Strings.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -561,7 +582,11 @@ namespace MELSAVIA.UI.Settings
             if (File.Exists(CredFileName))
             {
                 File.Delete(CredFileName);
-            }            
+            }
+            if (proc.ExitCode != 0)
+            {
+                throw new Exception(string.Format("mysql exited with code {0}", proc.ExitCode));
+            }
         }
     }
 }
