@@ -246,7 +246,7 @@ namespace MELSAVIA.UI.Shared
 					testComboBox.Items.Add(testInstance);
 				}
 
-				if(testComboBox.Items.Contains(textCmd))
+				if(testComboBox.FindStringExact(textCmd) >= 0)
 				{
 					testComboBox.Text = textCmd;
 					TestName = textCmd;
