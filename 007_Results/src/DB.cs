@@ -131,11 +131,14 @@ namespace Results
                 session.SaveOrUpdate(obj);
                 try
                 {
-                    // A failed commit is swallowed, so the caller gets no sign that the object was
-                    // not saved.
+                    // A failed commit is logged and passed on to the caller.
                     tx.Commit();
                 }
-                catch { }
+                catch (Exception e)
+                {
+                    log.ErrorFormat("Saving object into the results DB failed: {0}", e.Message);
+                    throw;
+                }
             }
         }
 
