@@ -64,6 +64,7 @@ namespace Results.Forms
             timer.Interval = 1000;
             timer.Tick += OnTimer;
             timer.Start();
+            this.Disposed += (s, args) => timer.Dispose();
         }
 
         private void BatchResultsDlg_Load(object sender, EventArgs e)
