@@ -78,7 +78,7 @@ namespace Results.Forms
         public void Update(WaterMeter wMtr)
         {
             // A missing or disabled meter clears the rows and resets the caption and colour. The
-            // columns are left as they were, and disabled is never reset to false here.
+            // columns are left as they were; an enabled meter sets disabled back to false.
             if (wMtr == null || wMtr.Disabled == true) {
                 disabled                            = true;
                 lView.Items.Clear();
@@ -87,6 +87,8 @@ namespace Results.Forms
                     System.Drawing.Color.White;
                 return;
             }
+
+            disabled                                = false;
 
             string hash;
 
@@ -109,6 +111,8 @@ namespace Results.Forms
                               70);
                 i++;
             }
+
+            UpdateWMPos(wMtr.WMPosition);
 
             lView.Items.Clear();
             if (items == null || items.Count == 0) return;
@@ -153,8 +157,7 @@ namespace Results.Forms
         }
 
         /// <summary>
-        /// Not called in this class, so wmPosition stays 0 and double-click events always report
-        /// position 0.
+        /// Called from Update(WaterMeter), so double-click events report the meter's position.
         /// </summary>
         private void UpdateWMPos(int wmPosition)
         {
