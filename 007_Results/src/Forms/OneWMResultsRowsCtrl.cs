@@ -94,6 +94,8 @@ namespace Results.Forms
                 return;
             }
 
+            disabled                                = false;
+
             string hash;
 
             UpdateBkColor(wMtr.GetColorOfResults(false, out hash));
