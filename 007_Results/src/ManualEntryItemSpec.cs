@@ -66,14 +66,14 @@ namespace Results
 
         /// <summary>
         /// Tries the current culture first, then the invariant culture, so both "1,5" and "1.5"
-        /// parse on a comma-decimal system. Only a decimal point is allowed, so signs and thousands
-        /// separators fail. On failure the result is 0.
+        /// parse on a comma-decimal system. Only a decimal point and a leading sign are allowed, so
+        /// thousands separators fail. On failure the result is 0.
         /// </summary>
         public static float ParseFloat(string str, out bool success)
         {
             float res;
-            success = float.TryParse(str, System.Globalization.NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out res) ||
-                     float.TryParse(str, System.Globalization.NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out res);
+            success = float.TryParse(str, System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowLeadingSign, CultureInfo.CurrentCulture, out res) ||
+                     float.TryParse(str, System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out res);
             return res;
         }
 
