@@ -126,14 +126,14 @@ namespace Results.Output
             tInfoName = string.Empty;
 
             for (LogType l=LogType.Just_Q3Q2Q1; (int) l < 20; l++) {
-                // Each candidate layout must cover every test name in the log and also every test
-                // listed in the Oracle info. Among those that do, the layout with the fewest
+                // Each candidate layout must have all its test names in the log and cover each test
+                // listed in the Oracle info. Among those that do, the layout with the most
                 // entries wins, and on a tie the lowest LogType wins. The cast to int bounds the
                 // search to values below 20.
                 AlrenoTestInfo[]        tstInfo = GetTestInfos (l);
 
                 if (AreCompatible(tstInfo, testNames) && AreCompatible (oracleTestInfo, tstInfo)) {
-                    if (bestTestInfo == null || tstInfo.Length < best) {
+                    if (bestTestInfo == null || tstInfo.Length > best) {
                         bestLogType     = l;
                         bestTestInfo    = tstInfo;
                         best            = tstInfo.Length;
@@ -149,7 +149,7 @@ namespace Results.Output
                     AlrenoTestInfo[]    tstInfo = GetTestInfos(l);
 
                     if (AreCompatible(tstInfo, testNames)) {
-                        if (bestTestInfo == null || tstInfo.Length < best) {
+                        if (bestTestInfo == null || tstInfo.Length > best) {
                             bestLogType     = l;
                             bestTestInfo    = tstInfo;
                             best            = tstInfo.Length;
