@@ -109,8 +109,8 @@ namespace Results.Output.Printers.Enhanced
              TitleX = cfg.LeftMargin;
             TitleY = cfg.TopMargin;
 
-            // Paging state lives in the document, so printing it a second time starts from page
-            // counts left by the first run.
+            // Paging state lives in the document and is set back to the first page at the start
+            // of each print run.
             pageNr = 1;
             nextWMNr = 0;
         }
@@ -119,6 +119,8 @@ namespace Results.Output.Printers.Enhanced
         protected override void OnBeginPrint(PrintEventArgs e)
         {
             base.OnBeginPrint(e);
+            pageNr = 1;
+            nextWMNr = 0;
         }
         protected override void OnPrintPage(PrintPageEventArgs e)
         {
