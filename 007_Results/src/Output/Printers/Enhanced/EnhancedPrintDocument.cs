@@ -131,12 +131,11 @@ namespace Results.Output.Printers.Enhanced
                 string filename = Path.Combine("C:\\MELSAVIA\\Templates\\", cfg.Template);
                 if (System.IO.File.Exists(filename))
                 {
-                    if (cfg.PageOrientation == PageOrientation.Portrait)
-                        e.Graphics.DrawImage(new Bitmap(Image.FromFile(filename), 827,1169),
-                            new Rectangle(0, 0, 827, 1169));
-                    else
-                        e.Graphics.DrawImage(new Bitmap(Image.FromFile(filename), 1169, 827),
-                            new Rectangle(0, 0, 1169, 827));
+                    using (Image templateImage = Image.FromFile(filename))
+                    using (Bitmap scaledTemplate = cfg.PageOrientation == PageOrientation.Portrait ?
+                        new Bitmap(templateImage, 827,1169) : new Bitmap(templateImage, 1169, 827))
+                        e.Graphics.DrawImage(scaledTemplate,
+                            new Rectangle(0, 0, scaledTemplate.Width, scaledTemplate.Height));
                 }
             }
 

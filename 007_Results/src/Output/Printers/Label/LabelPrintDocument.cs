@@ -66,8 +66,10 @@ namespace Results.Output.Printers.Label
                 string filename = Path.Combine("C:\\MELSAVIA\\Templates\\", cfg.Template);
                 if (System.IO.File.Exists(filename))
                 {
-                        e.Graphics.DrawImage(new Bitmap(Image.FromFile(filename), printWidth, printHeight),
-                            new Rectangle(0, 0, printWidth, printHeight));
+                        using (Image templateImage = Image.FromFile(filename))
+                        using (Bitmap scaledTemplate = new Bitmap(templateImage, printWidth, printHeight))
+                            e.Graphics.DrawImage(scaledTemplate,
+                                new Rectangle(0, 0, printWidth, printHeight));
                 }
             }
 

@@ -143,8 +143,10 @@ namespace Results.Output.Printers.MultiLabel
                     {
                         // The template is scaled to the label size, so its aspect ratio is not
                         // kept.
-                        e.Graphics.DrawImage(new Bitmap(Image.FromFile(filename), labelWidth, labelHeight),
-                            new Rectangle(left, top, labelWidth, labelHeight));
+                        using (Image templateImage = Image.FromFile(filename))
+                        using (Bitmap scaledTemplate = new Bitmap(templateImage, labelWidth, labelHeight))
+                            e.Graphics.DrawImage(scaledTemplate,
+                                new Rectangle(left, top, labelWidth, labelHeight));
                     }
                 }
 

@@ -179,10 +179,10 @@ namespace Results.Output.Printers.Zapiska {
 					string path;
 					path = Path.Combine( "C:\\MELSAVIA\\Templates\\", cfg.Template );
 					if( File.Exists( path ) ) {
-						if( cfg.PageOrientation == PageOrientation.Portrait )
-							e.Graphics.DrawImage( new Bitmap( Image.FromFile( path ), 827, 1169 ), new Rectangle( 0, 0, 827, 1169 ) );
-						else
-							e.Graphics.DrawImage( new Bitmap( Image.FromFile( path ), 1169, 827 ), new Rectangle( 0, 0, 1169, 827 ) );
+						using( Image templateImage = Image.FromFile( path ) )
+						using( Bitmap scaledTemplate = cfg.PageOrientation == PageOrientation.Portrait ?
+							new Bitmap( templateImage, 827, 1169 ) : new Bitmap( templateImage, 1169, 827 ) )
+							e.Graphics.DrawImage( scaledTemplate, new Rectangle( 0, 0, scaledTemplate.Width, scaledTemplate.Height ) );
 					}
 				}
 
