@@ -164,14 +164,15 @@ namespace Results.Output.Printers.Zapiska {
 
 		protected override void OnBeginPrint( PrintEventArgs e ) {
 			base.OnBeginPrint( e );
+			pageNr = 1;
 		}
 
 		protected override void OnPrintPage( PrintPageEventArgs e ) {
 			base.OnPrintPage( e );
 
 			// All layout positions and the page count are worked out only while printing page 1,
-			// and later pages reuse them. pageNr is never reset to 1, so printing the same
-			// instance a second time skips this block.
+			// and later pages reuse them. pageNr is reset to 1 in OnBeginPrint, so every print
+			// run works them out again.
 			if( pageNr == 1 ) {
 
 				// если задан шаблон бланка = печатаем
@@ -316,7 +317,7 @@ namespace Results.Output.Printers.Zapiska {
 						belowItems = belowItems3; leftMarginBelow = leftMarginBelow3; break;
 				}
 
-				if( belowItems.Count == 0 ) {
+				if( belowItems.Count == 0 || ( nrPages > 1 && pageNr == 1 ) ) {
 					continue;
 				}
 
