@@ -657,8 +657,8 @@ namespace Users.Forms
     /// <returns>true after successfull saving, false in case of error</returns>
     public bool Save()
     {
-      // Both uniqueness checks run before the transaction begins, so a rejected name or tag leaves
-      // nothing to roll back.
+      // The uniqueness checks and the password check run before the transaction begins, so a
+      // rejected name, tag or password leaves nothing to roll back and the user unchanged.
       if (IsUserNameAlreadyTaken(txtName.Text) == true)
       {
         MessageBox.Show(Resources.Strings.Username_taken);
@@ -667,6 +667,18 @@ namespace Users.Forms
       if (IsTagAlreadyTaken(txtTag.Text) == true)
       {
         MessageBox.Show(Resources.Strings.Tag_taken);
+        return false;
+      }
+      // An empty password box keeps the stored password; with the checkbox set, the new password
+      // is stored without the strength check.
+      string reason;
+      if (txtPassword.Text != string.Empty && !userHasToChangePasswdCheckBox.Checked &&
+          User.IsPasswordMeetsRequirements(txtPassword.Text, out reason) == false)
+      {
+        MessageBox.Show(Resources.Strings.Password_does_not_meet_requirements + Environment.NewLine + reason,
+                        Resources.Strings.Error,
+                        MessageBoxButtons.OK,
+                        MessageBoxIcon.Error);
         return false;
       }
       ITransaction transaction = session.BeginTransaction();
@@ -682,22 +694,8 @@ namespace Users.Forms
         // An empty box stores null, and IsTagAlreadyTaken treats an empty tag as free, so any
         // number of users may have no tag.
         user.Tag = string.IsNullOrEmpty(txtTag.Text) ? null : txtTag.Text;
-        // An empty password box keeps the stored password.
         if (txtPassword.Text != string.Empty)
         {
-          // With the checkbox set, the new password is stored without the strength check.
-          if (!userHasToChangePasswdCheckBox.Checked)
-          {
-            string reason;
-            if (User.IsPasswordMeetsRequirements(txtPassword.Text, out reason) == false)
-            {
-              MessageBox.Show(Resources.Strings.Password_does_not_meet_requirements + Environment.NewLine + reason,
-                              Resources.Strings.Error,
-                              MessageBoxButtons.OK,
-                              MessageBoxIcon.Error);
-              return false;
-            }
-          }
           user.SetPassword(txtPassword.Text);
         }
         if (userHasToChangePasswdCheckBox.Checked)
