@@ -356,8 +356,8 @@ namespace Users.Forms
             }
             catch
             {
-                // Any failure to connect to or read the card leaves the tag empty, and the
-                // database lookup still runs with it.
+                // Any failure to connect to or read the card leaves the tag empty; the database
+                // lookup still runs with it, but an empty tag authorizes no one.
                 tag = string.Empty;
             }
 
@@ -373,7 +373,7 @@ namespace Users.Forms
                         User userEntity = User.LoadUserByTag(session, tag);
                         if (userEntity != null)
                         {
-                            authorized = userEntity.AuthorizeTag(tag, requiredGroupMembership, this.parentForm);
+                            authorized = !string.IsNullOrEmpty(tag) && userEntity.AuthorizeTag(tag, requiredGroupMembership, this.parentForm);
                             if (authorized)
                             {
                                 user = userEntity.UserName;

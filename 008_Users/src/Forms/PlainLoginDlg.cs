@@ -183,7 +183,7 @@ namespace Users.Forms
         /// <summary>
         /// Reads a tag from the inserted card and looks for a user with exactly that tag in the
         /// required groups. If any card step throws, the tag stays empty and the database lookup
-        /// still runs with it.
+        /// still runs with it, but an empty tag logs no one in.
         /// </summary>
         private void OnCardInserted(object sender, CardInsertedEventArgs args)
         {
@@ -217,7 +217,7 @@ namespace Users.Forms
                         {
                             // The tag is compared again even though the user was loaded by that
                             // tag.
-                            success = tag == user.Tag && user.IsMemberOf(requiredGroupMembership);
+                            success = !string.IsNullOrEmpty(tag) && tag == user.Tag && user.IsMemberOf(requiredGroupMembership);
                             if (success)
                             {
                                 this.user = user.UserName;
