@@ -263,8 +263,8 @@ namespace Users.Forms
             try
             {
                 // Remote users and groups are read first because the DB settings are switched to
-                // the local database afterwards. Once the copy starts, DB stays pointed at the
-                // local database.
+                // the local database afterwards. DB ends pointed at the local database, also when
+                // the copy fails.
                 DB.DbType = CurrentUser.RemoteUsersDB.DbType;
                 DB.ConnectionString = CurrentUser.RemoteUsersDB.ConnectionString;
                 remoteSession = DB.CreateSession();
@@ -316,6 +316,8 @@ namespace Users.Forms
             }
             catch (Exception)
             {
+                DB.DbType = CurrentUser.LocalUsersDB.DbType;
+                DB.ConnectionString = CurrentUser.LocalUsersDB.ConnectionString;
                 // Rolling back leaves the local database as it was before the copy.
                 if (transaction != null) transaction.Rollback(); 
                 if (localSession != null && localSession.IsOpen) localSession.Close();
