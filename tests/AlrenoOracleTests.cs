@@ -7,6 +7,7 @@ using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.Output.DB.AlrenoOracle;
 using MELSAVIA.Rig.Sequences;
 using MySql.Data.MySqlClient;
+using Results.Output;
 using Xunit;
 
 namespace Tests
@@ -86,6 +87,21 @@ namespace Tests
             database.QualityDB.Close();
             Assert.Equal("WM-15", type.Wztyp);
             Assert.Equal("Q3", Assert.Single(tests).QBezeichnungDB);
+        }
+
+        [Fact]
+        public void ProceduresTestsMatchTheLayoutThatHoldsThemAll()
+        {
+            // The meter type's test points as GetOracleTestInfo reads them, and the names of a
+            // procedure with an adjustment, as the test wizard matches them.
+            var oracle = new List<AlrenoTestInfo> {
+                new AlrenoTestInfo(3, "Q3", 2.5, 60, -2, 2, Range.R90_100),
+                new AlrenoTestInfo(2, "Q2", 0.025, 120, -2, 2, Range.R100_110),
+                new AlrenoTestInfo(1, "Q1", 0.016, 300, -5, 5, Range.R100_110) };
+            string layout;
+            AlrenoTestInfo[] match = AlrenoTestInfo.GetBestMatch(oracle, new List<string> { "Adjustment", "Q3", "Q2", "Q1" }, out layout);
+            Assert.Equal("Just_Q3Q2Q1", layout);
+            Assert.Contains(match, x => x.TestName == "Adjustment");
         }
 
         private static string TablesSql([CallerFilePath] string testFile = "")

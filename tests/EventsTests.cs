@@ -1,10 +1,14 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Common;
+using Config.CalendarEvent;
+using Config.Entities;
 using Events.Entities;
+using MELSAVIA.UI.Calendar;
 using MELSAVIA.UI.EventLogs;
 using NHibernate;
 using Xunit;
@@ -79,6 +83,26 @@ namespace Tests
                 }
             }
             Events.DB.RecentEvents = null;
+        }
+
+        /// <summary>
+        /// A due three-shift reminder is served at the calendar's start from its saved row; the
+        /// two shift copies that the calendar shows are not saved as reminders of their own.
+        /// </summary>
+        [Fact]
+        public void CalendarStartSavesNoShiftCopies()
+        {
+            TestDatabase.CreateBenchConfig("melsavia_test_calendar");
+            using (ISession session = MELSAVIA.DB.CreateSession())
+            {
+                session.Save(new CustomEvent(DateTime.Now.AddDays(-1), "Check the filters") { Frequency = Frequency.EveryShift, AutoAction = AutoAction.SendNotificationEvent });
+                session.Flush();
+            }
+            using (var ctrl = new CalendarTabPageCtrl())
+                ctrl.StartCalendar(new List<ICalendarEvent>());
+
+            using (ISession session = MELSAVIA.DB.CreateSession())
+                Assert.Single(session.QueryOver<CustomEvent>().List());
         }
     }
 }

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Common;
 using MELSAVIA;
 using MELSAVIA.UI.Settings;
+using MySql.Data.MySqlClient;
 using Xunit;
 
 namespace Tests
@@ -65,6 +66,53 @@ namespace Tests
                 Assert.Equal("New bench", bench.BenchName);
                 Assert.Equal(connectionString, bench.ProceduresDBSettings.ConnectionString);
                 Assert.True(Users.Entities.User.LoadUserByName("admin", bench.ProceduresDBSettings).IsCorrectPassword("CHANGE_ME"));
+            }
+            finally { Environment.CurrentDirectory = folder; }
+        }
+
+        /// <summary>
+        /// Create DB for a results database on another server (203.0.113.1, not this machine) leaves
+        /// this machine's database of the same name and its tables as they are.
+        /// </summary>
+        [Fact]
+        public void CreateDbForAnotherServerLeavesThisMachinesDatabase()
+        {
+            string folder = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "melsavia-first-start")).FullName;
+            try
+            {
+                Directory.CreateDirectory("C:/xampp/mysql/bin");
+                foreach (string link in new[] { "C:/xampp/mysql/bin/mysql.exe", @"""C:\xampp\mysql\bin\mysql.exe""" })
+                    Process.Start("ln", "-sf /usr/bin/mysql " + link).WaitForExit();
+                string local = TestDatabase.Create("melsavia_test_elsewhere");
+                using (var connection = new MySqlConnection(local))
+                {
+                    connection.Open();
+                    new MySqlCommand("CREATE TABLE batch (Id INT)", connection).ExecuteNonQuery();
+                }
+
+                // Opened as BenchesDlg's Add does before any login; its boxes answered OK.
+                var bench = new DatabaseSettings();
+                bench.WaterMetersDBSettings.ConnectionString = local.Replace("127.0.0.1", "203.0.113.1");
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !(f is DatabaseSettingsDlg)).ToList())
+                        form.DialogResult = DialogResult.OK;
+                };
+                using (var dlg = new DatabaseSettingsDlg(bench, null, null, null))
+                {
+                    dlg.Show();
+                    timer.Start();
+                    ((Button)dlg.Controls.Find("createResultsDbBtn", true).Single()).PerformClick();
+                    timer.Dispose();
+                }
+
+                using (var connection = new MySqlConnection(local))
+                {
+                    connection.Open();
+                    Assert.Equal(0L, new MySqlCommand("SELECT COUNT(*) FROM batch", connection).ExecuteScalar());
+                }
             }
             finally { Environment.CurrentDirectory = folder; }
         }

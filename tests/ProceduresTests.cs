@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Common;
 using Config;
@@ -45,6 +47,43 @@ namespace Tests
         }
 
         [Fact]
+        public void ProcedureRemovedUnderAFilterLeavesTheOthersNumberedInTurn()
+        {
+            TestDatabase.CreateBenchConfig("melsavia_test_procedures");
+            using (ISession session = DB.CreateSession())
+            using (ITransaction tx = session.BeginTransaction())
+            {
+                session.Save(new Procedure("A", 0) { Revision = 1, ProcedureState = ProcedureState.NotApproved });
+                session.Save(new Procedure("B", 1) { Revision = 1, ProcedureState = ProcedureState.NotApproved, AltProcName = "P" });
+                session.Save(new Procedure("C", 2) { Revision = 1, ProcedureState = ProcedureState.NotApproved, AltProcName = "P" });
+                tx.Commit();
+            }
+
+            // Only the procedures from a profile shown; B removed, its question answered Yes.
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    form.DialogResult = DialogResult.Yes;
+            };
+            using (var dlg = new ProceduresDlg())
+            {
+                dlg.Show();
+                var ctrl = (ProceduresCtrl)dlg.Controls.Find("proceduresCtrl", true).Single();
+                var profiles = (ComboBox)ctrl.Controls.Find("profileComboBox", true).Single();
+                profiles.Text = profiles.Items[2].ToString();
+                var list = (ListView)ctrl.Controls.Find("listViewEx", true).Single();
+                list.Items[0].Selected = true;
+                timer.Start();
+                ctrl.RemoveSelected();
+                timer.Dispose();
+            }
+
+            using (ISession session = DB.CreateSession())
+                Assert.Equal(new[] { "A:0", "C:1" }, session.QueryOver<Procedure>().List().Select(p => p.Name + ":" + p.ItemNr).OrderBy(n => n));
+        }
+
+        [Fact]
         public void TestAddedInTheProcedureDialogKeepsItsMethodParameters()
         {
             TestDatabase.CreateBenchConfig("melsavia_test_procedures");
@@ -87,6 +126,46 @@ namespace Tests
 
             using (ISession session = DB.CreateSession())
                 Assert.Equal(method.Name, Assert.Single(session.QueryOver<ComponentTest>().List()).CmpntName);
+        }
+
+        [Fact]
+        public void QtgCopiedDownInTheProcedureDialogIsKeptByTheTestsBelow()
+        {
+            TestDatabase.CreateBenchConfig("melsavia_test_procedures");
+            var procedure = new Procedure("Verification", 0) { Revision = 1, ProcedureState = ProcedureState.NotApproved };
+            procedure.Tests.Add(new Test("Q1", 0, procedure) { Qtg = 2.5 });
+            procedure.Tests.Add(new Test("Q2", 1, procedure) { Qtg = 0.5 });
+            procedure.Tests.Add(new Test("Q3", 2, procedure) { Qtg = 0.1 });
+
+            // A right click on Q1's Qtg cell in Metrology I, its question answered Yes, then OK.
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    form.DialogResult = DialogResult.Yes;
+            };
+            using (var dlg = new ProcedureDlg(procedure, new List<string>(), ProcedureDlg.Mode.Unlocked, null))
+            {
+                dlg.Show();
+                ((TabControl)dlg.Controls.Find("tabControl", true).Single()).SelectedIndex = 2;
+                var list = (ListView)dlg.Controls.Find("metrology1ListViewEx", true).Single();
+                Rectangle cell = list.Items[0].SubItems[(int)ProcedureDlg.MtrlgyClmn.Qtg].Bounds;
+                timer.Start();
+                typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Right, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0) });
+                ((Button)dlg.Controls.Find("okButton", true).Single()).PerformClick();
+                timer.Dispose();
+                Assert.Equal(DialogResult.OK, dlg.DialogResult);
+            }
+            using (ISession session = DB.CreateSession())
+            using (ITransaction tx = session.BeginTransaction())
+            {
+                session.SaveOrUpdate(procedure);
+                tx.Commit();
+            }
+
+            using (ISession session = DB.CreateSession())
+                Assert.Equal(new[] { 2.5, 2.5, 2.5 }, session.QueryOver<Test>().OrderBy(t => t.ItemNr).Asc.List().Select(t => t.Qtg));
         }
     }
 }

@@ -1,8 +1,11 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
 using Common;
 using Config.Entities;
 using Results;
 using Results.Entities;
+using Results.Forms;
 using Xunit;
 
 namespace Tests
@@ -52,6 +55,24 @@ namespace Tests
             // The error prints with its item's default precision of two significant digits.
             Assert.Equal("SN-0001", WMeterRsltItemSpec.GetItem(ItemID.Serial_Nr).Print(meter, "Q3"));
             Assert.Equal(1.3.ToString(), WMeterRsltItemSpec.GetItem(ItemID.Error).Print(meter, "Q3"));
+        }
+
+        /// <summary>
+        /// A double-click on a meter's caption in the tests-in-columns layout tells the batch
+        /// results dialog the meter's position, which opens that meter's details.
+        /// </summary>
+        [Fact]
+        public void DoubleClickOnAMetersColumnsPanelTellsItsPosition()
+        {
+            var ctrl = new OneWMResultsColumnsCtrl();
+            ctrl.Update(NewBatch(13).Batch.WaterMeters[0]);
+            int position = 0;
+            ctrl.WMResultsClickedHandler += (s, args) => position = args.WMPosition;
+
+            TextBox caption = ProcessRunTests.Descendants(ctrl).OfType<TextBox>().Single();
+            typeof(Control).GetMethod("OnMouseDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(caption, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0) });
+            Assert.Equal(1, position);
         }
     }
 }
