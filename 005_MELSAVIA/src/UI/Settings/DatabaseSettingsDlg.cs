@@ -184,12 +184,8 @@ namespace MELSAVIA.UI.Settings
             try
             {
                 string connectionString = bench.ProceduresDBSettings.ConnectionString;
-                string dbServer = DatabaseSettings.GetDBServer(connectionString);
-                if (dbServer != "localhost" && dbServer != "127.0.0.1")
-                {
-                    MessageBox.Show(Strings.Remote_database_cannot_be_imported, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                if (RefusesRemoteServer(connectionString))
                     return;
-                }
                 string databaseName = DatabaseSettings.GetDBName(connectionString);
                 string userName = DatabaseSettings.GetDBUser(connectionString);
                 string password = DatabaseSettings.GetDBPassword(connectionString);
@@ -252,12 +248,8 @@ namespace MELSAVIA.UI.Settings
             try
             {
                 string connectionString = bench.WaterMetersDBSettings.ConnectionString;
-                string dbServer = DatabaseSettings.GetDBServer(connectionString);
-                if (dbServer != "localhost" && dbServer != "127.0.0.1")
-                {
-                    MessageBox.Show(Strings.Remote_database_cannot_be_imported, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                if (RefusesRemoteServer(connectionString))
                     return;
-                }
                 string databaseName = DatabaseSettings.GetDBName(connectionString);
                 string userName = DatabaseSettings.GetDBUser(connectionString);
                 string password = DatabaseSettings.GetDBPassword(connectionString);
@@ -314,12 +306,8 @@ namespace MELSAVIA.UI.Settings
             try
             {
                 string connectionString = bench.EventsDBSettings.ConnectionString;
-                string dbServer = DatabaseSettings.GetDBServer(connectionString);
-                if (dbServer != "localhost" && dbServer != "127.0.0.1")
-                {
-                    MessageBox.Show(Strings.Remote_database_cannot_be_imported, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                if (RefusesRemoteServer(connectionString))
                     return;
-                }
                 string databaseName = DatabaseSettings.GetDBName(connectionString);
                 string userName = DatabaseSettings.GetDBUser(connectionString);
                 string password = DatabaseSettings.GetDBPassword(connectionString);
@@ -371,12 +359,8 @@ namespace MELSAVIA.UI.Settings
 
             string connectionString = bench.ProceduresDBSettings.ConnectionString;
 
-            string dbServer = DatabaseSettings.GetDBServer(connectionString);
-            if (dbServer != "localhost" && dbServer != "127.0.0.1")
-            {
-                MessageBox.Show(Strings.Remote_database_cannot_be_imported, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            if (RefusesRemoteServer(connectionString))
                 return;
-            }
 
             OpenFileDialog ofd = new OpenFileDialog();
             // This is only the folder the dialog opens in; any file can be chosen.
@@ -403,12 +387,8 @@ namespace MELSAVIA.UI.Settings
             
             string connectionString = bench.WaterMetersDBSettings.ConnectionString;
 
-            string dbServer = DatabaseSettings.GetDBServer(connectionString);
-            if (dbServer != "localhost" && dbServer != "127.0.0.1")
-            {
-                MessageBox.Show(Strings.Remote_database_cannot_be_imported, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            if (RefusesRemoteServer(connectionString))
                 return;
-            }
 
             OpenFileDialog ofd = new OpenFileDialog();
             ofd.InitialDirectory = $"C:\\MELSAVIA\\DbBackups\\";
@@ -433,12 +413,8 @@ namespace MELSAVIA.UI.Settings
 
             string connectionString = bench.EventsDBSettings.ConnectionString;
 
-            string dbServer = DatabaseSettings.GetDBServer(connectionString);
-            if (dbServer != "localhost" && dbServer != "127.0.0.1")
-            {
-                MessageBox.Show(Strings.Remote_database_cannot_be_imported, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            if (RefusesRemoteServer(connectionString))
                 return;
-            }
 
             OpenFileDialog ofd = new OpenFileDialog();
             ofd.InitialDirectory = $"C:\\MELSAVIA\\DbBackups\\";
@@ -452,6 +428,21 @@ namespace MELSAVIA.UI.Settings
                         DBImportMessageEnd();                    
                 }
             }
+        }
+
+        /// <summary>
+        /// The mysql client of ExecuteMySqlCmd works on this machine only, so a database on another
+        /// server is neither created nor imported here: the user is told so and true is returned.
+        /// </summary>
+        private static bool RefusesRemoteServer(string connectionString)
+        {
+            string dbServer = DatabaseSettings.GetDBServer(connectionString);
+            if (dbServer != "localhost" && dbServer != "127.0.0.1")
+            {
+                MessageBox.Show(Strings.Remote_database_cannot_be_imported, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return true;
+            }
+            return false;
         }
 
         private void DBImportMessageStart(string message)
