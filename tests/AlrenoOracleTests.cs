@@ -106,7 +106,7 @@ namespace Tests
 
         private static string TablesSql([CallerFilePath] string testFile = "")
         {
-            return Path.Combine(Path.GetDirectoryName(testFile), "..", "005_MELSAVIA", "src", "Rig", "Output", "DB", "AlrenoOracle", "Tables.sql");
+            return Path.Combine(Path.GetDirectoryName(testFile), "..", "MELSAVIA", "src", "Rig", "Output", "DB", "AlrenoOracle", "Tables.sql");
         }
     }
 }
