@@ -201,20 +201,20 @@ namespace SchematicDrawing
             {
                 switch (item.Orient)
                 {
-                    case Orient.Up: return new Rectangle(item.X + 10 * SzY - Hgh - OffsY, item.Y + 10 * SzX - Wid - OffsX, Hgh, Wid);
-                    case Orient.L: return new Rectangle(item.X + 10 * SzX - Wid - OffsX, item.Y + OffsY, Wid, Hgh);
+                    case Orient.Up: return new Rectangle(item.X + Const.GridSize * SzY - Hgh - OffsY, item.Y + Const.GridSize * SzX - Wid - OffsX, Hgh, Wid);
+                    case Orient.L: return new Rectangle(item.X + Const.GridSize * SzX - Wid - OffsX, item.Y + OffsY, Wid, Hgh);
                     case Orient.Dn: return new Rectangle(item.X + OffsY, item.Y + OffsX, Hgh, Wid);
                     // Any Orient value not matched above is treated as R.
-                    case Orient.R: default: return new Rectangle(item.X + OffsX, item.Y + 10 * SzY - Hgh - OffsY, Wid, Hgh);
+                    case Orient.R: default: return new Rectangle(item.X + OffsX, item.Y + Const.GridSize * SzY - Hgh - OffsY, Wid, Hgh);
                 }
             }
             else
             {
                 switch (item.Orient)
                 {
-                    case Orient.Up: return new Rectangle(item.X + OffsY, item.Y + 10 * SzX - Wid - OffsX, Hgh, Wid);
-                    case Orient.L: return new Rectangle(item.X + 10 * SzX - Wid - OffsX, item.Y + 10 * SzY - Hgh - OffsY, Wid, Hgh);
-                    case Orient.Dn: return new Rectangle(item.X + 10 * SzY - Hgh - OffsY, item.Y + OffsX, Hgh, Wid);
+                    case Orient.Up: return new Rectangle(item.X + OffsY, item.Y + Const.GridSize * SzX - Wid - OffsX, Hgh, Wid);
+                    case Orient.L: return new Rectangle(item.X + Const.GridSize * SzX - Wid - OffsX, item.Y + Const.GridSize * SzY - Hgh - OffsY, Wid, Hgh);
+                    case Orient.Dn: return new Rectangle(item.X + Const.GridSize * SzY - Hgh - OffsY, item.Y + OffsX, Hgh, Wid);
                     case Orient.R: default: return new Rectangle(item.X + OffsX, item.Y + OffsY, Wid, Hgh);
                 }
             }
@@ -481,7 +481,7 @@ namespace SchematicDrawing
                 offsX: 0, offsY: 0, wid: 40, hgh: 40, bmp: Properties.Resources.Knee_XL_wet, bmpClosedDry: Properties.Resources.Knee_XL_dry, bmpVacuum: Properties.Resources.Knee_XL_vacuum);
             Shapes[DrShIx(SchematicDrawing.Shape.Vacuum, SchematicDrawing.Sz.L)] = new DrawingShape(SchematicDrawing.Shape.Vacuum, SchematicDrawing.Sz.L, 6, 2,
                 new Node[] { new Node(0, 1, Orient.L), new Node(6, 1, Orient.R), new Node(4, 0, Orient.Up) },
-                new Edge[] { new Edge(0, 1, 60, RouteCouple.None), new Edge(1, 0, 60, RouteCouple.None), new Edge(0, 2, 1000000, RouteCouple.None) },
+                new Edge[] { new Edge(0, 1, 60, RouteCouple.None), new Edge(1, 0, 60, RouteCouple.None), new Edge(0, 2, Const.Vacuum, RouteCouple.None) },
                 offsX: 0, offsY: 0, wid: 60, hgh: 20, bmp: Properties.Resources.Vacuum_L_wet, bmpClosedDry: Properties.Resources.Vacuum_L_dry);
             Shapes[DrShIx(SchematicDrawing.Shape.Vacuum, SchematicDrawing.Sz.S)] = Shapes[DrShIx(SchematicDrawing.Shape.Vacuum, SchematicDrawing.Sz.L)];
             Shapes[DrShIx(SchematicDrawing.Shape.Vacuum, SchematicDrawing.Sz.M)] = Shapes[DrShIx(SchematicDrawing.Shape.Vacuum, SchematicDrawing.Sz.L)];

@@ -43,7 +43,7 @@ namespace SchematicDrawing
             // the list.
             for (int heapIx = 1; heapIx <= secondaryStartNodesCount; heapIx++)
             {
-                heap[heapIx] = nodes[heapIx].Reset(heapIx, 10000);
+                heap[heapIx] = nodes[heapIx].Reset(heapIx, Const.SecondaryStart);
             }
             for (int heapIx = secondaryStartNodesCount + 1; heapIx < nodes.Count; heapIx++)
             {

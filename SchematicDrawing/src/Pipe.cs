@@ -72,10 +72,10 @@ namespace SchematicDrawing
                 
                 // Node offsets are in grid units of 10 pixels, e.g. item X 100 with node X 2 gives
                 // 120.
-                x1 = StartItem.X + startNode.X * 10;
-                y1 = StartItem.Y + startNode.Y * 10;
-                x2 = EndItem.X + endNode.X * 10;
-                y2 = EndItem.Y + endNode.Y * 10;
+                x1 = StartItem.X + startNode.X * Const.GridSize;
+                y1 = StartItem.Y + startNode.Y * Const.GridSize;
+                x2 = EndItem.X + endNode.X * Const.GridSize;
+                y2 = EndItem.Y + endNode.Y * Const.GridSize;
                 CoordinatesAreValid = true;
                 return true;
             }

@@ -179,6 +179,10 @@ namespace SchematicDrawing
         IList<Pipe> pipesL;
         IList<Pipe> pipesXL;
 
+        /// <summary>
+        /// The S/M/L/XL lists are rebuilt wholesale by their setters; allPipes is their
+        /// concatenation in S, M, L, XL order and is rebuilt only by JoinPipeListsEtc.
+        /// </summary>
         IList<Pipe> allPipes;
 
         public string[] PipesS
@@ -376,10 +380,6 @@ namespace SchematicDrawing
         Brush labelBackColor;
 
         Font measuredValueFont;
-        /// <summary>
-        /// The S/M/L/XL lists are rebuilt wholesale by their setters; allPipes is their
-        /// concatenation in S, M, L, XL order and is rebuilt only by JoinPipeListsEtc.
-        /// </summary>
         Brush measuredValueBrush;
         Brush measuredValueBackColor;
         Brush measuredValueOoRBackColor;
@@ -728,14 +728,14 @@ namespace SchematicDrawing
                             // 7 px long and 8 px wide, with the node index printed 14 px out; grid
                             // units are 10 px.
                             Point[] triangle = new Point[] {
-                            new Point(item.X + 10 * nd.X + vect.X, item.Y + 10 * nd.Y + vect.Y),
-                            new Point(item.X + 10 * nd.X + 7 * vect.X + 4 * normalVect.X, item.Y + 10 * nd.Y + 7 * vect.Y + 4 * normalVect.Y),
-                            new Point(item.X + 10 * nd.X + 7 * vect.X - 4 * normalVect.X, item.Y + 10 * nd.Y + 7 * vect.Y - 4 * normalVect.Y)
+                            new Point(item.X + Const.GridSize * nd.X + vect.X, item.Y + Const.GridSize * nd.Y + vect.Y),
+                            new Point(item.X + Const.GridSize * nd.X + 7 * vect.X + 4 * normalVect.X, item.Y + Const.GridSize * nd.Y + 7 * vect.Y + 4 * normalVect.Y),
+                            new Point(item.X + Const.GridSize * nd.X + 7 * vect.X - 4 * normalVect.X, item.Y + Const.GridSize * nd.Y + 7 * vect.Y - 4 * normalVect.Y)
                         };
                             e.Graphics.DrawPolygon(highlighted ? Pens.Red : Pens.LawnGreen, triangle);
                             e.Graphics.FillPolygon(highlighted ? Brushes.Red : Brushes.LawnGreen, triangle);
                             e.Graphics.DrawString(i.ToString(), labelFont, highlighted ? Brushes.Red : Brushes.LawnGreen,
-                                item.X + 10 * nd.X + 14 * vect.X - 5, item.Y + 10 * nd.Y + 14 * vect.Y - 7);
+                                item.X + Const.GridSize * nd.X + 14 * vect.X - 5, item.Y + Const.GridSize * nd.Y + 14 * vect.Y - 7);
                         }
                     }
                 }
@@ -911,7 +911,7 @@ namespace SchematicDrawing
 
             // The same three-way distance split as in DrawItem: MaxValue dry, below 1000000 water,
             // otherwise vacuum.
-            Pen pen = (distance == int.MaxValue) ? pensDry[sz] : (distance < 1000000) ? pensWater[sz] : pensVacuum[sz];
+            Pen pen = (distance == int.MaxValue) ? pensDry[sz] : (distance < Const.Vacuum) ? pensWater[sz] : pensVacuum[sz];
 
             if (highlighted)
             {
@@ -923,7 +923,7 @@ namespace SchematicDrawing
             }
             else  // Draw a pipe with intersection
             {
-                Pen penIntersection = (distance == int.MaxValue) ? pensDryBackgr[sz] : (distance < 1000000) ? pensWaterBackgr[sz] : pensVacuumBackgr[sz];
+                Pen penIntersection = (distance == int.MaxValue) ? pensDryBackgr[sz] : (distance < Const.Vacuum) ? pensWaterBackgr[sz] : pensVacuumBackgr[sz];
 
                 float L = (float)Math.Sqrt(Convert.ToSingle((p.x2 - p.x1) * (p.x2 - p.x1) + (p.y2 - p.y1) * (p.y2 - p.y1)));
                 float AP = 1.0f - p.P;
@@ -935,22 +935,22 @@ namespace SchematicDrawing
                 }
                 else
                 {
-                    // L25 is a 17 px step along the pipe; the bridge spans 34 px centred on the
+                    // stepX/Y make a 17 px step along the pipe; the bridge spans 34 px centred on the
                     // crossing, which sits at fraction P from the start.
-                    float L25x = 17 * (p.x2 - p.x1) / L;
-                    float L25y = 17 * (p.y2 - p.y1) / L;
+                    float stepX = 17 * (p.x2 - p.x1) / L;
+                    float stepY = 17 * (p.y2 - p.y1) / L;
 
                     float Midx = p.x1 * AP + p.x2 * p.P;
                     float Midy = p.y1 * AP + p.y2 * p.P;
 
-                    int px1 = Convert.ToInt32(Math.Round(Midx - L25x)), py1 = Convert.ToInt32(Math.Round(Midy - L25y));
+                    int px1 = Convert.ToInt32(Math.Round(Midx - stepX)), py1 = Convert.ToInt32(Math.Round(Midy - stepY));
                     // The bridge apex is offset sideways by two thirds of the step, about 11 px,
                     // perpendicular to the pipe.
-                    int pxm = Convert.ToInt32(Math.Round(Midx - 2.0 / 3 * L25y)), pym = Convert.ToInt32(Math.Round(Midy + 2.0 / 3 * L25x));
-                    int px2 = Convert.ToInt32(Math.Round(Midx + L25x)), py2 = Convert.ToInt32(Math.Round(Midy + L25y));
+                    int pxm = Convert.ToInt32(Math.Round(Midx - 2.0 / 3 * stepY)), pym = Convert.ToInt32(Math.Round(Midy + 2.0 / 3 * stepX));
+                    int px2 = Convert.ToInt32(Math.Round(Midx + stepX)), py2 = Convert.ToInt32(Math.Round(Midy + stepY));
 
                     DrawingShape ds = DrawingShape.GetDrawingShape(Shape.Junction, p.Sz);
-                    Image img = (distance == int.MaxValue) ? ds.ImgRightClosedDry : (distance < 1000000) ? ds.ImgRight : ds.ImgRightVacuum;
+                    Image img = (distance == int.MaxValue) ? ds.ImgRightClosedDry : (distance < Const.Vacuum) ? ds.ImgRight : ds.ImgRightVacuum;
                     e.Graphics.DrawImage(img, px1 - ds.Wid / 2, py1 - ds.Hgh / 2);
                     e.Graphics.DrawImage(img, px2 - ds.Wid / 2, py2 - ds.Hgh / 2);
 
@@ -982,7 +982,7 @@ namespace SchematicDrawing
             // the first whose condition and image both exist wins. Only node 0's distance decides
             // the state.
             if (item is IRouteBasedDrawingItem && !closed && 
-                item.GNodes.Count > 0 && item.GNodes[0].Dist < 1000000 && dsh.HasClosedWet)
+                item.GNodes.Count > 0 && item.GNodes[0].Dist < Const.Vacuum && dsh.HasClosedWet)
             {
                 if (item.Flip)
                     switch (item.Orient)
@@ -1089,7 +1089,7 @@ namespace SchematicDrawing
                             break;
                     }
             }
-            else if (item.GNodes.Count > 0 && 1000000 <= item.GNodes[0].Dist && item.GNodes[0].Dist < int.MaxValue && dsh.HasVacuum)
+            else if (item.GNodes.Count > 0 && Const.Vacuum <= item.GNodes[0].Dist && item.GNodes[0].Dist < int.MaxValue && dsh.HasVacuum)
             {
                 if (item.Flip)
                     switch (item.Orient)
@@ -1234,8 +1234,8 @@ namespace SchematicDrawing
                         Node nd = ds.GetRotatedFlippedNode(item, i);
                         // Node positions are in 10 px grid units relative to the item; the hit box
                         // is a square of ±tolerance, not a circle.
-                        int dx = Math.Abs(item.X + 10 * nd.X - x);
-                        int dy = Math.Abs(item.Y + 10 * nd.Y - y);
+                        int dx = Math.Abs(item.X + Const.GridSize * nd.X - x);
+                        int dy = Math.Abs(item.Y + Const.GridSize * nd.Y - y);
 
                         if (dx <= tolerance && dy <= tolerance)
                         {
