@@ -482,10 +482,10 @@ namespace Config.Entities
             p.CreationTime = DateTime.Parse(input.ReadLine(), CultureInfo.InvariantCulture);
             p.LastChgUser = input.ReadLine();
             p.LastChgTime = DateTime.Parse(input.ReadLine(), CultureInfo.InvariantCulture);
-            string k = input.ReadLine();
+            string metersKind = input.ReadLine();
             // Any text other than LocM or NearM, an empty line included, becomes LocMontN. A
             // missing line, which reads as null, throws.
-            p.MetersKind = k.Equals(MetersKind.LocM.ToString()) ? MetersKind.LocM : k.Equals(MetersKind.NearM.ToString()) ? MetersKind.NearM : MetersKind.LocMontN;
+            p.MetersKind = metersKind.Equals(MetersKind.LocM.ToString()) ? MetersKind.LocM : metersKind.Equals(MetersKind.NearM.ToString()) ? MetersKind.NearM : MetersKind.LocMontN;
             p.Watermeters = input.ReadLine();
             // bool.Parse accepts the True and False text written by Export.
             p.Protected = bool.Parse(input.ReadLine());
@@ -531,82 +531,82 @@ namespace Config.Entities
         {
             StringBuilder comparison = new StringBuilder();
             // The first line, the item number, is read and discarded.
-            string name = inp.ReadLine();
+            string line = inp.ReadLine();
             // The item number is not compared, so a file that differs from this procedure only in
             // item number reports no difference.
-            name = inp.ReadLine();      // C group       is filtered away
-            if (name != this.Name)
+            line = inp.ReadLine();      // C group       is filtered away
+            if (line != this.Name)
             {
-                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "Name", this.Name, name);
+                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "Name", this.Name, line);
             }
-            name = inp.ReadLine();
-            if (name != (this.Description ?? ""))
+            line = inp.ReadLine();
+            if (line != (this.Description ?? ""))
             {
-                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "Description", this.Description, name);
+                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "Description", this.Description, line);
             }
             // The creator, the creation time, the last user and the last change time are read only
             // to stay in step with the file layout; they are never compared.
-            name = inp.ReadLine();
-            name = inp.ReadLine();  // value filtered away
-            name = inp.ReadLine();
-            name = inp.ReadLine();  // value filtered away
-            name = inp.ReadLine();
+            line = inp.ReadLine();
+            line = inp.ReadLine();  // value filtered away
+            line = inp.ReadLine();
+            line = inp.ReadLine();  // value filtered away
+            line = inp.ReadLine();
 
             // The enum name is compared as text, the same form Export writes.
-            if (name != this.MetersKind.ToString())
+            if (line != this.MetersKind.ToString())
             {
-                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "MetersKind", this.MetersKind, name);
+                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "MetersKind", this.MetersKind, line);
             }
-            name = inp.ReadLine();
-            if (name != (this.Watermeters ?? ""))
+            line = inp.ReadLine();
+            if (line != (this.Watermeters ?? ""))
             {
-                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "Watermeters", this.Watermeters, name);
+                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "Watermeters", this.Watermeters, line);
             }
-            name = inp.ReadLine();
+            line = inp.ReadLine();
             // The booleans are compared as their True and False text, the same form Export writes.
-            if (name != this.Protected.ToString())
+            if (line != this.Protected.ToString())
             {
-                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "Protected", this.Protected, name);
+                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "Protected", this.Protected, line);
             }
-            name = inp.ReadLine();
-            if (name != this.MustBeComplete.ToString())
+            line = inp.ReadLine();
+            if (line != this.MustBeComplete.ToString())
             {
-                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "MustBeComplete", this.MustBeComplete, name);
+                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "MustBeComplete", this.MustBeComplete, line);
             }
-            name = inp.ReadLine();
-            if (name != this.ManualCtrlDisabled.ToString())
+            line = inp.ReadLine();
+            if (line != this.ManualCtrlDisabled.ToString())
             {
-                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "ManualCtrlDisabled", this.ManualCtrlDisabled, name);
+                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "ManualCtrlDisabled", this.ManualCtrlDisabled, line);
             }
-            name = inp.ReadLine();
-            if (name != (this.DataEntry ?? ""))
+            line = inp.ReadLine();
+            if (line != (this.DataEntry ?? ""))
             {
-                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "DataEntry", this.DataEntry, name);
+                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "DataEntry", this.DataEntry, line);
             }
-            name = inp.ReadLine();
-            if (name != (this.ResultsPrinter ?? ""))
+            line = inp.ReadLine();
+            if (line != (this.ResultsPrinter ?? ""))
             {
-                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "ResultsPrinter", this.ResultsPrinter, name);
+                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "ResultsPrinter", this.ResultsPrinter, line);
             }
-            name = inp.ReadLine();
-            if (name != (this.ResultsWriter ?? ""))
+            line = inp.ReadLine();
+            if (line != (this.ResultsWriter ?? ""))
             {
-                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "ResultsWriter", this.ResultsWriter, name);
+                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "ResultsWriter", this.ResultsWriter, line);
             }
-            name = inp.ReadLine();
-            if (name != (this.EventTriggers ?? ""))
+            line = inp.ReadLine();
+            if (line != (this.EventTriggers ?? ""))
             {
-                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "EventTriggers", this.EventTriggers, name);
+                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "EventTriggers", this.EventTriggers, line);
             }
-            name = inp.ReadLine();
-            if (name != (this.TransitionStart ?? ""))
+            line = inp.ReadLine();
+            if (line != (this.TransitionStart ?? ""))
             {
-                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "TransitionStart", this.TransitionStart, name);
+                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "TransitionStart", this.TransitionStart, line);
             }
-            name = inp.ReadLine();
-            if (name != (this.TransitionEnd ?? ""))
+            line = inp.ReadLine();
+            if (line != (this.TransitionEnd ?? ""))
             {
-                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "TransitionEnd", this.TransitionEnd, name);
+                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "TransitionEnd", this.TransitionEnd, line);
             }
 
 

@@ -210,24 +210,24 @@ namespace Config.Entities
         {
             StringBuilder comparison = new StringBuilder();
             // The first line, the item number, is read and discarded.
-            string name = inp.ReadLine();
+            string line = inp.ReadLine();
             // The item number is not compared.
-            name = inp.ReadLine();      // C group       is filtered away
-            if (name != this.Name)
+            line = inp.ReadLine();      // C group       is filtered away
+            if (line != this.Name)
             {
-                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "Name", this.Name, name);
+                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "Name", this.Name, line);
             }
-            name = inp.ReadLine();
-            if (name != this.Description)
+            line = inp.ReadLine();
+            if (line != this.Description)
             {
-                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "Description", this.Description, name);
+                comparison.AppendFormat("{0} = {1}\r\n (in the file {2})\r\n", "Description", this.Description, line);
             }
             // The creation and change lines are read and skipped; the type fields and the tests
             // are not compared, so the result covers only Name and Description.
-            name = inp.ReadLine();
-            name = inp.ReadLine();  // value filtered away
-            name = inp.ReadLine();
-            name = inp.ReadLine();  // value filtered away
+            line = inp.ReadLine();
+            line = inp.ReadLine();  // value filtered away
+            line = inp.ReadLine();
+            line = inp.ReadLine();  // value filtered away
 
 
             // An empty string means Name and Description both match the file.

@@ -124,7 +124,7 @@ namespace Config.Entities
     {
       StringBuilder res = new StringBuilder();
       string diffFormat = "Step " + ItemNr.ToString() + " : " + "{0} = {1}\r\n (in the file {2})\r\n";
-      string voltage;
+      string line;
       CultureInfo ci = CultureInfo.InvariantCulture;
 
       string itemNrStr = inp.ReadLine();
@@ -137,33 +137,33 @@ namespace Config.Entities
 
       // Each following read must stay in Export order, or fields are compared against the wrong
       // lines.
-      voltage = inp.ReadLine();
-      if (voltage != Duration.ToString(ci)) 
-        res.AppendFormat(diffFormat, "Duration", Duration.ToString(ci), voltage);
+      line = inp.ReadLine();
+      if (line != Duration.ToString(ci)) 
+        res.AppendFormat(diffFormat, "Duration", Duration.ToString(ci), line);
 
-      voltage = inp.ReadLine();
-      if (voltage != (Message ?? "")) 
-        res.AppendFormat(diffFormat, "Message", Message, voltage);
+      line = inp.ReadLine();
+      if (line != (Message ?? "")) 
+        res.AppendFormat(diffFormat, "Message", Message, line);
       
-      voltage = inp.ReadLine();
-      if (voltage != (EndCondition ?? "")) 
-        res.AppendFormat(diffFormat, "EndCondition", EndCondition, voltage);
+      line = inp.ReadLine();
+      if (line != (EndCondition ?? "")) 
+        res.AppendFormat(diffFormat, "EndCondition", EndCondition, line);
       
-      voltage = inp.ReadLine();
-      if (voltage != (ValvesOpen ?? "")) 
-        res.AppendFormat(diffFormat, "ValvesOpen", ValvesOpen, voltage);
+      line = inp.ReadLine();
+      if (line != (ValvesOpen ?? "")) 
+        res.AppendFormat(diffFormat, "ValvesOpen", ValvesOpen, line);
       
-      voltage = inp.ReadLine();
-      if (voltage != (ValvesClose ?? "")) 
-        res.AppendFormat(diffFormat, "ValvesClose", ValvesClose, voltage);
+      line = inp.ReadLine();
+      if (line != (ValvesClose ?? "")) 
+        res.AppendFormat(diffFormat, "ValvesClose", ValvesClose, line);
       
-      voltage = inp.ReadLine();
-      if (voltage != (RegulValvesPct ?? "")) 
-        res.AppendFormat(diffFormat, "RegulValvesPct", RegulValvesPct, voltage);
+      line = inp.ReadLine();
+      if (line != (RegulValvesPct ?? "")) 
+        res.AppendFormat(diffFormat, "RegulValvesPct", RegulValvesPct, line);
       
-      voltage = inp.ReadLine();
-      if (voltage != (PumpWithFMPcts ?? "")) 
-        res.AppendFormat(diffFormat, "PumpWithFMPcts", PumpWithFMPcts, voltage);
+      line = inp.ReadLine();
+      if (line != (PumpWithFMPcts ?? "")) 
+        res.AppendFormat(diffFormat, "PumpWithFMPcts", PumpWithFMPcts, line);
 
       return res.ToString();
     }
