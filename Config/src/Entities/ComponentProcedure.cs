@@ -70,9 +70,8 @@ namespace Config.Entities
       if (string.IsNullOrEmpty(name)) return null;
       try
       {
-        string cmpntName = name;
         string parameters = input.ReadLine().Replace("~", Environment.NewLine);
-        return new ComponentProcedure(cmpntName, parameters, newProcedure);
+        return new ComponentProcedure(name, parameters, newProcedure);
       }
       catch (Exception)
       {

@@ -64,9 +64,8 @@ namespace Config.Entities
       if (string.IsNullOrEmpty(name)) return null;
       try
       {
-        string cmpntName = name;
         string parameters = input.ReadLine().Replace("~", Environment.NewLine);
-        return new ComponentTest(cmpntName, parameters, newTest);
+        return new ComponentTest(name, parameters, newTest);
       }
       catch (Exception)
       {

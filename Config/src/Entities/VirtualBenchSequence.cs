@@ -58,8 +58,7 @@ namespace Config.Entities
     /// </summary>
     public static VirtualBenchSequence Import(StreamReader input)
     {
-      VirtualBenchSequence res = new VirtualBenchSequence();
-      return res;
+      return new VirtualBenchSequence();
     }
 
     /// <summary>
