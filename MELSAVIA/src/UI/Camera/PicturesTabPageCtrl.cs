@@ -96,7 +96,7 @@ namespace MELSAVIA.UI.Camera
 		{
 			// The resolution enum is treated as three steps, 0 to 2; plus stops at 2 and minus
 			// stops at 0.
-			if((int)resolution < 2)
+			if(resolution < CameraDisplayResolution.Width_1376)
 			{
 				// The new size is stored in local settings too, so it is restored on the next
 				// start.
@@ -107,7 +107,7 @@ namespace MELSAVIA.UI.Camera
 
 		private void minusButton_Click(object sender, EventArgs e)
 		{
-			if((int) resolution > 0)
+			if(resolution > CameraDisplayResolution.Width_256)
 			{
 				Program.LocalSettings.Resolution = resolution = resolution - 1;
 				RedrawPictures();

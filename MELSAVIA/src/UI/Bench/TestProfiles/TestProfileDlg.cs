@@ -609,7 +609,7 @@ namespace MELSAVIA.UI.Bench.TestProfiles
                 ComboBox combo = new ComboBox();
                 // Each combo lists the descriptions of the first four ErrorFlagsMode values.
                 // SByte2String, IsValidEFlagsMode and String2SByte use the same four.
-                for (ErrorFlagsMode mode = ErrorFlagsMode.Off; (int)mode < 4; mode++)
+                for (ErrorFlagsMode mode = ErrorFlagsMode.Off; mode < ErrorFlagsMode.Count; mode++)
                     combo.Items.Add(mode.ToDescription());
                 errorFlagsEditors[n++] = combo;
             }
@@ -1616,7 +1616,7 @@ namespace MELSAVIA.UI.Bench.TestProfiles
 
         private bool IsValidEFlagsMode(string str, out sbyte eflags)
         {
-            for (ErrorFlagsMode mode = ErrorFlagsMode.Off; (int)mode < 4; mode++)
+            for (ErrorFlagsMode mode = ErrorFlagsMode.Off; mode < ErrorFlagsMode.Count; mode++)
             {
                 if (mode.ToDescription() == str)
                 {
@@ -1633,7 +1633,7 @@ namespace MELSAVIA.UI.Bench.TestProfiles
         /// </summary>
         private sbyte String2SByte(string str)
         {
-            for (ErrorFlagsMode mode = ErrorFlagsMode.Off; (int)mode < 4; mode++)
+            for (ErrorFlagsMode mode = ErrorFlagsMode.Off; mode < ErrorFlagsMode.Count; mode++)
                 if (mode.ToDescription() == str)
                     return (sbyte)mode;
             return 0;
