@@ -11,7 +11,7 @@ namespace MELSAVIA.UI.ResultsMI {
       private readonly PreviousResultsMode mode;
       private readonly bool sendBtnIsPrint;
       public int BatchNr;
-      public DateTime StarTime;
+      public DateTime StartTime;
       public DateTime EndTime;
       public string Ver;
       public string ProcedureName;
@@ -46,7 +46,7 @@ namespace MELSAVIA.UI.ResultsMI {
                                   : this() {
          this.parent = parent;
          this.BatchNr = bnr;
-         this.StarTime = s;
+         this.StartTime = s;
          this.EndTime = e;
          this.Ver = ver;
          this.ProcedureName = proc;
@@ -61,7 +61,7 @@ namespace MELSAVIA.UI.ResultsMI {
          this.batchNrLabel.Text =  BatchNr.ToString();
          // Fixed day-first pattern, independent of the current culture; for example 5 March 2024
          // 14:07 shows as "05.03.2024 14:07".
-         this.startTimeLabel.Text = StarTime.ToString("dd.MM.yyyy HH:mm");
+         this.startTimeLabel.Text = StartTime.ToString("dd.MM.yyyy HH:mm");
          this.endTimeLabel.Text = EndTime.ToString("dd.MM.yyyy HH:mm");
          this.swVerLabel.Text = this.Ver;
          this.procedureLabel.Text = this.ProcedureName;

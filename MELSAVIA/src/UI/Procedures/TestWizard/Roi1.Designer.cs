@@ -10,8 +10,8 @@ namespace MELSAVIA.UI.Procedures.TestWizard
         private System.Windows.Forms.Button cancelButton;
         private System.Windows.Forms.Button nextButton;
         private System.Windows.Forms.Button backButton;
-        private System.Windows.Forms.TextBox teetgCountTextBox;
-        private System.Windows.Forms.Label teethCount;
+        private System.Windows.Forms.TextBox teethCountTextBox;
+        private System.Windows.Forms.Label teethCountLabel;
         private System.Windows.Forms.PictureBox stylePictureBox;
         private System.Windows.Forms.Button fwButton;
         private System.Windows.Forms.Button bwButton;
@@ -40,8 +40,8 @@ namespace MELSAVIA.UI.Procedures.TestWizard
             this.stylePictureBox = new System.Windows.Forms.PictureBox();
             this.fwButton = new System.Windows.Forms.Button();
             this.bwButton = new System.Windows.Forms.Button();
-            this.teetgCountTextBox = new System.Windows.Forms.TextBox();
-            this.teethCount = new System.Windows.Forms.Label();
+            this.teethCountTextBox = new System.Windows.Forms.TextBox();
+            this.teethCountLabel = new System.Windows.Forms.Label();
             this.cancelButton = new System.Windows.Forms.Button();
             this.nextButton = new System.Windows.Forms.Button();
             this.backButton = new System.Windows.Forms.Button();
@@ -65,8 +65,8 @@ namespace MELSAVIA.UI.Procedures.TestWizard
             this.horizSplitContainer.Panel1.Controls.Add(this.stylePictureBox);
             this.horizSplitContainer.Panel1.Controls.Add(this.fwButton);
             this.horizSplitContainer.Panel1.Controls.Add(this.bwButton);
-            this.horizSplitContainer.Panel1.Controls.Add(this.teetgCountTextBox);
-            this.horizSplitContainer.Panel1.Controls.Add(this.teethCount);
+            this.horizSplitContainer.Panel1.Controls.Add(this.teethCountTextBox);
+            this.horizSplitContainer.Panel1.Controls.Add(this.teethCountLabel);
             // 
             // horizSplitContainer.Panel2
             // 
@@ -105,22 +105,22 @@ namespace MELSAVIA.UI.Procedures.TestWizard
             this.bwButton.UseVisualStyleBackColor = true;
             this.bwButton.Click += new System.EventHandler(this.bwButton_Click);
             // 
-            // teetgCountTextBox
+            // teethCountTextBox
             // 
-            this.teetgCountTextBox.Location = new System.Drawing.Point(175, 150);
-            this.teetgCountTextBox.Name = "teetgCountTextBox";
-            this.teetgCountTextBox.Size = new System.Drawing.Size(32, 20);
-            this.teetgCountTextBox.TabIndex = 4;
-            this.teetgCountTextBox.TextChanged += new System.EventHandler(this.anyTextBox_TextChanged);
+            this.teethCountTextBox.Location = new System.Drawing.Point(175, 150);
+            this.teethCountTextBox.Name = "teethCountTextBox";
+            this.teethCountTextBox.Size = new System.Drawing.Size(32, 20);
+            this.teethCountTextBox.TabIndex = 4;
+            this.teethCountTextBox.TextChanged += new System.EventHandler(this.anyTextBox_TextChanged);
             // 
-            // teethCount
+            // teethCountLabel
             // 
-            this.teethCount.AutoSize = true;
-            this.teethCount.Location = new System.Drawing.Point(76, 153);
-            this.teethCount.Name = "teethCount";
-            this.teethCount.Size = new System.Drawing.Size(65, 13);
-            this.teethCount.TabIndex = 1;
-            this.teethCount.Text = "Teeth count";
+            this.teethCountLabel.AutoSize = true;
+            this.teethCountLabel.Location = new System.Drawing.Point(76, 153);
+            this.teethCountLabel.Name = "teethCountLabel";
+            this.teethCountLabel.Size = new System.Drawing.Size(65, 13);
+            this.teethCountLabel.TabIndex = 1;
+            this.teethCountLabel.Text = "Teeth count";
             // 
             // cancelButton
             // 

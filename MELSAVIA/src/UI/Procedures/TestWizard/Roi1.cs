@@ -30,7 +30,7 @@ namespace MELSAVIA.UI.Procedures.TestWizard {
             this.roiData = roiData;
 
             Text = "Pointer/arrow style";
-            teethCount.Text = "Teeth count";
+            teethCountLabel.Text = "Teeth count";
             backButton.Text = Strings.BackBtnText;
             nextButton.Text = Strings.NextBtnText;
             cancelButton.Text = Strings.CancelBtnText;
@@ -62,7 +62,7 @@ namespace MELSAVIA.UI.Procedures.TestWizard {
         private void RefreshWizardPage() {
             // Setting the text fires TextChanged, which validates against the styleIdx held before
             // loading. The check at the end repeats it with the loaded style.
-            teetgCountTextBox.Text = roiData.TeethCount.ToString();
+            teethCountTextBox.Text = roiData.TeethCount.ToString();
             styleIdx = roiData.StyleIdx;
             LoadImageAndUpdateFwBwBtns();
 
@@ -96,7 +96,7 @@ namespace MELSAVIA.UI.Procedures.TestWizard {
         private void UpdateTest() {
             roiData.StyleIdx = styleIdx;
             // This is only reached after IsFormValid passed, so the parse cannot throw.
-            roiData.TeethCount = int.Parse(teetgCountTextBox.Text);
+            roiData.TeethCount = int.Parse(teethCountTextBox.Text);
         }
     
         /// <summary>
@@ -107,7 +107,7 @@ namespace MELSAVIA.UI.Procedures.TestWizard {
             int teethCount;
             // Teeth count must be 1 to 20, and the first two styles accept only 1. For example,
             // style 0 with 3 teeth blocks Next until the count is 1 or the last style is chosen.
-            return int.TryParse(teetgCountTextBox.Text, out teethCount) && teethCount > 0 && teethCount <= 20 &&
+            return int.TryParse(teethCountTextBox.Text, out teethCount) && teethCount > 0 && teethCount <= 20 &&
                    styleIdx >= 0 && styleIdx < StylesCount && (styleIdx == StylesCount - 1 || teethCount == 1);
         }
         #endregion Private methods
