@@ -247,7 +247,7 @@ namespace MELSAVIA.UI.ResultsMI
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "ResultsConfig";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ResultsArrangementDlg_FormClosing);
-            this.Load += new System.EventHandler(this.ResultsConfig_Load);
+            this.Load += new System.EventHandler(this.ResultsArrangementDlg_Load);
             this.testsArangementGroupBox.ResumeLayout(false);
             this.testsArangementGroupBox.PerformLayout();
             this.metersArangementGroupBox.ResumeLayout(false);

@@ -74,7 +74,7 @@ namespace MELSAVIA.UI.ResultsMI
             cancelButton.Text = Strings.CancelBtnText;
         }
 
-        private void ResultsConfig_Load(object sender, EventArgs e)
+        private void ResultsArrangementDlg_Load(object sender, EventArgs e)
         {
             Localize();
             // Tests as rows corresponds to TestsArrangement.Horizontally, and tests as columns to

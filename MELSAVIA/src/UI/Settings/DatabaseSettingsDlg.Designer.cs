@@ -273,7 +273,7 @@ namespace MELSAVIA.UI.Settings
             this.MinimizeBox = false;
             this.Name = "DatabaseSettingsDlg";
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
-            this.Load += new System.EventHandler(this.BenchSettingsDlg_Load);
+            this.Load += new System.EventHandler(this.DatabaseSettingsDlg_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

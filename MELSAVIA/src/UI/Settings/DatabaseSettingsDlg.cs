@@ -71,7 +71,7 @@ namespace MELSAVIA.UI.Settings
             cancelButton.Text = Strings.CancelBtnText;
         }
 
-        private void BenchSettingsDlg_Load(object sender, EventArgs e)
+        private void DatabaseSettingsDlg_Load(object sender, EventArgs e)
         {            
             // Localize runs before the values are filled in, so captions are set before the form
             // first shows.

@@ -62,7 +62,7 @@ namespace MELSAVIA.UI.Settings
             }
         }
 
-        private void PreferencesDlg_Load(object sender, EventArgs e)
+        private void LanguageDlg_Load(object sender, EventArgs e)
         {
             this.Text = Resources.Strings.Language;
             this.okButton.Text = Resources.Strings.OkBtnText;
@@ -160,7 +160,7 @@ namespace MELSAVIA.UI.Settings
             this.MaximizeBox = false;
             this.Name = "PreferencesDlg";
             this.SizeGripStyle = SizeGripStyle.Hide;
-            this.Load += new EventHandler(this.PreferencesDlg_Load);
+            this.Load += new EventHandler(this.LanguageDlg_Load);
             this.ResumeLayout(false);
         }
     }

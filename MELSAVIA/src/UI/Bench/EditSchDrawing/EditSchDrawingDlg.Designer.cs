@@ -23,18 +23,18 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 			this.sharedButtons = new MELSAVIA.UI.Shared.SharedButtons();
 			this.splitContainer3 = new System.Windows.Forms.SplitContainer();
 			this.isLargeStepLabel = new System.Windows.Forms.Label();
-			this.radioButton9 = new System.Windows.Forms.RadioButton();
-			this.radioButton8 = new System.Windows.Forms.RadioButton();
+			this.pipeXLRadioButton = new System.Windows.Forms.RadioButton();
+			this.pipeLRadioButton = new System.Windows.Forms.RadioButton();
 			this.deletePipeButton = new System.Windows.Forms.Button();
-			this.radioButton7 = new System.Windows.Forms.RadioButton();
-			this.radioButton6 = new System.Windows.Forms.RadioButton();
-			this.radioButton5 = new System.Windows.Forms.RadioButton();
-			this.radioButton4 = new System.Windows.Forms.RadioButton();
+			this.pipeMRadioButton = new System.Windows.Forms.RadioButton();
+			this.pipeSRadioButton = new System.Windows.Forms.RadioButton();
+			this.setpointRadioButton = new System.Windows.Forms.RadioButton();
+			this.measuredValRadioButton = new System.Windows.Forms.RadioButton();
 			this.sizeButton = new System.Windows.Forms.Button();
 			this.mirrorButton = new System.Windows.Forms.Button();
-			this.radioButton3 = new System.Windows.Forms.RadioButton();
-			this.radioButton2 = new System.Windows.Forms.RadioButton();
-			this.radioButton1 = new System.Windows.Forms.RadioButton();
+			this.labelRadioButton = new System.Windows.Forms.RadioButton();
+			this.bodyRadioButton = new System.Windows.Forms.RadioButton();
+			this.autoRadioButton = new System.Windows.Forms.RadioButton();
 			this.ccwButton = new System.Windows.Forms.Button();
 			this.cwButton = new System.Windows.Forms.Button();
 			this.leftButton = new System.Windows.Forms.Button();
@@ -125,18 +125,18 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 			this.splitContainer3.Name = "splitContainer3";
 			this.splitContainer3.Orientation = System.Windows.Forms.Orientation.Horizontal;
 			this.splitContainer3.Panel1.Controls.Add(this.isLargeStepLabel);
-			this.splitContainer3.Panel1.Controls.Add(this.radioButton9);
-			this.splitContainer3.Panel1.Controls.Add(this.radioButton8);
+			this.splitContainer3.Panel1.Controls.Add(this.pipeXLRadioButton);
+			this.splitContainer3.Panel1.Controls.Add(this.pipeLRadioButton);
 			this.splitContainer3.Panel1.Controls.Add(this.deletePipeButton);
-			this.splitContainer3.Panel1.Controls.Add(this.radioButton7);
-			this.splitContainer3.Panel1.Controls.Add(this.radioButton6);
-			this.splitContainer3.Panel1.Controls.Add(this.radioButton5);
-			this.splitContainer3.Panel1.Controls.Add(this.radioButton4);
+			this.splitContainer3.Panel1.Controls.Add(this.pipeMRadioButton);
+			this.splitContainer3.Panel1.Controls.Add(this.pipeSRadioButton);
+			this.splitContainer3.Panel1.Controls.Add(this.setpointRadioButton);
+			this.splitContainer3.Panel1.Controls.Add(this.measuredValRadioButton);
 			this.splitContainer3.Panel1.Controls.Add(this.sizeButton);
 			this.splitContainer3.Panel1.Controls.Add(this.mirrorButton);
-			this.splitContainer3.Panel1.Controls.Add(this.radioButton3);
-			this.splitContainer3.Panel1.Controls.Add(this.radioButton2);
-			this.splitContainer3.Panel1.Controls.Add(this.radioButton1);
+			this.splitContainer3.Panel1.Controls.Add(this.labelRadioButton);
+			this.splitContainer3.Panel1.Controls.Add(this.bodyRadioButton);
+			this.splitContainer3.Panel1.Controls.Add(this.autoRadioButton);
 			this.splitContainer3.Panel1.Controls.Add(this.ccwButton);
 			this.splitContainer3.Panel1.Controls.Add(this.cwButton);
 			this.splitContainer3.Panel1.Controls.Add(this.leftButton);
@@ -161,29 +161,29 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 			this.isLargeStepLabel.Text = "L";
 			this.isLargeStepLabel.Visible = false;
 			// 
-			// radioButton9
+			// pipeXLRadioButton
 			// 
-			this.radioButton9.AutoSize = true;
-			this.radioButton9.Enabled = false;
-			this.radioButton9.Location = new System.Drawing.Point(78, 123);
-			this.radioButton9.Name = "radioButton9";
-			this.radioButton9.Size = new System.Drawing.Size(38, 17);
-			this.radioButton9.TabIndex = 16;
-			this.radioButton9.TabStop = true;
-			this.radioButton9.Text = "XL";
-			this.radioButton9.UseVisualStyleBackColor = true;
+			this.pipeXLRadioButton.AutoSize = true;
+			this.pipeXLRadioButton.Enabled = false;
+			this.pipeXLRadioButton.Location = new System.Drawing.Point(78, 123);
+			this.pipeXLRadioButton.Name = "pipeXLRadioButton";
+			this.pipeXLRadioButton.Size = new System.Drawing.Size(38, 17);
+			this.pipeXLRadioButton.TabIndex = 16;
+			this.pipeXLRadioButton.TabStop = true;
+			this.pipeXLRadioButton.Text = "XL";
+			this.pipeXLRadioButton.UseVisualStyleBackColor = true;
 			// 
-			// radioButton8
+			// pipeLRadioButton
 			// 
-			this.radioButton8.AutoSize = true;
-			this.radioButton8.Enabled = false;
-			this.radioButton8.Location = new System.Drawing.Point(78, 108);
-			this.radioButton8.Name = "radioButton8";
-			this.radioButton8.Size = new System.Drawing.Size(31, 17);
-			this.radioButton8.TabIndex = 15;
-			this.radioButton8.TabStop = true;
-			this.radioButton8.Text = "L";
-			this.radioButton8.UseVisualStyleBackColor = true;
+			this.pipeLRadioButton.AutoSize = true;
+			this.pipeLRadioButton.Enabled = false;
+			this.pipeLRadioButton.Location = new System.Drawing.Point(78, 108);
+			this.pipeLRadioButton.Name = "pipeLRadioButton";
+			this.pipeLRadioButton.Size = new System.Drawing.Size(31, 17);
+			this.pipeLRadioButton.TabIndex = 15;
+			this.pipeLRadioButton.TabStop = true;
+			this.pipeLRadioButton.Text = "L";
+			this.pipeLRadioButton.UseVisualStyleBackColor = true;
 			// 
 			// deletePipeButton
 			// 
@@ -196,53 +196,53 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 			this.deletePipeButton.UseVisualStyleBackColor = true;
 			this.deletePipeButton.Click += new System.EventHandler(this.deletePipeButton_Click);
 			// 
-			// radioButton7
+			// pipeMRadioButton
 			// 
-			this.radioButton7.AutoSize = true;
-			this.radioButton7.Enabled = false;
-			this.radioButton7.Location = new System.Drawing.Point(78, 93);
-			this.radioButton7.Name = "radioButton7";
-			this.radioButton7.Size = new System.Drawing.Size(34, 17);
-			this.radioButton7.TabIndex = 14;
-			this.radioButton7.TabStop = true;
-			this.radioButton7.Text = "M";
-			this.radioButton7.UseVisualStyleBackColor = true;
+			this.pipeMRadioButton.AutoSize = true;
+			this.pipeMRadioButton.Enabled = false;
+			this.pipeMRadioButton.Location = new System.Drawing.Point(78, 93);
+			this.pipeMRadioButton.Name = "pipeMRadioButton";
+			this.pipeMRadioButton.Size = new System.Drawing.Size(34, 17);
+			this.pipeMRadioButton.TabIndex = 14;
+			this.pipeMRadioButton.TabStop = true;
+			this.pipeMRadioButton.Text = "M";
+			this.pipeMRadioButton.UseVisualStyleBackColor = true;
 			// 
-			// radioButton6
+			// pipeSRadioButton
 			// 
-			this.radioButton6.AutoSize = true;
-			this.radioButton6.Enabled = false;
-			this.radioButton6.Location = new System.Drawing.Point(78, 78);
-			this.radioButton6.Name = "radioButton6";
-			this.radioButton6.Size = new System.Drawing.Size(32, 17);
-			this.radioButton6.TabIndex = 13;
-			this.radioButton6.TabStop = true;
-			this.radioButton6.Text = "S";
-			this.radioButton6.UseVisualStyleBackColor = true;
+			this.pipeSRadioButton.AutoSize = true;
+			this.pipeSRadioButton.Enabled = false;
+			this.pipeSRadioButton.Location = new System.Drawing.Point(78, 78);
+			this.pipeSRadioButton.Name = "pipeSRadioButton";
+			this.pipeSRadioButton.Size = new System.Drawing.Size(32, 17);
+			this.pipeSRadioButton.TabIndex = 13;
+			this.pipeSRadioButton.TabStop = true;
+			this.pipeSRadioButton.Text = "S";
+			this.pipeSRadioButton.UseVisualStyleBackColor = true;
 			// 
-			// radioButton5
+			// setpointRadioButton
 			// 
-			this.radioButton5.AutoSize = true;
-			this.radioButton5.Enabled = false;
-			this.radioButton5.Location = new System.Drawing.Point(78, 63);
-			this.radioButton5.Name = "radioButton5";
-			this.radioButton5.Size = new System.Drawing.Size(45, 17);
-			this.radioButton5.TabIndex = 12;
-			this.radioButton5.TabStop = true;
-			this.radioButton5.Text = "setp";
-			this.radioButton5.UseVisualStyleBackColor = true;
+			this.setpointRadioButton.AutoSize = true;
+			this.setpointRadioButton.Enabled = false;
+			this.setpointRadioButton.Location = new System.Drawing.Point(78, 63);
+			this.setpointRadioButton.Name = "setpointRadioButton";
+			this.setpointRadioButton.Size = new System.Drawing.Size(45, 17);
+			this.setpointRadioButton.TabIndex = 12;
+			this.setpointRadioButton.TabStop = true;
+			this.setpointRadioButton.Text = "setp";
+			this.setpointRadioButton.UseVisualStyleBackColor = true;
 			// 
-			// radioButton4
+			// measuredValRadioButton
 			// 
-			this.radioButton4.AutoSize = true;
-			this.radioButton4.Enabled = false;
-			this.radioButton4.Location = new System.Drawing.Point(78, 48);
-			this.radioButton4.Name = "radioButton4";
-			this.radioButton4.Size = new System.Drawing.Size(47, 17);
-			this.radioButton4.TabIndex = 11;
-			this.radioButton4.TabStop = true;
-			this.radioButton4.Text = "msrd";
-			this.radioButton4.UseVisualStyleBackColor = true;
+			this.measuredValRadioButton.AutoSize = true;
+			this.measuredValRadioButton.Enabled = false;
+			this.measuredValRadioButton.Location = new System.Drawing.Point(78, 48);
+			this.measuredValRadioButton.Name = "measuredValRadioButton";
+			this.measuredValRadioButton.Size = new System.Drawing.Size(47, 17);
+			this.measuredValRadioButton.TabIndex = 11;
+			this.measuredValRadioButton.TabStop = true;
+			this.measuredValRadioButton.Text = "msrd";
+			this.measuredValRadioButton.UseVisualStyleBackColor = true;
 			// 
 			// sizeButton
 			// 
@@ -266,41 +266,41 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 			this.mirrorButton.UseVisualStyleBackColor = true;
 			this.mirrorButton.Click += new System.EventHandler(this.mirrorButton_Click);
 			// 
-			// radioButton3
+			// labelRadioButton
 			// 
-			this.radioButton3.AutoSize = true;
-			this.radioButton3.Enabled = false;
-			this.radioButton3.Location = new System.Drawing.Point(78, 33);
-			this.radioButton3.Name = "radioButton3";
-			this.radioButton3.Size = new System.Drawing.Size(35, 17);
-			this.radioButton3.TabIndex = 8;
-			this.radioButton3.TabStop = true;
-			this.radioButton3.Text = "lbl";
-			this.radioButton3.UseVisualStyleBackColor = true;
+			this.labelRadioButton.AutoSize = true;
+			this.labelRadioButton.Enabled = false;
+			this.labelRadioButton.Location = new System.Drawing.Point(78, 33);
+			this.labelRadioButton.Name = "labelRadioButton";
+			this.labelRadioButton.Size = new System.Drawing.Size(35, 17);
+			this.labelRadioButton.TabIndex = 8;
+			this.labelRadioButton.TabStop = true;
+			this.labelRadioButton.Text = "lbl";
+			this.labelRadioButton.UseVisualStyleBackColor = true;
 			// 
-			// radioButton2
+			// bodyRadioButton
 			// 
-			this.radioButton2.AutoSize = true;
-			this.radioButton2.Enabled = false;
-			this.radioButton2.Location = new System.Drawing.Point(78, 18);
-			this.radioButton2.Name = "radioButton2";
-			this.radioButton2.Size = new System.Drawing.Size(48, 17);
-			this.radioButton2.TabIndex = 7;
-			this.radioButton2.TabStop = true;
-			this.radioButton2.Text = "body";
-			this.radioButton2.UseVisualStyleBackColor = true;
+			this.bodyRadioButton.AutoSize = true;
+			this.bodyRadioButton.Enabled = false;
+			this.bodyRadioButton.Location = new System.Drawing.Point(78, 18);
+			this.bodyRadioButton.Name = "bodyRadioButton";
+			this.bodyRadioButton.Size = new System.Drawing.Size(48, 17);
+			this.bodyRadioButton.TabIndex = 7;
+			this.bodyRadioButton.TabStop = true;
+			this.bodyRadioButton.Text = "body";
+			this.bodyRadioButton.UseVisualStyleBackColor = true;
 			// 
-			// radioButton1
+			// autoRadioButton
 			// 
-			this.radioButton1.AutoSize = true;
-			this.radioButton1.Enabled = false;
-			this.radioButton1.Location = new System.Drawing.Point(78, 3);
-			this.radioButton1.Name = "radioButton1";
-			this.radioButton1.Size = new System.Drawing.Size(46, 17);
-			this.radioButton1.TabIndex = 6;
-			this.radioButton1.TabStop = true;
-			this.radioButton1.Text = "auto";
-			this.radioButton1.UseVisualStyleBackColor = true;
+			this.autoRadioButton.AutoSize = true;
+			this.autoRadioButton.Enabled = false;
+			this.autoRadioButton.Location = new System.Drawing.Point(78, 3);
+			this.autoRadioButton.Name = "autoRadioButton";
+			this.autoRadioButton.Size = new System.Drawing.Size(46, 17);
+			this.autoRadioButton.TabIndex = 6;
+			this.autoRadioButton.TabStop = true;
+			this.autoRadioButton.Text = "auto";
+			this.autoRadioButton.UseVisualStyleBackColor = true;
 			// 
 			// ccwButton
 			// 
@@ -425,18 +425,18 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 		private System.Windows.Forms.Button rightButton;
 		private System.Windows.Forms.Button downButton;
 		private System.Windows.Forms.Button upButton;
-		private System.Windows.Forms.RadioButton radioButton3;
-		private System.Windows.Forms.RadioButton radioButton2;
-		private System.Windows.Forms.RadioButton radioButton1;
+		private System.Windows.Forms.RadioButton labelRadioButton;
+		private System.Windows.Forms.RadioButton bodyRadioButton;
+		private System.Windows.Forms.RadioButton autoRadioButton;
 		private System.Windows.Forms.Button sizeButton;
 		private System.Windows.Forms.Button mirrorButton;
 		private System.Windows.Forms.Button deletePipeButton;
-		private System.Windows.Forms.RadioButton radioButton7;
-		private System.Windows.Forms.RadioButton radioButton6;
-		private System.Windows.Forms.RadioButton radioButton5;
-		private System.Windows.Forms.RadioButton radioButton4;
-		private System.Windows.Forms.RadioButton radioButton8;
-		private System.Windows.Forms.RadioButton radioButton9;
+		private System.Windows.Forms.RadioButton pipeMRadioButton;
+		private System.Windows.Forms.RadioButton pipeSRadioButton;
+		private System.Windows.Forms.RadioButton setpointRadioButton;
+		private System.Windows.Forms.RadioButton measuredValRadioButton;
+		private System.Windows.Forms.RadioButton pipeLRadioButton;
+		private System.Windows.Forms.RadioButton pipeXLRadioButton;
 		private System.Windows.Forms.Label isLargeStepLabel;
 	}
 }

@@ -52,7 +52,7 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 			sharedButtons.CancelClicked += new EventHandler(cancelButton_Click);
 			sharedButtons.AddClicked += new EventHandler(addButton_Click);
 
-			radioButton1.Checked = true;
+			autoRadioButton.Checked = true;
 
 			UpdateTitle();
 		}
@@ -215,15 +215,15 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 			rightButton.Enabled = true;
 			mirrorButton.Enabled = true;
 			sizeButton.Enabled = true;
-			radioButton1.Enabled = true;
-			radioButton2.Enabled = true;
-			radioButton3.Enabled = true;
-			radioButton4.Enabled = true;
-			radioButton5.Enabled = true;
-			radioButton6.Enabled = true;
-			radioButton7.Enabled = true;
-			radioButton8.Enabled = true;
-			radioButton9.Enabled = true;
+			autoRadioButton.Enabled = true;
+			bodyRadioButton.Enabled = true;
+			labelRadioButton.Enabled = true;
+			measuredValRadioButton.Enabled = true;
+			setpointRadioButton.Enabled = true;
+			pipeSRadioButton.Enabled = true;
+			pipeMRadioButton.Enabled = true;
+			pipeLRadioButton.Enabled = true;
+			pipeXLRadioButton.Enabled = true;
 			itemsListBox.Enabled = true;
 			drawingCtrl.EditMode = true;
 
@@ -510,14 +510,14 @@ namespace MELSAVIA.UI.Bench.EditSchDrawing
 
 		private Selection GetSelection()
 		{
-			if(radioButton2.Checked) return Selection.Body;
-			if(radioButton3.Checked) return Selection.Label;
-			if(radioButton4.Checked) return Selection.MeasuredVal;
-			if(radioButton5.Checked) return Selection.Setpoint;
-			if(radioButton6.Checked) return Selection.PipeS;
-			if(radioButton7.Checked) return Selection.PipeM;
-			if(radioButton8.Checked) return Selection.PipeL;
-			if(radioButton9.Checked) return Selection.PipeXL;
+			if(bodyRadioButton.Checked) return Selection.Body;
+			if(labelRadioButton.Checked) return Selection.Label;
+			if(measuredValRadioButton.Checked) return Selection.MeasuredVal;
+			if(setpointRadioButton.Checked) return Selection.Setpoint;
+			if(pipeSRadioButton.Checked) return Selection.PipeS;
+			if(pipeMRadioButton.Checked) return Selection.PipeM;
+			if(pipeLRadioButton.Checked) return Selection.PipeL;
+			if(pipeXLRadioButton.Checked) return Selection.PipeXL;
 			return Selection.Auto;
 		}
 

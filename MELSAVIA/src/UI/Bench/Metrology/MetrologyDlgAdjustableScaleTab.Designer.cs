@@ -199,7 +199,7 @@ namespace MELSAVIA.UI.Bench.Metrology
             this.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);
             this.Name = "MetrologyDlgAdjustableScaleTab";
             this.Size = new System.Drawing.Size(975, 462);
-            this.Load += new System.EventHandler(this.MetrologyDlgPressMeterTab_Load);
+            this.Load += new System.EventHandler(this.MetrologyDlgAdjustableScaleTab_Load);
             this.splitContainer1.Panel1.ResumeLayout(false);
             this.splitContainer1.Panel1.PerformLayout();
             this.splitContainer1.Panel2.ResumeLayout(false);

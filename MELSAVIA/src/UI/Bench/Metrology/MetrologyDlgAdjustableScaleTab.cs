@@ -50,7 +50,7 @@ namespace MELSAVIA.UI.Bench.Metrology
             unlocked = false;
         }
 
-        private void MetrologyDlgPressMeterTab_Load(object sender, EventArgs e)
+        private void MetrologyDlgAdjustableScaleTab_Load(object sender, EventArgs e)
         {
             // Without an entity the tab stays empty. The parent is not set and no handlers are
             // attached.
@@ -91,7 +91,7 @@ namespace MELSAVIA.UI.Bench.Metrology
             listViewEx.SubItemEndEditing += listViewEx_SubItemEndEditing;
 
             unitComboBox.SelectedIndexChanged += unitComboBox_SelectedIndexChanged;
-        } // MetrologyDlgPressMeterTab_Load
+        } // MetrologyDlgAdjustableScaleTab_Load
 
 
         private void InitializeColumns(ListView lv, Unit unit)

@@ -17,8 +17,8 @@ namespace MELSAVIA.UI.Bench.Metrology
         {
             this.cmpntNameLabel = new System.Windows.Forms.Label();
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
-            this.radioButton2 = new System.Windows.Forms.RadioButton();
-            this.radioButton1 = new System.Windows.Forms.RadioButton();
+            this.its27RadioButton = new System.Windows.Forms.RadioButton();
+            this.its90RadioButton = new System.Windows.Forms.RadioButton();
             this.testGroupBox = new System.Windows.Forms.GroupBox();
             this.temperatureTextBox = new System.Windows.Forms.TextBox();
             this.resistanceLabel = new System.Windows.Forms.Label();
@@ -68,8 +68,8 @@ namespace MELSAVIA.UI.Bench.Metrology
             this.splitContainer1.Name = "splitContainer1";
             this.splitContainer1.Orientation = System.Windows.Forms.Orientation.Horizontal;
             this.splitContainer1.Panel1.Controls.Add(this.calibCertificateCtrl);
-            this.splitContainer1.Panel1.Controls.Add(this.radioButton2);
-            this.splitContainer1.Panel1.Controls.Add(this.radioButton1);
+            this.splitContainer1.Panel1.Controls.Add(this.its27RadioButton);
+            this.splitContainer1.Panel1.Controls.Add(this.its90RadioButton);
             this.splitContainer1.Panel1.Controls.Add(this.testGroupBox);
             this.splitContainer1.Panel1.Controls.Add(this.its90CalibrationCoefficientsGroupBox);
             this.splitContainer1.Panel1.Controls.Add(this.nameGroupBox);
@@ -78,27 +78,27 @@ namespace MELSAVIA.UI.Bench.Metrology
             this.splitContainer1.SplitterDistance = 250;
             this.splitContainer1.TabIndex = 1;
             // 
-            // radioButton2
+            // its27RadioButton
             // 
-            this.radioButton2.AutoSize = true;
-            this.radioButton2.Location = new System.Drawing.Point(498, 14);
-            this.radioButton2.Name = "radioButton2";
-            this.radioButton2.Size = new System.Drawing.Size(187, 17);
-            this.radioButton2.TabIndex = 11;
-            this.radioButton2.TabStop = true;
-            this.radioButton2.Text = "Use ITS-27 calibration coefficients";
-            this.radioButton2.UseVisualStyleBackColor = true;
+            this.its27RadioButton.AutoSize = true;
+            this.its27RadioButton.Location = new System.Drawing.Point(498, 14);
+            this.its27RadioButton.Name = "its27RadioButton";
+            this.its27RadioButton.Size = new System.Drawing.Size(187, 17);
+            this.its27RadioButton.TabIndex = 11;
+            this.its27RadioButton.TabStop = true;
+            this.its27RadioButton.Text = "Use ITS-27 calibration coefficients";
+            this.its27RadioButton.UseVisualStyleBackColor = true;
             // 
-            // radioButton1
+            // its90RadioButton
             // 
-            this.radioButton1.AutoSize = true;
-            this.radioButton1.Location = new System.Drawing.Point(271, 14);
-            this.radioButton1.Name = "radioButton1";
-            this.radioButton1.Size = new System.Drawing.Size(187, 17);
-            this.radioButton1.TabIndex = 10;
-            this.radioButton1.TabStop = true;
-            this.radioButton1.Text = "Use ITS-90 calibration coefficients";
-            this.radioButton1.UseVisualStyleBackColor = true;
+            this.its90RadioButton.AutoSize = true;
+            this.its90RadioButton.Location = new System.Drawing.Point(271, 14);
+            this.its90RadioButton.Name = "its90RadioButton";
+            this.its90RadioButton.Size = new System.Drawing.Size(187, 17);
+            this.its90RadioButton.TabIndex = 10;
+            this.its90RadioButton.TabStop = true;
+            this.its90RadioButton.Text = "Use ITS-90 calibration coefficients";
+            this.its90RadioButton.UseVisualStyleBackColor = true;
             // 
             // testGroupBox
             // 
@@ -322,7 +322,7 @@ namespace MELSAVIA.UI.Bench.Metrology
             this.Controls.Add(this.splitContainer1);
             this.Name = "MetrologyDlgPlatinumResistanceTMeterTab";
             this.Size = new System.Drawing.Size(700, 400);
-            this.Load += new System.EventHandler(this.MetrologyDlgBalanceTab_Load);
+            this.Load += new System.EventHandler(this.MetrologyDlgPlatinumResistanceTMeterTab_Load);
             this.splitContainer1.Panel1.ResumeLayout(false);
             this.splitContainer1.Panel1.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).EndInit();
@@ -362,8 +362,8 @@ namespace MELSAVIA.UI.Bench.Metrology
         private System.Windows.Forms.TextBox r0TextBox;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.Label label3;
-        private System.Windows.Forms.RadioButton radioButton2;
-        private System.Windows.Forms.RadioButton radioButton1;
+        private System.Windows.Forms.RadioButton its27RadioButton;
+        private System.Windows.Forms.RadioButton its90RadioButton;
         private CalibCertificateCtrl calibCertificateCtrl;
     }
 }

@@ -37,7 +37,7 @@ namespace MELSAVIA.UI.Bench.Metrology
         /// Runs on Load, wired in the designer. Returns before anything is filled in when no
         /// MeterEntity is set, so the tab is shown with designer defaults and parent stays null.
         /// </summary>
-        private void MetrologyDlgBalanceTab_Load(object sender, System.EventArgs e)
+        private void MetrologyDlgPlatinumResistanceTMeterTab_Load(object sender, System.EventArgs e)
         {
             if (MeterEntity == null)
                 return;
@@ -62,8 +62,8 @@ namespace MELSAVIA.UI.Bench.Metrology
 
             resistanceLabel.Text = string.Format("{0} [Ω]", Strings.Resistance);
             temperatureLabel.Text = string.Format("{0} [°C]", Strings.Temperature);
-            radioButton1.Text = string.Format(Strings.Use_0, Strings.ITS90_calibration_coefficients);
-            radioButton2.Text = string.Format(Strings.Use_0, Strings.ITS27_calibration_coefficients);
+            its90RadioButton.Text = string.Format(Strings.Use_0, Strings.ITS90_calibration_coefficients);
+            its27RadioButton.Text = string.Format(Strings.Use_0, Strings.ITS27_calibration_coefficients);
             its90CalibrationCoefficientsGroupBox.Text = Strings.ITS90_calibration_coefficients;
             its27CalibrationCoefficientsGroupBox.Text = Strings.ITS27_calibration_coefficients;
         }
@@ -78,8 +78,8 @@ namespace MELSAVIA.UI.Bench.Metrology
             if (tm != null)
             {
                 calibCertificateCtrl.Refresh(tm);
-                radioButton1.Checked = tm.UseITS90;
-                radioButton2.Checked = !tm.UseITS90;
+                its90RadioButton.Checked = tm.UseITS90;
+                its27RadioButton.Checked = !tm.UseITS90;
                 r001cTextBox.Text = tm.R001C.ToString();
                 a7TextBox.Text = tm.a7.ToString();
                 b7TextBox.Text = tm.b7.ToString();
@@ -97,8 +97,8 @@ namespace MELSAVIA.UI.Bench.Metrology
         public void Unlock()
         {
             calibCertificateCtrl.Unlock();
-            radioButton1.Enabled = true;
-            radioButton2.Enabled = true;
+            its90RadioButton.Enabled = true;
+            its27RadioButton.Enabled = true;
             r001cTextBox.Enabled = true;
             a7TextBox.Enabled = true;
             b7TextBox.Enabled = true;
@@ -121,7 +121,7 @@ namespace MELSAVIA.UI.Bench.Metrology
                 try
                 {
                     calibCertificateCtrl.Update(tm);
-                    tm.UseITS90 = radioButton1.Checked;
+                    tm.UseITS90 = its90RadioButton.Checked;
                     // R0 and R(0.01°C) go through ParseUDouble, the coefficients through
                     // ParseEDouble.
                     tm.R001C = Utils.ParseUDouble(r001cTextBox.Text);
@@ -160,7 +160,7 @@ namespace MELSAVIA.UI.Bench.Metrology
                     double temperature;
                     // Uses the radio button state, not TempMeterCfg.UseITS90, so the test follows
                     // unsaved edits to the selection and coefficients.
-                    if (radioButton1.Checked)
+                    if (its90RadioButton.Checked)
                     {
                         double r001 = Utils.ParseUDouble(r001cTextBox.Text);
                         double a7 = Utils.ParseEDouble(a7TextBox.Text);

@@ -77,7 +77,7 @@ namespace MELSAVIA.UI.Bench.Metrology
         // ----------------------------------------------------------------
         static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(MetrologyDlgScaleTab));
 		// ----------------------------------------------------------------
-		private void MetrologyDlgBalanceTab_Load(object sender, System.EventArgs e)
+		private void MetrologyDlgScaleTab_Load(object sender, System.EventArgs e)
 		{
 			// Without an entity the tab is left unpopulated and no edit handlers are attached.
 			if (meterEntity == null)
@@ -808,7 +808,7 @@ namespace MELSAVIA.UI.Bench.Metrology
 			this.Controls.Add(this.splitContainer1);
 			this.Name = "MetrologyDlgScaleTab";
 			this.Size = new System.Drawing.Size(700, 400);
-			this.Load += new System.EventHandler(this.MetrologyDlgBalanceTab_Load);
+			this.Load += new System.EventHandler(this.MetrologyDlgScaleTab_Load);
 			this.splitContainer1.Panel1.ResumeLayout(false);
 			this.splitContainer1.Panel1.PerformLayout();
 			this.splitContainer1.Panel2.ResumeLayout(false);

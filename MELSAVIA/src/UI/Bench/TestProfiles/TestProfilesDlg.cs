@@ -85,12 +85,12 @@ namespace MELSAVIA.UI.Bench.TestProfiles
 		private void okButton_Click(object sender, EventArgs e)
 		{
 			// Saves profiles and settings before DialogResult is set and the form is closed.
-			ProceduresDlg_FormClosed(sender, null);
+			TestProfilesDlg_FormClosed(sender, null);
 			this.DialogResult = DialogResult.OK;
 			Close();
 		}
 
-		private void ProceduresDlg_FormClosed(object sender, FormClosedEventArgs e)
+		private void TestProfilesDlg_FormClosed(object sender, FormClosedEventArgs e)
 		{
 			if (e != null && DialogResult != DialogResult.OK)
 				testProfilesCtrl.CancelBtnClicked();

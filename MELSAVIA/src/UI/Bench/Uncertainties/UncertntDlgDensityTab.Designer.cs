@@ -79,7 +79,7 @@ namespace MELSAVIA.UI.Bench.Uncertainties
             this.Controls.Add(this.splitContainer1);
             this.Name = "UncertntDlgDensityTab";
             this.Size = new System.Drawing.Size(420, 300);
-            this.Load += new System.EventHandler(this.UncertntDlgTempMeterTab_Load);
+            this.Load += new System.EventHandler(this.UncertntDlgDensityTab_Load);
             this.splitContainer1.Panel1.ResumeLayout(false);
             this.splitContainer1.Panel1.PerformLayout();
             this.splitContainer1.Panel2.ResumeLayout(false);

@@ -60,7 +60,7 @@ namespace MELSAVIA.UI.Bench.Uncertainties
 		
 		#region Event Handler
 
-		private void UncertntDlgTempMeterTab_Load(object sender, EventArgs e)
+		private void UncertntDlgDensityTab_Load(object sender, EventArgs e)
 		{
             if (meterEntity == null) return;
 

@@ -150,7 +150,7 @@ namespace MELSAVIA.UI.Procedures.TestWizard
             this.Name = "Roi2";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Pointer/arrow size";
-            this.Load += new System.EventHandler(this.Roi2_Load_1);
+            this.Load += new System.EventHandler(this.Roi2_Load);
             this.horizSplitContainer.Panel1.ResumeLayout(false);
             this.horizSplitContainer.Panel1.PerformLayout();
             this.horizSplitContainer.Panel2.ResumeLayout(false);

@@ -39,7 +39,7 @@ namespace MELSAVIA.UI.Procedures.TestWizard {
         /// </summary>
         /// <param name="sender">The component raising the event</param>
         /// <param name="e">Event data</param>
-        private void Roi2_Load_1(object sender, EventArgs e) {
+        private void Roi2_Load(object sender, EventArgs e) {
             // Without ROI data the fields stay empty, and Next never commits anything.
             if (roiData == null) return;
 
