@@ -20,11 +20,11 @@ namespace MELSAVIA.UI.EventLogs
             int dpiX = (int)CreateGraphics().DpiX;
             // The columns must be added in the order of the Column enum, since sorting casts the
             // clicked index to it.
-            eventsListView.Columns.Add(Resources.Strings.Date_time, 100 * dpiX / 96);
-            eventsListView.Columns.Add(Resources.Strings.Source, 100 * dpiX / 96);
-            eventsListView.Columns.Add(Resources.Strings.Class, 85 * dpiX / 96);
-            eventsListView.Columns.Add(Resources.Strings.Severity, 100 * dpiX / 96);
-            eventsListView.Columns.Add(Resources.Strings.Message, 500 * dpiX / 96);
+            eventsListView.Columns.Add(Resources.Strings.Date_time, 100 * dpiX / Constants.Dpi100pct);
+            eventsListView.Columns.Add(Resources.Strings.Source, 100 * dpiX / Constants.Dpi100pct);
+            eventsListView.Columns.Add(Resources.Strings.Class, 85 * dpiX / Constants.Dpi100pct);
+            eventsListView.Columns.Add(Resources.Strings.Severity, 100 * dpiX / Constants.Dpi100pct);
+            eventsListView.Columns.Add(Resources.Strings.Message, 500 * dpiX / Constants.Dpi100pct);
 
             if (global::Events.DB.RecentEvents != null)
             {

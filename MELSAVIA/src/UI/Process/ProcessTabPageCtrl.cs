@@ -275,19 +275,19 @@ namespace MELSAVIA.UI.Process
 
       // A stored width is used only when the array is long enough for that column. Otherwise the
       // default is scaled from 96 dpi, for example 40 px at 144 dpi becomes 60 px.
-      metersListView.Columns.Add(Strings.Nr, ((wdths != null) && (wdths.Length > 0)) ? wdths[(int)Column.Nr] : 40 * MainWnd.Dpi / 96);
-      metersListView.Columns.Add(Strings.Error, ((wdths != null) && (wdths.Length > 1)) ? wdths[(int)Column.Error] : 50 * MainWnd.Dpi / 96);
-      metersListView.Columns.Add(Strings.Volume, ((wdths != null) && (wdths.Length > 2)) ? wdths[(int)Column.Volume] : 50 * MainWnd.Dpi / 96);
-      metersListView.Columns.Add(Strings.Pulses, ((wdths != null) && (wdths.Length > 3)) ? wdths[(int)Column.Pulses] : 60 * MainWnd.Dpi / 96);
-      metersListView.Columns.Add(Strings.Ref_pulses, ((wdths != null) && (wdths.Length > 4)) ? wdths[(int)Column.RefPulses] : 75 * MainWnd.Dpi / 96);
-      metersListView.Columns.Add(Strings.PulsesPerLtr, ((wdths != null) && (wdths.Length > 5)) ? wdths[(int)Column.PulsesPerLtr] : 90 * MainWnd.Dpi / 96);
-      metersListView.Columns.Add(Strings.SerialNr, ((wdths != null) && (wdths.Length > 6)) ? wdths[(int)Column.SerialNr] : 100 * MainWnd.Dpi / 96);
+      metersListView.Columns.Add(Strings.Nr, ((wdths != null) && (wdths.Length > 0)) ? wdths[(int)Column.Nr] : 40 * MainWnd.Dpi / Constants.Dpi100pct);
+      metersListView.Columns.Add(Strings.Error, ((wdths != null) && (wdths.Length > 1)) ? wdths[(int)Column.Error] : 50 * MainWnd.Dpi / Constants.Dpi100pct);
+      metersListView.Columns.Add(Strings.Volume, ((wdths != null) && (wdths.Length > 2)) ? wdths[(int)Column.Volume] : 50 * MainWnd.Dpi / Constants.Dpi100pct);
+      metersListView.Columns.Add(Strings.Pulses, ((wdths != null) && (wdths.Length > 3)) ? wdths[(int)Column.Pulses] : 60 * MainWnd.Dpi / Constants.Dpi100pct);
+      metersListView.Columns.Add(Strings.Ref_pulses, ((wdths != null) && (wdths.Length > 4)) ? wdths[(int)Column.RefPulses] : 75 * MainWnd.Dpi / Constants.Dpi100pct);
+      metersListView.Columns.Add(Strings.PulsesPerLtr, ((wdths != null) && (wdths.Length > 5)) ? wdths[(int)Column.PulsesPerLtr] : 90 * MainWnd.Dpi / Constants.Dpi100pct);
+      metersListView.Columns.Add(Strings.SerialNr, ((wdths != null) && (wdths.Length > 6)) ? wdths[(int)Column.SerialNr] : 100 * MainWnd.Dpi / Constants.Dpi100pct);
 
       wdths = settings.ProcTestDataColWidths;
 
-      testDataListView.Columns.Add(Strings.Name, ((wdths != null) && (wdths.Length > 0)) ? wdths[0] : 225 * MainWnd.Dpi / 96);
-      testDataListView.Columns.Add(Strings.Value, ((wdths != null) && (wdths.Length > 1)) ? wdths[1] : 80 * MainWnd.Dpi / 96);
-      testDataListView.Columns.Add(Strings.Unit, ((wdths != null) && (wdths.Length > 2)) ? wdths[2] : 60 * MainWnd.Dpi / 96);
+      testDataListView.Columns.Add(Strings.Name, ((wdths != null) && (wdths.Length > 0)) ? wdths[0] : 225 * MainWnd.Dpi / Constants.Dpi100pct);
+      testDataListView.Columns.Add(Strings.Value, ((wdths != null) && (wdths.Length > 1)) ? wdths[1] : 80 * MainWnd.Dpi / Constants.Dpi100pct);
+      testDataListView.Columns.Add(Strings.Unit, ((wdths != null) && (wdths.Length > 2)) ? wdths[2] : 60 * MainWnd.Dpi / Constants.Dpi100pct);
     }
 
     public void UI2Settings()

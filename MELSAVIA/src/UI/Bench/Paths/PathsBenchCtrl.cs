@@ -70,17 +70,17 @@ namespace MELSAVIA.UI.Bench.Paths
 
             // A saved width is used only if the settings hold at least that many columns;
             // otherwise the default is scaled from 96 DPI, e.g. 60 at 144 DPI gives 90.
-            base.Columns.Add(Strings.Name, uiSettings.BenchColumnCount > 0 ? uiSettings.BenchColumnWidths[0] : 60 * parent.Dpi / 96);
-            base.Columns.Add(Strings.Q_from, uiSettings.BenchColumnCount > 1 ? uiSettings.BenchColumnWidths[1] : 80 * parent.Dpi / 96);
-            base.Columns.Add(Strings.Q_to, uiSettings.BenchColumnCount > 2 ? uiSettings.BenchColumnWidths[2] : 80 * parent.Dpi / 96);
-            base.Columns.Add("Unit", uiSettings.BenchColumnCount > 3 ? uiSettings.BenchColumnWidths[3] : 50 * parent.Dpi / 96);
-            base.Columns.Add("Selector", uiSettings.BenchColumnCount > 4 ? uiSettings.BenchColumnWidths[4] : 60 * parent.Dpi / 96);
-            base.Columns.Add(Strings.T_in, uiSettings.BenchColumnCount > 5 ? uiSettings.BenchColumnWidths[5] : 50 * parent.Dpi / 96);
-            base.Columns.Add(Strings.T_out, uiSettings.BenchColumnCount > 6 ? uiSettings.BenchColumnWidths[6] : 50 * parent.Dpi / 96);
-            base.Columns.Add(Strings.P_in, uiSettings.BenchColumnCount > 7 ? uiSettings.BenchColumnWidths[7] : 50 * parent.Dpi / 96);
-            base.Columns.Add(Strings.P_out, uiSettings.BenchColumnCount > 8 ? uiSettings.BenchColumnWidths[8] : 50 * parent.Dpi / 96);
-            base.Columns.Add(Strings.P_delta, uiSettings.BenchColumnCount > 9 ? uiSettings.BenchColumnWidths[9] : 50 * parent.Dpi / 96);
-            base.Columns.Add(Strings.StopBFValve_chdr, uiSettings.BenchColumnCount > 10 ? uiSettings.BenchColumnWidths[10] : 70 * parent.Dpi / 96);
+            base.Columns.Add(Strings.Name, uiSettings.BenchColumnCount > 0 ? uiSettings.BenchColumnWidths[0] : 60 * parent.Dpi / Constants.Dpi100pct);
+            base.Columns.Add(Strings.Q_from, uiSettings.BenchColumnCount > 1 ? uiSettings.BenchColumnWidths[1] : 80 * parent.Dpi / Constants.Dpi100pct);
+            base.Columns.Add(Strings.Q_to, uiSettings.BenchColumnCount > 2 ? uiSettings.BenchColumnWidths[2] : 80 * parent.Dpi / Constants.Dpi100pct);
+            base.Columns.Add("Unit", uiSettings.BenchColumnCount > 3 ? uiSettings.BenchColumnWidths[3] : 50 * parent.Dpi / Constants.Dpi100pct);
+            base.Columns.Add("Selector", uiSettings.BenchColumnCount > 4 ? uiSettings.BenchColumnWidths[4] : 60 * parent.Dpi / Constants.Dpi100pct);
+            base.Columns.Add(Strings.T_in, uiSettings.BenchColumnCount > 5 ? uiSettings.BenchColumnWidths[5] : 50 * parent.Dpi / Constants.Dpi100pct);
+            base.Columns.Add(Strings.T_out, uiSettings.BenchColumnCount > 6 ? uiSettings.BenchColumnWidths[6] : 50 * parent.Dpi / Constants.Dpi100pct);
+            base.Columns.Add(Strings.P_in, uiSettings.BenchColumnCount > 7 ? uiSettings.BenchColumnWidths[7] : 50 * parent.Dpi / Constants.Dpi100pct);
+            base.Columns.Add(Strings.P_out, uiSettings.BenchColumnCount > 8 ? uiSettings.BenchColumnWidths[8] : 50 * parent.Dpi / Constants.Dpi100pct);
+            base.Columns.Add(Strings.P_delta, uiSettings.BenchColumnCount > 9 ? uiSettings.BenchColumnWidths[9] : 50 * parent.Dpi / Constants.Dpi100pct);
+            base.Columns.Add(Strings.StopBFValve_chdr, uiSettings.BenchColumnCount > 10 ? uiSettings.BenchColumnWidths[10] : 70 * parent.Dpi / Constants.Dpi100pct);
 
 
             // Valve columns start right after the 11 fixed columns, and only bench valves get a
@@ -90,7 +90,7 @@ namespace MELSAVIA.UI.Bench.Paths
             {
                 if (valve.Category == ValveCategory.Bench)
                 {
-                    base.Columns.Add(valve.Cfg.Name, uiSettings.BenchColumnCount > n ? uiSettings.BenchColumnWidths[n] : 50 * parent.Dpi / 96);
+                    base.Columns.Add(valve.Cfg.Name, uiSettings.BenchColumnCount > n ? uiSettings.BenchColumnWidths[n] : 50 * parent.Dpi / Constants.Dpi100pct);
                     n++;
                 }
             }

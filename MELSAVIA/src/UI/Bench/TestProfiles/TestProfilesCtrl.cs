@@ -61,19 +61,19 @@ namespace MELSAVIA.UI.Bench.TestProfiles
 			Columns.Add(Strings.Nr,
 				ls.ProfilesColumnCount > 0 ?
 					ls.ProfilesColumnWidths[0] :
-					30 * parent.Dpi / 96);
+					30 * parent.Dpi / Constants.Dpi100pct);
 			Columns.Add(Strings.Name,
 				ls.ProfilesColumnCount > 1 ?
 					ls.ProfilesColumnWidths[1] :
-					100 * parent.Dpi / 96);
+					100 * parent.Dpi / Constants.Dpi100pct);
 			Columns.Add(Strings.DescriptionColHdr,
 				ls.ProfilesColumnCount > 2 ?
 					ls.ProfilesColumnWidths[2] :
-					300 * parent.Dpi / 96);
+					300 * parent.Dpi / Constants.Dpi100pct);
 			Columns.Add(Strings.More,
 				ls.ProfilesColumnCount > 3 ?
 					ls.ProfilesColumnWidths[3] :
-					300 * parent.Dpi / 96);
+					300 * parent.Dpi / Constants.Dpi100pct);
 			// Editors are indexed by Column. More has no editor, so the loop skips it. The rest
 			// are added hidden to the dialog.
 			editors = new Control[columnsCount];

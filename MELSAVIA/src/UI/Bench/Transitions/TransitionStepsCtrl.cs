@@ -63,22 +63,22 @@ namespace MELSAVIA.UI.Bench.Transitions
             fmPumpCount = 0;
             regvCount = parent.RegulValves.Count;
 
-            Columns.Add(Resources.Strings.Duration_s, 70 * parent.Dpi / 96);
-            Columns.Add(Resources.Strings.Message, 100 * parent.Dpi / 96);
-            Columns.Add(Resources.Strings.End_Condition, 80 * parent.Dpi / 96);
+            Columns.Add(Resources.Strings.Duration_s, 70 * parent.Dpi / Constants.Dpi100pct);
+            Columns.Add(Resources.Strings.Message, 100 * parent.Dpi / Constants.Dpi100pct);
+            Columns.Add(Resources.Strings.End_Condition, 80 * parent.Dpi / Constants.Dpi100pct);
             // The column order must match editors, DrawOne and UpdateOne: FM pumps come first and
             // the other valves last, and both follow the order of parent.Valves.
             foreach (IValve v in parent.Valves)
                 if (v is IPumpFM)
                 {
-                    Columns.Add(v.Cfg.Name + " [%]", 45 * parent.Dpi / 96); ++fmPumpCount;
+                    Columns.Add(v.Cfg.Name + " [%]", 45 * parent.Dpi / Constants.Dpi100pct); ++fmPumpCount;
                 }
             foreach (IRegValve r in parent.RegulValves)
-                Columns.Add(r.Cfg.Name + " [%]", 55 * parent.Dpi / 96);
+                Columns.Add(r.Cfg.Name + " [%]", 55 * parent.Dpi / Constants.Dpi100pct);
             foreach (IValve v in parent.Valves)
                 if (!(v is IPumpFM))
                 {
-                    Columns.Add(v.Cfg.Name, 40 * parent.Dpi / 96); ++vCount;
+                    Columns.Add(v.Cfg.Name, 40 * parent.Dpi / Constants.Dpi100pct); ++vCount;
                 }
 
             // Editor index equals column index: 3 fixed columns, then FM pumps, then regulating
@@ -575,7 +575,7 @@ namespace MELSAVIA.UI.Bench.Transitions
             fmPumpCount = 0;
             regvCount = 0;
 
-            Columns.Add(Resources.Strings.Duration_s, 70 * parent.Dpi / 96);
+            Columns.Add(Resources.Strings.Duration_s, 70 * parent.Dpi / Constants.Dpi100pct);
 
             // The counts are all zero here, so the only editor is the one for the duration column.
             editors = new Control[FixedCount + vCount + fmPumpCount + regvCount];
