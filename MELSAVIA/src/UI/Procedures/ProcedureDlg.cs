@@ -1300,7 +1300,7 @@ namespace MELSAVIA.UI.Procedures
                     test.Name = item.SubItems[(int)Mtrlgy2Clmn.Name].Text;
                     // int.Parse throws on text that is not a number. The catch reports the error
                     // for that row and continues with the next row.
-                    test.Part = item.SubItems[(int)Mtrlgy2Clmn.Part].Text.Equals( "-" ) ? (int)0 : int.Parse( item.SubItems[(int)Mtrlgy2Clmn.Part].Text );
+                    test.Part = item.SubItems[(int)Mtrlgy2Clmn.Part].Text.Equals( "-" ) ? 0 : int.Parse( item.SubItems[(int)Mtrlgy2Clmn.Part].Text );
                     test.TempControl = item.SubItems[(int)Mtrlgy2Clmn.TempControl].Text.Equals( "---" ) ? string.Empty : item.SubItems[(int)Mtrlgy2Clmn.TempControl].Text;
                     test.ShortPulses = int.Parse( item.SubItems[(int)Mtrlgy2Clmn.ShortPulses].Text );
                     test.DoEvaluate = item.SubItems[(int)Mtrlgy2Clmn.Evaluate].Text.Equals( Resources.Strings.yes );
@@ -1839,7 +1839,7 @@ namespace MELSAVIA.UI.Procedures
             item.SubItems.Add( test.PumpPower.ToString( "F1" ) );
             // MassRepeats below 4 is displayed as 5, and because update uses int.Parse on the
             // cell, the 5 is what gets stored.
-            item.SubItems.Add( ( test.MassRepeats < 4 ? (int)5 : test.MassRepeats ).ToString() );
+            item.SubItems.Add( ( test.MassRepeats < 4 ? 5 : test.MassRepeats ).ToString() );
             item.SubItems.Add( test.MassSpread.ToString( "F4" ) );
             item.SubItems.Add( test.MassMethod.ToDescription() );
             item.SubItems.Add( test.TimePump2StartV.ToString() );

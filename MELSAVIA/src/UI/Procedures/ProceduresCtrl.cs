@@ -172,9 +172,9 @@ namespace MELSAVIA.UI.Procedures
 
             // Saved widths are used only when enough columns were stored. Otherwise the default is
             // scaled from 96 DPI, for example 30 * 144 / 96 = 45 pixels at 144 DPI.
-            listViewEx.Columns.Add(Resources.Strings.Nr, (localSettings.ProceduresColumnCount > 0) ? localSettings.ProceduresColumnWidths[(int)Column.ItemNr] : (30 * parent.Dpi / 96));    // base DPI = 96
-            listViewEx.Columns.Add(Resources.Strings.Name, (localSettings.ProceduresColumnCount > 1) ? localSettings.ProceduresColumnWidths[(int)Column.Name] : (100 * parent.Dpi / 96));
-            listViewEx.Columns.Add(Resources.Strings.DescriptionColHdr, (localSettings.ProceduresColumnCount > 2) ? localSettings.ProceduresColumnWidths[(int)Column.More] : (500 * parent.Dpi / 96));
+            listViewEx.Columns.Add(Resources.Strings.Nr, (localSettings.ProceduresColumnCount > 0) ? localSettings.ProceduresColumnWidths[(int)Column.ItemNr] : (30 * parent.Dpi / Constants.Dpi100pct));    // base DPI = 96
+            listViewEx.Columns.Add(Resources.Strings.Name, (localSettings.ProceduresColumnCount > 1) ? localSettings.ProceduresColumnWidths[(int)Column.Name] : (100 * parent.Dpi / Constants.Dpi100pct));
+            listViewEx.Columns.Add(Resources.Strings.DescriptionColHdr, (localSettings.ProceduresColumnCount > 2) ? localSettings.ProceduresColumnWidths[(int)Column.More] : (500 * parent.Dpi / Constants.Dpi100pct));
 
             // Editors
             this.editors = new Control[3];
@@ -393,8 +393,7 @@ namespace MELSAVIA.UI.Procedures
             // Runs whether or not the save worked.
             SaveUISettings();
             // Make available in Procedure combo box of the Main Window the new procedures (approved).
-            MainWnd mainWnd = Program.MainWnd;
-            mainWnd.ReloadProcedureComboBoxItems();
+            Program.MainWnd.ReloadProcedureComboBoxItems();
         }
 
 

@@ -138,7 +138,7 @@ namespace MELSAVIA.UI.Bench.Metrology
                     Strings.Confirmation, MessageBoxButtons.YesNo,
                     MessageBoxIcon.Question))
                 {
-                    int sickol = e.SubItem;
+                    int subItem = e.SubItem;
                     string strToCopy = null;
                     System.Drawing.Color colorToCopy = System.Drawing.Color.White;
 
@@ -147,19 +147,19 @@ namespace MELSAVIA.UI.Bench.Metrology
                     // text and colour.
                     foreach (ListViewItem item in listViewEx.Items)
                     {
-                        if (strToCopy != null && item.SubItems.Count > sickol)
+                        if (strToCopy != null && item.SubItems.Count > subItem)
                         {
                             // The copied text is parsed again for each row so the entity below
                             // picks up the same value as the grid shows; a row whose text fails to
                             // parse keeps its old entity value.
-                            item.SubItems[sickol].Text = strToCopy;
-                            item.SubItems[sickol].BackColor = colorToCopy;
-                            ParseItem(item, sickol, strToCopy);
+                            item.SubItems[subItem].Text = strToCopy;
+                            item.SubItems[subItem].BackColor = colorToCopy;
+                            ParseItem(item, subItem, strToCopy);
                         }
                         else if (item == e.Item)
                         {
-                            strToCopy = item.SubItems[sickol].Text;
-                            colorToCopy = item.SubItems[sickol].BackColor;
+                            strToCopy = item.SubItems[subItem].Text;
+                            colorToCopy = item.SubItems[subItem].BackColor;
                         }
                     }
                 }

@@ -84,16 +84,16 @@ namespace MELSAVIA.UI.Bench.Paths
             // A stored width is used only when the saved column count reaches this index.
             // Otherwise the default is scaled from 96 DPI, so at 144 DPI a default of 60 becomes
             // 90.
-            Columns.Add(Strings.Name, (ls.FeedingColumnCount > (int)Column.Name) ? ls.FeedingColumnWidths[(int)Column.Name] : 60 * parent.Dpi / 96); ;
-            Columns.Add(Strings.Q_from, (ls.FeedingColumnCount > (int)Column.Qfrom) ? ls.FeedingColumnWidths[(int)Column.Qfrom] : 80 * parent.Dpi / 96); ;
-            Columns.Add(Strings.Q_to, (ls.FeedingColumnCount > (int)Column.Qto) ? ls.FeedingColumnWidths[(int)Column.Qto] : 80 * parent.Dpi / 96); ;
-            Columns.Add("Unit", (ls.FeedingColumnCount > (int)Column.FlowUnit) ? ls.FeedingColumnWidths[(int)Column.FlowUnit] : 50 * parent.Dpi / 96); ;
-            Columns.Add("Selector", (ls.FeedingColumnCount > (int)Column.Selector) ? ls.FeedingColumnWidths[(int)Column.Selector] : 60 * parent.Dpi / 96); ;
-            Columns.Add(Strings.Pump, (ls.FeedingColumnCount > (int)Column.Pump) ? ls.FeedingColumnWidths[(int)Column.Pump] : 60 * parent.Dpi / 96); ;
+            Columns.Add(Strings.Name, (ls.FeedingColumnCount > (int)Column.Name) ? ls.FeedingColumnWidths[(int)Column.Name] : 60 * parent.Dpi / Constants.Dpi100pct); ;
+            Columns.Add(Strings.Q_from, (ls.FeedingColumnCount > (int)Column.Qfrom) ? ls.FeedingColumnWidths[(int)Column.Qfrom] : 80 * parent.Dpi / Constants.Dpi100pct); ;
+            Columns.Add(Strings.Q_to, (ls.FeedingColumnCount > (int)Column.Qto) ? ls.FeedingColumnWidths[(int)Column.Qto] : 80 * parent.Dpi / Constants.Dpi100pct); ;
+            Columns.Add("Unit", (ls.FeedingColumnCount > (int)Column.FlowUnit) ? ls.FeedingColumnWidths[(int)Column.FlowUnit] : 50 * parent.Dpi / Constants.Dpi100pct); ;
+            Columns.Add("Selector", (ls.FeedingColumnCount > (int)Column.Selector) ? ls.FeedingColumnWidths[(int)Column.Selector] : 60 * parent.Dpi / Constants.Dpi100pct); ;
+            Columns.Add(Strings.Pump, (ls.FeedingColumnCount > (int)Column.Pump) ? ls.FeedingColumnWidths[(int)Column.Pump] : 60 * parent.Dpi / Constants.Dpi100pct); ;
             int i = (int)Column.FixedColumnsCount; // 6 if above 
             foreach (IRegValve rv in parent.FeedingRegValves)
             {
-                Columns.Add(String.Format("{0} [%]", rv.Name), (ls.FeedingColumnCount > i) ? ls.FeedingColumnWidths[i] : 50 * parent.Dpi / 96); ;
+                Columns.Add(String.Format("{0} [%]", rv.Name), (ls.FeedingColumnCount > i) ? ls.FeedingColumnWidths[i] : 50 * parent.Dpi / Constants.Dpi100pct); ;
                 i++;
             }
             regvCount = parent.FeedingRegValves.Count;
@@ -103,7 +103,7 @@ namespace MELSAVIA.UI.Bench.Paths
             {
                 if (v.Category == Rig.ValveCategory.Feeding)
                 {
-                    Columns.Add(v.Name, (ls.FeedingColumnCount > i) ? ls.FeedingColumnWidths[i] : 50 * parent.Dpi / 96);
+                    Columns.Add(v.Name, (ls.FeedingColumnCount > i) ? ls.FeedingColumnWidths[i] : 50 * parent.Dpi / Constants.Dpi100pct);
                     i++;
                 }
             }
@@ -374,15 +374,15 @@ namespace MELSAVIA.UI.Bench.Paths
 
             string sValvesOpen = String.Empty;
             string sValvesClose = String.Empty;
-            // ivv1 counts only ProductionBench valves, so it indexes the valve columns in the
+            // feedingValveIx counts only Feeding valves, so it indexes the valve columns in the
             // order they were built in Initialize.
-            int ivv1 = 0;
+            int feedingValveIx = 0;
             for (int i = 0; i < parent.Valves.Count; i++) // za equals mora biti valves, ki so v seznamu (tako je bilo tudi sprej, če se v UI neki ne nahaja, se tudi v bazi ne upošteva!)
             {
 
                 if (parent.Valves[i].Category == Rig.ValveCategory.Feeding) // in this way order of columns is equal to order at feedingPath ctrl!
                 {
-                    string ss = lvi.SubItems[fixedColumnsCount + regvCount + ivv1].Text;
+                    string ss = lvi.SubItems[fixedColumnsCount + regvCount + feedingValveIx].Text;
                     if (ss.Equals(Strings.open))
                     {
                         if (sValvesOpen != String.Empty) sValvesOpen += ";";
@@ -393,7 +393,7 @@ namespace MELSAVIA.UI.Bench.Paths
                         if (sValvesClose != String.Empty) sValvesClose += ";";
                         sValvesClose += parent.Valves[i].Cfg.Name;
                     }
-                    ivv1++;
+                    feedingValveIx++;
                 }
             }
             fp.ValvesOpen = sValvesOpen;

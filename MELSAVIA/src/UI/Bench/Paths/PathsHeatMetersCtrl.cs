@@ -68,7 +68,7 @@ namespace MELSAVIA.UI.Bench.Paths
             LocalSettings ls = Program.LocalSettings;
             for (int i = 0; i < fixedColumnsCount; i++)
             {
-                Columns.Add(titles[i], ls.HeatMetersColumnCount > i ? ls.HeatMetersColumnWidths[i] : 60 * parent.Dpi / 96);
+                Columns.Add(titles[i], ls.HeatMetersColumnCount > i ? ls.HeatMetersColumnWidths[i] : 60 * parent.Dpi / Constants.Dpi100pct);
             }
 
             IList<ITempMeter> tms = new List<ITempMeter>();
@@ -256,8 +256,7 @@ namespace MELSAVIA.UI.Bench.Paths
             // untouched.
             base.OkBtnClicked(); // da se Name preišparka
 
-            string res = String.Empty;
-            return res;
+            return String.Empty;
         }
 
         /// <summary>

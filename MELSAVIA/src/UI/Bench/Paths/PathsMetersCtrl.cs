@@ -75,12 +75,12 @@ namespace MELSAVIA.UI.Bench.Paths
 
             // A saved width is used only if the saved column count covers this index. Otherwise
             // the default is scaled by DPI, e.g. 60 * 144 / 96 = 90 pixels at 144 DPI.
-            Columns.Add(Strings.Name, ls.MetersColumnCount > 0 ? ls.MetersColumnWidths[0] : 60 * parent.Dpi / 96);
-            int costarts = 1;
+            Columns.Add(Strings.Name, ls.MetersColumnCount > 0 ? ls.MetersColumnWidths[0] : 60 * parent.Dpi / Constants.Dpi100pct);
+            int columnIx = 1;
             for (int i = 0; i < Data.WMsCount; i++)
             {
-                Columns.Add($"{Strings.Sensor} {i + 1}", ls.MetersColumnCount > costarts ? ls.MetersColumnWidths[costarts] : 50 * parent.Dpi / 96);
-                costarts++;
+                Columns.Add($"{Strings.Sensor} {i + 1}", ls.MetersColumnCount > columnIx ? ls.MetersColumnWidths[columnIx] : 50 * parent.Dpi / Constants.Dpi100pct);
+                columnIx++;
             }
 
             // Editors are indexed by column: slot 0 is the name TextBox and slot fixedColumnsCount
@@ -96,7 +96,7 @@ namespace MELSAVIA.UI.Bench.Paths
                 {
                     cbo.Items.Add(oneReg.Cfg.Name);
                 }
-                editors[(int)fixedColumnsCount + i] = cbo;
+                editors[fixedColumnsCount + i] = cbo;
             }
 
             for (int i = 0; i < editors.Length; i++)

@@ -72,25 +72,25 @@ namespace MELSAVIA.UI.Bench.Paths
             // A saved width is used only if the saved list is long enough for that index.
             // Otherwise a 96-dpi default is scaled to the dialog's dpi, for example 60 at 144 dpi
             // gives 90.
-            Columns.Add(Strings.Name,           s.OutputColumnCount > 0 ? s.OutputColumnWidths[0]  : 60 * parent.Dpi/96);
-            Columns.Add(Strings.Q_from,         s.OutputColumnCount > 1 ? s.OutputColumnWidths[1]  : 80 * parent.Dpi / 96);
-            Columns.Add(Strings.Q_to,           s.OutputColumnCount > 2 ? s.OutputColumnWidths[2]  : 80 * parent.Dpi / 96);
-            Columns.Add("Unit",                 s.OutputColumnCount > 3 ? s.OutputColumnWidths[3]  : 50 * parent.Dpi / 96);
-            Columns.Add("Selector",             s.OutputColumnCount > 4 ? s.OutputColumnWidths[4]  : 60 * parent.Dpi / 96);
-            Columns.Add(Strings.Flowmeter,      s.OutputColumnCount > 5 ? s.OutputColumnWidths[5]  : 85 * parent.Dpi / 96);
-            Columns.Add(Strings.Reg_valve,      s.OutputColumnCount > 6 ? s.OutputColumnWidths[6]  : 80 * parent.Dpi / 96);
-            Columns.Add(Strings.PID,            s.OutputColumnCount > 7 ? s.OutputColumnWidths[7]  : 50 * parent.Dpi / 96);
-            Columns.Add(Strings.Diverter,       s.OutputColumnCount > 8 ? s.OutputColumnWidths[8]  : 60 * parent.Dpi / 96);            
-            Columns.Add(Strings.T_div,          s.OutputColumnCount > 9 ? s.OutputColumnWidths[9]  : 70 * parent.Dpi / 96);
-            Columns.Add(Strings.Balance,        s.OutputColumnCount > 10 ? s.OutputColumnWidths[10]: 50 * parent.Dpi / 96);
-            Columns.Add(Strings.StartValve + " 1", s.OutputColumnCount > 11 ? s.OutputColumnWidths[11]: 80 * parent.Dpi / 96);
-            Columns.Add(string.Format("Inv. SV1"), s.OutputColumnCount > 12 ? s.OutputColumnWidths[12]: 80 * parent.Dpi / 96);
-            Columns.Add(Strings.StartValve + " 2", s.OutputColumnCount > 13 ? s.OutputColumnWidths[13]: 80 * parent.Dpi / 96);
-            Columns.Add(string.Format("Inv.SV2"), s.OutputColumnCount > 14 ? s.OutputColumnWidths[14]: 80 * parent.Dpi / 96);
-            Columns.Add(string.Format("Lag SV2"), s.OutputColumnCount > 15 ? s.OutputColumnWidths[15]: 80 * parent.Dpi / 96);
-            Columns.Add(Strings.StartValve + " 3", s.OutputColumnCount > 16 ? s.OutputColumnWidths[16]: 80 * parent.Dpi / 96);
-            Columns.Add(string.Format("Inv.SV3"), s.OutputColumnCount > 17 ? s.OutputColumnWidths[17]: 80 * parent.Dpi / 96);
-            Columns.Add(string.Format("Lag SV3"), s.OutputColumnCount > 18 ? s.OutputColumnWidths[18]: 80 * parent.Dpi / 96);
+            Columns.Add(Strings.Name,           s.OutputColumnCount > 0 ? s.OutputColumnWidths[0]  : 60 * parent.Dpi/Constants.Dpi100pct);
+            Columns.Add(Strings.Q_from,         s.OutputColumnCount > 1 ? s.OutputColumnWidths[1]  : 80 * parent.Dpi / Constants.Dpi100pct);
+            Columns.Add(Strings.Q_to,           s.OutputColumnCount > 2 ? s.OutputColumnWidths[2]  : 80 * parent.Dpi / Constants.Dpi100pct);
+            Columns.Add("Unit",                 s.OutputColumnCount > 3 ? s.OutputColumnWidths[3]  : 50 * parent.Dpi / Constants.Dpi100pct);
+            Columns.Add("Selector",             s.OutputColumnCount > 4 ? s.OutputColumnWidths[4]  : 60 * parent.Dpi / Constants.Dpi100pct);
+            Columns.Add(Strings.Flowmeter,      s.OutputColumnCount > 5 ? s.OutputColumnWidths[5]  : 85 * parent.Dpi / Constants.Dpi100pct);
+            Columns.Add(Strings.Reg_valve,      s.OutputColumnCount > 6 ? s.OutputColumnWidths[6]  : 80 * parent.Dpi / Constants.Dpi100pct);
+            Columns.Add(Strings.PID,            s.OutputColumnCount > 7 ? s.OutputColumnWidths[7]  : 50 * parent.Dpi / Constants.Dpi100pct);
+            Columns.Add(Strings.Diverter,       s.OutputColumnCount > 8 ? s.OutputColumnWidths[8]  : 60 * parent.Dpi / Constants.Dpi100pct);            
+            Columns.Add(Strings.T_div,          s.OutputColumnCount > 9 ? s.OutputColumnWidths[9]  : 70 * parent.Dpi / Constants.Dpi100pct);
+            Columns.Add(Strings.Balance,        s.OutputColumnCount > 10 ? s.OutputColumnWidths[10]: 50 * parent.Dpi / Constants.Dpi100pct);
+            Columns.Add(Strings.StartValve + " 1", s.OutputColumnCount > 11 ? s.OutputColumnWidths[11]: 80 * parent.Dpi / Constants.Dpi100pct);
+            Columns.Add(string.Format("Inv. SV1"), s.OutputColumnCount > 12 ? s.OutputColumnWidths[12]: 80 * parent.Dpi / Constants.Dpi100pct);
+            Columns.Add(Strings.StartValve + " 2", s.OutputColumnCount > 13 ? s.OutputColumnWidths[13]: 80 * parent.Dpi / Constants.Dpi100pct);
+            Columns.Add(string.Format("Inv.SV2"), s.OutputColumnCount > 14 ? s.OutputColumnWidths[14]: 80 * parent.Dpi / Constants.Dpi100pct);
+            Columns.Add(string.Format("Lag SV2"), s.OutputColumnCount > 15 ? s.OutputColumnWidths[15]: 80 * parent.Dpi / Constants.Dpi100pct);
+            Columns.Add(Strings.StartValve + " 3", s.OutputColumnCount > 16 ? s.OutputColumnWidths[16]: 80 * parent.Dpi / Constants.Dpi100pct);
+            Columns.Add(string.Format("Inv.SV3"), s.OutputColumnCount > 17 ? s.OutputColumnWidths[17]: 80 * parent.Dpi / Constants.Dpi100pct);
+            Columns.Add(string.Format("Lag SV3"), s.OutputColumnCount > 18 ? s.OutputColumnWidths[18]: 80 * parent.Dpi / Constants.Dpi100pct);
 
             
             valvescount = 0;
@@ -102,7 +102,7 @@ namespace MELSAVIA.UI.Bench.Paths
                     // take saved widths from index 19 onward. The valve column order must match
                     // DrawOne and UpdateOne.
                     int j = 19 + valvescount;   // first unused position of the valve columns list
-                    Columns.Add(v.Name, s.OutputColumnCount > j ? s.OutputColumnWidths[j] : 50 * parent.Dpi / 96);
+                    Columns.Add(v.Name, s.OutputColumnCount > j ? s.OutputColumnWidths[j] : 50 * parent.Dpi / Constants.Dpi100pct);
                     valvescount++;
                 }
             }
@@ -113,7 +113,7 @@ namespace MELSAVIA.UI.Bench.Paths
                 // Regulating-valve columns follow all output valve columns, both in the saved
                 // width list and in the grid.
                 int j =  19 + valvescount + regulValvesCount;   // first unused position of the valve columns list
-                Columns.Add(string.Format("{0} [%]", rv.Name), s.OutputColumnCount > j ? s.OutputColumnWidths[j] : 55 * parent.Dpi / 96);
+                Columns.Add(string.Format("{0} [%]", rv.Name), s.OutputColumnCount > j ? s.OutputColumnWidths[j] : 55 * parent.Dpi / Constants.Dpi100pct);
                 regulValvesCount++;
             }
 
@@ -631,7 +631,7 @@ namespace MELSAVIA.UI.Bench.Paths
             // before they are compared against tests.
             base.OkBtnClicked();
 
-            string ww = String.Empty;
+            string warnings = String.Empty;
 
             foreach (OutputPath removedItem in ToBeRemovedItems)
             {
@@ -646,7 +646,7 @@ namespace MELSAVIA.UI.Bench.Paths
                     }
                     if (n > 0)
                     {
-                        ww += string.Format(Strings._0_path_1_used_by_2_tests_will_be_removed_3, Strings.OutputTabPageTitle, removedItem.Name, n, Environment.NewLine);
+                        warnings += string.Format(Strings._0_path_1_used_by_2_tests_will_be_removed_3, Strings.OutputTabPageTitle, removedItem.Name, n, Environment.NewLine);
                         // An empty new name means tests using this path get their OutputPath
                         // cleared by UpdateRelatedItems. Adding the same OriName twice would throw
                         // from Dictionary.Add.
@@ -666,13 +666,13 @@ namespace MELSAVIA.UI.Bench.Paths
                     }
                     if (n > 0)
                     {
-                        ww += string.Format(Strings._0_path_1_used_by_2_tests_will_be_renamed_to_3_4, Strings.OutputTabPageTitle, myItem.OriName, n, myItem.Name, Environment.NewLine);
+                        warnings += string.Format(Strings._0_path_1_used_by_2_tests_will_be_renamed_to_3_4, Strings.OutputTabPageTitle, myItem.OriName, n, myItem.Name, Environment.NewLine);
                         renmInfo.Add(myItem.OriName, myItem.Name);
                     }
                 }
             }
 
-            return ww;
+            return warnings;
         }
 
 

@@ -305,11 +305,11 @@ namespace MELSAVIA.UI.Procedures.TestWizard
 				{
 					foreach (var sti in this.SelectedTestInfos)
 					{
-						foreach (var songSti in selectedTestInfos)
+						foreach (var bestMatchSti in selectedTestInfos)
 						{
-							if (songSti.PruefungsNrOpto == sti.PruefungsNrDB)
+							if (bestMatchSti.PruefungsNrOpto == sti.PruefungsNrDB)
 							{
-								sti.TestName = songSti.TestName;
+								sti.TestName = bestMatchSti.TestName;
 							}
 						}
 					}
