@@ -34,12 +34,11 @@ namespace Results
         /// </summary>
         public ManualEntryItemSpec Clone()
         {
-            var res = new ManualEntryItemSpec((ItemID)Uid, Name, ToolTipText, Quantity, Category, updateDlgt)
+            return new ManualEntryItemSpec((ItemID)Uid, Name, ToolTipText, Quantity, Category, updateDlgt)
             {
                 Caption = Caption,
                 Units = Units
             };
-            return res;
         }
 
         /// <summary>
@@ -106,11 +105,11 @@ namespace Results
             AllItems = new List<ManualEntryItemSpec>();
             // The pressure and temperature items write one value to both the Up and Down means.
             // Both time items write the same TestTime field.
-            AllItems.Add(new ManualEntryItemSpec(ItemID.P_PMax_test_mean, string.Format("{0} PMax mean", Resources.Strings.VName_Press), "PMax test pressure", Common.Quantity.Pressure, Common.ItemCategory.Test, (name, mtr) => { bool success; mtr.TestRslt.PressUpMean = mtr.TestRslt.PressDownMean = ParseFloat(name, out success); return success; }));
-            AllItems.Add(new ManualEntryItemSpec(ItemID.T_line_mean, string.Format("{0} LN ME", Resources.Strings.VName_Temp), Resources.Strings.Tooltip_T_ln_me, Common.Quantity.Temperature, Common.ItemCategory.Test, (name, mtr) => { bool success; mtr.TestRslt.TempUpMean = mtr.TestRslt.TempDownMean = ParseFloat(name, out success); return success; }));
-            AllItems.Add(new ManualEntryItemSpec(ItemID.Test_time, Resources.Strings.T_s, "Test time", Common.Quantity.Time, Common.ItemCategory.Result, (name, mtr) => { bool success; mtr.TestTime = ParseDouble(name, out success); return success; }));
-            AllItems.Add(new ManualEntryItemSpec(ItemID.PMax_test_time, "Pressure test time", "Pressure test time", Common.Quantity.Time, Common.ItemCategory.Result, (name, mtr) => { bool success; mtr.TestTime = ParseDouble(name, out success); return success; }));
-            AllItems.Add(new ManualEntryItemSpec(ItemID.TestPassed, Resources.Strings.Test_passed, "Passed", Common.Quantity.PassedFailBool, Common.ItemCategory.Result, (name, mtr) => { bool success; mtr.Passed = ParseBool(name, out success); return success; }));
+            AllItems.Add(new ManualEntryItemSpec(ItemID.P_PMax_test_mean, string.Format("{0} PMax mean", Resources.Strings.VName_Press), "PMax test pressure", Common.Quantity.Pressure, Common.ItemCategory.Test, (text, mtr) => { bool success; mtr.TestRslt.PressUpMean = mtr.TestRslt.PressDownMean = ParseFloat(text, out success); return success; }));
+            AllItems.Add(new ManualEntryItemSpec(ItemID.T_line_mean, string.Format("{0} LN ME", Resources.Strings.VName_Temp), Resources.Strings.Tooltip_T_ln_me, Common.Quantity.Temperature, Common.ItemCategory.Test, (text, mtr) => { bool success; mtr.TestRslt.TempUpMean = mtr.TestRslt.TempDownMean = ParseFloat(text, out success); return success; }));
+            AllItems.Add(new ManualEntryItemSpec(ItemID.Test_time, Resources.Strings.T_s, "Test time", Common.Quantity.Time, Common.ItemCategory.Result, (text, mtr) => { bool success; mtr.TestTime = ParseDouble(text, out success); return success; }));
+            AllItems.Add(new ManualEntryItemSpec(ItemID.PMax_test_time, "Pressure test time", "Pressure test time", Common.Quantity.Time, Common.ItemCategory.Result, (text, mtr) => { bool success; mtr.TestTime = ParseDouble(text, out success); return success; }));
+            AllItems.Add(new ManualEntryItemSpec(ItemID.TestPassed, Resources.Strings.Test_passed, "Passed", Common.Quantity.PassedFailBool, Common.ItemCategory.Result, (text, mtr) => { bool success; mtr.Passed = ParseBool(text, out success); return success; }));
         }
 
         /// <summary>

@@ -122,11 +122,11 @@ namespace Results.Forms
             // Every row's Tag holds the ManualEntryItemSpec it shows, because RedrawSelected sets
             // it that way. Caption and unit edits are therefore written straight into the
             // SelectedItems entries.
-            ManualEntryItemSpec mesd = item.Tag as ManualEntryItemSpec;
+            ManualEntryItemSpec spec = item.Tag as ManualEntryItemSpec;
             switch ((Column)e.SubItem)
             {
                 case Column.Caption:
-                    mesd.Caption = e.DisplayText;
+                    spec.Caption = e.DisplayText;
                     break;
                 case Column.Units:
                     // The chosen text is mapped back to a Unit by comparing it with each unit's
@@ -136,7 +136,7 @@ namespace Results.Forms
                     {
                         if (unit.ToDescription().Equals(unitsCB.Text))
                         {
-                            mesd.Units = unit;
+                            spec.Units = unit;
                             return;
                         }
                     }
@@ -157,11 +157,11 @@ namespace Results.Forms
 
         void RedrawInAlphabeticOrder(TreeView treeView)
         {
-            IList<ManualEntryItemSpec> metis;
+            IList<ManualEntryItemSpec> sortedItems;
 
             treeView.Nodes.Clear();
-            metis = ManualEntryItemSpec.AllItems.OrderBy(x => x.Name).ToList<ManualEntryItemSpec>();
-            foreach (ManualEntryItemSpec item in metis)
+            sortedItems = ManualEntryItemSpec.AllItems.OrderBy(x => x.Name).ToList<ManualEntryItemSpec>();
+            foreach (ManualEntryItemSpec item in sortedItems)
             {
                 TreeNode node = new TreeNode(item.Name);
                 node.Tag = item;
@@ -265,12 +265,12 @@ namespace Results.Forms
             if (SelectedItems == null)
                 return;
 
-            foreach (ManualEntryItemSpec metsc in SelectedItems)
+            foreach (ManualEntryItemSpec spec in SelectedItems)
             {
-                item = new ListViewItem(metsc.Name);
-                item.Tag = metsc;
-                item.SubItems.Add(metsc.Caption);
-                item.SubItems.Add(metsc.Units.ToDescription());
+                item = new ListViewItem(spec.Name);
+                item.Tag = spec;
+                item.SubItems.Add(spec.Caption);
+                item.SubItems.Add(spec.Units.ToDescription());
                 selectedResultsListViewEx.Items.Add(item);
             }
         }
