@@ -266,7 +266,7 @@ namespace Results.Output
             {
                 // The item with Uid 197 produces no row. It only forces a top line on the next
                 // row.
-                if (items[i].Uid == 197)
+                if (items[i].Uid == (int)ItemID.Separator)
                 {
                     useLineHeader = true;
                 }
@@ -329,7 +329,7 @@ namespace Results.Output
             WMeterRsltItemSpec.TableRowNr = 1;
             for (int i = 0; i < items.Count; i++)
             {
-                if (items[i].Uid == 197)
+                if (items[i].Uid == (int)ItemID.Separator)
                 {
                     useLineHeader = true;
                 }
@@ -447,7 +447,7 @@ namespace Results.Output
             var q1 = Units.ConvertTo(flowUnit, wm.WaterMeterData.Q1_Qmin);
             var q3 = Units.ConvertTo(flowUnit, isEm500 ? wm.WaterMeterData.Q4_Qmax : wm.WaterMeterData.Q3_Qn);
             var areaPut = false;
-            var qsharp = (wm.WaterMeterData.Qnames == 2) ? GetQsharp(wm, flowUnit) : 0.0;
+            var qsharp = (wm.WaterMeterData.Qnames == (int)FlowNames.AccofROMApproach) ? GetQsharp(wm, flowUnit) : 0.0;
             var qprev = 0.0;
             // xArray runs in a 1-2-5 sequence, so stepping i by 3 walks whole decades. Each pass
             // looks at the decade from xArray[i] up to but not including xArray[i+3]. The loop
@@ -479,7 +479,7 @@ namespace Results.Output
                         // of cutting across it. The points are added in increasing x order: qsharp
                         // when it lies below qgeo, then qgeo, then qsharp when it lies above qgeo,
                         // then the tick itself.
-                        if (wm.WaterMeterData.Qnames == 2)
+                        if (wm.WaterMeterData.Qnames == (int)FlowNames.AccofROMApproach)
                         {
                             if (qprev != 0.0)
                             {
@@ -525,7 +525,7 @@ namespace Results.Output
                         ToPosition = Math.Log10(xArray[i + 3] / ex)
                     };
                     chartArea.AxisX.CustomLabels.Add(ca);
-                    if (wm.WaterMeterData.Qnames == 2)
+                    if (wm.WaterMeterData.Qnames == (int)FlowNames.AccofROMApproach)
                     {
                         if (qprev != 0.0)
                         {
@@ -566,7 +566,7 @@ namespace Results.Output
             // With Qnames 0 or 1 the limits are a step: ErrLimLoQ from Q1 to Q2, then ErrLimHiQ
             // from Q2 up to Q3, or up to Q4 when isEm500. The two points at Q2 draw the vertical
             // jump.
-            if (wm.WaterMeterData.Qnames == 1 || wm.WaterMeterData.Qnames == 0)
+            if (wm.WaterMeterData.Qnames == (int)FlowNames.English || wm.WaterMeterData.Qnames == (int)FlowNames.Italic)
             {
                 series1.Points.AddXY(Units.ConvertTo(flowUnit, wm.WaterMeterData.Q1_Qmin), wm.WaterMeterData.ErrLimLoQ);
                 series1.Points.AddXY(Units.ConvertTo(flowUnit, wm.WaterMeterData.Q2_Qt), wm.WaterMeterData.ErrLimLoQ);

@@ -221,13 +221,13 @@ namespace Results.Output.Printers.Enhanced
 
             // Footer and page number are centred in the printable width and placed two and one
             // lines above the bottom margin.
-            int footerSj = (int)e.Graphics.MeasureString(footer, footerFont).Width;
-            PrintFooterAt(e, this.leftMargin + (printWidth - footerSj)/2, (this.topMargin + printHeight - 2 * spacingOne), footer);
+            int footerWidth = (int)e.Graphics.MeasureString(footer, footerFont).Width;
+            PrintFooterAt(e, this.leftMargin + (printWidth - footerWidth)/2, (this.topMargin + printHeight - 2 * spacingOne), footer);
 
             // pageNr is increased after formatting, ready for the next page.
             string strPageNr = string.Format("{0} {1}/{2}", Results.Resources.Strings.Page, pageNr++, nrPages);
-            int prnWdt = (int)e.Graphics.MeasureString(strPageNr, font).Width;
-            PrintAt(e, this.leftMargin + (printWidth - prnWdt)/2, (this.topMargin + printHeight - spacingOne), strPageNr);
+            int pageNrWidth = (int)e.Graphics.MeasureString(strPageNr, font).Width;
+            PrintAt(e, this.leftMargin + (printWidth - pageNrWidth)/2, (this.topMargin + printHeight - spacingOne), strPageNr);
         }
 
         /// <summary>
@@ -238,7 +238,7 @@ namespace Results.Output.Printers.Enhanced
         {
             // The header sits one and a half header lines above the table, inside the gap reserved
             // above it.
-            var f = top + spacingAboveTable;
+            var tableTop = top + spacingAboveTable;
 
             if (string.IsNullOrEmpty(wm.SerialNr))
             {
@@ -246,13 +246,13 @@ namespace Results.Output.Printers.Enhanced
                     Results.Resources.Strings.Water_Meter, printedWMNr);
     
                 int wmTextLen = (int)e.Graphics.MeasureString(prequel, headerFont).Width;
-                PrintHeaderAt(e, leftMargin, f - spacingOneAndHalf4Header, prequel);
+                PrintHeaderAt(e, leftMargin, tableTop - spacingOneAndHalf4Header, prequel);
             }
             else
             {
                 string prequel = $"{Results.Resources.Strings.Water_Meter} {printedWMNr}   {Results.Resources.Strings.sn} = {wm.SerialNr}";
                 int wmTextLen = (int)e.Graphics.MeasureString(prequel, headerFont).Width;
-                PrintHeaderAt(e, leftMargin, f - spacingOneAndHalf4Header, prequel);
+                PrintHeaderAt(e, leftMargin, tableTop - spacingOneAndHalf4Header, prequel);
                 // Barcodes only go with a serial number, starting at the block top, just right of
                 // the header text.
                 switch (cfg.BarcodeType)
@@ -282,7 +282,7 @@ namespace Results.Output.Printers.Enhanced
             Table table = Table.Create_TestsAreRows(wm, testItems, style);
             // An empty table returns its intended top, so the next meter starts after spacing
             // only.
-            return (table.IsEmpty()) ? f : table.Draw(e, leftMargin, f);
+            return (table.IsEmpty()) ? tableTop : table.Draw(e, leftMargin, tableTop);
         }
 
         private void PrintAt(PrintPageEventArgs e, System.Drawing.Point p, string text)

@@ -448,15 +448,15 @@ namespace Results.Output.Printers.Zapiska {
 				wCoords[ii + 1] = wCoords[ii] + wColumn[ii] + GapBetweenTableColumns;
 			}
 
-			float leaveLeft = wCoords[0];
+			float ruleLeft = wCoords[0];
 			// The rules end at the last column's right edge, leaving out the trailing gap.
-			float leaveRight = wCoords[nrCol] - GapBetweenTableColumns;
+			float ruleRight = wCoords[nrCol] - GapBetweenTableColumns;
 
 			float lineWidth = 2.0f;
 			float lineY = top + 1.5f * spacingOne4Header;
 
 			// single line above header in table
-			e.Graphics.DrawLine( new Pen( Color.Black, lineWidth ), leaveLeft, lineY, leaveRight, lineY );
+			e.Graphics.DrawLine( new Pen( Color.Black, lineWidth ), ruleLeft, lineY, ruleRight, lineY );
 
 			// font header print
 			for( int ii = 0; ii < nrCol; ii++ ) {
@@ -464,7 +464,7 @@ namespace Results.Output.Printers.Zapiska {
 			}
 
 			lineY = top + 2.1f * spacingOne4Header + headerHeight;
-			e.Graphics.DrawLine( new Pen( Color.Black, lineWidth ), leaveLeft, lineY, leaveRight, lineY );
+			e.Graphics.DrawLine( new Pen( Color.Black, lineWidth ), ruleLeft, lineY, ruleRight, lineY );
 
 			int rowIx = 0;
 			foreach( string[] row in rows ) {
@@ -475,7 +475,7 @@ namespace Results.Output.Printers.Zapiska {
 			}
 
 			lineY = lineY + spacingOne * rowIx + 3 * spacingOne4Header / 10;
-			e.Graphics.DrawLine( new Pen( Color.Black, lineWidth ), leaveLeft, lineY, leaveRight, lineY );
+			e.Graphics.DrawLine( new Pen( Color.Black, lineWidth ), ruleLeft, lineY, ruleRight, lineY );
 			// The height returned includes one body line of spacing below the bottom rule, so
 			// whatever prints next does not touch it.
 			return lineY - top + spacingOne;
@@ -540,21 +540,21 @@ namespace Results.Output.Printers.Zapiska {
 			var measured = Measure( e, paragraph, font );
 
 			string[] str = paragraph.Split( '~' );
-			foreach( string w in str ) {
+			foreach( string line in str ) {
 				float xx;
 				switch( alignment ) {
 					case Alignment.Center:
 					// Centering and right alignment work per line, inside the given width. With
 					// width 0, Right would put the text to the left of x.
-					xx = x + ( width - e.Graphics.MeasureString( w, font ).Width ) / 2; break;
+					xx = x + ( width - e.Graphics.MeasureString( line, font ).Width ) / 2; break;
 
 					case Alignment.Right:
-					xx = x + width - e.Graphics.MeasureString( w, font ).Width; break;
+					xx = x + width - e.Graphics.MeasureString( line, font ).Width; break;
 
 					default: //  case Alignment.Left:
 					xx = x; break;
 				}
-				e.Graphics.DrawString( w, font, Brushes.Black, new PointF( xx, y ) );
+				e.Graphics.DrawString( line, font, Brushes.Black, new PointF( xx, y ) );
 				y += 0.8f * lastSpacing;
 			}
 		}
