@@ -255,7 +255,7 @@ namespace Results
         public virtual void WriteBinary(BinaryWriter writer)
         {
             Batch.WriteBinary(writer);
-            writer.Write((int)WMPositionsCount);
+            writer.Write(WMPositionsCount);
         }
         public virtual void ReadBinary(BinaryReader reader)
         {

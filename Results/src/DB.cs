@@ -188,9 +188,9 @@ namespace Results
             ISession session = CreateSession();
             var batchs = session.QueryOver<Batch>().List();
             int res = 0;
-            foreach(Batch r in batchs)
+            foreach(Batch batch in batchs)
             {
-                if (r.BatchNr > res) res = r.BatchNr;
+                if (batch.BatchNr > res) res = batch.BatchNr;
             }
             return res;
         }
@@ -206,15 +206,12 @@ namespace Results
             if (session == null) return false;
             foreach (TestRslt tstRslt in batch.TestRslts)
             {
-                TestData td = TestData.UpdateList(TestDataList, tstRslt.TestData);
-                tstRslt.TestData = td;
-                Components comp = Components.UpdateList(ComponentsList, tstRslt.Components);
-                tstRslt.Components = comp;
+                tstRslt.TestData = TestData.UpdateList(TestDataList, tstRslt.TestData);
+                tstRslt.Components = Components.UpdateList(ComponentsList, tstRslt.Components);
             }
             foreach (WaterMeter wm in batch.WaterMeters)
             {
-                WaterMeterData wmData = WaterMeterData.UpdateList(WaterMeterDataList, wm.WaterMeterData);
-                wm.WaterMeterData = wmData;
+                wm.WaterMeterData = WaterMeterData.UpdateList(WaterMeterDataList, wm.WaterMeterData);
             }
             return true;
         }

@@ -140,9 +140,7 @@ namespace Results.Entities
 		{
 			String errorFlagsStr = Utils.ErrorFlagsStr(ErrorIndicators);
 
-			String str = String.IsNullOrEmpty(errorFlagsStr) ? PassedColorStr(null) : errorFlagsStr;
-
-			return str;
+			return String.IsNullOrEmpty(errorFlagsStr) ? PassedColorStr(null) : errorFlagsStr;
 		}
 
 		/// <summary>

@@ -165,8 +165,7 @@ namespace Results.Entities
 
         public virtual string ErrorFlagsStr()
         {
-            string ef = Utils.ErrorFlagsStr(ErrorFlagsFromTestsAndWM());
-            return ef;
+            return Utils.ErrorFlagsStr(ErrorFlagsFromTestsAndWM());
         }
 
         public virtual long InfoFlagsFromTests()

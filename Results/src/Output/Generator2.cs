@@ -125,11 +125,11 @@ namespace Results.Output
             int best = 0;
             tInfoName = string.Empty;
 
-            for (LogType l=LogType.Just_Q3Q2Q1; (int) l < 20; l++) {
+            for (LogType l=LogType.Just_Q3Q2Q1; l < LogType.Count; l++) {
                 // Each candidate layout must have all its test names in the log and cover each test
                 // listed in the Oracle info. Among those that do, the layout with the most
-                // entries wins, and on a tie the lowest LogType wins. The cast to int bounds the
-                // search to values below 20.
+                // entries wins, and on a tie the lowest LogType wins. The search is bounded to the
+                // values below Count (20).
                 AlrenoTestInfo[]        tstInfo = GetTestInfos (l);
 
                 if (AreCompatible(tstInfo, testNames) && AreCompatible (oracleTestInfo, tstInfo)) {
@@ -145,7 +145,7 @@ namespace Results.Output
             // DB incompatible
 
             if (bestTestInfo == null) {
-                for (LogType l = LogType.Just_Q3Q2Q1; (int) l < 20; l++) {
+                for (LogType l = LogType.Just_Q3Q2Q1; l < LogType.Count; l++) {
                     AlrenoTestInfo[]    tstInfo = GetTestInfos(l);
 
                     if (AreCompatible(tstInfo, testNames)) {
@@ -441,7 +441,7 @@ namespace Results.Output
             Range           range =     isQ4Qmax        ? Range.R90_100
                                     :   isQ1Qmin        ? Range.R100_110
                                                         : Range.R95_105;
-            AlrenoTestInfo      ti = new AlrenoTestInfo () {
+            return new AlrenoTestInfo () {
                     TestName            = fullTestNameWoPart,
                     PruefungsNrDB       = luID,
                     QBezeichnungDB      = fullTestNameWoPart,
@@ -457,7 +457,6 @@ namespace Results.Output
                     Uncertainty         = test.Uncertainty,
                     TestMethod          = test.Method
             };
-            return ti;
         }
 
         public override string ToString() {
