@@ -61,7 +61,7 @@ namespace Users.Entities
                     return Strings.water_meter_authority;
 
                 default:
-                    return ((int)gid >= 0 && (int)gid < 10) ? gid.ToString() : Strings.invalid;
+                    return ((int)gid >= 0 && (int)gid < (int)GID.Count) ? gid.ToString() : Strings.invalid;
             }
         }
     }

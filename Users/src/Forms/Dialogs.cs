@@ -104,7 +104,7 @@ namespace Users.Forms
     /// </summary>
     /// <param name="sender">The object that generated the event</param>
     /// <param name="e">Arguments associated with the event</param>
-    private void LoginDlg_Load(object sender, System.EventArgs e)
+    private void PasswordChangeDlg_Load(object sender, System.EventArgs e)
     {
       Localize();
       // Without a preset name the name box is enabled and focused; with one, input starts at the
@@ -437,7 +437,7 @@ namespace Users.Forms
       this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
       this.Name = "PasswordChangeDlg";
       this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
-      this.Load += new System.EventHandler(this.LoginDlg_Load);
+      this.Load += new System.EventHandler(this.PasswordChangeDlg_Load);
       this.ResumeLayout(false);
       this.PerformLayout();
 
@@ -634,7 +634,7 @@ namespace Users.Forms
       this.checkedListBoxGroups.Items.Clear();
       for (int i = 0; i < displayedGroups.Count; i++)
       {
-        Group group = (Group)displayedGroups[i];
+        Group group = displayedGroups[i];
         bool isMember = oriGroupMember[i] = user.IsMemberOf(group.GID);
         this.checkedListBoxGroups.Items.Add(group.Gid2Str());
         this.checkedListBoxGroups.SetItemCheckState(i, (isMember ? CheckState.Checked : CheckState.Unchecked));
@@ -705,12 +705,11 @@ namespace Users.Forms
         }
 
         // Copy the group's assignment
-        IList<Group> origGroups = user.Groups;
         // Groups that are not displayed are never touched, and a box left in its original state
         // causes no change.
         for (int i = 0; i < displayedGroups.Count; i++)
         {
-          Group group = (Group)displayedGroups[i];
+          Group group = displayedGroups[i];
           bool isChecked = checkedListBoxGroups.GetItemChecked(i);
           if (isChecked == false)
           { // unchecked

@@ -221,17 +221,17 @@ namespace Users.Forms
                                 break;
                             case LoginMethod.FullName:
                                 #region FullName login method
-                                User userEntity2 = User.LoadUserByFullName(session, user);
-                                if (userEntity2 != null)
+                                User userEntityByFullName = User.LoadUserByFullName(session, user);
+                                if (userEntityByFullName != null)
                                 {
-                                    authorized = userEntity2.AuthorizeFullName(session, user, password, requiredGroupMembership, this.parentForm);
+                                    authorized = userEntityByFullName.AuthorizeFullName(session, user, password, requiredGroupMembership, this.parentForm);
                                 }
 
                                 if (authorized)
                                 {
                                     // Store the user name of the user with the full name given,
                                     // so that the Manage method can fetch it from the CurrentUser.UserName
-                                    user = userEntity2.UserName;
+                                    user = userEntityByFullName.UserName;
                                 }
                                 #endregion
                                 break;

@@ -78,7 +78,7 @@ namespace Users.Forms
             this.Name = "PlainLoginDlg";
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.PlainLoginDlg_FormClosing);
-            this.Load += new System.EventHandler(this.LoginDlg_Load);
+            this.Load += new System.EventHandler(this.PlainLoginDlg_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

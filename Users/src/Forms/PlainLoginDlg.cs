@@ -85,7 +85,7 @@ namespace Users.Forms
             Text = prompt != null ? prompt : Resources.Strings.User_Login + (string.IsNullOrEmpty(VersionString) ? "" : " " + VersionString);
         }
 
-        private void LoginDlg_Load(object sender, EventArgs e)
+        private void PlainLoginDlg_Load(object sender, EventArgs e)
         {
             Localize();
             // With a predefined user name, focus starts in the password box.

@@ -41,11 +41,11 @@ namespace Users.Forms
                 IList<Entities.Group> allGroups =  session.QueryOver<Entities.Group>().List();
                 // Only groups with GID 0 to 9 are shown. The first group found for each GID is
                 // kept, and the array index puts displayedGroups in ascending GID order.
-                Entities.Group[] allGroupsArray = new Entities.Group[10];
+                Entities.Group[] allGroupsArray = new Entities.Group[(int)GID.Count];
 
                 foreach (Entities.Group group in allGroups)
                 {
-                    if ((int)group.GID >= 0 && (int)group.GID < 10 && allGroupsArray[(int)group.GID] == null)
+                    if ((int)group.GID >= 0 && (int)group.GID < (int)GID.Count && allGroupsArray[(int)group.GID] == null)
                     {
                         allGroupsArray[(int)group.GID] = group;
                     }
