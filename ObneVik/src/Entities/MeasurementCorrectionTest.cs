@@ -20,13 +20,13 @@ namespace ObneVik.Entities
             IList<MeasurementCorrection> correctionList = new List<MeasurementCorrection>(2);
 
             // 1
-            MeasurementCorrection item1Corr = new MeasurementCorrection((UInt16)1);
+            MeasurementCorrection item1Corr = new MeasurementCorrection(1);
             item1Corr.Measurement = 0.04;
             item1Corr.Correction = 0;
             correctionList.Add(item1Corr);
 
             // 2
-            MeasurementCorrection item2Corr = new MeasurementCorrection((UInt16)2);
+            MeasurementCorrection item2Corr = new MeasurementCorrection(2);
             // The float literal widens to roughly 0.21999999880790710 as a double, not exactly
             // 0.22. The midpoint below inherits this.
             item2Corr.Measurement = 0.22F;
