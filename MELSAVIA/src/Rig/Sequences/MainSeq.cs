@@ -414,9 +414,9 @@ namespace MELSAVIA.Rig.Sequences
             // Restoring an interrupted session is offered only before a procedure is selected, and
             // only when the process data file exists on disk.
             bool restoreInterruptedSession = (context == MKSelContext.ProcedureNotSelected) && File.Exists(ProcessData.PDataFileName);
-            bool b1 = false;
-            bool b2 = false;
-            bool b3 = false;
+            bool tank1Draining = false;
+            bool tank2Draining = false;
+            bool tank3Draining = false;
 
 
             while (true)    // cycle may repeat
@@ -424,7 +424,7 @@ namespace MELSAVIA.Rig.Sequences
                 IList<Event> events;
 
 
-                bool isDraining = b1 || b2 || b3;
+                bool isDraining = tank1Draining || tank2Draining || tank3Draining;
                 Bridge.OnActivity(this, isDraining ? MELSAVIA.Resources.Strings.Emptying_tank : context == MKSelContext.ProcedureNotSelected ? MELSAVIA.Resources.Strings.Please_select_a_procedure : MELSAVIA.Resources.Strings.Please_select_a_cycle_a_test_or_empty);
                 // The stop button is offered inside a procedure only when the procedure does not
                 // have to be complete, or when all tests of the batch are done.
@@ -443,9 +443,9 @@ namespace MELSAVIA.Rig.Sequences
                     | (isDraining ? 0 : ButtonsEtc.PurgeBeginBtn)
                     | (isDraining ? 0 : ButtonsEtc.PurgeEndBtn)
                     | (isDraining ? 0 : context == MKSelContext.InsideProcedure ? ButtonsEtc.BreakBtn : 0)
-                    | (StateMachine.DrainValve1 == null ? 0 : (b1 ? ButtonsEtc.StopDrainingTank1 : ButtonsEtc.DrainTank1))
-                    | (StateMachine.DrainValve2 == null ? 0 : (b2 ? ButtonsEtc.StopDrainingTank2 : ButtonsEtc.DrainTank2))
-                    | (StateMachine.DrainValve3 == null ? 0 : (b3 ? ButtonsEtc.StopDrainingTank3 : ButtonsEtc.DrainTank3))
+                    | (StateMachine.DrainValve1 == null ? 0 : (tank1Draining ? ButtonsEtc.StopDrainingTank1 : ButtonsEtc.DrainTank1))
+                    | (StateMachine.DrainValve2 == null ? 0 : (tank2Draining ? ButtonsEtc.StopDrainingTank2 : ButtonsEtc.DrainTank2))
+                    | (StateMachine.DrainValve3 == null ? 0 : (tank3Draining ? ButtonsEtc.StopDrainingTank3 : ButtonsEtc.DrainTank3))
                     );
 
                 State.Create("MainSeq : Select an activity").AddOperation(checkUiOp).AddOperation(StateMachine.BenchWaitingOp).EnterState();
@@ -457,15 +457,15 @@ namespace MELSAVIA.Rig.Sequences
                     // wait, so the valves can be switched below. Every other UI command returns a
                     // Selection straight away and leaves any open drain valves as they are.
                     if (events.Contains(Event.Error)
-                        || (!b1 && events.Contains(Event.UiCmdDrainTank1))
-                        || (!b2 && events.Contains(Event.UiCmdDrainTank2))
-                        || (!b3 && events.Contains(Event.UiCmdDrainTank3))
-                        || (b1 && events.Contains(Event.UiCmdStopDrainingTank1))
-                        || (b2 && events.Contains(Event.UiCmdStopDrainingTank2))
-                        || (b3 && events.Contains(Event.UiCmdStopDrainingTank3))
-                        || (b1 && StateMachine.Tank1.IsEmpty())
-                        || (b2 && StateMachine.Tank2.IsEmpty())
-                        || (b3 && StateMachine.Tank3.IsEmpty()))
+                        || (!tank1Draining && events.Contains(Event.UiCmdDrainTank1))
+                        || (!tank2Draining && events.Contains(Event.UiCmdDrainTank2))
+                        || (!tank3Draining && events.Contains(Event.UiCmdDrainTank3))
+                        || (tank1Draining && events.Contains(Event.UiCmdStopDrainingTank1))
+                        || (tank2Draining && events.Contains(Event.UiCmdStopDrainingTank2))
+                        || (tank3Draining && events.Contains(Event.UiCmdStopDrainingTank3))
+                        || (tank1Draining && StateMachine.Tank1.IsEmpty())
+                        || (tank2Draining && StateMachine.Tank2.IsEmpty())
+                        || (tank3Draining && StateMachine.Tank3.IsEmpty()))
                     {
                         break;
                     }
@@ -544,11 +544,11 @@ namespace MELSAVIA.Rig.Sequences
                 string st = "MainSeq : ";
                 IList<IValve> openDrainValves = new List<IValve>();
                 IList<IValve> closeDrainValves = new List<IValve>();
-                if (b1)
+                if (tank1Draining)
                 {
                     if (StateMachine.Tank1.IsEmpty() || events.Contains(Event.UiCmdStopDrainingTank1))
                     {
-                        b1 = false;
+                        tank1Draining = false;
                         closeDrainValves.Add(StateMachine.DrainValve1);
                         st += "close tank 1, ";
                         // Only one drain state change is handled per pass. The goto skips the
@@ -558,21 +558,21 @@ namespace MELSAVIA.Rig.Sequences
                         goto skip;
                     }
                 }
-                if (b2)
+                if (tank2Draining)
                 {
                     if (StateMachine.Tank2.IsEmpty() || events.Contains(Event.UiCmdStopDrainingTank2))
                     {
-                        b2 = false;
+                        tank2Draining = false;
                         closeDrainValves.Add(StateMachine.DrainValve2);
                         st += "close tank 2, ";
                         goto skip;
                     }
                 }
-                if (b3)
+                if (tank3Draining)
                 {
                     if (StateMachine.Tank3.IsEmpty() || events.Contains(Event.UiCmdStopDrainingTank3))
                     {
-                        b3 = false;
+                        tank3Draining = false;
                         closeDrainValves.Add(StateMachine.DrainValve3);
                         st += "close tank 3, ";
                         goto skip;
@@ -580,37 +580,37 @@ namespace MELSAVIA.Rig.Sequences
                 }
                 // The else-if chain opens at most one drain valve per pass, for the same reason
                 // closing is limited to one.
-                if (!b1 && events.Contains(Event.UiCmdDrainTank1))
+                if (!tank1Draining && events.Contains(Event.UiCmdDrainTank1))
                 {
-                    b1 = true;
+                    tank1Draining = true;
                     openDrainValves.Add(StateMachine.DrainValve1);
                     st += "open tank 1, ";
                 }
-                else if (!b2 && events.Contains(Event.UiCmdDrainTank2))
+                else if (!tank2Draining && events.Contains(Event.UiCmdDrainTank2))
                 {
-                    b2 = true;
+                    tank2Draining = true;
                     openDrainValves.Add(StateMachine.DrainValve2);
                     st += "open tank 2, ";
                 }
-                else if (!b3 && events.Contains(Event.UiCmdDrainTank3))
+                else if (!tank3Draining && events.Contains(Event.UiCmdDrainTank3))
                 {
-                    b3 = true;
+                    tank3Draining = true;
                     openDrainValves.Add(StateMachine.DrainValve3);
                     st += "open tank 3, ";
                 }
 
                 skip:
 
-                isDraining = b1 || b2 || b3;
+                isDraining = tank1Draining || tank2Draining || tank3Draining;
                 if (isDraining)
                 {
                     Bridge.OnActivity(this, MELSAVIA.Resources.Strings.Emptying_tank);
                 }
                 Bridge.Bench2UI(
                     ((context == MKSelContext.ProcedureNotSelected) ? ButtonsEtc.SelectProcedureBtn : 0)
-                    | ((StateMachine.DrainValve1 == null) ? ButtonsEtc.None : (b1 ? ButtonsEtc.StopDrainingTank1 : ButtonsEtc.DrainTank1))
-                    | ((StateMachine.DrainValve2 == null) ? ButtonsEtc.None : (b2 ? ButtonsEtc.StopDrainingTank2 : ButtonsEtc.DrainTank2))
-                    | ((StateMachine.DrainValve3 == null) ? ButtonsEtc.None : (b3 ? ButtonsEtc.StopDrainingTank3 : ButtonsEtc.DrainTank3))
+                    | ((StateMachine.DrainValve1 == null) ? ButtonsEtc.None : (tank1Draining ? ButtonsEtc.StopDrainingTank1 : ButtonsEtc.DrainTank1))
+                    | ((StateMachine.DrainValve2 == null) ? ButtonsEtc.None : (tank2Draining ? ButtonsEtc.StopDrainingTank2 : ButtonsEtc.DrainTank2))
+                    | ((StateMachine.DrainValve3 == null) ? ButtonsEtc.None : (tank3Draining ? ButtonsEtc.StopDrainingTank3 : ButtonsEtc.DrainTank3))
                     );                              // Update drain buttons
                 State.Create(st).AddOperation(StateMachine.ControlBoardMain.SetValvesOp(openDrainValves, closeDrainValves)).EnterState();
                 do
@@ -679,11 +679,11 @@ namespace MELSAVIA.Rig.Sequences
                 }
                 // Only tanks that have both a tank and a drain valve are watched. With none of
                 // them, the wait loop does not run.
-                bool b1 = StateMachine.DrainValve1 != null && StateMachine.Tank1 != null;
-                bool b2 = StateMachine.DrainValve2 != null && StateMachine.Tank2 != null;
-                bool b3 = StateMachine.DrainValve3 != null && StateMachine.Tank3 != null;
+                bool tank1Draining = StateMachine.DrainValve1 != null && StateMachine.Tank1 != null;
+                bool tank2Draining = StateMachine.DrainValve2 != null && StateMachine.Tank2 != null;
+                bool tank3Draining = StateMachine.DrainValve3 != null && StateMachine.Tank3 != null;
                 int t0 = StateMachine.Time;
-                while (StateMachine.Time < t0 + maxEmptying && (b1 | b2 | b3))
+                while (StateMachine.Time < t0 + maxEmptying && (tank1Draining | tank2Draining | tank3Draining))
                 {
                     // Remaining seconds are shown as minutes and seconds. For example, 125 s shows
                     // as 2 min 5 sec.
@@ -691,19 +691,19 @@ namespace MELSAVIA.Rig.Sequences
                     Bridge.OnActivity(this, string.Format("{0} ... {1} {2} {3} {4}", MELSAVIA.Resources.Strings.Emptying_tank, dt / 60, "min", dt % 60, MELSAVIA.Resources.Strings.sec));
                     State.Create("MainSeq : Draining tanks").AddOperation(this.checkUiOp).EnterState();
                     StateMachine.WaitRunDevsRunOps(false);
-                    if (b1 && StateMachine.Tank1.IsEmpty())
+                    if (tank1Draining && StateMachine.Tank1.IsEmpty())
                     {
-                        b1 = false;
+                        tank1Draining = false;
                     }
 
-                    if (b2 && StateMachine.Tank2.IsEmpty())
+                    if (tank2Draining && StateMachine.Tank2.IsEmpty())
                     {
-                        b2 = false;
+                        tank2Draining = false;
                     }
 
-                    if (b3 && StateMachine.Tank3.IsEmpty())
+                    if (tank3Draining && StateMachine.Tank3.IsEmpty())
                     {
-                        b3 = false;
+                        tank3Draining = false;
                     }
                 }
 
@@ -1335,13 +1335,13 @@ namespace MELSAVIA.Rig.Sequences
             {
                 log.ErrorFormat("Error state on scale:{0} : {1}", sName, tscResponse);
                 Bridge.OnError(this, $"{sName} : {tscResponse}");
-                goto ieven;
+                goto error;
             }
 
             if (!DrainTanks())
             {
                 Bridge.OnError(this, "Error when draining tanks");
-                goto ieven;
+                goto error;
             }
 
             Bridge.OnActivity(this, MELSAVIA.Resources.Strings.Resetting_scales);
@@ -1358,7 +1358,7 @@ namespace MELSAVIA.Rig.Sequences
                 events = StateMachine.WaitRunDevsRunOps(false);
                 if (events.Contains(Event.Error))
                 {
-                    goto ieven;
+                    goto error;
                 }
                 else if (events.Contains(Event.UiCmdStop))
                 {
@@ -1402,8 +1402,8 @@ namespace MELSAVIA.Rig.Sequences
                         {
                             using ISession ts = ProcessData.TracingDB.SessionFactory.OpenSession();
                             procedures = ts.QueryOver<SharedDatabase.Entities.OrderInfo>().Where(x => x.POName == ProcessData.SelectedProcedure.OrderInfo.POName).List();
-                            ProcessData.OrderInfo = procedures.Count == 1 ? procedures[0] : (SharedDatabase.Entities.OrderInfo)null;
-                            ProcessData.WorkflowSummary = SharedDatabase.WorkflowSummary.ReadFromDB(procedures.Count == 1 ? procedures[0].Workflow : (string)null, "test", ts);
+                            ProcessData.OrderInfo = procedures.Count == 1 ? procedures[0] : null;
+                            ProcessData.WorkflowSummary = SharedDatabase.WorkflowSummary.ReadFromDB(procedures.Count == 1 ? procedures[0].Workflow : null, "test", ts);
                             ts.Close();
                         }
                         catch (Exception ex)
@@ -1460,9 +1460,9 @@ namespace MELSAVIA.Rig.Sequences
                         }
                         if (restoreInterruptedSession)
                         {
-                            using (ISession isny = DB.CreateSession(isHeatProcedure ? Common.DBKind.Heat : Common.DBKind.Main))
+                            using (ISession session = DB.CreateSession(isHeatProcedure ? Common.DBKind.Heat : Common.DBKind.Main))
                             {
-                                StateMachine.LoadProcedure(isny, dbName, isHeatProcedure);
+                                StateMachine.LoadProcedure(session, dbName, isHeatProcedure);
                                 StateMachine.LoadProcedureParams(StateMachine.Procedure);
                                 int allCounters = 0;
                                 foreach (Test testTemp in StateMachine.Procedure.Tests)
@@ -1755,7 +1755,7 @@ namespace MELSAVIA.Rig.Sequences
                     CloseCommunicationForm();
                 }
 
-                goto ieven;
+                goto error;
             }
 
             // After purging, the sequence waits for the communication form and for the last
@@ -1808,7 +1808,7 @@ namespace MELSAVIA.Rig.Sequences
                         events = StateMachine.WaitRunDevsRunOps(false);
                         if (events.Contains(Event.Error))
                         {
-                            goto ieven;
+                            goto error;
                         }
                         else if (events.Contains(Event.UiCmdStop))
                         {
@@ -1908,7 +1908,7 @@ namespace MELSAVIA.Rig.Sequences
                 }
                 else if (evacuation == Event.Error)
                 {
-                    goto ieven;
+                    goto error;
                 }
 
                 goto makeSelection;
@@ -2143,7 +2143,7 @@ namespace MELSAVIA.Rig.Sequences
                         {
                             if (eventsBefore == Event.Error)
                             {
-                                goto ieven;
+                                goto error;
                             }
                             else if (eventsBefore == Event.UiCmdStop)
                             {
@@ -2201,7 +2201,7 @@ namespace MELSAVIA.Rig.Sequences
                         }
                         else if (eventsBefore == Event.Error || eventsBetween == Event.Error || events.Contains(Event.Error))
                         {
-                            goto ieven;
+                            goto error;
                         }
                         else if (events.Contains(Event.ConfigurationError))
                         {
@@ -2242,7 +2242,7 @@ namespace MELSAVIA.Rig.Sequences
                         events = testMethodWith2ndPass.Execute2ndPass(data.Test, data.RepetNr, data.IntermediateData);
                         if (events.Contains(Event.Error))
                         {
-                            goto ieven;
+                            goto error;
                         }
                         else if (events.Contains(Event.OpArgumentError))
                         {
@@ -2380,7 +2380,7 @@ namespace MELSAVIA.Rig.Sequences
 
                     if (eventsBefore == Event.Error || events.Contains(Event.Error))
                     {
-                        goto ieven;
+                        goto error;
                     }
                     else if (events.Contains(Event.ConfigurationError) || events.Contains(Event.OpArgumentError))
                     {
@@ -2575,11 +2575,11 @@ namespace MELSAVIA.Rig.Sequences
                 string resultsProcessor = index < resultsProcessors.Length ? resultsProcessors[index] : "???";
                 Bridge.OnError(this, string.Format(MELSAVIA.Resources.Strings.Component_0_crashed_Results_not_saved, resultsProcessor));
                 log.FatalFormat("FileWriter {0} crashed: {1}", resultsProcessor, ex.Message);
-                goto ieven;
+                goto error;
             }
             if (events.Contains(Event.Error))
             {
-                goto ieven;
+                goto error;
             }
 
             try
@@ -2626,7 +2626,7 @@ namespace MELSAVIA.Rig.Sequences
                         string msg = $"Unable to update Batch.RsltsSent in local MySQL DB, BatchNr = {ProcessData.BatchRslts.Batch.BatchNr}";
                         Bridge.OnError(this, msg);
                         log.Fatal(msg);
-                        goto ieven;
+                        goto error;
                     }
                 }
                 catch (Exception ex)
@@ -2634,7 +2634,7 @@ namespace MELSAVIA.Rig.Sequences
                     string msg = $"Unable to update Batch.RsltsSent in local MySQL DB, BatchNr = {ProcessData.BatchRslts.Batch.BatchNr}";
                     Bridge.OnError(this, msg);
                     log.FatalFormat("{0}: {1}", msg, ex.Message);
-                    goto ieven;
+                    goto error;
                 }
             }
 
@@ -2687,7 +2687,7 @@ namespace MELSAVIA.Rig.Sequences
             }
             else if (ev == Event.Error)
             {
-                goto ieven;
+                goto error;
             }
 
             // A finished batch returns to procedure selection.
@@ -2702,7 +2702,7 @@ namespace MELSAVIA.Rig.Sequences
                 events = StateMachine.WaitRunDevsRunOps(false);
                 if (events.Contains(Event.Error))
                 {
-                    goto ieven;
+                    goto error;
                 }
             }
             while (!events.Contains(Event.ValvesSet));
@@ -2715,7 +2715,7 @@ namespace MELSAVIA.Rig.Sequences
                 events = StateMachine.WaitRunDevsRunOps(false);
                 if (events.Contains(Event.Error))
                 {
-                    goto ieven;
+                    goto error;
                 }
             }
             while (!events.Contains(Event.ValvesSet));
@@ -2739,7 +2739,7 @@ namespace MELSAVIA.Rig.Sequences
             // selection.
             goto makeSelection;
 
-        ieven:
+        error:
             // Go to ERROR state and wait until shut down is initiated
             log.Error("Error tag in MainSequence!");
             // On error, the valves are driven to their defaults first. A valve error does not hold
