@@ -426,12 +426,12 @@ namespace MELSAVIA.Rig
         /// factory. The order matters because parent lookups and GetComponent only see earlier
         /// components.
         /// </summary>
-        public static IList<IComponent> LoadComponentsFromDB(IList<Component> cmptnEntities)
+        public static IList<IComponent> LoadComponentsFromDB(IList<Component> cmpntEntities)
         {
             // Cleared first, so an empty entity list leaves it empty and returns an empty list.
             CurrentlyLoadedComponentName = string.Empty;
             var retVal = new List<IComponent>();
-            foreach (var entity in cmptnEntities)
+            foreach (var entity in cmpntEntities)
             {
                 // Set before each factory call, so if loading throws, this field still names the
                 // entity that was being loaded.

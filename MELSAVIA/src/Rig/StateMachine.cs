@@ -217,7 +217,7 @@ namespace MELSAVIA.Rig
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             foreach (IComponent cmpnt in components)
             {
-                if ((int)cmpnt.DebugLevel == (int)DebugMode.D4WorkerThreads)
+                if (cmpnt.DebugLevel == DebugMode.D4WorkerThreads)
                 {
                     sb.AppendFormat("{0}{1}", needsAdditionalTrace ? ", " : "", cmpnt.Name);
                     needsAdditionalTrace = true;

@@ -501,10 +501,10 @@ namespace MELSAVIA.UiBridge
 
             // This constructor fills the process values from fixed sine curves of the state
             // machine time; the Test based constructors leave them at zero.
-            Flow = (float)CalcSinusFunction_2(1, Time);
-            Temperature = (float)CalcSinusFunction_2(2, Time);
-            Pressure = (float)CalcSinusFunction_2(3, Time);
-            RegValvePosition = (float)CalcSinusFunction_2(4, Time);
+            Flow = CalcSinusFunction_2(1, Time);
+            Temperature = CalcSinusFunction_2(2, Time);
+            Pressure = CalcSinusFunction_2(3, Time);
+            RegValvePosition = CalcSinusFunction_2(4, Time);
         }
 
         public ProcessDataEventArgs(Config.Entities.Test test, int repetitionNr, Progress testPhase)
@@ -685,9 +685,9 @@ namespace MELSAVIA.UiBridge
 				  + (phs == 0 ? 0 : cumulativeSumsOfEstimates[phs - 1]);
 			int tot = cumulativeSumsOfEstimates[(int)Common.Progress.Finished - 1];
 			// time 'tot' for completely filling is added to the estimated time, so it can never completely fill:
-			int tottot = tot + tot / 9;
-			int tttot = t + tot / 9;
-			Progress = 100 * tttot / tottot;
+			int paddedTot = tot + tot / 9;
+			int paddedT = t + tot / 9;
+			Progress = 100 * paddedT / paddedTot;
 		}
 
         public TestProgressEventArgs(Config.Entities.Test test, int repetitionNr, Progress progress)

@@ -303,8 +303,7 @@ namespace MELSAVIA.Rig.Sequences
 					double Denominator = FilterSize * sumXX - sumX * sumX;
 					if (Denominator != 0)
 					{
-						double inva = (FilterSize * sumXY - sumX * sumY) / Denominator;
-						increasePerSecond = inva;
+						increasePerSecond = (FilterSize * sumXY - sumX * sumY) / Denominator;
 					}
 				}
 				return true;

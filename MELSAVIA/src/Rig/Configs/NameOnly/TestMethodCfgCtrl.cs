@@ -92,8 +92,7 @@ namespace MELSAVIA.Rig.Configs.NameOnly
     {
       // A name-only config has no rule to check, so every entry, including an empty name, is
       // accepted.
-      CfgUpdateFlags flags = CfgUpdateFlags.None;
-      return flags;
+      return CfgUpdateFlags.None;
     }
 
     /// <summary>

@@ -633,22 +633,22 @@ namespace MELSAVIA.Rig.DataContainer.BenchInfo
 		}
         public IComponent DummyComponent()
         {
-            return new Component() as IComponent;
+            return new Component();
         }
 		public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
 		{
-			return new Component(cfg) as IComponent; 
+			return new Component(cfg); 
 		}
 
         public IComponentCfg DefaultConfig()
         {
             // The default config name is the namespace without "MELSAVIA.Rig.DataContainer.".
-            return new ComponentCfg(GetType().Namespace.Substring("MELSAVIA.Rig.DataContainer.".Length), this as IComponentFactory);
+            return new ComponentCfg(GetType().Namespace.Substring("MELSAVIA.Rig.DataContainer.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
         {
-            return ComponentCfgBase.CreateFromDbEntity(ComponentCfg.Serializer, component, this) as IComponentCfg;
+            return ComponentCfgBase.CreateFromDbEntity(ComponentCfg.Serializer, component, this);
         }
     }
 }

@@ -231,18 +231,18 @@ namespace MELSAVIA.Rig.DataContainer.Buoyancy
 
         public IComponent DummyComponent()
         {
-            return new Component() as IComponent;
+            return new Component();
         }
 
         public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
         {
-            return new Component(cfg) as IComponent;
+            return new Component(cfg);
         }
 
         public IComponentCfg DefaultConfig()
         {
             // The default config name is the namespace without "MELSAVIA.Rig.DataContainer.".
-            return new ComponentCfg(GetType().Namespace.Substring("MELSAVIA.Rig.DataContainer.".Length), this as IComponentFactory);
+            return new ComponentCfg(GetType().Namespace.Substring("MELSAVIA.Rig.DataContainer.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

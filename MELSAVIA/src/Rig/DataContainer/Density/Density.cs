@@ -200,19 +200,19 @@ namespace MELSAVIA.Rig.DataContainer.Density
 
         public IComponent DummyComponent()
         {
-            return new Component() as IComponent;
+            return new Component();
         }
 
         public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)
         {
-            return new Component(cfg) as IComponent;
+            return new Component(cfg);
         }
 
         public IComponentCfg DefaultConfig()
         {
             // The default config name is the namespace without "MELSAVIA.Rig.DataContainer.", so
             // renaming the namespace changes it.
-            return new ComponentCfg(GetType().Namespace.Substring("MELSAVIA.Rig.DataContainer.".Length), this as IComponentFactory);
+            return new ComponentCfg(GetType().Namespace.Substring("MELSAVIA.Rig.DataContainer.".Length), this);
         }
 
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

@@ -230,8 +230,8 @@ namespace MELSAVIA.Rig.DataContainer.iPerlBenchInfo
 						}
 					return ret;
 				case 20:
-                    for (Side zz = Side.Left; zz < Side.Max; zz++)
-                        ret.Add(zz.ToDescription());
+                    for (Side side = Side.Left; side < Side.Max; side++)
+                        ret.Add(side.ToDescription());
                     return ret;
                 case 22:
                 case 23:

@@ -26,8 +26,7 @@ namespace MELSAVIA.Rig.Dummy.FlowMeter
 		{
 			// Offers only the components with the class name "ControlBoard.Uni" to the
 			// configuration control.
-			var ard00 = cmpntEntities.Where(x => x.ClassName == "ControlBoard.Uni");
-			return new ComponentCfgCtrl(this, ard00);
+			return new ComponentCfgCtrl(this, cmpntEntities.Where(x => x.ClassName == "ControlBoard.Uni"));
 		}
 
 		public string MsrdFormat { get; set; }

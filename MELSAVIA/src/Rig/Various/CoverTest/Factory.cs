@@ -26,8 +26,7 @@ namespace MELSAVIA.Rig.Various.CoverTest {
 
     // Return ICompontntCfg with default configuration for that component
     public IComponentCfg DefaultConfig() {
-      CoverTestCfg coverTestCfg = new CoverTestCfg(Resources.Strings.Cover, this);
-      return coverTestCfg;
+      return new CoverTestCfg(Resources.Strings.Cover, this);
     }
 
     // Return ICompontntCfg converted from a component entity (coming from DB)
