@@ -92,56 +92,56 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
         Bridge.OnError(this, Strings.Volume_to_tank_is_larger_then_the_test_volume);
         return new List<Event>() { Event.ConfigurationError };
       }
-      IList<Event> events = (IList<Event>) new List<Event>();
+      IList<Event> events = new List<Event>();
       int massStartTime = 0;
       int massEndTime = 0;
       checkUiOp = new Rig.Operations.CheckUIOp(true);
-      processDataLoggingOp = new ProcessDataLoggingOp(SequenceBase.processDataLogger, (SequenceBase) this, heatMetersTestParams != null);
+      processDataLoggingOp = new ProcessDataLoggingOp(SequenceBase.processDataLogger, this, heatMetersTestParams != null);
       if (controlBoardMain != null)
       {
         // One pulse-filter slot for each of up to eight register-reader positions. Positions are
         // 1-based, and readers outside 1..8 are ignored, leaving their slot at 0.
-        int[] numArray = new int[8];
+        int[] filters = new int[8];
         if (ProcessData.sensPath != null)
         {
           if (ProcessData.sensPath.RegisterReaders != null)
           {
             foreach (IRegReader registerReader in ProcessData.sensPath.RegisterReaders)
             {
-              if (registerReader is IRegReaderPulses regReaderPulses && regReaderPulses.Position >= 1 && regReaderPulses.Position <= numArray.Length)
-                numArray[regReaderPulses.Position - 1] = regReaderPulses.Filter;
+              if (registerReader is IRegReaderPulses regReaderPulses && regReaderPulses.Position >= 1 && regReaderPulses.Position <= filters.Length)
+                filters[regReaderPulses.Position - 1] = regReaderPulses.Filter;
             }
           }
         }
-        controlBoardMain.SetFiltersPidShortPulses(numArray, ProcessData.outPath.PidCoef, test.ShortPulses);
+        controlBoardMain.SetFiltersPidShortPulses(filters, ProcessData.outPath.PidCoef, test.ShortPulses);
       }
-      IList<IOperation> operations = (IList<IOperation>) new List<IOperation>();
+      IList<IOperation> operations = new List<IOperation>();
       if (ProcessData.benchPath.TempMtrUp != null)
-        operations.Add((IOperation) ProcessData.benchPath.TempMtrUp.ReadTempOp(ref ProcessData.TempUp));
+        operations.Add(ProcessData.benchPath.TempMtrUp.ReadTempOp(ref ProcessData.TempUp));
       if (ProcessData.benchPath.TempMtrDown != null)
-        operations.Add((IOperation) ProcessData.benchPath.TempMtrDown.ReadTempOp(ref ProcessData.TempDown));
+        operations.Add(ProcessData.benchPath.TempMtrDown.ReadTempOp(ref ProcessData.TempDown));
       if (ProcessData.outPath.TempMtrDiv != null)
-        operations.Add((IOperation) ProcessData.outPath.TempMtrDiv.ReadTempOp(ref ProcessData.TempDiv));
+        operations.Add(ProcessData.outPath.TempMtrDiv.ReadTempOp(ref ProcessData.TempDiv));
       if (ProcessData.benchPath.PressMtrUp != null)
-        operations.Add((IOperation) ProcessData.benchPath.PressMtrUp.ReadPressureOp(ref ProcessData.PressUp));
+        operations.Add(ProcessData.benchPath.PressMtrUp.ReadPressureOp(ref ProcessData.PressUp));
       if (ProcessData.benchPath.PressMtrDown != null)
-        operations.Add((IOperation) ProcessData.benchPath.PressMtrDown.ReadPressureOp(ref ProcessData.PressDown));
+        operations.Add(ProcessData.benchPath.PressMtrDown.ReadPressureOp(ref ProcessData.PressDown));
       if (ProcessData.benchPath.PressMtrDelta != null)
-        operations.Add((IOperation) ProcessData.benchPath.PressMtrDelta.ReadPressureOp(ref ProcessData.PressDelta));
+        operations.Add(ProcessData.benchPath.PressMtrDelta.ReadPressureOp(ref ProcessData.PressDelta));
       if (ProcessData.benchPath.ElectricMtrUp != null)
-        operations.Add((IOperation) ((IPressureMeter) ProcessData.benchPath.ElectricMtrUp).ReadPressureOp(ref ProcessData.ElectricUp));
+        operations.Add(((IPressureMeter) ProcessData.benchPath.ElectricMtrUp).ReadPressureOp(ref ProcessData.ElectricUp));
       if (ProcessData.benchPath.ElectricMtrDown != null)
-        operations.Add((IOperation) ((IPressureMeter) ProcessData.benchPath.ElectricMtrDown).ReadPressureOp(ref ProcessData.ElectricDown));
+        operations.Add(((IPressureMeter) ProcessData.benchPath.ElectricMtrDown).ReadPressureOp(ref ProcessData.ElectricDown));
       if (ProcessData.benchPath.ElectricMtrDelta != null)
-        operations.Add((IOperation) ((IPressureMeter) ProcessData.benchPath.ElectricMtrDelta).ReadPressureOp(ref ProcessData.ElectricDelta));
+        operations.Add(((IPressureMeter) ProcessData.benchPath.ElectricMtrDelta).ReadPressureOp(ref ProcessData.ElectricDelta));
       if (ProcessData.heatMetersPath != null)
-        operations.Add((IOperation) ProcessData.heatMetersPath.TMeterRefWarm1.ReadTempOp(ref ProcessData.TempRefHi1));
+        operations.Add(ProcessData.heatMetersPath.TMeterRefWarm1.ReadTempOp(ref ProcessData.TempRefHi1));
       if (ProcessData.heatMetersPath != null)
-        operations.Add((IOperation) ProcessData.heatMetersPath.TMeterRefWarm2.ReadTempOp(ref ProcessData.TempRefHi2));
+        operations.Add(ProcessData.heatMetersPath.TMeterRefWarm2.ReadTempOp(ref ProcessData.TempRefHi2));
       if (ProcessData.heatMetersPath != null)
-        operations.Add((IOperation) ProcessData.heatMetersPath.TMeterRefCold1.ReadTempOp(ref ProcessData.TempRefLo1));
+        operations.Add(ProcessData.heatMetersPath.TMeterRefCold1.ReadTempOp(ref ProcessData.TempRefLo1));
       if (ProcessData.heatMetersPath != null)
-        operations.Add((IOperation) ProcessData.heatMetersPath.TMeterRefCold2.ReadTempOp(ref ProcessData.TempRefLo2));
+        operations.Add(ProcessData.heatMetersPath.TMeterRefCold2.ReadTempOp(ref ProcessData.TempRefLo2));
       Event evt = Event.Done;
       // Test and tank volumes are converted into pulses of the master flow meter for the control
       // board: 100 L at 0.01 L per pulse gives 10000 pulses. Convert.ToInt32 rounds to the nearest
@@ -150,7 +150,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       int tankVolumePulses = Convert.ToInt32((double) volumeToTank / (double) ProcessData.outPath.FlowMeter.LtrPerPulse);
       // The first state only reads the sensors until they stop reporting busy, so every later
       // state starts from valid process values.
-      State.Create(string.Format("{0}({1}) : Measuring process data", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations(operations).EnterState();
+      State.Create(string.Format("{0}({1}) : Measuring process data", test.Method, test.Name)).AddOperation(checkUiOp).AddOperations(operations).EnterState();
       do
       {
         events = StateMachine.WaitRunDevsRunOps();
@@ -166,10 +166,10 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
         }
       }
       while (events.Contains(Event.Busy));
-      Bridge.OnTestSelected((object) this, new TestSelectedEventArgs(test, repetitionNr, ProcessData.inPath, ProcessData.benchPath, ProcessData.outPath, ProcessData.sensPath, ProcessData.heatMetersPath));
+      Bridge.OnTestSelected(this, new TestSelectedEventArgs(test, repetitionNr, ProcessData.inPath, ProcessData.benchPath, ProcessData.outPath, ProcessData.sensPath, ProcessData.heatMetersPath));
       string testName = Results.Utils.GetTestName(test.Name, test.Repeats, repetitionNr);
       ProcessData.TestStartTime = DateTime.Now;
-      Bridge.OnActivity((object) this, Strings.Checking_tank_capacity);
+      Bridge.OnActivity(this, Strings.Checking_tank_capacity);
       bool no_drain_valve = test.DoDraining;
       // Drains first when draining is requested, or when the current mass plus the volume to tank
       // would reach the 95% headroom limit. The name of the flag is the opposite of what it holds:
@@ -178,7 +178,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
         no_drain_valve = true;
       if (no_drain_valve)
       {
-        State.Create(string.Format("{0}({1}) : Open the drain valve", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations(operations).AddOperation(controlBoardMain.SetValvesOp(scale.DrainValve, (IValve) null)).EnterState();
+        State.Create(string.Format("{0}({1}) : Open the drain valve", test.Method, test.Name)).AddOperation(checkUiOp).AddOperations(operations).AddOperation(controlBoardMain.SetValvesOp(scale.DrainValve, (IValve) null)).EnterState();
         do
         {
           events = StateMachine.WaitRunDevsRunOps();
@@ -197,7 +197,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       }
       // A prompt is shown only for heat-meter tests that have one. A null operation is passed to
       // AddOperation in the later states when there is no prompt.
-      Rig.Operations.MessageBoxOp messageBoxOp = (Rig.Operations.MessageBoxOp) null;
+      Rig.Operations.MessageBoxOp messageBoxOp = null;
       if (heatMetersTestParams != null && !string.IsNullOrEmpty(heatMetersTestParams.Prompt))
       {
         // Stopping here ends the test as a stop.
@@ -206,16 +206,16 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
         else
           messageBoxOp = new Rig.Operations.MessageBoxOp(heatMetersTestParams.Prompt);
       }
-      Bridge.OnActivity((object) this, Strings.Starting_the_pump);
-      Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.Prepare));
+      Bridge.OnActivity(this, Strings.Starting_the_pump);
+      Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.Prepare));
       int pumpStartTime = StateMachine.Time;
       if (ProcessData.inPath.Pump is IPumpFM)
         (ProcessData.inPath.Pump as IPumpFM).TurnOn(test.PumpPower);
-      State.Create(string.Format("{0}({1}) : Starting the pump", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations(operations).AddOperation((IOperation) messageBoxOp).AddOperation(ProcessData.inPath.Pump != null ? controlBoardMain.SetValvesOp(ProcessData.inPath.Pump, (IValve) null) : (IOperation) null).EnterState();
+      State.Create(string.Format("{0}({1}) : Starting the pump", test.Method, test.Name)).AddOperation(checkUiOp).AddOperations(operations).AddOperation(messageBoxOp).AddOperation(ProcessData.inPath.Pump != null ? controlBoardMain.SetValvesOp(ProcessData.inPath.Pump, (IValve) null) : (IOperation) null).EnterState();
       do
       {
         events = StateMachine.WaitRunDevsRunOps();
-        Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.Prepare));
+        Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.Prepare));
         if (TestAndLogUiCmdStop(test, events))
         {
           evt = Event.UiCmdStop;
@@ -230,11 +230,11 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       while (events.Contains(Event.ValvesBusy));
       if (test.TimePump2StartV > 0)
       {
-        State.Create(string.Format("{0}({1}) : Waiting after the pump started", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperation((IOperation) new TimerOp(test.TimePump2StartV)).AddOperations(operations).AddOperation((IOperation) messageBoxOp).EnterState();
+        State.Create(string.Format("{0}({1}) : Waiting after the pump started", test.Method, test.Name)).AddOperation(checkUiOp).AddOperation(new TimerOp(test.TimePump2StartV)).AddOperations(operations).AddOperation(messageBoxOp).EnterState();
         do
         {
           events = StateMachine.WaitRunDevsRunOps();
-          Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.Prepare));
+          Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.Prepare));
           if (TestAndLogUiCmdStop(test, events))
           {
             evt = Event.UiCmdStop;
@@ -245,7 +245,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       }
       if (ProcessData.benchPath.StopBFValve != null)
       {
-        State.Create(string.Format("{0}({1}) : Opening the stop backflow valve", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperation(controlBoardMain.SetValvesOp(ProcessData.benchPath.StopBFValve, (IValve) null)).AddOperations(operations).AddOperation((IOperation) messageBoxOp).EnterState();
+        State.Create(string.Format("{0}({1}) : Opening the stop backflow valve", test.Method, test.Name)).AddOperation(checkUiOp).AddOperation(controlBoardMain.SetValvesOp(ProcessData.benchPath.StopBFValve, (IValve) null)).AddOperations(operations).AddOperation(messageBoxOp).EnterState();
         do
         {
           events = StateMachine.WaitRunDevsRunOps();
@@ -264,11 +264,11 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       }
       if (test.TimeBeforeFlow > 0)
       {
-        State.Create(string.Format("{0}({1}) : Waiting before flow setting process starts", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperation((IOperation) new TimerOp(test.TimeBeforeFlow)).AddOperations(operations).AddOperation((IOperation) messageBoxOp).EnterState();
+        State.Create(string.Format("{0}({1}) : Waiting before flow setting process starts", test.Method, test.Name)).AddOperation(checkUiOp).AddOperation(new TimerOp(test.TimeBeforeFlow)).AddOperations(operations).AddOperation(messageBoxOp).EnterState();
         do
         {
           events = StateMachine.WaitRunDevsRunOps();
-          Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.Prepare));
+          Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.Prepare));
           if (TestAndLogUiCmdStop(test, events))
           {
             evt = Event.UiCmdStop;
@@ -277,14 +277,14 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
         }
         while (!events.Contains(Event.TimerExpired));
       }
-      Bridge.OnActivity((object) this, Strings.Setting_the_flow);
+      Bridge.OnActivity(this, Strings.Setting_the_flow);
       // The last argument is passed to the flow operation as a constant 300; how it is used
       // depends on SetFlowOp.
-      State.Create(string.Format("{0}({1}) : Setting the flow", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperation(controlBoardMain.SetFlowOp(test.QfromM3ph(), test.QtoM3ph(), ProcessData.RefFlow, 300)).AddOperations(operations).AddOperation((IOperation) messageBoxOp).EnterState();
+      State.Create(string.Format("{0}({1}) : Setting the flow", test.Method, test.Name)).AddOperation(checkUiOp).AddOperation(controlBoardMain.SetFlowOp(test.QfromM3ph(), test.QtoM3ph(), ProcessData.RefFlow, 300)).AddOperations(operations).AddOperation(messageBoxOp).EnterState();
       do
       {
         events = StateMachine.WaitRunDevsRunOps();
-        Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.Prepare));
+        Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.Prepare));
         if (events.Contains(Event.OpArgumentError))
         {
           evt = Event.OpArgumentError;
@@ -297,7 +297,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
         }
         else if (events.Contains(Event.RegulValveTimeOut))
         {
-          Bridge.OnError((object) this, Strings.Flow_adjustment_failed);
+          Bridge.OnError(this, Strings.Flow_adjustment_failed);
           evt = Event.RecoverableError;
           return EndExecution(evt, isLastRepetition, controlBoardMain);
         }
@@ -307,11 +307,11 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       int flowSetTime = StateMachine.Time - pumpStartTime;
       if (heatMetersTestParams != null && ProcessData.heatMetersPath != null)
       {
-        Bridge.OnActivity((object) this, Strings.Setting_temperature);
+        Bridge.OnActivity(this, Strings.Setting_temperature);
         int lastTempCheckTime = StateMachine.Time;
         double lastTempWarm = 0.0;
         double lastTempCold = 0.0;
-        State.Create(string.Format("{0}({1}) : Check temperature stabilized.", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations(operations).AddOperation((IOperation) messageBoxOp).EnterState();
+        State.Create(string.Format("{0}({1}) : Check temperature stabilized.", test.Method, test.Name)).AddOperation(checkUiOp).AddOperations(operations).AddOperation(messageBoxOp).EnterState();
         while (true)
         {
           events = StateMachine.WaitRunDevsRunOps();
@@ -348,8 +348,8 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       }
       else if (!string.IsNullOrEmpty(test.TempControl) && ProcessData.benchPath.TempMtrUp != null && ProcessData.benchPath.TempMtrDown != null)
       {
-        Bridge.OnActivity((object) this, Strings.Setting_temperature);
-        State.Create(string.Format("{0}({1}) : Wait until the water temperature is within limits", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations(operations).EnterState();
+        Bridge.OnActivity(this, Strings.Setting_temperature);
+        State.Create(string.Format("{0}({1}) : Wait until the water temperature is within limits", test.Method, test.Name)).AddOperation(checkUiOp).AddOperations(operations).EnterState();
         do
         {
           events = StateMachine.WaitRunDevsRunOps();
@@ -361,14 +361,14 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
         }
         while (!events.Contains(Event.Next) && !(test.TempLimLo <= ProcessData.TempUp.Val && ProcessData.TempUp.Val <= test.TempLimHi && test.TempLimLo <= ProcessData.TempDown.Val && ProcessData.TempDown.Val <= test.TempLimHi));
       }
-      IList<IRegReaderLiveCamera> regReaderLiveCameraList = (IList<IRegReaderLiveCamera>) new List<IRegReaderLiveCamera>();
+      IList<IRegReaderLiveCamera> regReaderLiveCameraList = new List<IRegReaderLiveCamera>();
       foreach (IRegReader registerReader in ProcessData.sensPath.RegisterReaders)
       {
         if (registerReader is IRegReaderLiveCamera liveCameraReader && liveCameraReader.Detected)
           regReaderLiveCameraList.Add(liveCameraReader);
       }
-      IList<ICamera> camList = (IList<ICamera>) new List<ICamera>();
-      foreach (IRegReaderLiveCamera liveCameraReader in (IEnumerable<IRegReaderLiveCamera>) regReaderLiveCameraList)
+      IList<ICamera> camList = new List<ICamera>();
+      foreach (IRegReaderLiveCamera liveCameraReader in regReaderLiveCameraList)
       {
         if (liveCameraReader.Camera != null && !camList.Contains(liveCameraReader.Camera))
         {
@@ -376,17 +376,17 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
           liveCameraReader.Camera.ClearRoiParams();
         }
       }
-      foreach (IRegReaderLiveCamera regReaderLiveCamera in (IEnumerable<IRegReaderLiveCamera>) regReaderLiveCameraList)
+      foreach (IRegReaderLiveCamera regReaderLiveCamera in regReaderLiveCameraList)
         regReaderLiveCamera.RegisterRoiToCamera();
-      IList<IOperation> camOpList = (IList<IOperation>) new List<IOperation>();
-      foreach (ICamera cam in (IEnumerable<ICamera>) camList)
+      IList<IOperation> camOpList = new List<IOperation>();
+      foreach (ICamera cam in camList)
         camOpList.Add(cam.MeasurementOp());
       // Whichever way the drain was handled above, the tank must be closed before the start mass
       // is read, or water would leave it while it is being weighed.
       if (no_drain_valve)
       {
-        Bridge.OnActivity((object) this, Strings.Closing_the_tank);
-        Event drainEvent = DrainTheTank((IScaleOrTank) scale, operations);
+        Bridge.OnActivity(this, Strings.Closing_the_tank);
+        Event drainEvent = DrainTheTank(scale, operations);
         if (drainEvent == Event.UiCmdStop)
         {
           evt = Event.UiCmdStop;
@@ -400,7 +400,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       }
       else
       {
-        State.Create(string.Format("{0}({1}) : Close the drain valve", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations(operations).AddOperation(controlBoardMain.SetValvesOp((IValve) null, scale.DrainValve)).EnterState();
+        State.Create(string.Format("{0}({1}) : Close the drain valve", test.Method, test.Name)).AddOperation(checkUiOp).AddOperations(operations).AddOperation(controlBoardMain.SetValvesOp((IValve) null, scale.DrainValve)).EnterState();
         do
         {
           events = StateMachine.WaitRunDevsRunOps();
@@ -417,7 +417,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
         }
         while (events.Contains(Event.ValvesBusy));
       }
-      Bridge.OnActivity((object) this, Strings.Measuring_the_weight);
+      Bridge.OnActivity(this, Strings.Measuring_the_weight);
       LogProcessDataTestInfo(SequenceBase.processDataLogger, test.Procedure.Name, test.Name);
       if (ProcessData.heatMetersPath == null)
         LogProcessDataHeader(SequenceBase.processDataLogger, "Start mass");
@@ -425,7 +425,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
         LogProcessDataHeaderHeatMeters(SequenceBase.processDataLogger, "Start mass");
       // Cameras and the logger run together with the start-mass reading, so the process data log
       // and the images cover the same span.
-      State.Create(string.Format("{0}({1}) : Measuring the start mass", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations(operations).AddOperations(camOpList).AddOperation(scale.ReadStableMassOp(ref ProcessData.StartMass, test.TimeFlow2Mass, test.MassMethod, test.MassRepeats, test.MassSpread)).AddOperation((IOperation) processDataLoggingOp).EnterState();
+      State.Create(string.Format("{0}({1}) : Measuring the start mass", test.Method, test.Name)).AddOperation(checkUiOp).AddOperations(operations).AddOperations(camOpList).AddOperation(scale.ReadStableMassOp(ref ProcessData.StartMass, test.TimeFlow2Mass, test.MassMethod, test.MassRepeats, test.MassSpread)).AddOperation(processDataLoggingOp).EnterState();
       do
       {
         events = StateMachine.WaitRunDevsRunOps();
@@ -441,7 +441,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
         }
         else if (events.Contains(Event.ScaleTimeout))
         {
-          Bridge.OnError((object) this, Strings.Mass_measurement_timeout);
+          Bridge.OnError(this, Strings.Mass_measurement_timeout);
           evt = Event.RecoverableError;
           return EndExecution(evt, isLastRepetition, controlBoardMain);
         }
@@ -450,7 +450,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       // The state-machine time is taken once the start mass is stable; together with the end time
       // it gives the span used for evaporation.
       massStartTime = StateMachine.Time;
-      log.WarnFormat("Start mass = {0}kg", (object) ProcessData.StartMass);
+      log.WarnFormat("Start mass = {0}kg", ProcessData.StartMass);
       foreach (IRegReader registerReader in ProcessData.sensPath.RegisterReaders)
       {
         if (registerReader is IRegReaderDatastream readerDatastream)
@@ -460,7 +460,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
         LogProcessDataHeader(SequenceBase.processDataLogger, "Measurement");
       else
         LogProcessDataHeaderHeatMeters(SequenceBase.processDataLogger, "Measurement");
-      Bridge.OnActivity((object) this, Strings.Test_in_progress);
+      Bridge.OnActivity(this, Strings.Test_in_progress);
       // Estimated end time, used only to show the remaining time.
       int testEndTime = StateMachine.Time + (int) test.TestTime;
       ProcessData.StartNewStatistics(ProcessData.outPath.FlowMeter, ProcessData.BatchRslts.Batch.BatchNr, test, repetitionNr, 0);
@@ -469,7 +469,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       // A single control-board operation runs the whole flying-start test. It is added to the next
       // three states so it keeps running while the end mass is read.
       IOperation flyingStartStopTestOp = controlBoardMain.FlyingStartStopTestOp(test, test.QfromM3ph(), test.QtoM3ph(), testVolumePulses, true, false, true, tankVolumePulses, true, ProcessData.DiverterStart, ProcessData.DiverterEnd);
-      State.Create(string.Format("{0}({1}) : 1st part of the test is running", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations(operations).AddOperations(camOpList).AddOperation(flyingStartStopTestOp).AddOperation((IOperation) processDataLoggingOp).EnterState();
+      State.Create(string.Format("{0}({1}) : 1st part of the test is running", test.Method, test.Name)).AddOperation(checkUiOp).AddOperations(operations).AddOperations(camOpList).AddOperation(flyingStartStopTestOp).AddOperation(processDataLoggingOp).EnterState();
       do
       {
         events = StateMachine.WaitRunDevsRunOps();
@@ -494,7 +494,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       while (!events.Contains(Event.TestPart2InProgress) && !events.Contains(Event.Next));
       // The end mass is read while the test operation is still running, after it has reported that
       // part two is in progress.
-      State.Create(string.Format("{0}({1}) : Measuring the end mass", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations(operations).AddOperations(camOpList).AddOperation(flyingStartStopTestOp).AddOperation(scale.ReadStableMassOp(ref ProcessData.EndMass, test.TimeStop2Mass, test.MassMethod, test.MassRepeats, test.MassSpread)).AddOperation((IOperation) processDataLoggingOp).EnterState();
+      State.Create(string.Format("{0}({1}) : Measuring the end mass", test.Method, test.Name)).AddOperation(checkUiOp).AddOperations(operations).AddOperations(camOpList).AddOperation(flyingStartStopTestOp).AddOperation(scale.ReadStableMassOp(ref ProcessData.EndMass, test.TimeStop2Mass, test.MassMethod, test.MassRepeats, test.MassSpread)).AddOperation(processDataLoggingOp).EnterState();
       do
       {
         events = StateMachine.WaitRunDevsRunOps();
@@ -510,7 +510,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
         }
         else if (events.Contains(Event.ScaleTimeout))
         {
-          Bridge.OnError((object) this, Strings.Mass_measurement_timeout);
+          Bridge.OnError(this, Strings.Mass_measurement_timeout);
           evt = Event.RecoverableError;
           return EndExecution(evt, isLastRepetition, controlBoardMain);
         }
@@ -521,7 +521,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       massEndTime = StateMachine.Time;
       // When draining after the test is requested, the drain valve opens during part two, after
       // the end mass has been read.
-      State.Create(string.Format("{0}({1}) : 2nd part of the test is running", test.Method, test.Name)).AddOperation((IOperation) checkUiOp).AddOperations(operations).AddOperations(camOpList).AddOperation(flyingStartStopTestOp).AddOperation(test.DoDrainingAfter ? controlBoardMain.SetValvesOp(scale.DrainValve, (IValve) null) : (IOperation) null).AddOperation((IOperation) processDataLoggingOp).EnterState();
+      State.Create(string.Format("{0}({1}) : 2nd part of the test is running", test.Method, test.Name)).AddOperation(checkUiOp).AddOperations(operations).AddOperations(camOpList).AddOperation(flyingStartStopTestOp).AddOperation(test.DoDrainingAfter ? controlBoardMain.SetValvesOp(scale.DrainValve, (IValve) null) : (IOperation) null).AddOperation(processDataLoggingOp).EnterState();
       do
       {
         events = StateMachine.WaitRunDevsRunOps();
@@ -551,7 +551,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       {
         if (ProcessData.inPath.Pump is IPumpFM)
           (ProcessData.inPath.Pump as IPumpFM).TurnOff();
-        State.Create(string.Format("SequenceBase : Transition : {0} - Default action", "TestEnd")).AddOperation((IOperation) checkUiOp).AddOperations(operations).AddOperation(controlBoardMain.SetValvesOp(StateMachine.DefaultValvesOpen, StateMachine.DefaultValvesClose)).EnterState();
+        State.Create(string.Format("SequenceBase : Transition : {0} - Default action", "TestEnd")).AddOperation(checkUiOp).AddOperations(operations).AddOperation(controlBoardMain.SetValvesOp(StateMachine.DefaultValvesOpen, StateMachine.DefaultValvesClose)).EnterState();
         do
         {
           events = StateMachine.WaitRunDevsRunOps();
@@ -568,7 +568,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
         }
         while (!events.Contains(Event.ValvesSet));
       }
-      Bridge.OnActivity((object) this, Strings.Test_completed);
+      Bridge.OnActivity(this, Strings.Test_completed);
       // If a prompt was shown, the begin form is not waited for again; otherwise a stop from that
       // form skips the result calculation.
       if (messageBoxOp != null || UIFlowControl.Stop != WaitBeginFormClosed())
@@ -644,14 +644,14 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
           testRslt.DivEnd10 = 0.0f;
           log.DebugFormat("Diverter switch time [s]: Start: {0}ms ({1} {2} {3}) End: {4}ms ({5} {6} {7})", new object[8]
           {
-            (object) (testRslt.DiverterStart * 1000f).ToString("F0"),
-            (object) testRslt.DivStart10,
-            (object) testRslt.DivStart50,
-            (object) testRslt.DivStart90,
-            (object) (testRslt.DiverterEnd * 1000f).ToString("F0"),
-            (object) testRslt.DivEnd90,
-            (object) testRslt.DivEnd50,
-            (object) testRslt.DivEnd10
+            (testRslt.DiverterStart * 1000f).ToString("F0"),
+            testRslt.DivStart10,
+            testRslt.DivStart50,
+            testRslt.DivStart90,
+            (testRslt.DiverterEnd * 1000f).ToString("F0"),
+            testRslt.DivEnd90,
+            testRslt.DivEnd50,
+            testRslt.DivEnd10
           });
           long infoFlags = 0L;
           // The out flag is set when the error flags require the sequence to stop; it turns the
@@ -786,7 +786,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
                   meterTestRslt.RegReaderType = (int) registerReader.RegisterReaderType;
                   meterTestRslt.PulsesPerLiter = registerReader.PulsesPerLtr;
                   meterTestRslt.PulsesMeter = Convert.ToDouble(registerReader.WMPulses);
-                  log.DebugFormat("Water meter {0}: pulses/liter={1}, meter pulses={2}", (object) (wmPosition + 1), (object) meterTestRslt.PulsesPerLiter, (object) meterTestRslt.PulsesMeter);
+                  log.DebugFormat("Water meter {0}: pulses/liter={1}, meter pulses={2}", wmPosition + 1, meterTestRslt.PulsesPerLiter, meterTestRslt.PulsesMeter);
                   if (readerDatastream != null)
                   {
                     meterTestRslt.TimestampStart = readerDatastream.TimestampSecStart;
@@ -811,7 +811,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
                       iperlHead.LastTestResult2 = iperlHead.LastTestResult;
                       iperlHead.LastTestResult = meterTestRslt;
                     }
-                    log.DebugFormat("Datastream: Tst={0} Tend={1} Tmtr={2} Ttime={3} Vst={4} Vend={5} Vmtr={6} Vref={7}", (object) meterTestRslt.TimestampStart, (object) meterTestRslt.TimestampEnd, (object) meterTestRslt.TestTime, (object) testRslt.TestTime, (object) meterTestRslt.VolumeStart, (object) meterTestRslt.VolumeEnd, (object) meterTestRslt.VolumeMeter, (object) meterTestRslt.VolumeRef);
+                    log.DebugFormat("Datastream: Tst={0} Tend={1} Tmtr={2} Ttime={3} Vst={4} Vend={5} Vmtr={6} Vref={7}", meterTestRslt.TimestampStart, meterTestRslt.TimestampEnd, meterTestRslt.TestTime, testRslt.TestTime, meterTestRslt.VolumeStart, meterTestRslt.VolumeEnd, meterTestRslt.VolumeMeter, meterTestRslt.VolumeRef);
                   }
                   else if (regReaderLiveCamera != null)
                   {
@@ -823,7 +823,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
                     meterTestRslt.VolumeMeter = regReaderLiveCamera.VolumeEnd - regReaderLiveCamera.VolumeStart;
                     meterTestRslt.VolumeRef = testRslt.VolumeCTV * meterTestRslt.TestTime * currentRefPulses / (testRslt.TestTime * massRefPulses);
                     meterTestRslt.PulsesMaster = currentRefPulses * meterTestRslt.TestTime / testRslt.TestTime;
-                    log.DebugFormat("Camera: Tst={0} Tend={1} Tmtr={2} Ttime={3} Vst={4} Vend={5} Vmtr={6} Vref={7}", (object) meterTestRslt.TimestampStart, (object) meterTestRslt.TimestampEnd, (object) meterTestRslt.TestTime, (object) testRslt.TestTime, (object) meterTestRslt.VolumeStart, (object) meterTestRslt.VolumeEnd, (object) meterTestRslt.VolumeMeter, (object) meterTestRslt.VolumeRef);
+                    log.DebugFormat("Camera: Tst={0} Tend={1} Tmtr={2} Ttime={3} Vst={4} Vend={5} Vmtr={6} Vref={7}", meterTestRslt.TimestampStart, meterTestRslt.TimestampEnd, meterTestRslt.TestTime, testRslt.TestTime, meterTestRslt.VolumeStart, meterTestRslt.VolumeEnd, meterTestRslt.VolumeMeter, meterTestRslt.VolumeRef);
                   }
                   else
                   {
@@ -833,7 +833,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
                     meterTestRslt.VolumeEnd = 0.0;
                     meterTestRslt.VolumeMeter = meterTestRslt.PulsesMeter * (double) registerReader.LtrsPerPulse;
                     meterTestRslt.VolumeRef = meterTestRslt.PulsesMaster * testRslt.ConstMaster;
-                    log.DebugFormat("Pulses:  RefPls4mtrRR={0} Tmtr={1} Ttime={2} Vmtr={3} Vref={4}", (object) meterTestRslt.PulsesMaster, (object) meterTestRslt.TestTime, (object) testRslt.TestTime, (object) meterTestRslt.VolumeMeter, (object) meterTestRslt.VolumeRef);
+                    log.DebugFormat("Pulses:  RefPls4mtrRR={0} Tmtr={1} Ttime={2} Vmtr={3} Vref={4}", meterTestRslt.PulsesMaster, meterTestRslt.TestTime, testRslt.TestTime, meterTestRslt.VolumeMeter, meterTestRslt.VolumeRef);
                   }
                   meterTestRslt.Error = Formulas.ErrorFromVolumes(meterTestRslt.VolumeMeter, meterTestRslt.VolumeRef);
                   meterTestRslt.Passed = meterTestRslt.Error >= (double) (test.GetErrLimLo(testRslt.VolumeCTV, testRslt.TestTime) + test.Uncertainty) && meterTestRslt.Error <= (double) (test.GetErrLimHi(testRslt.VolumeCTV, testRslt.TestTime) - test.Uncertainty) && testRslt.ErrorFlags == 0L;
@@ -856,10 +856,10 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
               }
             }
           }
-          Bridge.OnTestCompleted((object) this, new TestCompletedEventArgs(testName, testRslt));
+          Bridge.OnTestCompleted(this, new TestCompletedEventArgs(testName, testRslt));
         }
-        Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.Done));
-        SequenceBase.allResults.Info((object) TestResult2CsvLine(testName, test.Part));
+        Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.Done));
+        SequenceBase.allResults.Info(TestResult2CsvLine(testName, test.Part));
         if (flag)
           evt = Event.ErrorFlagsStop;
       }
@@ -875,7 +875,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       // the middle of a series leaves it running for the next repetition.
       if (isLastRepetition || evt == Event.UiCmdStop || evt == Event.OpArgumentError || evt == Event.RecoverableError || evt == Event.ErrorFlagsStop || evt == Event.Error || evt == Event.ConfigurationError)
         controlBoardMain.StopAll(false);
-      return (IList<Event>) new List<Event>() { evt };
+      return new List<Event>() { evt };
     }
 
     private void DoInsideMeasurementLoop(
@@ -892,7 +892,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       UpdateEnergy(heatMetersTestParams);
       if (showRemainingTimeMsg)
         ShowRemainingTime(Math.Max(estimtdEndTime - StateMachine.Time, 0));
-      Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.Measuring));
+      Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.Measuring));
     }
 
     private void UpdateEnergy(
@@ -927,7 +927,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
       Rig.TestMethods.FlyingStartMassCollProlonged.Compound.TestParams compoundTestParams,
       Rig.TestMethods.FlyingStartMassCollProlonged.HeatMeters.TestParams heatMetersTestParams)
     {
-      Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.Prepare));
+      Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.Prepare));
       if (compoundTestParams != null)
       {
         if (test.Name.ToLower().Contains("nok"))
@@ -949,13 +949,13 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged
           simulatedError = -5.1f;
         MakeSimulated(test, repetitionNr, 0, simulatedError + (float) repetitionNr * 0.1f);
       }
-      Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.Busy));
-      Bridge.OnTestCompleted((object) this, new TestCompletedEventArgs(test.Name, ProcessData.BatchRslts.GetTestRslt(Results.Utils.GetTestName(test.Name, 1, 1), 0)));
-      SequenceBase.allResults.Info((object) TestResult2CsvLine(test.Name, 0));
-      Bridge.OnActivity((object) this, string.Format("{0} Simulation", (object) test.Name));
-      State.Create(string.Format("{0}({1}) : Simulation", (object) test.Method, (object) test.Name)).AddOperation((IOperation) checkUiOp).EnterState();
+      Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.Busy));
+      Bridge.OnTestCompleted(this, new TestCompletedEventArgs(test.Name, ProcessData.BatchRslts.GetTestRslt(Results.Utils.GetTestName(test.Name, 1, 1), 0)));
+      SequenceBase.allResults.Info(TestResult2CsvLine(test.Name, 0));
+      Bridge.OnActivity(this, string.Format("{0} Simulation", test.Name));
+      State.Create(string.Format("{0}({1}) : Simulation", test.Method, test.Name)).AddOperation(checkUiOp).EnterState();
       IList<Event> events = StateMachine.WaitRunDevsRunOps();
-      return (IList<Event>) new List<Event>()
+      return new List<Event>()
       {
         !TestAndLogUiCmdStop(test, events) ? Event.Done : Event.UiCmdStop
       };

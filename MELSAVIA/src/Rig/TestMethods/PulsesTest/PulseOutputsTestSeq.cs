@@ -31,11 +31,11 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
     private void OpenWMPulsesForm(PulseOutputsTestSeq myRef, IList<IWaterMeter> waterMeters)
     {
       if (Data.WMsCount > 12)
-        myRef.modelessDlg = (Form) new WMPulsesForm24(waterMeters);
+        myRef.modelessDlg = new WMPulsesForm24(waterMeters);
       else if (Data.WMsCount > 6)
-        myRef.modelessDlg = (Form) new WMPulsesForm12(waterMeters);
+        myRef.modelessDlg = new WMPulsesForm12(waterMeters);
       else
-        myRef.modelessDlg = (Form) new WMPulsesForm(waterMeters);
+        myRef.modelessDlg = new WMPulsesForm(waterMeters);
       this.modelessDlg.Show();
     }
 
@@ -55,24 +55,24 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
       // before anything on the bench moves.
       if (ProcessData.outPath.FlowMeter is IFlowMeterSingle && (ProcessData.outPath.FlowMeter as IFlowMeterSingle).GetRange(test.TempLimLo, test.TempLimHi) == -1)
       {
-        Bridge.OnError((object) this, Strings.Flow_meter_temperature_range_does_not_fit_this_test_conditions);
-        return (IList<Event>) new List<Event>()
+        Bridge.OnError(this, Strings.Flow_meter_temperature_range_does_not_fit_this_test_conditions);
+        return new List<Event>()
         {
           Event.ConfigurationError
         };
       }
-      UniCB stateMachine = StateMachine.ControlBoardMain as UniCB;
-      this.checkUiOp = (IOperation) new CheckUIOp(true);
-      this.processDataLoggingOp = (IOperation) new ProcessDataLoggingOp(SequenceBase.processDataLogger, (SequenceBase) this, false);
-      Event eventOut = this.RunTestSteps(test, repetitionNr, testParams, mode, stateMachine);
+      UniCB controlBoard = StateMachine.ControlBoardMain as UniCB;
+      this.checkUiOp = new CheckUIOp(true);
+      this.processDataLoggingOp = new ProcessDataLoggingOp(SequenceBase.processDataLogger, this, false);
+      Event eventOut = this.RunTestSteps(test, repetitionNr, testParams, mode, controlBoard);
       // The pulse window is closed only if it has not already completed itself, and the field is
       // cleared on every path, including early returns from RunTestSteps.
       if (this.modelessDlg is IHasCompleted modelessDlg && !modelessDlg.Completed)
-        Bridge.OnCloseModelessForm((object) this, (EventArgs) null);
-      this.modelessDlg = (Form) null;
+        Bridge.OnCloseModelessForm(this, null);
+      this.modelessDlg = null;
       if (isLastRepetition || eventOut == Event.UiCmdStop || eventOut == Event.OpArgumentError || eventOut == Event.RecoverableError || eventOut == Event.ErrorFlagsStop || eventOut == Event.Error || eventOut == Event.ConfigurationError)
-        stateMachine.StopAll(false);
-      return (IList<Event>) new List<Event>()
+        controlBoard.StopAll(false);
+      return new List<Event>()
       {
         eventOut
       };
@@ -83,13 +83,13 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
       int repetitionNr,
       TestParams testParams,
       DebugMode mode,
-      UniCB stateMachine)
+      UniCB controlBoard)
     {
       // Unused scale factor; in FakeScript mode it is reduced to 60% (4.5 becomes 2.7), but
       // nothing reads it afterwards.
       float num1 = 4.5f;
       IList<Event> eventList;
-      if (stateMachine != null)
+      if (controlBoard != null)
       {
         // One filter slot per pulse input. Only pulse readers at positions 1 to 8 fill their slot
         // (position p goes to index p-1); the rest stay 0.
@@ -102,11 +102,11 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
               filters[regReader.Position - 1] = regReader.Filter;
           }
         }
-        stateMachine.SetFiltersPidShortPulses(filters, ProcessData.outPath.PidCoef, test.ShortPulses);
+        controlBoard.SetFiltersPidShortPulses(filters, ProcessData.outPath.PidCoef, test.ShortPulses);
       }
       // These sensor reads are added to every state below, so process data keeps updating
       // throughout the sequence.
-      IList<IOperation> op = (IList<IOperation>) new List<IOperation>();
+      IList<IOperation> op = new List<IOperation>();
       if (ProcessData.benchPath.TempMtrUp != null)
         op.Add(ProcessData.benchPath.TempMtrUp.ReadTempOp(ref ProcessData.TempUp));
       if (ProcessData.benchPath.TempMtrDown != null)
@@ -137,10 +137,10 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
         op.Add(ProcessData.heatMetersPath.TMeterRefCold2.ReadTempOp(ref ProcessData.TempRefLo2));
       // Expected reference pulse count for the test volume, rounded to nearest; for example, 10 L
       // at 0.01 L/pulse gives 1000. It is not used later.
-      int num2 = Convert.ToInt32((double) test.Volume / ProcessData.outPath.FlowMeter.LtrPerPulse);
-      Bridge.OnTestSelected((object) this, new TestSelectedEventArgs(test, repetitionNr, ProcessData.inPath, ProcessData.benchPath, ProcessData.outPath, ProcessData.sensPath, ProcessData.heatMetersPath));
+      int testVolumePulses = Convert.ToInt32((double) test.Volume / ProcessData.outPath.FlowMeter.LtrPerPulse);
+      Bridge.OnTestSelected(this, new TestSelectedEventArgs(test, repetitionNr, ProcessData.inPath, ProcessData.benchPath, ProcessData.outPath, ProcessData.sensPath, ProcessData.heatMetersPath));
       string testName = Results.Utils.GetTestName(test.Name, test.Repeats, repetitionNr);
-      State.Create(string.Format("{0}({1}) : Measuring process data", (object) test.Method, (object) test.Name)).AddOperation(this.checkUiOp).AddOperations(op).EnterState();
+      State.Create(string.Format("{0}({1}) : Measuring process data", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(op).EnterState();
       // Every wait loop below follows the same pattern: run the devices and operations once, check
       // for stop or error, and repeat until the target event appears.
       do
@@ -152,19 +152,19 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
           return Event.UiCmdStop;
       }
       while (eventList.Contains(Event.Busy));
-      Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.PreTest));
+      Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.PreTest));
       // The flow-set time measured below is taken from this point, so it includes pump start and
       // the pre-flow waits.
       ProcessData.TestStartTime = DateTime.Now;
-      int time1 = StateMachine.Time;
-      Bridge.OnActivity((object) this, Strings.Starting_the_pump);
+      int flowSetStartTime = StateMachine.Time;
+      Bridge.OnActivity(this, Strings.Starting_the_pump);
       if (ProcessData.inPath.Pump is IPumpFM pump)
         pump.TurnOn(test.PumpPower);
-      State.Create(string.Format("{0}({1}) : Starting the pump", (object) test.Method, (object) test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperation(ProcessData.inPath.Pump == null ? (IOperation) null : stateMachine.SetValvesOp(ProcessData.inPath.Pump, (IValve) null)).EnterState();
+      State.Create(string.Format("{0}({1}) : Starting the pump", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperation(ProcessData.inPath.Pump == null ? (IOperation) null : controlBoard.SetValvesOp(ProcessData.inPath.Pump, (IValve) null)).EnterState();
       do
       {
         eventList = StateMachine.WaitRunDevsRunOps(false);
-        Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.PreTest));
+        Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.PreTest));
         if (this.TestAndLogUiCmdStop(test, eventList))
           return Event.UiCmdStop;
         if (eventList.Contains(Event.Error))
@@ -174,11 +174,11 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
       // The optional waits are skipped when their time is 0 or negative.
       if (test.TimePump2StartV > 0)
       {
-        State.Create(string.Format("{0}({1}) : Waiting after the pump started", (object) test.Method, (object) test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperation((IOperation) new TimerOp(test.TimePump2StartV)).EnterState();
+        State.Create(string.Format("{0}({1}) : Waiting after the pump started", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperation(new TimerOp(test.TimePump2StartV)).EnterState();
         do
         {
           eventList = StateMachine.WaitRunDevsRunOps(false);
-          Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.PreTest));
+          Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.PreTest));
           if (this.TestAndLogUiCmdStop(test, eventList))
             return Event.UiCmdStop;
         }
@@ -186,7 +186,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
       }
       if (ProcessData.benchPath.StopBFValve != null)
       {
-        State.Create(string.Format("{0}({1}) : Opening the stop backflow valve", (object) test.Method, (object) test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperation(((IValveControl) StateMachine.ControlBoardMain).SetValvesOp(ProcessData.benchPath.StopBFValve, (IValve) null)).EnterState();
+        State.Create(string.Format("{0}({1}) : Opening the stop backflow valve", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperation(((IValveControl) StateMachine.ControlBoardMain).SetValvesOp(ProcessData.benchPath.StopBFValve, (IValve) null)).EnterState();
         do
         {
           eventList = StateMachine.WaitRunDevsRunOps(false);
@@ -199,44 +199,44 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
       }
       if (test.TimeBeforeFlow > 0)
       {
-        State.Create(string.Format("{0}({1}) : Waiting before flow setting process starts", (object) test.Method, (object) test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperation((IOperation) new TimerOp(test.TimeBeforeFlow)).EnterState();
+        State.Create(string.Format("{0}({1}) : Waiting before flow setting process starts", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperation(new TimerOp(test.TimeBeforeFlow)).EnterState();
         do
         {
           eventList = StateMachine.WaitRunDevsRunOps(false);
-          Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.PreTest));
+          Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.PreTest));
           if (this.TestAndLogUiCmdStop(test, eventList))
             return Event.UiCmdStop;
         }
         while (!eventList.Contains(Event.TimerExpired));
       }
-      Bridge.OnActivity((object) this, Strings.Setting_the_flow);
+      Bridge.OnActivity(this, Strings.Setting_the_flow);
       // The 300 passed here is the regulation timeout. A RegulValveTimeOut is reported as a
       // recoverable error so the sequence can be retried.
-      State.Create(string.Format("{0}({1}) : Setting the flow", (object) test.Method, (object) test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperation(stateMachine.SetFlowOp(test.QfromM3ph(), test.QtoM3ph(), ProcessData.RefFlow, 300)).EnterState();
+      State.Create(string.Format("{0}({1}) : Setting the flow", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperation(controlBoard.SetFlowOp(test.QfromM3ph(), test.QtoM3ph(), ProcessData.RefFlow, 300)).EnterState();
       do
       {
         eventList = StateMachine.WaitRunDevsRunOps(false);
-        Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.PreTest));
+        Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.PreTest));
         if (eventList.Contains(Event.OpArgumentError))
           return Event.OpArgumentError;
         if (this.TestAndLogUiCmdStop(test, eventList))
           return Event.UiCmdStop;
         if (eventList.Contains(Event.RegulValveTimeOut))
         {
-          Bridge.OnError((object) this, Strings.Flow_adjustment_failed);
+          Bridge.OnError(this, Strings.Flow_adjustment_failed);
           return Event.RecoverableError;
         }
       }
       while (!eventList.Contains(Event.Next) && !eventList.Contains(Event.FlowReached));
       // Flow-set duration in state-machine time units, stored later as FlowSetTime.
-      int time2 = StateMachine.Time - time1;
+      int flowSetTime = StateMachine.Time - flowSetStartTime;
       // The temperature wait runs only when a control mode is set and both the upstream and
       // downstream thermometers exist. Both readings must lie inside [TempLimLo, TempLimHi], or
       // the operator can skip ahead with Next.
       if (!string.IsNullOrEmpty(test.TempControl) && ProcessData.benchPath.TempMtrUp != null && ProcessData.benchPath.TempMtrDown != null)
       {
-        Bridge.OnActivity((object) this, Strings.Setting_temperature);
-        State.Create(string.Format("{0}({1}) : Wait until the water temperature is within limits", (object) test.Method, (object) test.Name)).AddOperation(this.checkUiOp).AddOperations(op).EnterState();
+        Bridge.OnActivity(this, Strings.Setting_temperature);
+        State.Create(string.Format("{0}({1}) : Wait until the water temperature is within limits", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(op).EnterState();
         do
         {
           eventList = StateMachine.WaitRunDevsRunOps(false);
@@ -245,7 +245,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
         }
         while (!eventList.Contains(Event.Next) && (!((double) test.TempLimLo <= (double) ProcessData.TempUp.Val) || !((double) ProcessData.TempUp.Val <= (double) test.TempLimHi) || !((double) test.TempLimLo <= (double) ProcessData.TempDown.Val) || !((double) ProcessData.TempDown.Val <= (double) test.TempLimHi)));
       }
-      Program.MainWnd.Invoke((Delegate) new PulseOutputsTestSeq.ErrorsFormDlgt(this.OpenWMPulsesForm), (object) this, (object) SequenceBase.WaterMeters);
+      Program.MainWnd.Invoke(new PulseOutputsTestSeq.ErrorsFormDlgt(this.OpenWMPulsesForm), this, SequenceBase.WaterMeters);
       int time3 = StateMachine.Time;
       float val1 = (float)ProcessData.RefFlow.Val;
       List<IRegReaderLiveCamera> regReaderLiveCameraList = new List<IRegReaderLiveCamera>();
@@ -270,15 +270,15 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
       }
       foreach (IRegReaderLiveCamera regReaderLiveCamera in regReaderLiveCameraList)
         regReaderLiveCamera.RegisterRoiToCamera();
-      List<IOperation> operationList1 = new List<IOperation>();
+      List<IOperation> cameraMeasurementOps = new List<IOperation>();
       foreach (ICamera iCamera in iCameraList)
-        operationList1.Add(iCamera.MeasurementOp());
-      Bridge.OnActivity((object) this, Strings.Test_in_progress);
+        cameraMeasurementOps.Add(iCamera.MeasurementOp());
+      Bridge.OnActivity(this, Strings.Test_in_progress);
       // FakeScript replaces the measurement with a 5-unit timer and records no results.
       if (mode == DebugMode.FakeScript)
       {
         num1 *= 0.6f;
-        State.Create(string.Format("{0}({1}) : Simulating the test", (object) test.Method, (object) test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperation((IOperation) new TimerOp(5)).EnterState();
+        State.Create(string.Format("{0}({1}) : Simulating the test", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperation(new TimerOp(5)).EnterState();
         do
         {
           eventList = StateMachine.WaitRunDevsRunOps(false);
@@ -291,7 +291,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
       }
       else
       {
-        State.Create(string.Format("{0}({1}) : Starting the test", (object) test.Method, (object) test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperations(operationList1).EnterState();
+        State.Create(string.Format("{0}({1}) : Starting the test", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(op).AddOperations(cameraMeasurementOps).EnterState();
         do
         {
           eventList = StateMachine.WaitRunDevsRunOps(false);
@@ -303,67 +303,67 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
         while (!eventList.Contains(Event.TestInProgress));
         // The end-of-measurement query must be set before the read loop, because that loop ends on
         // TestCompleted.
-        this.queryEnd1 = stateMachine.QueryMeasurementEndOp();
+        this.queryEnd1 = controlBoard.QueryMeasurementEndOp();
         ProcessData.StartNewStatistics(ProcessData.outPath.FlowMeter, ProcessData.BatchRslts.Batch.BatchNr, test, repetitionNr, 0);
         while (true)
         {
-          Event readEvent = this.ReadRegistersTempPressAmbient(operationList1, true);
+          Event readEvent = this.ReadRegistersTempPressAmbient(cameraMeasurementOps, true);
           if (readEvent == Event.TestCompleted)
             break;
           if (readEvent == Event.UiCmdStop)
             return Event.UiCmdStop;
           if (readEvent == Event.Error)
             return Event.Error;
-          ProcessData.RefFrequency.Val = stateMachine.RefFrequency;
+          ProcessData.RefFrequency.Val = controlBoard.RefFrequency;
           ProcessData.RefFlow.Val = ProcessData.outPath.FlowMeter.ReadFlow();
           ProcessData.UpdateAllStatistics();
-          Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.Running));
+          Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.Running));
         }
-        Bridge.OnActivity((object) this, Strings.Adjustment_in_progress);
+        Bridge.OnActivity(this, Strings.Adjustment_in_progress);
         ProcessData.TestEndTime = DateTime.Now;
         // If the operator stops while the begin form is being closed, the method returns UiCmdStop
         // and nothing is recorded.
         if (UIFlowControl.Stop == this.WaitBeginFormClosed())
           return Event.UiCmdStop;
-        TestRslt byTestName1 = ProcessData.BatchRslts.GetTestRslt(testName, test.Part);
+        TestRslt testRslt = ProcessData.BatchRslts.GetTestRslt(testName, test.Part);
         bool estError = false;
-        if (byTestName1 != null)
+        if (testRslt != null)
         {
-          Results.Utils.GetCounterStates(byTestName1, Program.LocalSettings.Counters);
-          this.UpdateTempPressDensAmb(byTestName1);
-          byTestName1.MethodClass = MelsaviaComponents.FindComponent(test.Method).ClassName;
-          byTestName1.StartTime = ProcessData.TestStartTime;
-          byTestName1.EndTime = ProcessData.TestEndTime;
-          byTestName1.FlowSetTime = time2;
-          byTestName1.TestTime = stateMachine.TestTime;
-          byTestName1.PulsesMaster = (double) stateMachine.RefPulses;
+          Results.Utils.GetCounterStates(testRslt, Program.LocalSettings.Counters);
+          this.UpdateTempPressDensAmb(testRslt);
+          testRslt.MethodClass = MelsaviaComponents.FindComponent(test.Method).ClassName;
+          testRslt.StartTime = ProcessData.TestStartTime;
+          testRslt.EndTime = ProcessData.TestEndTime;
+          testRslt.FlowSetTime = flowSetTime;
+          testRslt.TestTime = controlBoard.TestTime;
+          testRslt.PulsesMaster = (double) controlBoard.RefPulses;
           // The pulse test uses no scale or diverter, so the mass and diverter fields are zeroed.
-          byTestName1.MassStartRaw = 0.0;
-          byTestName1.MassStart = 0.0;
-          byTestName1.MassEndRaw = 0.0;
-          byTestName1.MassEnd = 0.0;
-          byTestName1.MassOfEvapWater = 0.0;
-          byTestName1.ConstMasterRaw = ProcessData.outPath.FlowMeter.LtrPerPulse;
-          byTestName1.VolumeMaster = byTestName1.ConstMasterRaw * byTestName1.PulsesMaster;
+          testRslt.MassStartRaw = 0.0;
+          testRslt.MassStart = 0.0;
+          testRslt.MassEndRaw = 0.0;
+          testRslt.MassEnd = 0.0;
+          testRslt.MassOfEvapWater = 0.0;
+          testRslt.ConstMasterRaw = ProcessData.outPath.FlowMeter.LtrPerPulse;
+          testRslt.VolumeMaster = testRslt.ConstMasterRaw * testRslt.PulsesMaster;
           // VolumeMaster is in litres and TestTime in seconds; the factor 3.6 turns L/s into m³/h.
           // For example, 100 L over 360 s gives 1.0 m³/h.
-          byTestName1.Flow = 3.6 * byTestName1.VolumeMaster / byTestName1.TestTime;
+          testRslt.Flow = 3.6 * testRslt.VolumeMaster / testRslt.TestTime;
           // The corrected constant depends on the flow just computed, so the line above must come
           // first.
-          byTestName1.ConstMasterCorr = ProcessData.outPath.FlowMeter.LtrPerPulseCorrected(byTestName1.Flow, byTestName1.TempDownMean);
-          byTestName1.ConstMaster = byTestName1.ConstMasterCorr;
-          byTestName1.VolumeCTV = byTestName1.ConstMaster * byTestName1.PulsesMaster;
-          byTestName1.ErrorMaster = 0.0;
-          byTestName1.FlowMean = Convert.ToSingle(ProcessData.RefFlowStat.Average);
-          byTestName1.FlowStart = Convert.ToSingle(ProcessData.RefFlowStat.First);
-          byTestName1.FlowEnd = Convert.ToSingle(ProcessData.RefFlowStat.Last);
-          byTestName1.FlowMin = Convert.ToSingle(ProcessData.RefFlowStat.Min);
-          byTestName1.FlowMax = Convert.ToSingle(ProcessData.RefFlowStat.Max);
-          byTestName1.DiverterStart = 0.0f;
-          byTestName1.DiverterEnd = 0.0f;
+          testRslt.ConstMasterCorr = ProcessData.outPath.FlowMeter.LtrPerPulseCorrected(testRslt.Flow, testRslt.TempDownMean);
+          testRslt.ConstMaster = testRslt.ConstMasterCorr;
+          testRslt.VolumeCTV = testRslt.ConstMaster * testRslt.PulsesMaster;
+          testRslt.ErrorMaster = 0.0;
+          testRslt.FlowMean = Convert.ToSingle(ProcessData.RefFlowStat.Average);
+          testRslt.FlowStart = Convert.ToSingle(ProcessData.RefFlowStat.First);
+          testRslt.FlowEnd = Convert.ToSingle(ProcessData.RefFlowStat.Last);
+          testRslt.FlowMin = Convert.ToSingle(ProcessData.RefFlowStat.Min);
+          testRslt.FlowMax = Convert.ToSingle(ProcessData.RefFlowStat.Max);
+          testRslt.DiverterStart = 0.0f;
+          testRslt.DiverterEnd = 0.0f;
           long infoFlags = 0L;
-          byTestName1.ErrorFlags = ProcessData.ErrorFlagsComp == null ? 0L : ProcessData.ErrorFlagsComp.GetErrorFlags(byTestName1, false, false, 0.0f, 0.0f, out infoFlags, out estError);
-          byTestName1.InfoFlags = infoFlags;
+          testRslt.ErrorFlags = ProcessData.ErrorFlagsComp == null ? 0L : ProcessData.ErrorFlagsComp.GetErrorFlags(testRslt, false, false, 0.0f, 0.0f, out infoFlags, out estError);
+          testRslt.InfoFlags = infoFlags;
           // Meter positions are 0-based here; PartNr and TestTimeWM take 1-based positions.
           // Results are written only for positions whose part matches the test.
           for (int index = 0; index < ProcessData.BatchRslts.WMPositionsCount; ++index)
@@ -383,19 +383,19 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
                 meterTestRslt.VolumeStart = 0.0;
                 meterTestRslt.VolumeEnd = 0.0;
                 meterTestRslt.VolumeMeter = meterTestRslt.PulsesMeter * (double) registerReader.LtrsPerPulse;
-                meterTestRslt.VolumeRef = meterTestRslt.PulsesMaster * byTestName1.ConstMaster;
-                meterTestRslt.TestTime = stateMachine.TestTimeWM(index + 1);
+                meterTestRslt.VolumeRef = meterTestRslt.PulsesMaster * testRslt.ConstMaster;
+                meterTestRslt.TestTime = controlBoard.TestTimeWM(index + 1);
                 meterTestRslt.Error = 0.0;
                 // The pass rule is only the pulse count reaching MinPulsesCount; Error stays 0.
                 meterTestRslt.Passed = meterTestRslt.PulsesMeter >= (double) testParams.MinPulsesCount;
                 meterTestRslt.TestDone = true;
-                byTestName1.TestDone = true;
+                testRslt.TestDone = true;
               }
             }
           }
           // Bench id 1 and the name "testbench" are used when no bench info exists; missing
           // devices are recorded as empty names.
-          byTestName1.Components = Components.UpdateList(ProcessData.BatchRslts.ComponentsList, new Components(ProcessData.BenchInfo != null ? ProcessData.BenchInfo.TestBenchId : 1, ProcessData.BenchInfo != null ? ProcessData.BenchInfo.TestBenchName : "testbench", ProcessData.inPath.Pump != null ? ProcessData.inPath.Pump.Name : string.Empty, ProcessData.outPath.FlowMeter != null ? ProcessData.outPath.FlowMeter.Name : string.Empty, ProcessData.outPath.Scale != null ? ProcessData.outPath.Scale.Name : string.Empty, ProcessData.outPath.RegValve != null ? ProcessData.outPath.RegValve.Name : string.Empty, ProcessData.outPath.Diverter != null ? ProcessData.outPath.Diverter.Name : string.Empty));
+          testRslt.Components = Components.UpdateList(ProcessData.BatchRslts.ComponentsList, new Components(ProcessData.BenchInfo != null ? ProcessData.BenchInfo.TestBenchId : 1, ProcessData.BenchInfo != null ? ProcessData.BenchInfo.TestBenchName : "testbench", ProcessData.inPath.Pump != null ? ProcessData.inPath.Pump.Name : string.Empty, ProcessData.outPath.FlowMeter != null ? ProcessData.outPath.FlowMeter.Name : string.Empty, ProcessData.outPath.Scale != null ? ProcessData.outPath.Scale.Name : string.Empty, ProcessData.outPath.RegValve != null ? ProcessData.outPath.RegValve.Name : string.Empty, ProcessData.outPath.Diverter != null ? ProcessData.outPath.Diverter.Name : string.Empty));
           if (ProcessData.ErrorFlagsComp != null)
           {
             for (int index = 0; index < ProcessData.BatchRslts.WMPositionsCount; ++index)
@@ -408,16 +408,16 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
               }
             }
           }
-          Bridge.OnTestCompleted((object) this, new TestCompletedEventArgs(testName, byTestName1));
+          Bridge.OnTestCompleted(this, new TestCompletedEventArgs(testName, testRslt));
         }
       }
       // This notification is raised on both the simulated and the real path.
-      Bridge.OnPulsesTestInProgress((object) this, new PulsesTestInProgressEventArgs(testName, testParams.MinPulsesCount));
+      Bridge.OnPulsesTestInProgress(this, new PulsesTestInProgressEventArgs(testName, testParams.MinPulsesCount));
       if (this.modelessDlg is IHasCompleted modelessDlg && !modelessDlg.Completed)
-        Bridge.OnCloseModelessForm((object) this, (EventArgs) null);
-      this.modelessDlg = (Form) null;
-      Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.Ended));
-      SequenceBase.allResults.Info((object) this.TestResult2CsvLine(testName, test.Part));
+        Bridge.OnCloseModelessForm(this, null);
+      this.modelessDlg = null;
+      Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.Ended));
+      SequenceBase.allResults.Info(this.TestResult2CsvLine(testName, test.Part));
       return Event.Done;
     }
 

@@ -14,7 +14,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
 
     public override string ToString()
     {
-      return string.Format("{0}({1})", (object) this.ClassName, (object) this.Cfg.ToString(-1));
+      return string.Format("{0}({1})", this.ClassName, this.Cfg.ToString(-1));
     }
 
     /// <summary>
@@ -29,7 +29,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
     /// </summary>
     public bool CheckDeviceCaps(Test test, OutputPath devices, out string message)
     {
-      message = string.Format("{0}: CheckDeviceCaps() is not implemented yet", (object) this.Name);
+      message = string.Format("{0}: CheckDeviceCaps() is not implemented yet", this.Name);
       return false;
     }
 
@@ -46,7 +46,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
     {
       // A config of another type leaves testMethodCfg null.
       this.testMethodCfg = cfg as TestMethodCfg;
-      TestMethod.log.Warn((object) this.ToString());
+      TestMethod.log.Warn(this.ToString());
     }
 
     public override void Initialize()

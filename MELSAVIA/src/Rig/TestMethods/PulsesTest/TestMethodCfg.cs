@@ -59,6 +59,6 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
       this.Factory = factory;
     }
 
-    public string ToString(int i) => string.Format("Name={0}", (object) this.Name);
+    public string ToString(int i) => string.Format("Name={0}", this.Name);
   }
 }

@@ -31,34 +31,34 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
       // Only Papouch and Uni control boards can run this method.
       if (!(StateMachine.ControlBoardMain is PapouchCB) && !(StateMachine.ControlBoardMain is UniCB))
       {
-        message = string.Format("{0}: {1}", (object) test.Name, (object) Strings.Test_bench_does_not_suport_selected_test_method);
+        message = string.Format("{0}: {1}", test.Name, Strings.Test_bench_does_not_suport_selected_test_method);
         return false;
       }
       if (!(devices.Scale is IScale))
       {
-        message = string.Format("{0}: {1}", (object) test.Name, (object) Strings.Missing_a_scale);
+        message = string.Format("{0}: {1}", test.Name, Strings.Missing_a_scale);
         return false;
       }
       // A test volume is accepted only up to 95 % of the scale capacity, which leaves headroom for
       // the water already in the tank. For example, a 200 kg scale allows at most 190 L.
       if ((double) test.Volume > (double) devices.Scale.Capacity * 0.949999988079071)
       {
-        message = string.Format("{0}: {1}", (object) test.Name, (object) Strings.Test_volume_exceeds_the_scale_capacity);
+        message = string.Format("{0}: {1}", test.Name, Strings.Test_volume_exceeds_the_scale_capacity);
         return false;
       }
       if (devices.Diverter == null)
       {
-        message = string.Format("{0}: {1}", (object) test.Name, (object) Strings.Missing_a_diverter);
+        message = string.Format("{0}: {1}", test.Name, Strings.Missing_a_diverter);
         return false;
       }
       if (devices.FlowMeter == null)
       {
-        message = string.Format("{0}: {1}", (object) test.Name, (object) Strings.Missing_a_flow_meter);
+        message = string.Format("{0}: {1}", test.Name, Strings.Missing_a_flow_meter);
         return false;
       }
       if (devices.RegValve == null)
       {
-        message = string.Format("{0}: {1}", (object) test.Name, (object) Strings.Missing_a_regulation_valve);
+        message = string.Format("{0}: {1}", test.Name, Strings.Missing_a_regulation_valve);
         return false;
       }
       message = string.Empty;
@@ -71,8 +71,8 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
       IScale scale = mControlBoard.Devices.Scale as IScale;
       if (ProcessData.outPath.FlowMeter is IFlowMeterSingle && (ProcessData.outPath.FlowMeter as IFlowMeterSingle).GetRange(test.TempLimLo, test.TempLimHi) == -1)
       {
-        Bridge.OnError((object) this, Strings.Flow_meter_temperature_range_does_not_fit_this_test_conditions);
-        return (IList<Event>) new List<Event>()
+        Bridge.OnError(this, Strings.Flow_meter_temperature_range_does_not_fit_this_test_conditions);
+        return new List<Event>()
         {
           Event.ConfigurationError
         };
@@ -87,7 +87,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
       int startMassTime = 0;
       int endMassTime = 0;
       this.checkUiOp = new CheckUIOp(true);
-      this.processDataLoggingOp = new ProcessDataLoggingOp(SequenceBase.processDataLogger, (SequenceBase) this, heatMetersTestParams != null);
+      this.processDataLoggingOp = new ProcessDataLoggingOp(SequenceBase.processDataLogger, this, heatMetersTestParams != null);
       if (mControlBoard is UniCB)
       {
         // Filter values are sent for positions 1..8 only. Other positions are ignored and unset
@@ -104,7 +104,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
         }
         (mControlBoard as UniCB).SetFiltersPidShortPulses(nowaryWartosciFiltrow, ProcessData.outPath.PidCoef, test.ShortPulses);
       }
-      IList<IOperation> operationList = (IList<IOperation>) new List<IOperation>();
+      IList<IOperation> operationList = new List<IOperation>();
       // The process data reading operations are added to every following state, so sensors keep
       // updating through the whole sequence.
       if (ProcessData.benchPath.TempMtrUp != null)
@@ -138,7 +138,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
       // example, 100 L at 0.01 L per pulse gives 10000. Convert.ToInt32 rounds to the nearest
       // integer rather than truncating.
       int pulsesToCollect = Convert.ToInt32((double) test.Volume / (double) ProcessData.outPath.FlowMeter.LtrPerPulse);
-      State.Create(string.Format("{0}({1}) : Measuring process data", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).EnterState();
+      State.Create(string.Format("{0}({1}) : Measuring process data", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(operationList).EnterState();
       do
       {
         flags = StateMachine.WaitRunDevsRunOps(false);
@@ -148,53 +148,53 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
           return this.EndSequence(mControlBoard, Event.UiCmdStop, isLastRepetition);
       }
       while (flags.Contains(Event.Busy));
-      Bridge.OnTestSelected((object) this, new TestSelectedEventArgs(test, repetitionNr, ProcessData.inPath, ProcessData.benchPath, ProcessData.outPath, ProcessData.sensPath, ProcessData.heatMetersPath));
+      Bridge.OnTestSelected(this, new TestSelectedEventArgs(test, repetitionNr, ProcessData.inPath, ProcessData.benchPath, ProcessData.outPath, ProcessData.sensPath, ProcessData.heatMetersPath));
       string testName = Results.Utils.GetTestName(test.Name, test.Repeats, repetitionNr);
-      StandingStartMassCollectionSeq.log.DebugFormat("Start the test - testName: {0}, test -> name: {1} -> Repeats: {2} -> repetitionNr: {3}", (object) testName, (object) test.Name, (object) test.Repeats, (object) repetitionNr);
+      StandingStartMassCollectionSeq.log.DebugFormat("Start the test - testName: {0}, test -> name: {1} -> Repeats: {2} -> repetitionNr: {3}", testName, test.Name, test.Repeats, repetitionNr);
       // Without a prompt this stays null and is still added to the states.
-      IOperation messageBoxOp = (IOperation) null;
+      IOperation messageBoxOp = null;
       if (heatMetersTestParams != null && !string.IsNullOrEmpty(heatMetersTestParams.Prompt))
       {
         if (UIFlowControl.Stop == this.WaitBeginFormClosed())
           return this.EndSequence(mControlBoard, result, isLastRepetition);
-        messageBoxOp = (IOperation) new MessageBoxOp(heatMetersTestParams.Prompt);
+        messageBoxOp = new MessageBoxOp(heatMetersTestParams.Prompt);
       }
       // Drains before the test when asked to, or when the current mass plus the test volume would
       // reach 95 % of capacity. For example, 120 kg already on a 200 kg scale plus a 70 L test
       // reaches 190, so the tank is drained.
       if (test.DoDraining || (double) scale.Mass + (double) test.Volume >= (double) scale.Capacity * 0.949999988079071)
       {
-        IList<IOperation> ops = (IList<IOperation>) new List<IOperation>((IEnumerable<IOperation>) operationList);
+        IList<IOperation> ops = new List<IOperation>(operationList);
         ops.Add(messageBoxOp);
-        Event drainResult = this.DrainTheTank((IScaleOrTank) scale, ops);
+        Event drainResult = this.DrainTheTank(scale, ops);
         if (drainResult == Event.UiCmdStop)
           return this.EndSequence(mControlBoard, Event.UiCmdStop, isLastRepetition);
         if (drainResult == Event.Error)
           return this.EndSequence(mControlBoard, Event.Error, isLastRepetition);
       }
       // Waits until the drain valve is reported closed before the pump starts.
-      State.Create(string.Format("{0}({1}) : Make sure the drain valve is closed", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).AddOperation(messageBoxOp).AddOperation(((IValveControl) mControlBoard).SetValvesOp((IValve) null, scale.DrainValve)).EnterState();
+      State.Create(string.Format("{0}({1}) : Make sure the drain valve is closed", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(operationList).AddOperation(messageBoxOp).AddOperation(((IValveControl) mControlBoard).SetValvesOp((IValve) null, scale.DrainValve)).EnterState();
       do
       {
         flags = StateMachine.WaitRunDevsRunOps(false);
-        Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.WaitingForTransition));
+        Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.WaitingForTransition));
         if (flags.Contains(Event.Error))
           return this.EndSequence(mControlBoard, Event.Error, isLastRepetition);
         if (this.TestAndLogUiCmdStop(test, flags))
           return this.EndSequence(mControlBoard, Event.UiCmdStop, isLastRepetition);
       }
       while (!flags.Contains(Event.ValvesSet));
-      Bridge.OnActivity((object) this, Strings.Starting_the_pump);
-      Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.FlowStarting));
+      Bridge.OnActivity(this, Strings.Starting_the_pump);
+      Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.FlowStarting));
       int testTimeStart = StateMachine.Time;
       // The frequency-controlled pump is switched on here and again before flow setting.
       if (ProcessData.inPath.Pump is IPumpFM)
         (ProcessData.inPath.Pump as IPumpFM).TurnOn(test.PumpPower);
-      State.Create(string.Format("{0}({1}) : Starting the pump", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).AddOperation(messageBoxOp).AddOperation(ProcessData.inPath.Pump != null ? ((IValveControl) mControlBoard).SetValvesOp(ProcessData.inPath.Pump, (IValve) null) : (IOperation) null).EnterState();
+      State.Create(string.Format("{0}({1}) : Starting the pump", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(operationList).AddOperation(messageBoxOp).AddOperation(ProcessData.inPath.Pump != null ? ((IValveControl) mControlBoard).SetValvesOp(ProcessData.inPath.Pump, (IValve) null) : (IOperation) null).EnterState();
       do
       {
         flags = StateMachine.WaitRunDevsRunOps(false);
-        Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.FlowStarting));
+        Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.FlowStarting));
         if (this.TestAndLogUiCmdStop(test, flags))
           return this.EndSequence(mControlBoard, Event.UiCmdStop, isLastRepetition);
         if (flags.Contains(Event.Error))
@@ -203,11 +203,11 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
       while (flags.Contains(Event.ValvesBusy));
       if (test.TimePump2StartV > 0)
       {
-        State.Create(string.Format("{0}({1}) : Waiting after the pump started", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).AddOperation((IOperation) new TimerOp(test.TimePump2StartV)).AddOperation(messageBoxOp).EnterState();
+        State.Create(string.Format("{0}({1}) : Waiting after the pump started", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(operationList).AddOperation(new TimerOp(test.TimePump2StartV)).AddOperation(messageBoxOp).EnterState();
         do
         {
           flags = StateMachine.WaitRunDevsRunOps(false);
-          Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.FlowStarting));
+          Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.FlowStarting));
           if (this.TestAndLogUiCmdStop(test, flags))
             return this.EndSequence(mControlBoard, Event.UiCmdStop, isLastRepetition);
         }
@@ -215,7 +215,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
       }
       if (ProcessData.benchPath.StopBFValve != null)
       {
-        State.Create(string.Format("{0}({1}) : Opening the stop backflow valve", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).AddOperation(((IValveControl) mControlBoard).SetValvesOp(ProcessData.benchPath.StopBFValve, (IValve) null)).AddOperation(messageBoxOp).EnterState();
+        State.Create(string.Format("{0}({1}) : Opening the stop backflow valve", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(operationList).AddOperation(((IValveControl) mControlBoard).SetValvesOp(ProcessData.benchPath.StopBFValve, (IValve) null)).AddOperation(messageBoxOp).EnterState();
         do
         {
           flags = StateMachine.WaitRunDevsRunOps(false);
@@ -228,51 +228,51 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
       }
       if (test.TimeBeforeFlow > 0)
       {
-        State.Create(string.Format("{0}({1}) : Waiting before flow setting process starts", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).AddOperation((IOperation) new TimerOp(test.TimeBeforeFlow)).AddOperation(messageBoxOp).EnterState();
+        State.Create(string.Format("{0}({1}) : Waiting before flow setting process starts", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(operationList).AddOperation(new TimerOp(test.TimeBeforeFlow)).AddOperation(messageBoxOp).EnterState();
         do
         {
           flags = StateMachine.WaitRunDevsRunOps(false);
-          Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.FlowStarting));
+          Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.FlowStarting));
           if (this.TestAndLogUiCmdStop(test, flags))
             return this.EndSequence(mControlBoard, Event.UiCmdStop, isLastRepetition);
         }
         while (!flags.Contains(Event.TimerExpired));
       }
-      Bridge.OnActivity((object) this, Strings.Setting_the_flow);
+      Bridge.OnActivity(this, Strings.Setting_the_flow);
       if (ProcessData.inPath.Pump is IPumpFM)
         (ProcessData.inPath.Pump as IPumpFM).TurnOn(test.PumpPower);
-      State.Create(string.Format("{0}({1}) : Pump on", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).AddOperation(((IValveControl) mControlBoard).SetValvesOp(ProcessData.inPath.Pump, (IValve) null)).AddOperation(messageBoxOp).EnterState();
+      State.Create(string.Format("{0}({1}) : Pump on", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(operationList).AddOperation(((IValveControl) mControlBoard).SetValvesOp(ProcessData.inPath.Pump, (IValve) null)).AddOperation(messageBoxOp).EnterState();
       do
       {
         flags = StateMachine.WaitRunDevsRunOps(false);
-        Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.FlowStarting));
+        Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.FlowStarting));
         if (this.TestAndLogUiCmdStop(test, flags))
           return this.EndSequence(mControlBoard, Event.UiCmdStop, isLastRepetition);
       }
       while (flags.Contains(Event.ValvesBusy));
-      State.Create(string.Format("{0}({1}) : Start valve open", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).AddOperation(((IValveControl) mControlBoard).OpenStartValveOp()).AddOperation(messageBoxOp).EnterState();
+      State.Create(string.Format("{0}({1}) : Start valve open", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(operationList).AddOperation(((IValveControl) mControlBoard).OpenStartValveOp()).AddOperation(messageBoxOp).EnterState();
       do
       {
         flags = StateMachine.WaitRunDevsRunOps(false);
-        Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.FlowStarting));
+        Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.FlowStarting));
         if (this.TestAndLogUiCmdStop(test, flags))
           return this.EndSequence(mControlBoard, Event.UiCmdStop, isLastRepetition);
       }
       while (flags.Contains(Event.ValvesBusy));
       // Flow setting waits at most 300 units. A regulation valve timeout is treated as a
       // recoverable failure.
-      State.Create(string.Format("{0}({1}) : Setting the flow", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).AddOperation(mControlBoard.SetFlowOp(test.QfromM3ph(), test.QtoM3ph(), ProcessData.RefFlow, 300)).AddOperation(messageBoxOp).EnterState();
+      State.Create(string.Format("{0}({1}) : Setting the flow", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(operationList).AddOperation(mControlBoard.SetFlowOp(test.QfromM3ph(), test.QtoM3ph(), ProcessData.RefFlow, 300)).AddOperation(messageBoxOp).EnterState();
       do
       {
         flags = StateMachine.WaitRunDevsRunOps(false);
-        Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.FlowStarting));
+        Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.FlowStarting));
         if (flags.Contains(Event.OpArgumentError))
           return this.EndSequence(mControlBoard, Event.OpArgumentError, isLastRepetition);
         if (this.TestAndLogUiCmdStop(test, flags))
           return this.EndSequence(mControlBoard, Event.UiCmdStop, isLastRepetition);
         if (flags.Contains(Event.RegulValveTimeOut))
         {
-          Bridge.OnError((object) this, Strings.Flow_adjustment_failed);
+          Bridge.OnError(this, Strings.Flow_adjustment_failed);
           return this.EndSequence(mControlBoard, Event.RecoverableError, isLastRepetition);
         }
       }
@@ -281,11 +281,11 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
       int flowSetTime = StateMachine.Time - testTimeStart;
       if (heatMetersTestParams != null && ProcessData.heatMetersPath != null)
       {
-        Bridge.OnActivity((object) this, Strings.Setting_temperature);
+        Bridge.OnActivity(this, Strings.Setting_temperature);
         int lastCheckTime = StateMachine.Time;
         double lastTempWarm = 0.0;
         double lastTempCold = 0.0;
-        State.Create(string.Format("{0}({1}) : Checking if the temperature is stable", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).AddOperation(messageBoxOp).EnterState();
+        State.Create(string.Format("{0}({1}) : Checking if the temperature is stable", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(operationList).AddOperation(messageBoxOp).EnterState();
         while (true)
         {
           flags = StateMachine.WaitRunDevsRunOps(false);
@@ -313,8 +313,8 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
       }
       else if (!string.IsNullOrEmpty(test.TempControl) && ProcessData.benchPath.TempMtrUp != null && ProcessData.benchPath.TempMtrDown != null)
       {
-        Bridge.OnActivity((object) this, Strings.Setting_temperature);
-        State.Create(string.Format("{0}({1}) : Wait until the water temperature is within limits", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).EnterState();
+        Bridge.OnActivity(this, Strings.Setting_temperature);
+        State.Create(string.Format("{0}({1}) : Wait until the water temperature is within limits", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(operationList).EnterState();
         do
         {
           flags = StateMachine.WaitRunDevsRunOps(false);
@@ -323,8 +323,8 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
         }
         while (!flags.Contains(Event.Next) && (!(ProcessData.TempUp.Val >= test.TempLimLo) || !(ProcessData.TempUp.Val <= test.TempLimHi) || !(ProcessData.TempDown.Val >= test.TempLimLo) || !(ProcessData.TempDown.Val <= test.TempLimHi)));
       }
-      Bridge.OnActivity((object) this, Strings.Stopping_flow_for_the_fixed_start);
-      State.Create(string.Format("{0}({1}) : Stop flow regulation", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).EnterState();
+      Bridge.OnActivity(this, Strings.Stopping_flow_for_the_fixed_start);
+      State.Create(string.Format("{0}({1}) : Stop flow regulation", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(operationList).EnterState();
       // A single cycle only checks for errors and stops before the start mass phase.
       flags = StateMachine.WaitRunDevsRunOps(false);
       if (flags.Contains(Event.Error))
@@ -338,7 +338,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
       // the whole collection phase. It only runs once it is added to the test-start state.
       IOperation setFlowOp = mControlBoard.SetFlowOp(test.QfromM3ph(), test.QtoM3ph(), ProcessData.RefFlow, int.MaxValue, test.TimeBeforeFlow);
       // The start/stop valve must be closed while the start mass is weighed.
-      State.Create(string.Format("{0}({1}) : Close the start/stop valve before measuring the start mass", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).AddOperation(((IValveControl) mControlBoard).CloseStartValveOp()).EnterState();
+      State.Create(string.Format("{0}({1}) : Close the start/stop valve before measuring the start mass", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(operationList).AddOperation(((IValveControl) mControlBoard).CloseStartValveOp()).EnterState();
       do
       {
         flags = StateMachine.WaitRunDevsRunOps(false);
@@ -348,7 +348,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
           return this.EndSequence(mControlBoard, Event.UiCmdStop, isLastRepetition);
       }
       while (!flags.Contains(Event.ValvesSet));
-      State.Create(string.Format("{0}({1}) : Start the standing start/stop test", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).AddOperation(standingStartStopOp).EnterState();
+      State.Create(string.Format("{0}({1}) : Start the standing start/stop test", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(operationList).AddOperation(standingStartStopOp).EnterState();
       // Runs exactly three cycles so the standing start/stop operation can get going before the
       // start mass is read. No completion flag is awaited here.
       for (int index = 0; index < 3; ++index)
@@ -359,7 +359,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
         if (this.TestAndLogUiCmdStop(test, flags))
           return this.EndSequence(mControlBoard, Event.UiCmdStop, isLastRepetition);
       }
-      Bridge.OnActivity((object) this, Strings.Measuring_the_weight);
+      Bridge.OnActivity(this, Strings.Measuring_the_weight);
       SequenceBase.LogProcessDataTestInfo(SequenceBase.processDataLogger, test.Procedure.Name, test.Name);
       if (ProcessData.heatMetersPath == null)
         SequenceBase.LogProcessDataHeader(SequenceBase.processDataLogger, "Start mass");
@@ -371,7 +371,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
       IOperation startMassOp = scale.ReadStableMassOp(ref ProcessData.StartMass, test.TimeFlow2Mass, test.MassMethod, test.MassRepeats, test.MassSpread);
       if (component != null)
       {
-        string startImageName = string.Format("{0}-{1}-start.bmp", (object) test.Name, (object) repetitionNr);
+        string startImageName = string.Format("{0}-{1}-start.bmp", test.Name, repetitionNr);
         IValve valve = (IValve) null;
         bool valveOpened = false;
         bool startMassDone = false;
@@ -379,7 +379,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
         if (component is IDataEntryForCamera)
         {
           string[] startImages = new string[ProcessData.sensPath.RegisterReaders.Length];
-          State grabState = State.Create(string.Format("{0}({1}) : Grab images", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).AddOperation(startMassOp).AddOperation(standingStartStopOp).AddOperation((IOperation) this.processDataLoggingOp);
+          State grabState = State.Create(string.Format("{0}({1}) : Grab images", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(operationList).AddOperation(startMassOp).AddOperation(standingStartStopOp).AddOperation(this.processDataLoggingOp);
           for (int index = 0; index < ProcessData.sensPath.RegisterReaders.Length; ++index)
           {
             IRegReaderStillCamera registerReader = ProcessData.sensPath.RegisterReaders[index] as IRegReaderStillCamera;
@@ -388,7 +388,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
               valve = registerReader.GetValve() ?? valve;
               if (valve != null && !valveOpened)
               {
-                this.OpenValveGrabImage(mControlBoard, standingStartStopOp, valve, flags, string.Format("{0}({1}) : Grabbing images - valve open", (object) test.Method, (object) test.Name));
+                this.OpenValveGrabImage(mControlBoard, standingStartStopOp, valve, flags, string.Format("{0}({1}) : Grabbing images - valve open", test.Method, test.Name));
                 valveOpened = true;
               }
               // Temporary images are stored per batch number and per 1-based reader position. The
@@ -407,7 +407,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
           do
           {
             flags = StateMachine.WaitRunDevsRunOps(false);
-            Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.Testing));
+            Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.Testing));
             if (flags.Contains(Event.ScaleDone))
               startMassDone = true;
             // An error while grabbing images ends the sequence. A stop sets result and leaves the
@@ -426,11 +426,11 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
           (component as IDataEntryForCamera).StartImages = startImages;
         }
         if (valve != null)
-          this.CloseValveGrabImage(mControlBoard, standingStartStopOp, valve, flags, string.Format("{0}({1}) : Grabbing images - valve close", (object) test.Method, (object) test.Name));
+          this.CloseValveGrabImage(mControlBoard, standingStartStopOp, valve, flags, string.Format("{0}({1}) : Grabbing images - valve close", test.Method, test.Name));
         if (result == Event.UiCmdStop)
           return this.EndSequence(mControlBoard, Event.UiCmdStop, isLastRepetition);
-        Bridge.OnActivity((object) this, Strings.Enter_water_meter_data);
-        State.Create(string.Format("{0}({1}) : Enter start states of water meters", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).AddOperation(startMassOp).AddOperation(standingStartStopOp).AddOperation(component.ShowTestStartFormOp(ProcessData.sensPath.RegisterReaders)).AddOperation((IOperation) this.processDataLoggingOp).EnterState();
+        Bridge.OnActivity(this, Strings.Enter_water_meter_data);
+        State.Create(string.Format("{0}({1}) : Enter start states of water meters", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(operationList).AddOperation(startMassOp).AddOperation(standingStartStopOp).AddOperation(component.ShowTestStartFormOp(ProcessData.sensPath.RegisterReaders)).AddOperation(this.processDataLoggingOp).EnterState();
         do
         {
           flags = StateMachine.WaitRunDevsRunOps(false);
@@ -438,7 +438,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
             return this.EndSequence(mControlBoard, Event.UiCmdStop, isLastRepetition);
           if (flags.Contains(Event.ScaleTimeout))
           {
-            Bridge.OnError((object) this, Strings.Mass_measurement_timeout);
+            Bridge.OnError(this, Strings.Mass_measurement_timeout);
             return this.EndSequence(mControlBoard, Event.RecoverableError, isLastRepetition);
           }
           if (flags.Contains(Event.ScaleDone) || flags.Contains(Event.Next))
@@ -473,13 +473,13 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
             if (registerReader is MELSAVIA.Rig.Network.Camera.RoiForFixedStartKeyence.Roi)
             {
               (registerReader as MELSAVIA.Rig.Network.Camera.RoiForFixedStartKeyence.Roi).BeginWMState = component.WMStartState(index);
-              StandingStartMassCollectionSeq.log.DebugFormat(" StandingStartMassCollectionSeq.cs - BeginWMState [{0}] -> RoiForFixedStartKeyence.Roi", (object) component.WMStartState(index));
+              StandingStartMassCollectionSeq.log.DebugFormat(" StandingStartMassCollectionSeq.cs - BeginWMState [{0}] -> RoiForFixedStartKeyence.Roi", component.WMStartState(index));
             }
           }
         }
         if (component is IDataEntryForCamera && (component as IDataEntryForCamera).SaveImages)
         {
-          StandingStartMassCollectionSeq.log.Debug((object) "Save images  WMStartState...");
+          StandingStartMassCollectionSeq.log.Debug("Save images  WMStartState...");
           for (int index = 0; index < ProcessData.sensPath.RegisterReaders.Length; ++index)
           {
             if (ProcessData.sensPath.RegisterReaders[index] is IRegReaderStillCamera)
@@ -497,12 +497,12 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
                   // Overwrites an existing image. Copy failures are only logged and do not stop
                   // the test.
                   System.IO.File.Copy(System.IO.Path.Combine(tempDir, startImageName), System.IO.Path.Combine(imageDir, imageName), true);
-                  StandingStartMassCollectionSeq.log.DebugFormat("Save images sourceFile: {0}, destFile: {1} ", (object) System.IO.Path.Combine(tempDir, startImageName), (object) System.IO.Path.Combine(imageDir, imageName));
+                  StandingStartMassCollectionSeq.log.DebugFormat("Save images sourceFile: {0}, destFile: {1} ", System.IO.Path.Combine(tempDir, startImageName), System.IO.Path.Combine(imageDir, imageName));
                 }
               }
               catch (Exception ex)
               {
-                StandingStartMassCollectionSeq.log.ErrorFormat("Failed to copy image {0} to {1}: {2}", (object) startImageName, (object) imageDir, (object) ex.Message);
+                StandingStartMassCollectionSeq.log.ErrorFormat("Failed to copy image {0} to {1}: {2}", startImageName, imageDir, ex.Message);
               }
             }
           }
@@ -510,7 +510,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
       }
       else
       {
-        State.Create(string.Format("{0}({1}) : Measure the start mass", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).AddOperation(standingStartStopOp).AddOperation(startMassOp).AddOperation((IOperation) this.processDataLoggingOp).EnterState();
+        State.Create(string.Format("{0}({1}) : Measure the start mass", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(operationList).AddOperation(standingStartStopOp).AddOperation(startMassOp).AddOperation(this.processDataLoggingOp).EnterState();
         do
         {
           flags = StateMachine.WaitRunDevsRunOps(false);
@@ -520,7 +520,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
             return this.EndSequence(mControlBoard, Event.UiCmdStop, isLastRepetition);
           if (flags.Contains(Event.ScaleTimeout))
           {
-            Bridge.OnError((object) this, Strings.Mass_measurement_timeout);
+            Bridge.OnError(this, Strings.Mass_measurement_timeout);
             return this.EndSequence(mControlBoard, Event.RecoverableError, isLastRepetition);
           }
         }
@@ -531,7 +531,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
         SequenceBase.LogProcessDataHeader(SequenceBase.processDataLogger, "Measurement");
       else
         SequenceBase.LogProcessDataHeaderHeatMeters(SequenceBase.processDataLogger, "Measurement");
-      Bridge.OnActivity((object) this, Strings.Test_in_progress);
+      Bridge.OnActivity(this, Strings.Test_in_progress);
       ProcessData.TestStartTime = DateTime.Now;
       ProcessData.StartTime = StateMachine.Time;
       // TestTime is added as an offset in StateMachine.Time units. The value below is shown as a
@@ -543,7 +543,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
       // Pulse baseline taken when the valve-open state is entered. Collection is counted from this
       // value.
       int startPulses = ProcessData.RefPulses;
-      State.Create(string.Format("{0}({1}) : Start the test, open the start/stop valve", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).AddOperation(((IValveControl) mControlBoard).OpenStartValveOp(startValveTime, diverterStart)).AddOperation(standingStartStopOp).AddOperation(setFlowOp).AddOperation((IOperation) this.processDataLoggingOp).EnterState();
+      State.Create(string.Format("{0}({1}) : Start the test, open the start/stop valve", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(operationList).AddOperation(((IValveControl) mControlBoard).OpenStartValveOp(startValveTime, diverterStart)).AddOperation(standingStartStopOp).AddOperation(setFlowOp).AddOperation(this.processDataLoggingOp).EnterState();
       while (true)
       {
         flags = StateMachine.WaitRunDevsRunOps(false);
@@ -553,13 +553,13 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
           return this.EndSequence(mControlBoard, Event.Error, isLastRepetition);
         if (this.TestAndLogUiCmdStop(test, flags))
           return this.EndSequence(mControlBoard, Event.UiCmdStop, isLastRepetition);
-        int milliseconds = Math.Max(testDeadline - StateMachine.Time, 0);
+        int secondsLeft = Math.Max(testDeadline - StateMachine.Time, 0);
         // Values over 60 are split into minutes and seconds. For example, 135 is shown as "2 min
         // 15 sec".
-        if (milliseconds > 60)
-          Bridge.OnActivity((object) this, string.Format("{0} ... {1} {2} {3} {4}", (object) Strings.Test_in_progress, (object) (milliseconds / 60), (object) "min", (object) (milliseconds % 60), (object) Strings.sec));
+        if (secondsLeft > 60)
+          Bridge.OnActivity(this, string.Format("{0} ... {1} {2} {3} {4}", Strings.Test_in_progress, secondsLeft / 60, "min", secondsLeft % 60, Strings.sec));
         else
-          Bridge.OnActivity((object) this, string.Format("{0} ... {1} s", (object) Strings.Test_in_progress, (object) milliseconds));
+          Bridge.OnActivity(this, string.Format("{0} ... {1} s", Strings.Test_in_progress, secondsLeft));
         ProcessData.RefFrequency.Val = mControlBoard.RefFrequency;
         ProcessData.RefFlow.Val = ProcessData.outPath.FlowMeter.ReadFlow();
         ProcessData.UpdateAllStatistics();
@@ -585,7 +585,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
             ProcessData.lastEnergyUpdateTime = StateMachine.Time;
           }
         }
-        Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.Testing));
+        Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.Testing));
         // In the fixed-start demo mode only FlowReached ends collection. Pulse count and
         // TestCompleted are ignored.
         if (mControlBoard.DebugLevel == DebugMode.DemoFixedStartT)
@@ -596,12 +596,12 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
         else if (mControlBoard.RefPulses >= startPulses + pulsesToCollect || flags.Contains(Event.TestCompleted) || flags.Contains(Event.Next))
           break;
       }
-      StandingStartMassCollectionSeq.log.WarnFormat("Start valve switch time on test start = {0} ms", (object) mControlBoard.ValveOpenCloseTime);
+      StandingStartMassCollectionSeq.log.WarnFormat("Start valve switch time on test start = {0} ms", mControlBoard.ValveOpenCloseTime);
       // Statistics stop before the valve closes, so the closing transient is not averaged in.
       ProcessData.StopRecordingStatistics();
       ProcessData.EndTime = StateMachine.Time;
       ProcessData.TestEndTime = DateTime.Now;
-      State.Create(string.Format("{0}({1}) : Closing the start/stop valve at the end of the standing start/stop test", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).AddOperation(standingStartStopOp).AddOperation(((IValveControl) mControlBoard).CloseStartValveOp(endValveTime, diverterEnd)).AddOperation((IOperation) this.processDataLoggingOp).EnterState();
+      State.Create(string.Format("{0}({1}) : Closing the start/stop valve at the end of the standing start/stop test", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(operationList).AddOperation(standingStartStopOp).AddOperation(((IValveControl) mControlBoard).CloseStartValveOp(endValveTime, diverterEnd)).AddOperation(this.processDataLoggingOp).EnterState();
       do
       {
         flags = StateMachine.WaitRunDevsRunOps(false);
@@ -609,14 +609,14 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
           return this.EndSequence(mControlBoard, Event.Error, isLastRepetition);
       }
       while (flags.Contains(Event.ValvesBusy));
-      StandingStartMassCollectionSeq.log.WarnFormat("Start valve switch time on test end = {0} ms", (object) mControlBoard.ValveOpenCloseTime);
+      StandingStartMassCollectionSeq.log.WarnFormat("Start valve switch time on test end = {0} ms", mControlBoard.ValveOpenCloseTime);
       if (ProcessData.heatMetersPath == null)
         SequenceBase.LogProcessDataHeader(SequenceBase.processDataLogger, "End mass");
       else
         SequenceBase.LogProcessDataHeaderHeatMeters(SequenceBase.processDataLogger, "End mass");
-      Bridge.OnActivity((object) this, Strings.Measuring_the_weight);
+      Bridge.OnActivity(this, Strings.Measuring_the_weight);
       // The 300-unit timer runs alongside the stable mass reading in the same state.
-      State.Create(string.Format("{0}({1}) : Measuring the end mass", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).AddOperation(standingStartStopOp).AddOperation(scale.ReadStableMassOp(ref ProcessData.EndMass, test.TimeStop2Mass, test.MassMethod, test.MassRepeats, test.MassSpread)).AddOperation((IOperation) new TimerOp(300)).AddOperation((IOperation) this.processDataLoggingOp).EnterState();
+      State.Create(string.Format("{0}({1}) : Measuring the end mass", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperations(operationList).AddOperation(standingStartStopOp).AddOperation(scale.ReadStableMassOp(ref ProcessData.EndMass, test.TimeStop2Mass, test.MassMethod, test.MassRepeats, test.MassSpread)).AddOperation(new TimerOp(300)).AddOperation(this.processDataLoggingOp).EnterState();
       do
       {
         flags = StateMachine.WaitRunDevsRunOps(false);
@@ -626,7 +626,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
           return this.EndSequence(mControlBoard, Event.UiCmdStop, isLastRepetition);
         if (flags.Contains(Event.ScaleTimeout))
         {
-          Bridge.OnError((object) this, Strings.Mass_measurement_timeout);
+          Bridge.OnError(this, Strings.Mass_measurement_timeout);
           return this.EndSequence(mControlBoard, Event.RecoverableError, isLastRepetition);
         }
       }
@@ -634,7 +634,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
       endMassTime = StateMachine.Time;
       if (test.DoDrainingAfter)
       {
-        State.Create(string.Format("{0}({1}) : Open the drain valve", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp).AddOperation(((IValveControl) mControlBoard).SetValvesOp(scale.DrainValve, (IValve) null)).EnterState();
+        State.Create(string.Format("{0}({1}) : Open the drain valve", test.Method, test.Name)).AddOperation(this.checkUiOp).AddOperation(((IValveControl) mControlBoard).SetValvesOp(scale.DrainValve, (IValve) null)).EnterState();
         do
         {
           flags = StateMachine.WaitRunDevsRunOps(false);
@@ -664,14 +664,14 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
       double refEnergy = ProcessData.Energy.Sum * volumeCtv / ProcessData.VolumeForEnergy.Sum;
       if (component != null)
       {
-        string endImageName = string.Format("{0}-{1}-end.bmp", (object) test.Name, (object) repetitionNr);
+        string endImageName = string.Format("{0}-{1}-end.bmp", test.Name, repetitionNr);
         IValve endValve = (IValve) null;
         bool endValveOpened = false;
         State endState;
         if (component is IDataEntryForCamera)
         {
           string[] endImages = new string[ProcessData.sensPath.RegisterReaders.Length];
-          State grabState = State.Create(string.Format("{0}({1}) : Grabbing images", (object) test.Method, (object) test.Name)).AddOperation((IOperation) this.checkUiOp);
+          State grabState = State.Create(string.Format("{0}({1}) : Grabbing images", test.Method, test.Name)).AddOperation(this.checkUiOp);
           for (int index = 0; index < ProcessData.sensPath.RegisterReaders.Length; ++index)
           {
             IRegReaderStillCamera registerReader = ProcessData.sensPath.RegisterReaders[index] as IRegReaderStillCamera;
@@ -680,7 +680,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
               endValve = registerReader.GetValve() ?? endValve;
               if (endValve != null && !endValveOpened)
               {
-                this.OpenValveGrabImage(mControlBoard, standingStartStopOp, endValve, flags, string.Format("{0}({1}) : Grabbing images - valve open", (object) test.Method, (object) test.Name));
+                this.OpenValveGrabImage(mControlBoard, standingStartStopOp, endValve, flags, string.Format("{0}({1}) : Grabbing images - valve open", test.Method, test.Name));
                 endValveOpened = true;
               }
               System.IO.Directory.CreateDirectory(System.IO.Path.Combine("C:\\Melsavia\\Images\\Temp\\", ProcessData.BatchRslts.Batch.BatchNr.ToString(), (index + 1).ToString()));
@@ -699,7 +699,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
           do
           {
             flags = StateMachine.WaitRunDevsRunOps(false);
-            Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.Testing));
+            Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.Testing));
             if (flags.Contains(Event.Error))
             {
               result = Event.Error;
@@ -715,16 +715,16 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
           (component as IDataEntryForCamera).EndImages = endImages;
         }
         if (endValve != null)
-          this.CloseValveGrabImage(mControlBoard, standingStartStopOp, endValve, flags, string.Format("{0}({1}) : Grabbing images - valve close", (object) test.Method, (object) test.Name));
-        Bridge.OnActivity((object) this, Strings.Enter_water_meter_data);
-        endState = State.Create(string.Format("{0}({1}) : Entering the end-state", (object) test.Method, (object) test.Name));
+          this.CloseValveGrabImage(mControlBoard, standingStartStopOp, endValve, flags, string.Format("{0}({1}) : Grabbing images - valve close", test.Method, test.Name));
+        Bridge.OnActivity(this, Strings.Enter_water_meter_data);
+        endState = State.Create(string.Format("{0}({1}) : Entering the end-state", test.Method, test.Name));
         // The form limits are narrowed by the uncertainty on both sides. For example, ±2 % with
         // 0.3 % uncertainty gives −1.7 % to +1.7 %.
         if (heatMetersTestParams != null && component is IHasHeatMtrStatesForm)
           endState.AddOperation((component as IHasHeatMtrStatesForm).ShowTestEndFormOp(ProcessData.sensPath.RegisterReaders, volumeCtv, test.ErrLimLo + test.Uncertainty, test.ErrLimHi - test.Uncertainty, refEnergy, test.ErrLimLo + test.Uncertainty, test.ErrLimHi - test.Uncertainty));
         else
           endState.AddOperation(component.ShowTestEndFormOp(ProcessData.sensPath.RegisterReaders, volumeCtv, test.ErrLimLo + test.Uncertainty, test.ErrLimHi - test.Uncertainty));
-        endState.AddOperation((IOperation) this.checkUiOp).AddOperations(operationList).AddOperation(standingStartStopOp).EnterState();
+        endState.AddOperation(this.checkUiOp).AddOperations(operationList).AddOperation(standingStartStopOp).EnterState();
         do
         {
           flags = StateMachine.WaitRunDevsRunOps(false);
@@ -756,13 +756,13 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
             if (registerReader is MELSAVIA.Rig.Network.Camera.RoiForFixedStartKeyence.Roi)
             {
               (registerReader as MELSAVIA.Rig.Network.Camera.RoiForFixedStartKeyence.Roi).EndWMState = component.WMEndState(index);
-              StandingStartMassCollectionSeq.log.DebugFormat(" StandingStartMassCollectionSeq.cs - EndWMState [{0}] -> RoiForFixedStartKeyence.Roi", (object) component.WMEndState(index));
+              StandingStartMassCollectionSeq.log.DebugFormat(" StandingStartMassCollectionSeq.cs - EndWMState [{0}] -> RoiForFixedStartKeyence.Roi", component.WMEndState(index));
             }
           }
         }
         if (component is IDataEntryForCamera && (component as IDataEntryForCamera).SaveImages)
         {
-          StandingStartMassCollectionSeq.log.Debug((object) "Save images  EndWMState...");
+          StandingStartMassCollectionSeq.log.Debug("Save images  EndWMState...");
           for (int index = 0; index < ProcessData.sensPath.RegisterReaders.Length; ++index)
           {
             if (ProcessData.sensPath.RegisterReaders[index] is IRegReaderStillCamera)
@@ -776,18 +776,18 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
                   System.IO.Directory.CreateDirectory(imageDir);
                   string imageName = string.IsNullOrEmpty((component as IDataEntryForCamera).TestEndImgName(index, testName)) ? endImageName : (component as IDataEntryForCamera).TestEndImgName(index, testName);
                   System.IO.File.Copy(System.IO.Path.Combine(tempDir, endImageName), System.IO.Path.Combine(imageDir, imageName), true);
-                  StandingStartMassCollectionSeq.log.DebugFormat("Save images sourceFile: {0}, destFile: {1} ", (object) System.IO.Path.Combine(tempDir, endImageName), (object) System.IO.Path.Combine(imageDir, imageName));
+                  StandingStartMassCollectionSeq.log.DebugFormat("Save images sourceFile: {0}, destFile: {1} ", System.IO.Path.Combine(tempDir, endImageName), System.IO.Path.Combine(imageDir, imageName));
                 }
               }
               catch (Exception ex)
               {
-                StandingStartMassCollectionSeq.log.ErrorFormat("Failed to copy image {0} to {1}: {2}", (object) endImageName, (object) imageDir, (object) ex.Message);
+                StandingStartMassCollectionSeq.log.ErrorFormat("Failed to copy image {0} to {1}: {2}", endImageName, imageDir, ex.Message);
               }
             }
           }
         }
       }
-      Bridge.OnActivity((object) this, Strings.Test_completed);
+      Bridge.OnActivity(this, Strings.Test_completed);
       // Results are written only if the begin form was not closed with Stop. EndSequence runs in
       // either case.
       if (UIFlowControl.Stop != this.WaitBeginFormClosed())
@@ -995,10 +995,10 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
               }
             }
           }
-          Bridge.OnTestCompleted((object) this, new TestCompletedEventArgs(testName, testRslt));
+          Bridge.OnTestCompleted(this, new TestCompletedEventArgs(testName, testRslt));
         }
-        Bridge.OnTestProgress((object) this, new TestProgressEventArgs(test, repetitionNr, Progress.Completed));
-        SequenceBase.allResults.Info((object) this.TestResult2CsvLine(testName, test.Part));
+        Bridge.OnTestProgress(this, new TestProgressEventArgs(test, repetitionNr, Progress.Completed));
+        SequenceBase.allResults.Info(this.TestResult2CsvLine(testName, test.Part));
         // A stop request from the error flags overrides the result so that EndSequence halts the
         // rig.
         if (errorFlagsStop)
@@ -1016,7 +1016,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollection
       // repetitions leaves the pump and flow running.
       if (isLastRepetition || result == Event.UiCmdStop || result == Event.OpArgumentError || result == Event.RecoverableError || result == Event.ErrorFlagsStop || result == Event.Error || result == Event.ConfigurationError)
         controlBoard.StopAll(false);
-      return (IList<Event>) new List<Event>()
+      return new List<Event>()
       {
         result
       };

@@ -29,7 +29,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged.Compound
         /// </summary>
         private string[] paramNames = new string[2]
         {
-      string.Format("{0} [l]", (object) Strings.Volume_to_tank),
+      string.Format("{0} [l]", Strings.Volume_to_tank),
       Strings.SupressWMTrills
         };
 
