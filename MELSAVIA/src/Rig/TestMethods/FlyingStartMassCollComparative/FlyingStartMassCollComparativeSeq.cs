@@ -405,7 +405,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollComparative
                 Bridge.OnActivity(this, Resources.Strings.Setting_temperature);
                 var timeOfLastEvent = StateMachine.Time;
                 var averageTempWarm = 0.0;
-                var averageTempClod = 0.0;
+                var averageTempCold = 0.0;
                 State.Create(string.Format("{0}({1}) : Check temperature stabilized.", test.Method, test.Name)).
                     AddOperation(checkUiOp).AddOperations(readOps).AddOperation(messageBoxOp)
                     .EnterState();
@@ -438,7 +438,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollComparative
                         if (heatMetersTestParams.TempWarmLo <= tempWarm && tempWarm <= heatMetersTestParams.TempWarmHi &&
                             heatMetersTestParams.TempColdLo <= tempCold && tempCold <= heatMetersTestParams.TempColdHi &&
                             Math.Abs(tempWarm - averageTempWarm) <= heatMetersTestParams.ChangeInTimeWarm &&
-                            Math.Abs(tempCold - averageTempClod) <= heatMetersTestParams.ChangeInTimeCold &&
+                            Math.Abs(tempCold - averageTempCold) <= heatMetersTestParams.ChangeInTimeCold &&
                             Math.Abs(ProcessData.TempRefHi1.Val - ProcessData.TempRefHi2.Val) <= heatMetersTestParams.DeltaTempWarm &&
                             Math.Abs(ProcessData.TempRefLo1.Val - ProcessData.TempRefLo2.Val) <= heatMetersTestParams.DeltaTempCold)
                             break;
@@ -447,7 +447,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollComparative
                         // least 10 s later.
                         timeOfLastEvent = StateMachine.Time;
                         averageTempWarm = tempWarm;
-                        averageTempClod = tempCold;
+                        averageTempCold = tempCold;
                     }
                 }
                 while (true);

@@ -438,7 +438,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection
          {
             Bridge.OnActivity(this, Resources.Strings.Setting_temperature);
 
-            int temp7timestamp = StateMachine.Time;
+            int lastTempCheckTime = StateMachine.Time;
             double lastHt = 0;
             double lastLt = 0;
 
@@ -474,7 +474,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection
                            // The readings are sampled only when more than 10 time units have
                            // passed since the last sample. A negative difference is also taken, so
                            // the check keeps going if the time counter wraps or resets.
-                           if (StateMachine.Time - temp7timestamp > 10 || StateMachine.Time - temp7timestamp < 0)
+                           if (StateMachine.Time - lastTempCheckTime > 10 || StateMachine.Time - lastTempCheckTime < 0)
                            {
                               double ht = (ProcessData.TempRefHi1.Val + ProcessData.TempRefHi2.Val) / 2;
                               double lt = (ProcessData.TempRefLo1.Val + ProcessData.TempRefLo2.Val) / 2;
@@ -494,7 +494,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection
                                  break;
                               }
 
-                              temp7timestamp = StateMachine.Time;
+                              lastTempCheckTime = StateMachine.Time;
                               lastHt = ht;
                               lastLt = lt;
                            }

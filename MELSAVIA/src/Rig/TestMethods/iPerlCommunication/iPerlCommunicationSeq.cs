@@ -174,7 +174,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {
 				if (testRslt != null) {
 					testRslt.StartTime = DateTime.Now;
 					int errorsFound = 0;
-					string errorFohrData = string.Empty;
+					string errorMessages = string.Empty;
 					// The position index is shared between the water meter list and the
 					// per-position test results. A null at either side skips that position.
 					for (var i = 0; i < ProcessData.BatchRslts.WMPositionsCount; i++) {
@@ -192,7 +192,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {
 										wm.ErrorFlags |= PrevWorkStepErrorFlag;
 									if ((wm.ErrorFlags & PrevWorkStepErrorFlag) != 0) {
 										thisWMhasErrors = true;
-										errorFohrData += string.Format("iPerl{0} : Predchádzajúci krok nebol zaznamenaný{1}", wm.WMPosition, Environment.NewLine);
+										errorMessages += string.Format("iPerl{0} : Predchádzajúci krok nebol zaznamenaný{1}", wm.WMPosition, Environment.NewLine);
 										errorFlags |= PrevWorkStepErrorFlag;
 									}
 								} 
@@ -222,7 +222,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {
 					if (errorsFound >= cfg.IperlCheckErrorsToStop) {
 						IList<Event> checkEvents;
 						State.Create("iPerlCommunicationSeq : Show check result").AddOperation(
-							new LargeMessageBoxOp(errorFohrData)
+							new LargeMessageBoxOp(errorMessages)
 							).EnterState();
 						// The state machine is polled until the operator either continues or
 						// aborts. Other events keep the loop waiting.
