@@ -91,7 +91,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication.iPerlHead
     // extra data file location (with extension)
     public string ExtraDataPath { get { return (extraDataPath); } }
     // extra data variables
-    public float[] X { get { return (x); } }
+    public float[] X { get { return (featureVector); } }
 
     public ushort CalibFactor
     {
@@ -157,7 +157,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication.iPerlHead
       // initialization, called after the device configuration has been read and overriden
 
       // let's begin with the simple variables
-      x = new float[FeatureVectorSize];
+      featureVector = new float[FeatureVectorSize];
       // create the "noses" and let them initialize themselves
       flowDirectionDetection = new FlowDirectionDetection();
       // prepare circular buffer for opto data
@@ -323,7 +323,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication.iPerlHead
       extraDataPath = null;
       for (int i = 0; i < FeatureVectorSize; i++)
       {
-        x[i] = 0;
+        featureVector[i] = 0;
       }
     }
 
@@ -633,7 +633,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication.iPerlHead
               {
                 // it is a valid telegram
                 flowDirectionDetection.WriteToFifo(volumeRawExtLast, timestampExtLast);
-                OptoTelegramRreceived(optoDataCount, synchronized2, volumeRawExtLast, timestampExtLast);
+                OptoTelegramReceived(optoDataCount, synchronized2, volumeRawExtLast, timestampExtLast);
                 synchronized2 = synchronized;
                 strData = strData.Substring(ix + 2);
               }
@@ -677,7 +677,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication.iPerlHead
     //
     // present opto telegram info
     //
-    private void OptoTelegramRreceived(int currentIx, bool async, long volumeRawExt, long timestampRawExt)
+    private void OptoTelegramReceived(int currentIx, bool async, long volumeRawExt, long timestampRawExt)
     {
       currentTelegramIx = currentIx;
       lastVolumeRaw = volumeRawExt;
@@ -1205,7 +1205,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication.iPerlHead
     // after each run and before new one variables should be cleared
     public int ResultCode;
     private string extraDataPath;     // relative path to data file with filename and extension
-    private float[] x;
+    private float[] featureVector;
     private long volumeRawExtLast;
     private long timestampExtLast;
     private FlowDirectionDetection flowDirectionDetection;

@@ -116,19 +116,19 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication.iPerlHead
 
             try
             {
-                decimal slope;
+                decimal slopeNumerator;
                 decimal delta;
 
                 // This is the least-squares slope: (N·ΣXY − ΣX·ΣY) / (N·ΣXX − (ΣX)²). For example,
                 // the points (0,0), (1,2) and (2,4) give (3·10 − 3·6) / (3·5 − 9) = 12/6 = 2.
-                slope = (N * sumXY - sumX * sumY); // B
+                slopeNumerator = (N * sumXY - sumX * sumY); // B
                 delta = (N * sumXX - sumX * sumX); // D
                 // A zero denominator means all timestamps are equal, so no slope exists; this is
                 // reported as the wrong direction.
                 if (delta == 0)
                     return OptoHeadState.WrongFlowDirection;
 
-                double optoSlope = (double)(slope / delta);
+                double optoSlope = (double)(slopeNumerator / delta);
                 if (optoSlope > maxSlope)
                     maxSlope = optoSlope;
                 if (optoSlope < minSlope)
