@@ -30,10 +30,9 @@ namespace MELSAVIA.Rig.TestMethods.FlowAdjustment
 
     public IComponentCfg DefaultConfig()
     {
-      IComponentFactory dummyFactory = this;
       // The default config name is the namespace without its "MELSAVIA.Rig.TestMethods." prefix characters, which differs
       // from ClassName's 8-character cut.
-      return new TestMethodCfg(this.GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), dummyFactory);
+      return new TestMethodCfg(this.GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
     }
 
     public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)

@@ -61,8 +61,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection.Single
             {
                 // The delayed-start flag comes from the stored test parameters and is passed
                 // straight to the sequence.
-                var results = new FlyingStartMassCollectionSeq().Execute(test, repetNr, isLastRepetition, testMethodCfg.TestParams.DelayedStart, null, null, DebugLevel);
-                return results;
+                return new FlyingStartMassCollectionSeq().Execute(test, repetNr, isLastRepetition, testMethodCfg.TestParams.DelayedStart, null, null, DebugLevel);
             }
             else
             {
