@@ -68,25 +68,23 @@ namespace MELSAVIA.Rig.Output.FileWriters.Basic
         }
         private void WriterCfgCtrl_Load(object sender, EventArgs e)
         {
-            // The loop bounds (3, 4, 3, 8, 5) must equal the number of members in each enum.
-            // UpdateCfg repeats the same bounds, so changing one enum means changing both places.
-            for (YearFolders yf = YearFolders.None; (int)yf < 3; ++yf)
+            for (YearFolders yf = YearFolders.None; yf < YearFolders.Count; ++yf)
             {
                 this.yearFoldersComboBox.Items.Add(yf.ToString());
             }
-            for (MonthFolders mf = MonthFolders.None; (int)mf < 4; ++mf)
+            for (MonthFolders mf = MonthFolders.None; mf < MonthFolders.Count; ++mf)
             {
                 this.monthFoldersComboBox.Items.Add(mf.ToString());
             }
-            for (DayFolders df = DayFolders.None; (int)df < 3; ++df)
+            for (DayFolders df = DayFolders.None; df < DayFolders.Count; ++df)
             {
                 this.dayFoldersComboBox.Items.Add(df.ToString());
             }
-            for (Culture c = Culture.system; (int)c < 8; ++c)
+            for (Culture c = Culture.system; c < Culture.Count; ++c)
             {
                 this.cultureComboBox.Items.Add(c.ToString());
             }
-            for (Separator s = Separator.None; (int)s < 5; ++s)
+            for (Separator s = Separator.None; s < Separator.Count; ++s)
             {
                 this.separatorComboBox.Items.Add(s.ToString());
             }
@@ -239,7 +237,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Basic
             }
             // Matches the box text to an enum name. Text that matches no name leaves the config
             // value unchanged, with no flag set.
-            for (YearFolders yf = YearFolders.None; (int)yf < 3; ++yf)
+            for (YearFolders yf = YearFolders.None; yf < YearFolders.Count; ++yf)
             {
                 if ((yf.ToString()).Equals(yearFoldersComboBox.Text) && config.YearFolders != yf)
                 {
@@ -248,7 +246,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Basic
                     break;
                 }
             }
-            for (MonthFolders mf = MonthFolders.None; (int)mf < 4; ++mf)
+            for (MonthFolders mf = MonthFolders.None; mf < MonthFolders.Count; ++mf)
             {
                 if ((mf.ToString()).Equals(monthFoldersComboBox.Text) && config.MonthFolders != mf)
                 {
@@ -257,7 +255,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Basic
                     break;
                 }
             }
-            for (DayFolders df = DayFolders.None; (int)df < 3; ++df)
+            for (DayFolders df = DayFolders.None; df < DayFolders.Count; ++df)
             {
                 if ((df.ToString()).Equals(dayFoldersComboBox.Text) && config.DayFolders != df)
                 {
@@ -271,7 +269,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Basic
                 config.FileNameFormat = fileNameFmtTextBox.Text;
                 update |= CfgUpdateFlags.ReRun | CfgUpdateFlags.Files;
             }
-            for (Culture c = Culture.system; (int)c < 8; ++c)
+            for (Culture c = Culture.system; c < Culture.Count; ++c)
             {
                 if ((c.ToString()).Equals(cultureComboBox.Text) && config.Culture != c)
                 {
@@ -280,7 +278,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Basic
                     break;
                 }
             }
-            for (Separator s = Separator.None; (int)s < 5; ++s)
+            for (Separator s = Separator.None; s < Separator.Count; ++s)
             {
                 if ((s.ToString()).Equals(separatorComboBox.Text) && config.Separator != s)
                 {
