@@ -108,7 +108,7 @@ namespace MELSAVIA.Rig.Output.Printers.Zapiska
             ParentName = string.Empty;
 
             // Orientation is set to the enum's zero value.
-            PageOrientation = (PageOrientation)0;
+            PageOrientation = PageOrientation.Portrait;
             TopMargin = 100;
             BottomMargin = 100;
             LeftMargin = 100;

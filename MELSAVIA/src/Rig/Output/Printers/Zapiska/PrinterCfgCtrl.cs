@@ -135,9 +135,8 @@ namespace MELSAVIA.Rig.Output.Printers.Zapiska
 
 		private void PrinterCfgCtrl_Load(object sender, EventArgs e)
 		{
-			// The bound 8 must match the number of Culture values. UpdateCfg and VerifyCfg both
-			// depend on the same list of names.
-			for (Culture c = Culture.system; (int)c < 8; c++)
+			// UpdateCfg and VerifyCfg both depend on the same list of names.
+			for (Culture c = Culture.system; c < Culture.Count; c++)
 				cultureComboBox.Items.Add(c.ToString());
 			// The first entry stands for "use the system default printer". UpdateCfg stores it as
 			// an empty PrinterName, and Redraw shows an empty or null PrinterName as this entry.
@@ -269,55 +268,55 @@ namespace MELSAVIA.Rig.Output.Printers.Zapiska
 		/// </summary>
 		public CfgUpdateFlags VerifyCfg(ref string message)
 		{
-			CfgUpdateFlags x = CfgUpdateFlags.none;
+			CfgUpdateFlags result = CfgUpdateFlags.none;
 			// GetOrientation yields a negative value for text that is not a known orientation.
-			if ((int)GetOrientation(orientationComboBox.Text) < 0)
+			if (GetOrientation(orientationComboBox.Text) < 0)
 			{
 				message += Environment.NewLine + "Invalid 'Page orientation'";
-				x |= CfgUpdateFlags.cfg_error;
+				result |= CfgUpdateFlags.cfg_error;
 			}
 			// Margins: top is 0..500, while bottom and left are 0..200.
-			if (!int.TryParse(topMarginTextBox.Text, out int pct) || pct < 0 || pct > 500)
+			if (!int.TryParse(topMarginTextBox.Text, out int number) || number < 0 || number > 500)
 			{
 				message += Environment.NewLine + "'Top margin' should be between 0 and 500";
-				x |= CfgUpdateFlags.cfg_error;
+				result |= CfgUpdateFlags.cfg_error;
 			}
-			if (!int.TryParse(bottomMarginTextBox.Text, out pct) || pct < 0 || pct > 200)
+			if (!int.TryParse(bottomMarginTextBox.Text, out number) || number < 0 || number > 200)
 			{
 				message += Environment.NewLine + "'Bottom margin' should be between 0 and 200";
-				x |= CfgUpdateFlags.cfg_error;
+				result |= CfgUpdateFlags.cfg_error;
 			}
-			if (!int.TryParse(leftMarginTextBox.Text, out pct) || pct < 0 || pct > 200)
+			if (!int.TryParse(leftMarginTextBox.Text, out number) || number < 0 || number > 200)
 			{
 				message += Environment.NewLine + "Left margin' should be between 0 and 200";
-				x |= CfgUpdateFlags.cfg_error;
+				result |= CfgUpdateFlags.cfg_error;
 			}
-			if (!int.TryParse(titleFontSizeTextBox.Text, out pct) || pct < 6 || pct > 48)
+			if (!int.TryParse(titleFontSizeTextBox.Text, out number) || number < 6 || number > 48)
 			{
 				message += Environment.NewLine + "Title font size' should be between 6 and 48";
-				x |= CfgUpdateFlags.cfg_error;
+				result |= CfgUpdateFlags.cfg_error;
 			}
-			if (!int.TryParse(headerFontSizeTextBox.Text, out pct) || pct < 6 || pct > 48)
+			if (!int.TryParse(headerFontSizeTextBox.Text, out number) || number < 6 || number > 48)
 			{
 				message += Environment.NewLine + "Header font size' should be between 6 and 48";
-				x |= CfgUpdateFlags.cfg_error;
+				result |= CfgUpdateFlags.cfg_error;
 			}
-			if (!int.TryParse(bodyFontSizeTextBox.Text, out pct) || pct < 6 || pct > 48)
+			if (!int.TryParse(bodyFontSizeTextBox.Text, out number) || number < 6 || number > 48)
 			{
 				message += Environment.NewLine + "Body font size' should be between 6 and 48";
-				x |= CfgUpdateFlags.cfg_error;
+				result |= CfgUpdateFlags.cfg_error;
 			}
 			// The footer may go down to 4, while the other fonts start at 6.
-			if (!int.TryParse(footerFontSizeTextBox.Text, out pct) || pct < 4 || pct > 48)
+			if (!int.TryParse(footerFontSizeTextBox.Text, out number) || number < 4 || number > 48)
 			{
 				message += Environment.NewLine + "Footer font size' should be between 4 and 48";
-				x |= CfgUpdateFlags.cfg_error;
+				result |= CfgUpdateFlags.cfg_error;
 			}
 			// Only an exact match with one of the listed enum names is accepted. Free text typed
 			// into the combo fails.
 			if (!cultureComboBox.Items.Contains(cultureComboBox.Text))
 			{
-				x |= CfgUpdateFlags.cfg_error;
+				result |= CfgUpdateFlags.cfg_error;
 				message += Environment.NewLine + "Invalid culture";
 			}
 			int w0, w1, w2;
@@ -326,46 +325,46 @@ namespace MELSAVIA.Rig.Output.Printers.Zapiska
 			if (!int.TryParse(colW0TextBox.Text, out w0) || w0 < 0 || w0 > 100)
 			{
 				message += Environment.NewLine + "Column width 0 should be between 0 and 100";
-				x |= CfgUpdateFlags.cfg_error;
+				result |= CfgUpdateFlags.cfg_error;
 			}
 			if (!int.TryParse(colW1TextBox.Text, out w1) || w1 < 0 || w1 > 100)
 			{
 				message += Environment.NewLine + "Column width 1 should be between 0 and 100";
-				x |= CfgUpdateFlags.cfg_error;
+				result |= CfgUpdateFlags.cfg_error;
 			}
 			if (!int.TryParse(colW2TextBox.Text, out w2) || w2 < 0 || w2 > 100)
 			{
 				message += Environment.NewLine + "Column width 2 should be between 0 and 100";
-				x |= CfgUpdateFlags.cfg_error;
+				result |= CfgUpdateFlags.cfg_error;
 			}
 			if (w0 + w1 + w2 > 100)
 			{
 				message += Environment.NewLine + "Sum of above column widths should be <= 100";
-				x |= CfgUpdateFlags.cfg_error;
+				result |= CfgUpdateFlags.cfg_error;
 			}
 			// The same three variables are reused for the lower table. The upper table's sum was
 			// already checked above.
 			if (!int.TryParse(belowW0TextBox.Text, out w0) || w0 < 0 || w0 > 100)
 			{
 				message += Environment.NewLine + "Column width 0 should be between 0 and 100";
-				x |= CfgUpdateFlags.cfg_error;
+				result |= CfgUpdateFlags.cfg_error;
 			}
 			if (!int.TryParse(belowW1TextBox.Text, out w1) || w1 < 0 || w1 > 100)
 			{
 				message += Environment.NewLine + "Column width 1 should be between 0 and 100";
-				x |= CfgUpdateFlags.cfg_error;
+				result |= CfgUpdateFlags.cfg_error;
 			}
 			if (!int.TryParse(belowW2TextBox.Text, out w2) || w2 < 0 || w2 > 100)
 			{
 				message += Environment.NewLine + "Column width 2 should be between 0 and 100";
-				x |= CfgUpdateFlags.cfg_error;
+				result |= CfgUpdateFlags.cfg_error;
 			}
 			if (w0 + w1 + w2 > 100)
 			{
 				message += Environment.NewLine + "Sum of below column widths should be <= 100";
-				x |= CfgUpdateFlags.cfg_error;
+				result |= CfgUpdateFlags.cfg_error;
 			}
-			return x;
+			return result;
 		}
 
 		/// <summary>
@@ -404,21 +403,21 @@ namespace MELSAVIA.Rig.Output.Printers.Zapiska
 			cfgUpdateFlags |= UpdateDifferent(ref config.TitFntSz, titleFontSizeTextBox.Text, CfgUpdateFlags.cfg_save | CfgUpdateFlags.component_update);
 			// The style bits are added together, for example Bold (1) + Italic (2) = 3. Neither
 			// checked gives 0 (Regular).
-			int flags = (titleBoldCheckBox.Checked ? (int)FontStyle.Bold : 0) + (titleItalicCheckBox.Checked ? (int)FontStyle.Italic : 0);
-			cfgUpdateFlags |= UpdateDifferent(ref config.TitFntSty, flags, CfgUpdateFlags.cfg_save | CfgUpdateFlags.component_update);
+			int style = (titleBoldCheckBox.Checked ? (int)FontStyle.Bold : 0) + (titleItalicCheckBox.Checked ? (int)FontStyle.Italic : 0);
+			cfgUpdateFlags |= UpdateDifferent(ref config.TitFntSty, style, CfgUpdateFlags.cfg_save | CfgUpdateFlags.component_update);
 			cfgUpdateFlags |= UpdateDifferent(ref config.HdrFntFml, headerFontFamilyComboBox.Text, CfgUpdateFlags.cfg_save | CfgUpdateFlags.component_update);
 			cfgUpdateFlags |= UpdateDifferent(ref config.HdrFntSz, headerFontSizeTextBox.Text, CfgUpdateFlags.cfg_save | CfgUpdateFlags.component_update);
-			flags = (headerBoldCheckBox.Checked ? (int)FontStyle.Bold : 0) + (headerItalicCheckBox.Checked ? (int)FontStyle.Italic : 0);
-			cfgUpdateFlags |= UpdateDifferent(ref config.HdrFntSty, flags, CfgUpdateFlags.cfg_save | CfgUpdateFlags.component_update);
+			style = (headerBoldCheckBox.Checked ? (int)FontStyle.Bold : 0) + (headerItalicCheckBox.Checked ? (int)FontStyle.Italic : 0);
+			cfgUpdateFlags |= UpdateDifferent(ref config.HdrFntSty, style, CfgUpdateFlags.cfg_save | CfgUpdateFlags.component_update);
 			cfgUpdateFlags |= UpdateDifferent(ref config.BodyFntFml, bodyFontFamilyComboBox.Text, CfgUpdateFlags.cfg_save | CfgUpdateFlags.component_update);
 			// int.Parse throws on non-numeric text. VerifyCfg rejects such text first.
 			cfgUpdateFlags |= UpdateDifferent(ref config.BodyFntSz, int.Parse(bodyFontSizeTextBox.Text), CfgUpdateFlags.cfg_save | CfgUpdateFlags.component_update);
-			flags = (bodyBoldCheckBox.Checked ? (int)FontStyle.Bold : 0) + (bodyItalicCheckBox.Checked ? (int)FontStyle.Italic : 0);
-			cfgUpdateFlags |= UpdateDifferent(ref config.BodyFntSty, flags, CfgUpdateFlags.cfg_save | CfgUpdateFlags.component_update);
+			style = (bodyBoldCheckBox.Checked ? (int)FontStyle.Bold : 0) + (bodyItalicCheckBox.Checked ? (int)FontStyle.Italic : 0);
+			cfgUpdateFlags |= UpdateDifferent(ref config.BodyFntSty, style, CfgUpdateFlags.cfg_save | CfgUpdateFlags.component_update);
 			cfgUpdateFlags |= UpdateDifferent(ref config.FooterFntFml, footerFontFamilyComboBox.Text, CfgUpdateFlags.cfg_save | CfgUpdateFlags.component_update);
 			cfgUpdateFlags |= UpdateDifferent(ref config.FooterFntSz, int.Parse(footerFontSizeTextBox.Text), CfgUpdateFlags.cfg_save | CfgUpdateFlags.component_update);
-			flags = (footerBoldCheckBox.Checked ? (int)FontStyle.Bold : 0) + (footerItalicCheckBox.Checked ? (int)FontStyle.Italic : 0);
-			cfgUpdateFlags |= UpdateDifferent(ref config.FooterFntSty, flags, CfgUpdateFlags.cfg_save | CfgUpdateFlags.component_update);
+			style = (footerBoldCheckBox.Checked ? (int)FontStyle.Bold : 0) + (footerItalicCheckBox.Checked ? (int)FontStyle.Italic : 0);
+			cfgUpdateFlags |= UpdateDifferent(ref config.FooterFntSty, style, CfgUpdateFlags.cfg_save | CfgUpdateFlags.component_update);
 			cfgUpdateFlags |= UpdateDifferent(ref config.SupressPrinting, supressPrintingCheckBox.Checked, CfgUpdateFlags.cfg_save | CfgUpdateFlags.component_update);
 			cfgUpdateFlags |= UpdateDifferent(ref config.GoodOnly, goodOnlyCheckBox.Checked, CfgUpdateFlags.cfg_save | CfgUpdateFlags.component_update);
 			cfgUpdateFlags |= UpdateDifferent(ref config.ColW0Pct, colW0TextBox.Text, CfgUpdateFlags.cfg_save | CfgUpdateFlags.component_update);
@@ -440,7 +439,7 @@ namespace MELSAVIA.Rig.Output.Printers.Zapiska
 			cfgUpdateFlags |= UpdateDifferent(ref config.Footer, footer, CfgUpdateFlags.cfg_save | CfgUpdateFlags.component_update);
 			// Maps the chosen text back to the enum. If the text matches the current value, or
 			// matches no value, the culture stays unchanged.
-			for (Culture c = Culture.system; (int)c < 8; c++)
+			for (Culture c = Culture.system; c < Culture.Count; c++)
 			{
 				if (c.ToString().Equals(cultureComboBox.Text) && config.Culture != c)
 				{
