@@ -156,7 +156,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.ImageArchiver
 		{
 			// Update configuration and report changes which has occurred.
 			// The parameters changed can be combined in one or more CfgUpdateFlags.
-            CfgUpdateFlags updateFlags = (CfgUpdateFlags)0;
+            CfgUpdateFlags updateFlags = 0;
 
 			if (config == null) return CfgUpdateFlags.CfgCrash;
 

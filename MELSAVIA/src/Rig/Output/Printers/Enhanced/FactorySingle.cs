@@ -28,8 +28,7 @@ namespace MELSAVIA.Rig.Output.Printers.Enhanced
         /// </summary>
         public IComponentCfg CmpntCfgFromCmpntEntity(Config.Entities.Component component)
         {
-            var iCfg = ComponentCfgBase.CreateFromDbEntity(PrinterCfg.Serializer, component, this);
-            return iCfg;
+            return ComponentCfgBase.CreateFromDbEntity(PrinterCfg.Serializer, component, this);
         }
 
     }

@@ -106,7 +106,7 @@ namespace MELSAVIA.Rig.Output.Printers.Zapiska
             // Each call adds another handler, so calling this twice applies every change twice.
             CfgChangeHandler += (sender, args) =>
             {
-                var cfg = (object) args.Cfg as PrinterCfg;
+                var cfg = args.Cfg as PrinterCfg;
                 // Changes for other printers, or config of another type, are ignored.
                 if (cfg == null || !cfg.Name.Equals(Name)) return;
                 if (args.Command == CfgChangeCmd.CfgChange)
