@@ -68,12 +68,12 @@ namespace MELSAVIA.Rig.Output.Printers.GroupPrinting.Single {
             // The first entry stands for the default printer and is stored as an empty name.
             printerComboBox.Items.Add(Resources.Strings.default_printer);
             foreach (String printer in System.Drawing.Printing.PrinterSettings.InstalledPrinters) {
-                printerComboBox.Items.Add((object)printer);
+                printerComboBox.Items.Add(printer);
             }
 
             // Editing stays locked until Unlock is called.
             EnableEdit(false);
-            InintComponents();
+            InitComponents();
             Redraw();
         }
 
@@ -83,7 +83,7 @@ namespace MELSAVIA.Rig.Output.Printers.GroupPrinting.Single {
         public void Closing() {
         }
 
-        private void InintComponents() {
+        private void InitComponents() {
 
             cmpntEntities = cmpntEntities ?? new List<Component>();
             // A null ItemsToPrint is passed on as null, which leaves the member list empty.
