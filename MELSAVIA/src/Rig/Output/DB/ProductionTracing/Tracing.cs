@@ -433,7 +433,7 @@ namespace MELSAVIA.Rig.Output.DB.ProductionTracing {
         /// is re-pointed to the current order and workflow and gets its codes refreshed. Part names
         /// are set only on a new record.
         /// </summary>
-        int SaveSingleWM2DB(ISession session, WaterMeter wm, string poName, WorkflowSummary wflowSummary, string worplace) {
+        int SaveSingleWM2DB(ISession session, WaterMeter wm, string poName, WorkflowSummary wflowSummary, string workplace) {
 
             if (string.IsNullOrEmpty(wflowSummary.WorkstepName))
                 return 0;
@@ -462,7 +462,7 @@ namespace MELSAVIA.Rig.Output.DB.ProductionTracing {
             }
 
             // Result code 0 means the meter passed its tests and 1 means it failed.
-            StepRecord stepRecord = new StepRecord(refRecord, wflowSummary.WorkstepName, worplace, CurrentUser.UserName(), wm.PassedFromTests() ? 0 : 1);
+            StepRecord stepRecord = new StepRecord(refRecord, wflowSummary.WorkstepName, workplace, CurrentUser.UserName(), wm.PassedFromTests() ? 0 : 1);
             if (refRecord.StepRecords == null)
                 refRecord.StepRecords = new List<StepRecord> { stepRecord };
             else

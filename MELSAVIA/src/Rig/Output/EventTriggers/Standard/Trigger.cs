@@ -166,8 +166,8 @@ namespace MELSAVIA.Rig.Output.EventTriggers.Standard
                 {
                 // One session is shared by every event of this batch, and subscribers are loaded
                 // into it once up front.
-                var sesison = EventsDB.CreateSession();
-                EventsDB.LoadSubscribers(sesison);
+                var session = EventsDB.CreateSession();
+                EventsDB.LoadSubscribers(session);
 
                 #region Process failed meters
                 // A percentage of 0 turns this check off.
@@ -179,7 +179,7 @@ namespace MELSAVIA.Rig.Output.EventTriggers.Standard
                     // >= 200 and fires, 1 of 10 gives 100 < 200 and does not.
                     if ( 100 * nFailed >= triggerCfg.FailedWMsPct * (nFailed + nPassed) )
                         {
-                        Bridge.TriggerEvent( sesison,
+                        Bridge.TriggerEvent( session,
                             src,
                             EventClass.Results, Severity.Warning,
                             "Príliš veľa chybných kusov v jednej dávke",
@@ -219,7 +219,7 @@ namespace MELSAVIA.Rig.Output.EventTriggers.Standard
                                 // a large negative error never reaches the limit.
                                 if ( err >= midErrsAfCorr[i] )
                                     {
-                                    Bridge.TriggerEvent( sesison,
+                                    Bridge.TriggerEvent( session,
                                         src,
                                         EventClass.HW, Severity.Alarm,
                                         string.Format("Príliš veľká chyba merača prietoku {0} po KOREKCII oproti váhe", midNames[i] ),
@@ -229,7 +229,7 @@ namespace MELSAVIA.Rig.Output.EventTriggers.Standard
                                     }
                                 if ( t.ErrorMaster >= midErrs[i] )
                                     {
-                                    Bridge.TriggerEvent( sesison,
+                                    Bridge.TriggerEvent( session,
                                         src,
                                         EventClass.HW, Severity.Alarm,
                                         string.Format("Príliš veľká chyba merača prietoku {0} oproti váhe", midNames[i] ),
@@ -248,24 +248,24 @@ namespace MELSAVIA.Rig.Output.EventTriggers.Standard
                 long rInfs = batch.InfoFlags();
                 // Only the flags with a config switch are examined; E36 is the only one switched
                 // on by default.
-                if ( triggerCfg.E1 ) OnExTriggerEvent( sesison, rErrs, rInfs, 1 );
-                if ( triggerCfg.E2 ) OnExTriggerEvent( sesison, rErrs, rInfs, 2 );
-                if ( triggerCfg.E3 ) OnExTriggerEvent( sesison, rErrs, rInfs, 3 );
-                if ( triggerCfg.E4 ) OnExTriggerEvent( sesison, rErrs, rInfs, 4 );
-                if ( triggerCfg.E5 ) OnExTriggerEvent( sesison, rErrs, rInfs, 5 );
-                if ( triggerCfg.E6 ) OnExTriggerEvent( sesison, rErrs, rInfs, 6 );
-                if ( triggerCfg.E7 ) OnExTriggerEvent( sesison, rErrs, rInfs, 7 );
-                if ( triggerCfg.E8 ) OnExTriggerEvent( sesison, rErrs, rInfs, 8 );
-                if ( triggerCfg.E9 ) OnExTriggerEvent( sesison, rErrs, rInfs, 9 );
-                if ( triggerCfg.E10 ) OnExTriggerEvent( sesison, rErrs, rInfs, 10 );
-                if ( triggerCfg.E11 ) OnExTriggerEvent( sesison, rErrs, rInfs, 11 );
-                if ( triggerCfg.E12 ) OnExTriggerEvent( sesison, rErrs, rInfs, 12 );
-                if ( triggerCfg.E13 ) OnExTriggerEvent( sesison, rErrs, rInfs, 13 );
-                if ( triggerCfg.E14 ) OnExTriggerEvent( sesison, rErrs, rInfs, 14 );
-                if ( triggerCfg.E15 ) OnExTriggerEvent( sesison, rErrs, rInfs, 15 );
-                if ( triggerCfg.E16 ) OnExTriggerEvent( sesison, rErrs, rInfs, 16 );
-                if ( triggerCfg.E21 ) OnExTriggerEvent( sesison, rErrs, rInfs, 21 );
-                if ( triggerCfg.E36 ) OnExTriggerEvent( sesison, rErrs, rInfs, 36 );
+                if ( triggerCfg.E1 ) OnExTriggerEvent( session, rErrs, rInfs, 1 );
+                if ( triggerCfg.E2 ) OnExTriggerEvent( session, rErrs, rInfs, 2 );
+                if ( triggerCfg.E3 ) OnExTriggerEvent( session, rErrs, rInfs, 3 );
+                if ( triggerCfg.E4 ) OnExTriggerEvent( session, rErrs, rInfs, 4 );
+                if ( triggerCfg.E5 ) OnExTriggerEvent( session, rErrs, rInfs, 5 );
+                if ( triggerCfg.E6 ) OnExTriggerEvent( session, rErrs, rInfs, 6 );
+                if ( triggerCfg.E7 ) OnExTriggerEvent( session, rErrs, rInfs, 7 );
+                if ( triggerCfg.E8 ) OnExTriggerEvent( session, rErrs, rInfs, 8 );
+                if ( triggerCfg.E9 ) OnExTriggerEvent( session, rErrs, rInfs, 9 );
+                if ( triggerCfg.E10 ) OnExTriggerEvent( session, rErrs, rInfs, 10 );
+                if ( triggerCfg.E11 ) OnExTriggerEvent( session, rErrs, rInfs, 11 );
+                if ( triggerCfg.E12 ) OnExTriggerEvent( session, rErrs, rInfs, 12 );
+                if ( triggerCfg.E13 ) OnExTriggerEvent( session, rErrs, rInfs, 13 );
+                if ( triggerCfg.E14 ) OnExTriggerEvent( session, rErrs, rInfs, 14 );
+                if ( triggerCfg.E15 ) OnExTriggerEvent( session, rErrs, rInfs, 15 );
+                if ( triggerCfg.E16 ) OnExTriggerEvent( session, rErrs, rInfs, 16 );
+                if ( triggerCfg.E21 ) OnExTriggerEvent( session, rErrs, rInfs, 21 );
+                if ( triggerCfg.E36 ) OnExTriggerEvent( session, rErrs, rInfs, 36 );
                 #endregion
                 }
             catch (Exception ex)

@@ -356,7 +356,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.IperlLogger
                 }
                 else
                 {
-                    bool foundTestRslt = false;
+                    bool missingTestRslt = false;
                     MeterTestRslt[] mtrForFlowRates = new MeterTestRslt[completeTestInfos.Length];
                     // Each meter is checked against every logged test. If any result is missing,
                     // the meter is written as not tested rather than with a partial result set.
@@ -367,14 +367,14 @@ namespace MELSAVIA.Rig.Output.FileWriters.IperlLogger
                             mtrForFlowRates[j] = iWm.GetMeterTestRslt(completeTestInfos[j].TestName);
                             if (mtrForFlowRates[j] == null)
                             {
-                                foundTestRslt = true;
+                                missingTestRslt = true;
                             }
                         }
                     }
                     logger.WriteLine();
                     logger.WriteLine($"[Zählerdaten_{iWm.WMPosition}]");
                     // Set when at least one logged test has no result for this meter.
-                    if (foundTestRslt)
+                    if (missingTestRslt)
                     {
                         logger.WriteLine("geprüft=0");
                     }

@@ -216,7 +216,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.XmlBatch
         {
             // The culture is switched only for the duration of the two writes, because the Print
             // calls and date formats depend on it.
-            CultureInfo originaCulture = Thread.CurrentThread.CurrentCulture;
+            CultureInfo originalCulture = Thread.CurrentThread.CurrentCulture;
             if (this.writerCfg.Culture != Culture.system)
                 Thread.CurrentThread.CurrentCulture = new CultureInfo(this.writerCfg.Culture.ToString());
 
@@ -225,7 +225,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.XmlBatch
             this.WriteRslts(batch, this.writerCfg.DestinationPath2);
             // If WriteRslts threw, this restore would be skipped. WriteRslts catches its own write
             // errors, but not everything it does is inside that try.
-            Thread.CurrentThread.CurrentCulture = originaCulture;
+            Thread.CurrentThread.CurrentCulture = originalCulture;
         }
 
         public Event Run()

@@ -105,8 +105,8 @@ namespace MELSAVIA.Rig.Output.Printers.OnePerMeter
     /// </summary>
     public override void StartChangeHandler()
     {
-      EventHandler<CfgChangeArgs> remover = null;
-      remover = (sender, args) =>
+      EventHandler<CfgChangeArgs> handler = null;
+      handler = (sender, args) =>
       { PrinterCfg argCfg = args.Cfg as PrinterCfg;
         // Only a CfgChange command for the config with this printer's own name is applied.
         if(argCfg != null &&
@@ -180,7 +180,7 @@ namespace MELSAVIA.Rig.Output.Printers.OnePerMeter
           ApplyConfig();
         }
       };
-      CfgChangeHandler += remover;
+      CfgChangeHandler += handler;
     }
 
     /// <summary>
