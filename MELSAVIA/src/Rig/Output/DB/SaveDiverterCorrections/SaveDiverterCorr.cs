@@ -57,7 +57,7 @@ namespace MELSAVIA.Rig.Output.DB.SaveDiverterCorrections
         }
 
 
-        private IList<C.MeasurementCorrection> CalculateCorrectionsFromResuls(Batch batch, String diverterName) {
+        private IList<C.MeasurementCorrection> CalculateCorrectionsFromResults(Batch batch, String diverterName) {
             // Flow rates are kept in a list and compared by exact equality, so a short and a long
             // test pair up only when their mean flows are bit-identical.
             IList<double> correctionFlows = new List<double>();                          // workaround for problem with set containing double value (weird decimal values)
@@ -244,11 +244,11 @@ namespace MELSAVIA.Rig.Output.DB.SaveDiverterCorrections
                             {
                                 // read existing diverter from DB
                                 IList<Component> dbDivList = session.QueryOver<Component>().Where(cmpnt => cmpnt.Name == diverterName).List();
-                                IComponent runtimeDivList = MelsaviaComponents.FindComponent(diverterName);
+                                IComponent runtimeDiverter = MelsaviaComponents.FindComponent(diverterName);
 
                                 // Corrections are replaced only when exactly one database row
                                 // carries the name.
-                                if (dbDivList.Count != 1 || runtimeDivList == null)
+                                if (dbDivList.Count != 1 || runtimeDiverter == null)
                                 {
                                     log.ErrorFormat("No unique diverter named {0}", diverterName);
                                 }
@@ -256,12 +256,12 @@ namespace MELSAVIA.Rig.Output.DB.SaveDiverterCorrections
                                 {
                                     // An empty result still clears the stored corrections and
                                     // refreshes the calibration dates.
-                                    newCorrections = CalculateCorrectionsFromResuls(batch, diverterName);
+                                    newCorrections = CalculateCorrectionsFromResults(batch, diverterName);
 
-                                    DeleteExistingCorrections(session, dbDivList[0], runtimeDivList);
+                                    DeleteExistingCorrections(session, dbDivList[0], runtimeDiverter);
 
                                     // and write calculated
-                                    SaveNewCorrections(session, dbDivList[0], runtimeDivList, newCorrections);
+                                    SaveNewCorrections(session, dbDivList[0], runtimeDiverter, newCorrections);
                                 }
                             }
                         }

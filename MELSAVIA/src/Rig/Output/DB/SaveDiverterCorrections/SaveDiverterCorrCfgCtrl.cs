@@ -51,21 +51,21 @@ namespace MELSAVIA.Rig.Output.DB.SaveDiverterCorrections
         private Label certificateLabel;
         private TextBox validityTextBox;
         private Label validityLabel;
-        private Label paternShortLabel;
+        private Label patternShortLabel;
         private TextBox patternShortTextBox;
         private TextBox patternLongTextBox;
         private Label patternLongLabel;
-        private Label label1;
-        private Label label2;
+        private Label diversionsCountLabel;
+        private Label longDiversionsCountLabel;
         private TextBox diversionsCountTextBox;
-        private TextBox textBox2;
+        private TextBox longDiversionsCountTextBox;
 
         public SaveDiverterCorrCfgCtrl()
         {
             InitializeComponent();
         }
 
-        private void WriterCfgCtrl_Load(object sender, EventArgs e)
+        private void SaveDiverterCorrCfgCtrl_Load(object sender, EventArgs e)
         {
             // The parent dialog is absent when the control is hosted by the designer, so the combo
             // lists stay empty.
@@ -200,7 +200,7 @@ namespace MELSAVIA.Rig.Output.DB.SaveDiverterCorrections
             if (!int.TryParse(diversionsCountTextBox.Text, out count) || count <= 2)
             {
                 ret |= CfgUpdateFlags.InvalidCfg;
-                message += Environment.NewLine + string.Format("Invalid {0}", label1.Text);
+                message += Environment.NewLine + string.Format("Invalid {0}", diversionsCountLabel.Text);
             }
             // Zero validity days is accepted. Only negative or non-numeric values are rejected.
             if (!int.TryParse(validityTextBox.Text, out count) || count < 0)
@@ -277,14 +277,14 @@ namespace MELSAVIA.Rig.Output.DB.SaveDiverterCorrections
             certificateLabel = new Label();
             validityTextBox = new TextBox();
             validityLabel = new Label();
-            paternShortLabel = new Label();
+            patternShortLabel = new Label();
             patternShortTextBox = new TextBox();
             patternLongTextBox = new TextBox();
             patternLongLabel = new Label();
-            label1 = new Label();
-            label2 = new Label();
+            diversionsCountLabel = new Label();
+            longDiversionsCountLabel = new Label();
             diversionsCountTextBox = new TextBox();
-            textBox2 = new TextBox();
+            longDiversionsCountTextBox = new TextBox();
             SuspendLayout();
             // 
             // nameTextBox
@@ -455,14 +455,14 @@ namespace MELSAVIA.Rig.Output.DB.SaveDiverterCorrections
             validityLabel.TabIndex = 21;
             validityLabel.Text = "Validity (days)";
             // 
-            // paternShortLabel
+            // patternShortLabel
             // 
-            paternShortLabel.AutoSize = true;
-            paternShortLabel.Location = new Point(15, 201);
-            paternShortLabel.Name = "paternShortLabel";
-            paternShortLabel.Size = new Size(107, 13);
-            paternShortLabel.TabIndex = 15;
-            paternShortLabel.Text = "Pattern for short tests";
+            patternShortLabel.AutoSize = true;
+            patternShortLabel.Location = new Point(15, 201);
+            patternShortLabel.Name = "patternShortLabel";
+            patternShortLabel.Size = new Size(107, 13);
+            patternShortLabel.TabIndex = 15;
+            patternShortLabel.Text = "Pattern for short tests";
             // 
             // patternShortTextBox
             // 
@@ -489,23 +489,23 @@ namespace MELSAVIA.Rig.Output.DB.SaveDiverterCorrections
             patternLongLabel.TabIndex = 17;
             patternLongLabel.Text = "Pattern for long tests";
             // 
-            // label1
+            // diversionsCountLabel
             // 
-            label1.AutoSize = true;
-            label1.Location = new Point(245, 201);
-            label1.Name = "label1";
-            label1.Size = new Size(132, 13);
-            label1.TabIndex = 23;
-            label1.Text = "Short test diversions count";
+            diversionsCountLabel.AutoSize = true;
+            diversionsCountLabel.Location = new Point(245, 201);
+            diversionsCountLabel.Name = "diversionsCountLabel";
+            diversionsCountLabel.Size = new Size(132, 13);
+            diversionsCountLabel.TabIndex = 23;
+            diversionsCountLabel.Text = "Short test diversions count";
             // 
-            // label2
+            // longDiversionsCountLabel
             // 
-            label2.AutoSize = true;
-            label2.Location = new Point(245, 224);
-            label2.Name = "label2";
-            label2.Size = new Size(131, 13);
-            label2.TabIndex = 24;
-            label2.Text = "Long test diversions count";
+            longDiversionsCountLabel.AutoSize = true;
+            longDiversionsCountLabel.Location = new Point(245, 224);
+            longDiversionsCountLabel.Name = "longDiversionsCountLabel";
+            longDiversionsCountLabel.Size = new Size(131, 13);
+            longDiversionsCountLabel.TabIndex = 24;
+            longDiversionsCountLabel.Text = "Long test diversions count";
             // 
             // diversionsCountTextBox
             // 
@@ -515,27 +515,27 @@ namespace MELSAVIA.Rig.Output.DB.SaveDiverterCorrections
             diversionsCountTextBox.Size = new Size(31, 20);
             diversionsCountTextBox.TabIndex = 25;
             // 
-            // textBox2
+            // longDiversionsCountTextBox
             // 
-            textBox2.Enabled = false;
-            textBox2.Location = new Point(378, 221);
-            textBox2.Name = "textBox2";
-            textBox2.Size = new Size(31, 20);
-            textBox2.TabIndex = 26;
-            textBox2.Text = "1";
+            longDiversionsCountTextBox.Enabled = false;
+            longDiversionsCountTextBox.Location = new Point(378, 221);
+            longDiversionsCountTextBox.Name = "longDiversionsCountTextBox";
+            longDiversionsCountTextBox.Size = new Size(31, 20);
+            longDiversionsCountTextBox.TabIndex = 26;
+            longDiversionsCountTextBox.Text = "1";
             // 
             // SaveDiverterCorrCfgCtrl
             // 
             AutoScaleDimensions = new SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;
-            Controls.Add(textBox2);
+            Controls.Add(longDiversionsCountTextBox);
             Controls.Add(diversionsCountTextBox);
-            Controls.Add(label2);
-            Controls.Add(label1);
+            Controls.Add(longDiversionsCountLabel);
+            Controls.Add(diversionsCountLabel);
             Controls.Add(patternLongLabel);
             Controls.Add(patternLongTextBox);
             Controls.Add(patternShortTextBox);
-            Controls.Add(paternShortLabel);
+            Controls.Add(patternShortLabel);
             Controls.Add(validityTextBox);
             Controls.Add(validityLabel);
             Controls.Add(certificateTextBox);
@@ -557,7 +557,7 @@ namespace MELSAVIA.Rig.Output.DB.SaveDiverterCorrections
             Controls.Add(classNameLabel);
             Name = "SaveDiverterCorrCfgCtrl";
             Size = new Size(450, 300);
-            Load += new EventHandler(WriterCfgCtrl_Load);
+            Load += new EventHandler(SaveDiverterCorrCfgCtrl_Load);
             ResumeLayout(false);
             PerformLayout();
         }
