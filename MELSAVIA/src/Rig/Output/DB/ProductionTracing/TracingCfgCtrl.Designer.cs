@@ -153,7 +153,7 @@ namespace MELSAVIA.Rig.Output.DB.ProductionTracing {
 			this.Controls.Add(this.classNameLabel);
 			this.Name = "TracingCfgCtrl";
 			this.Size = new System.Drawing.Size(450, 250);
-			this.Load += new System.EventHandler(this.WriterCfgCtrl_Load);
+			this.Load += new System.EventHandler(this.TracingCfgCtrl_Load);
 			this.ResumeLayout(false);
 			this.PerformLayout();
 

@@ -24,7 +24,7 @@ namespace MELSAVIA.Rig.Output.DB.ProductionTracing {
 		}
 
 
-		private void WriterCfgCtrl_Load(object sender, EventArgs e) {
+		private void TracingCfgCtrl_Load(object sender, EventArgs e) {
 			if(config == null) return;
 			Redraw();
 		}
@@ -90,8 +90,7 @@ namespace MELSAVIA.Rig.Output.DB.ProductionTracing {
 		}
 
 		public CfgUpdateFlags VerifyCfg(ref string message) {
-			CfgUpdateFlags flags = CfgUpdateFlags.UpdateOk;
-			return flags;
+			return CfgUpdateFlags.UpdateOk;
 		}
 
 		/// <summary>

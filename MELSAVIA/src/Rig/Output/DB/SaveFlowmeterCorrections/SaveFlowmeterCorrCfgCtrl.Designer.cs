@@ -832,7 +832,7 @@ namespace MELSAVIA.Rig.Output.DB.SaveFlowmeterCorrections
             this.Controls.Add(this.classNameLabel);
             this.Name = "SaveFlowmeterCorrCfgCtrl";
             this.Size = new System.Drawing.Size(450, 300);
-            this.Load += new System.EventHandler(this.WriterCfgCtrl_Load);
+            this.Load += new System.EventHandler(this.SaveFlowmeterCorrCfgCtrl_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 

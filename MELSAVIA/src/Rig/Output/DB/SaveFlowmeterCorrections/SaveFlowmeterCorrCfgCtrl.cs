@@ -46,7 +46,7 @@ namespace MELSAVIA.Rig.Output.DB.SaveFlowmeterCorrections
         /// ComponentParametersDlg. Hosted anywhere else, the lists stay empty and VerifyCfg rejects
         /// every slot.
         /// </summary>
-        private void WriterCfgCtrl_Load(object sender, EventArgs e)
+        private void SaveFlowmeterCorrCfgCtrl_Load(object sender, EventArgs e)
         {
             parent = ParentForm as ComponentParametersDlg;
             if (parent == null)
@@ -236,7 +236,7 @@ namespace MELSAVIA.Rig.Output.DB.SaveFlowmeterCorrections
             Common.CfgUpdateFlags rslt = Common.CfgUpdateFlags.None;
             // The combo boxes are editable, so typed text can name no listed component.
             // Items.Contains is an exact, case-sensitive match against "---" and the flowmeter
-            // names loaded in WriterCfgCtrl_Load.
+            // names loaded in SaveFlowmeterCorrCfgCtrl_Load.
             if (!flowmeter1ComboBox.Items.Contains(flowmeter1ComboBox.Text))
             {
                 rslt |= Common.CfgUpdateFlags.FatalError;
