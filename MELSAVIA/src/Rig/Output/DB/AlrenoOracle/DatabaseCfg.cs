@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using Common;
 using MELSAVIA.Rig.Generic;
 using MELSAVIA.Rig.Configs.ParamsProvider;
-using DBG = Config.Entities.Component;
 
 namespace MELSAVIA.Rig.Output.DB.AlrenoOracle
 {
@@ -16,7 +15,7 @@ namespace MELSAVIA.Rig.Output.DB.AlrenoOracle
             return Serializer;
         }
 
-        public IComponentCfgCtrl GetControl(IList<DBG> cmpntEntities)
+        public IComponentCfgCtrl GetControl(IList<Config.Entities.Component> cmpntEntities)
         {
             return new ComponentCfgCtrl(this, null);
         }

@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Threading;
 using Common;
 using Config;
-using RTC = Results.WMeterRsltItemSpec;
 using Rslt = Results;
 using RsltEnt = Results.Entities;
 
@@ -23,8 +22,8 @@ namespace MELSAVIA.Rig.Output.FileWriters.Alvovia
         readonly WriterCfg writerCfg = null;
         string separatorStr = null;
         string header = null;
-        IList<RTC> commonItems = null;
-        IList<RTC> testItems = null;
+        IList<Rslt.WMeterRsltItemSpec> commonItems = null;
+        IList<Rslt.WMeterRsltItemSpec> testItems = null;
         string footer = null;
 
         Rslt.Entities.Batch batch = null;
@@ -321,7 +320,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Alvovia
             string[] items = new string[commonItems.Count]; // image of items with raw captions of items
             string[] itemVals = new string[commonItems.Count]; // image of items with their printed values
             int i = 0;
-            foreach (RTC testItem in commonItems)
+            foreach (Rslt.WMeterRsltItemSpec testItem in commonItems)
             {
                 items[i] = testItem.Caption;
                 itemVals[i] = testItem.Print(mtr);
