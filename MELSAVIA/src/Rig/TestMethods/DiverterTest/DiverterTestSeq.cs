@@ -22,7 +22,7 @@ namespace MELSAVIA.Rig.TestMethods.DiverterTest {
 				message = string.Format("{0}: {1}", test.Name, Resources.Strings.Missing_a_scale);
 				return false;
 			}
-			if (test.Volume > devices.Scale.Capacity * 0.95f) {
+			if (test.Volume > devices.Scale.Capacity * Constants.TankFullFactor) {
 				message = string.Format("{0}: {1}", test.Name, Resources.Strings.Test_volume_exceeds_the_scale_capacity);
 				return false;
 			}
@@ -136,7 +136,7 @@ namespace MELSAVIA.Rig.TestMethods.DiverterTest {
 			// Draining is forced when the current mass plus the test volume would reach 95 % of
 			// the scale capacity. For example, 150 kg plus 45 kg on a 200 kg scale is at least
 			// 190, so the tank is drained.
-			if (doDraining == false && scale.Mass + test.Volume >= scale.Capacity * 0.95f) {
+			if (doDraining == false && scale.Mass + test.Volume >= scale.Capacity * Constants.TankFullFactor) {
 				doDraining = true;
 			}
 			if (doDraining) {

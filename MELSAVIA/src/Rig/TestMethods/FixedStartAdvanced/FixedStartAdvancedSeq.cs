@@ -173,7 +173,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartAdvanced
             // the test volume would reach 95 % of scale capacity. For example, with capacity 200
             // and a mass of 120, a volume of 70 or more triggers draining. This compares litres
             // with mass units, so it is only an approximation.
-            if (test.DoDraining || scale.Mass + test.Volume >= scale.Capacity * 0.95f)
+            if (test.DoDraining || scale.Mass + test.Volume >= scale.Capacity * Constants.TankFullFactor)
             {
                 Event evnt = DrainTheTank(scale, measOps);
                 switch (evnt)

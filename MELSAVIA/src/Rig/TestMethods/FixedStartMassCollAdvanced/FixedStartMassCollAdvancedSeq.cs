@@ -43,7 +43,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced
             }
             // Keeps 5 % headroom on the scale. Example: a 200 kg scale allows at most 190 L of
             // test volume.
-            if (test.Volume > devices.Scale.Capacity * 0.95f)
+            if (test.Volume > devices.Scale.Capacity * Constants.TankFullFactor)
             {
                 message = String.Format("{0}: {1}", test.Name, Resources.Strings.Test_volume_exceeds_the_scale_capacity);
                 return false;
@@ -179,7 +179,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced
             // Drains first if asked to, or if the current mass plus the test volume would reach 95
             // % of capacity. Example: 200 kg capacity, 50 kg already in the tank and 150 L to
             // collect: 200 ≥ 190, so the tank is drained.
-            if (test.DoDraining || scale.Mass + test.Volume >= scale.Capacity * 0.95f)
+            if (test.DoDraining || scale.Mass + test.Volume >= scale.Capacity * Constants.TankFullFactor)
             {
                 IList<IOperation> operations = new List<IOperation>(readMtrOps);
                 operations.Add(msbox);

@@ -41,7 +41,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollDeferredEval
             }
             // Test volume must fit within 95% of scale capacity. The same margin triggers draining
             // in Execute.
-            if (test.Volume > devices.Scale.Capacity*0.95f)
+            if (test.Volume > devices.Scale.Capacity*Constants.TankFullFactor)
             {
                 message = string.Format("{0}: {1}", test.Name,
                     Resources.Strings.Test_volume_exceeds_the_scale_capacity);
@@ -208,7 +208,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollDeferredEval
             }
             // The tank is drained first if draining is requested or if the collected volume would
             // push the scale past 95% of capacity.
-            if (test.DoDraining || scale.Mass + test.Volume >= scale.Capacity * 0.95f)
+            if (test.DoDraining || scale.Mass + test.Volume >= scale.Capacity * Constants.TankFullFactor)
             {
                 // A null messageBox may be added to the list. State.AddOperation is also given
                 // null elsewhere here.

@@ -61,7 +61,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartTankCollection
 			// Leaves a 5 % margin below tank capacity. For example, with a 200 l tank the test
 			// volume must not exceed 190 l, because overrun after the valve closes still lands in
 			// the tank.
-			if(test.Volume > 0.95f * devices.Scale.Capacity)
+			if(test.Volume > Constants.TankFullFactor * devices.Scale.Capacity)
 			{
 				message = $"{test.Name}: {Strings.Test_volume_exceeds_the_scale_capacity}";
 				return false;

@@ -42,7 +42,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartFirstRepetWithMassColl
 
             // Keeps 5% of the scale capacity as headroom. For example, a 300 kg scale accepts a
             // test volume of at most 285.
-            if (test.Volume > devices.Scale.Capacity * 0.95f)
+            if (test.Volume > devices.Scale.Capacity * Constants.TankFullFactor)
             {
                 message = string.Format("{0}: {1}", test.Name, Strings.Test_volume_exceeds_the_scale_capacity);
 
@@ -258,7 +258,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartFirstRepetWithMassColl
                     // volume would pass 95% of capacity. For example, 200 kg already in a 300 kg
                     // tank plus 100 l of test volume gives 300, which is at least 285, so it
                     // drains.
-                    doClosing = (test.DoDraining || scale.Mass + test.Volume >= scale.Capacity * 0.95f);
+                    doClosing = (test.DoDraining || scale.Mass + test.Volume >= scale.Capacity * Constants.TankFullFactor);
 
                     if (doClosing)
                     {

@@ -40,7 +40,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollComparative
             }
 
             // The test volume may use at most 95 % of the scale capacity, to leave headroom.
-            if (test.Volume > devices.Scale.Capacity * 0.95f)
+            if (test.Volume > devices.Scale.Capacity * Constants.TankFullFactor)
             {
                 message = string.Format("{0}: {1}", test.Name, Resources.Strings.Test_volume_exceeds_the_scale_capacity);
                 return false;
@@ -238,7 +238,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollComparative
             {
                 // The tank is drained first when the test volume would push the scale to 95 % of
                 // its capacity or more.
-                if (scale.Mass + test.Volume >= scale.Capacity * 0.95f) // >= is important for LC tests (unknown leakage)
+                if (scale.Mass + test.Volume >= scale.Capacity * Constants.TankFullFactor) // >= is important for LC tests (unknown leakage)
                     drain = true;
             }
 

@@ -44,7 +44,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection
             return false;
          }
 
-         if (test.Volume > devices.Scale.Capacity * 0.95f)
+         if (test.Volume > devices.Scale.Capacity * Constants.TankFullFactor)
          {
             message = string.Format("{0}: {1}", test.Name, Resources.Strings.Test_volume_exceeds_the_scale_capacity);
             return false;
@@ -243,7 +243,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection
          // Drain mode is needed when the collected volume would take the tank to 95 % of scale
          // capacity or more. This is the same 95 % margin that CheckDeviceCaps applies to the test
          // volume alone.
-         bool drainMode = test.DoDraining || projectedMass >= scale.Capacity * 0.95f;
+         bool drainMode = test.DoDraining || projectedMass >= scale.Capacity * Constants.TankFullFactor;
 
          if (drainMode)
          {

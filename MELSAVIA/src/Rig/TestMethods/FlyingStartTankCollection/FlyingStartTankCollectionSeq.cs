@@ -41,7 +41,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartTankCollection
             }
 
             //Check the volume
-            if (test.Volume > devices.Scale.Capacity*0.95f)
+            if (test.Volume > devices.Scale.Capacity*Constants.TankFullFactor)
             {
                 message = string.Format("{0}: {1}", test.Name, Strings.Test_volume_exceeds_the_scale_capacity);
                 return false;
@@ -127,7 +127,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartTankCollection
             }
 
             //Check the volume
-            if (test.Volume > ProcessData.outPath.Scale.Capacity * 0.95f)
+            if (test.Volume > ProcessData.outPath.Scale.Capacity * Constants.TankFullFactor)
             {
                 Bridge.OnError(this, Strings.Test_volume_exceeds_the_scale_capacity);
                 return new List<Event> { Event.ConfigurationError };

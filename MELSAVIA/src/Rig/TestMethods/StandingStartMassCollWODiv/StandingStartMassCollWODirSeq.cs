@@ -55,7 +55,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollWODiv
             // Leaves a 5% margin below scale capacity. For example, with a 100 kg scale the test
             // volume must not exceed 95. The same 0.95 factor is used when deciding whether to
             // drain before the test.
-            if (test.Volume > (devices.Scale.Capacity * 0.95F))
+            if (test.Volume > (devices.Scale.Capacity * Constants.TankFullFactor))
             {
                 message = string.Format("{0}: {1}", test.Name, MELSAVIA.Resources.Strings.Test_volume_exceeds_the_scale_capacity);
                 return false;
@@ -231,7 +231,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollWODiv
             String name = Results.Utils.GetTestName(test.Name, test.Repeats, repetitionNr);
 
             // open the outlet valve and drain the tank if it's a drain test or the tank is full
-            if (test.DoDraining || scale.Mass + test.Volume >= scale.Capacity * 0.95F)
+            if (test.DoDraining || scale.Mass + test.Volume >= scale.Capacity * Constants.TankFullFactor)
             {
                 // A copy is passed so that draining cannot change the list used by the later
                 // states.

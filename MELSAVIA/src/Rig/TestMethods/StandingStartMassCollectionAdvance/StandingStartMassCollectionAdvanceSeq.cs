@@ -43,7 +43,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvance
 
             // A 5 % margin is kept below the scale capacity, so a full test volume never takes the
             // reading to the top of its range.
-            if (test.Volume > devices.Scale.Capacity * 0.95f)
+            if (test.Volume > devices.Scale.Capacity * Constants.TankFullFactor)
             {
                 message = String.Format("{0}: {1}", test.Name, MELSAVIA.Resources.Strings.Test_volume_exceeds_the_scale_capacity);
                 return false;
@@ -219,7 +219,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvance
 
 
             // See if we need to drain the tank
-            if (test.DoDraining || scale.Mass + test.Volume >= scale.Capacity * 0.95f)
+            if (test.DoDraining || scale.Mass + test.Volume >= scale.Capacity * Constants.TankFullFactor)
             {
                 IList<IOperation> drainingOps = new List<IOperation>(processDataOps);
                 // endPromptOp may be null here; the other states also add it unchecked, so adding
