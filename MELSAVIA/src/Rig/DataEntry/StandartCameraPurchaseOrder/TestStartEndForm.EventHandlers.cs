@@ -37,16 +37,16 @@ namespace MELSAVIA.Rig.DataEntry.StandartCameraPurchaseOrder
 					// This one variable is reused for the start parse and the end parse. When a
 					// parse fails the box is skipped, and the unit keeps whatever value it had
 					// before.
-					double dblTstGemSiteValue = 0.0;
+					double value = 0.0;
 					// A start reading is converted only when its text differs from the text saved
 					// at the last confirm. WMStartStateStr keeps that text, so a box left
 					// unchanged keeps its stored value and is not converted again. The saved text
 					// is updated only after a successful parse.
 					if (startTextBoxes[physCtrl].Enabled
 						&& startTextBoxes[physCtrl].Text != WMStartStateStr[wmPos-1]
-						&& Utils.TryParseUDouble(startTextBoxes[physCtrl].Text, out dblTstGemSiteValue))
+						&& Utils.TryParseUDouble(startTextBoxes[physCtrl].Text, out value))
 					{
-						WMStartState[wmPos-1]    = Units.ConvertFrom(Unit.UINT_per_Ffd, dblTstGemSiteValue); // Artf4423
+						WMStartState[wmPos-1]    = Units.ConvertFrom(Unit.UINT_per_Ffd, value);
 						WMStartStateStr[wmPos-1] = startTextBoxes[physCtrl].Text;
 						log.DebugFormat("startTextBoxes[{0}]= {1} - wmPos= {2} - WMStartState[{3}]= {4} ", 
 							physCtrl,
@@ -59,9 +59,9 @@ namespace MELSAVIA.Rig.DataEntry.StandartCameraPurchaseOrder
 					// End readings are not compared with earlier text, so every enabled end box
 					// with a valid number is converted and stored again on each confirm.
 					if (endTextBoxes[physCtrl].Enabled
-						&& Utils.TryParseUDouble(endTextBoxes[physCtrl].Text, out dblTstGemSiteValue))
+						&& Utils.TryParseUDouble(endTextBoxes[physCtrl].Text, out value))
 					{
-						WMEndState[wmPos-1]     = Units.ConvertFrom(Unit.UINT_per_Ffd, dblTstGemSiteValue); // Artf4423
+						WMEndState[wmPos-1]     = Units.ConvertFrom(Unit.UINT_per_Ffd, value);
 						log.DebugFormat("endTextBoxes[{0}]= {1} - wmPos= {2} - WMEndState[{3}]= {4} ", 
 							physCtrl,
 							endTextBoxes[physCtrl].Text,
@@ -85,7 +85,7 @@ namespace MELSAVIA.Rig.DataEntry.StandartCameraPurchaseOrder
 			Close();
 		}
 
-		// Artf3284 - eliminate Start More / Start Less buttons
+		// Start More / Start Less buttons eliminated
 		private void previousButton_Click(object sender, EventArgs e)
 		{
 			// deprecated

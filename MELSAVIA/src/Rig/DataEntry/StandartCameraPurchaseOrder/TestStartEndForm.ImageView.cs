@@ -125,19 +125,18 @@ namespace MELSAVIA.Rig.DataEntry.StandartCameraPurchaseOrder {
 
     Bitmap MakeZoomedImage(Bitmap oriImage, Point centerLoc) {
       // square, can be sized at will
-      float s = pictureBox1.Size.Width;
+      float pb1Width = pictureBox1.Size.Width;
       // MUST be square, else points centerLoc.X and centerLoc.Y will not be at the same height.
-      float hwRatio = pictureBox1.Size.Height;
+      float pb1Height = pictureBox1.Size.Height;
       // Clamping the origin to 0..0.5 keeps the half-size crop window inside the image. A click at
       // the centre gives 0.25, so the window covers 0.25 to 0.75. A click at 0.9 of the width
       // gives 0.65, which is clamped to 0.5.
-      float newX = Math.Max(0, Math.Min(centerLoc.X / s - .25f, .5f));
-      float newY = Math.Max(0, Math.Min(centerLoc.Y / hwRatio - .25f, .5f));
+      float newX = Math.Max(0, Math.Min(centerLoc.X / pb1Width - .25f, .5f));
+      float newY = Math.Max(0, Math.Min(centerLoc.Y / pb1Height - .25f, .5f));
       var newRect = new Rectangle((int)(newX * oriImage.Width), (int)(newY * oriImage.Height),
         oriImage.Width / 2, oriImage.Height / 2);
       // MUST be square, else the user will be displaced in zoom and it will look weird.
-      var zoomedImage = lastImage.Clone(newRect, oriImage.PixelFormat);
-      return zoomedImage;
+      return lastImage.Clone(newRect, oriImage.PixelFormat);
     }
 
     void ShowImage() {
@@ -156,7 +155,7 @@ namespace MELSAVIA.Rig.DataEntry.StandartCameraPurchaseOrder {
         case Rotation.R270: img.RotateFlip(RotateFlipType.Rotate90FlipNone); break;
       }
       using (var gfx = Graphics.FromImage(img)) {
-        var largeFont = isZoomed[wmNr0b] ? smallFont : this.largeFont;
+        var font = isZoomed[wmNr0b] ? smallFont : largeFont;
         // m doubles the sample spacing and the label offset on the unzoomed image.
         int m = isZoomed[wmNr0b] ? 1 : 2;
         // Estimate average brightness
@@ -174,7 +173,7 @@ namespace MELSAVIA.Rig.DataEntry.StandartCameraPurchaseOrder {
         bSum /= count;
         // Above 160 the corner counts as bright, so the label is drawn dark.
         var brush = bSum > 160 ? darkBrush : lightBrush;
-        gfx.DrawString("" + lastWmNr1, largeFont, brush, m, m);
+        gfx.DrawString("" + lastWmNr1, font, brush, m, m);
       }
       pictureBox1.Image = img;
     }
@@ -191,11 +190,11 @@ namespace MELSAVIA.Rig.DataEntry.StandartCameraPurchaseOrder {
     }
 
     void UpdateStartTextBoxesByChecker(bool EnableStartBox) {
-      foreach (var _ in startTextBoxes) {
+      foreach (var textBox in startTextBoxes) {
         // Only visible boxes listed in enabledTextBoxes are switched. Other boxes keep their
         // state.
-        if (_.Visible && enabledTextBoxes.Contains(_)) {
-          _.Enabled = EnableStartBox;
+        if (textBox.Visible && enabledTextBoxes.Contains(textBox)) {
+          textBox.Enabled = EnableStartBox;
         }
       }
     }

@@ -296,7 +296,7 @@ namespace MELSAVIA.Rig.DataEntry.StandartCameraPurchaseOrder
         {
             Localize();
             //
-            for( int i = 0; i < 48; i++ )
+            for( int i = 0; i < TextBoxesCount; i++ )
             {
                 //
                 int wmNr = phys2wm[i];
