@@ -352,42 +352,42 @@ namespace MELSAVIA.Rig.DataEntry.StandardCamera
 
             // A name with any slash is taken as a path, with '/' turned into '\'. A plain name
             // goes under the default folder, so "meter" becomes C:\MELSAVIA\OCR\meter.vrws.
-            string owrkspace = ocrWorkspace.Contains(@"\") || ocrWorkspace.Contains(@"/")
+            string workspacePath = ocrWorkspace.Contains(@"\") || ocrWorkspace.Contains(@"/")
                                    ? ocrWorkspace.Replace('/', '\\')      // provide rooted path as is any
                                    : System.IO.Path.Combine(DfltOcrWorkspaceFolder, ocrWorkspace);
             // The extension check looks for any dot in the whole path, so a folder name that has a
             // dot in it also stops the default extension from being added.
-            if (!owrkspace.Contains("."))
-                owrkspace += DfltOcrWorkspaceExt;   // add exentsion if is missing
+            if (!workspacePath.Contains("."))
+                workspacePath += DfltOcrWorkspaceExt;   // add exentsion if is missing
 
             OcrVidi ocr;
-            if (ocrDictionary.TryGetValue(owrkspace, out ocr))
+            if (ocrDictionary.TryGetValue(workspacePath, out ocr))
             {
-                log.InfoFormat("existing OcrVidi({0}) was retrieved from dictionary", owrkspace);
+                log.InfoFormat("existing OcrVidi({0}) was retrieved from dictionary", workspacePath);
                 return ocr;
             }
 
             try
             {
-                ocr = new OcrVidi(owrkspace);
+                ocr = new OcrVidi(workspacePath);
                 // Only a workspace that loads is cached; a failed load is tried again the next
                 // time a dialog opens.
-                ocrDictionary.Add(owrkspace, ocr);
-                log.WarnFormat("new OcrVidi({0}) was added to dictionary", owrkspace);
+                ocrDictionary.Add(workspacePath, ocr);
+                log.WarnFormat("new OcrVidi({0}) was added to dictionary", workspacePath);
                 return ocr;
             }
             catch (Exception e)
             {
                 if (e.InnerException != null)
                     log.ErrorFormat("new OcrVidi({0}) thrown {1}: {2} / {3}",
-                                    owrkspace,
+                                    workspacePath,
                                     e.GetType().ToString(), e.Message, e.InnerException.Message);
                 else
                     log.ErrorFormat("new OcrVidi({0}) thrown {1}: {2}",
-                                    owrkspace,
+                                    workspacePath,
                                     e.GetType().ToString(), e.Message);
                 log.ErrorFormat("Stack trace:\r\n{0}", e.StackTrace);
-                message = string.Format("Cannot load OCR workspace:\r\n{0}\r\nOCR workspace file is {1}", e.Message, owrkspace);
+                message = string.Format("Cannot load OCR workspace:\r\n{0}\r\nOCR workspace file is {1}", e.Message, workspacePath);
                 return null;    
             }
         }
