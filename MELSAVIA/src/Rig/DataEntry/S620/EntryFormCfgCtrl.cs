@@ -51,7 +51,7 @@ namespace MELSAVIA.Rig.DataEntry.S620
                         // Tracing lookup in EntryForm.
                         if (factory is MELSAVIA.Rig.Output.DB.ProductionTracing.Factory)
                         {
-                            parentNameComboBox.Items.Add(((Config.Entities.Component)component).Name);
+                            parentNameComboBox.Items.Add(component.Name);
                         }
                     }
                 }

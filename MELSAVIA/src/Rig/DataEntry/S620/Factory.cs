@@ -14,8 +14,7 @@ namespace MELSAVIA.Rig.DataEntry.S620
                 // Drops the first 8 characters of the namespace, so for example
                 // MELSAVIA.Rig.DataEntry.S620 becomes Rig.DataEntry.S620; renaming the namespace
                 // root changes the stored class name.
-                var cName = GetType().Namespace.Substring("MELSAVIA.Rig.".Length); // MELSAVIA.Rig. namespace prefix
-                return cName;
+                return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); // MELSAVIA.Rig. namespace prefix
             }
         }
 

@@ -40,8 +40,7 @@ namespace MELSAVIA.Rig.DataEntry.StandardCamera
 		/// </summary>
 		public new IComponentCfgCtrl GetControl(IList<Component> cmpntEntities)
 		{
-			var ctrl = new EntryFormCfgCtrl();
-			return ctrl;
+			return new EntryFormCfgCtrl();
 		}
 
 		#endregion

@@ -261,7 +261,7 @@ namespace MELSAVIA.Rig.DataEntry.Uni
 			var yOkCancelButtons = 0;
 			// The header grows when the shared group is taller than the size's default header
 			// height.
-			int hdrHeight = (int)Math.Max(this.hdrHeight, commonGroupHgt + 2*this.margin + this.spacing);
+			int hdrHeight = Math.Max(this.hdrHeight, commonGroupHgt + 2*this.margin + this.spacing);
 			var formWidth = -1;
 			var formHeight = -1;
 			for(var i = 0; i < this.linesCount; i++)
@@ -270,7 +270,7 @@ namespace MELSAVIA.Rig.DataEntry.Uni
 				var x = this.margin + i * (this.meterWidth + this.margin/2);
 
 				var hx = x + this.labelWid + this.spacing;
-				var hy = (int)(hdrHeight - this.meterHeight);
+				var hy = hdrHeight - this.meterHeight;
 				for(var k = 0; k < this.colItems.Count; k++)
 				{
 					var width = Convert.ToInt32(Graphics.FromImage(new Bitmap(1, 1)).MeasureString(this.colItems[k].Caption, this.font).Width);
