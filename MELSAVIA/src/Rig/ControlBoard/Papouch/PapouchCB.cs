@@ -539,7 +539,7 @@ namespace MELSAVIA.Rig.ControlBoard.Papouch
             scheduledOp = SelectedOp.None;
             if (runningOp == SelectedOp.SetFlow)
             {
-                Program.MainWnd.Invoke(new MessageBoxFormDlgt(OpenFormDlg), (object) this);
+                Program.MainWnd.Invoke(new MessageBoxFormDlgt(OpenFormDlg), this);
             }
         }
 

@@ -392,7 +392,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
 			// The frame is 43 bytes: a 4-byte header, then payload bytes 4..40, then a 16-bit
 			// little-endian checksum at 41..42. The length byte at index 2 carries PayloadLen.
 			var arr = new byte[0x2b];
-			arr[0] = 0x10;
+			arr[0] = Const.STX;
 			arr[1] = 1;
 			arr[2] = PayloadLen;
 			arr[3] = 0x20;
@@ -582,7 +582,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
 			}
 			// The sum spans offset+1 .. offset+252. The two bytes after that hold the checksum.
 			int sum = cumulativeSums[offset + MessageLen - 3] - cumulativeSums[offset];
-			return rcvdData[offset] == 0x10
+			return rcvdData[offset] == Const.STX
 				&& rcvdData[offset + 1] == 0x01
 				&& rcvdData[offset + 2] == MessageLen-5
 				&& rcvdData[offset + 3] == MessageCode
@@ -759,7 +759,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
 			}
 
 			int sum = cumulativeSums[offset + MessageLen - 3] - cumulativeSums[offset];
-			bool result = rcvdData[offset] == 0x10
+			bool result = rcvdData[offset] == Const.STX
 				&& rcvdData[offset + 1] == 0x01
 				&& rcvdData[offset + 2] == MessageLen-5
 				&& rcvdData[offset + 3] == MessageCode  // Code == 0x45
@@ -842,7 +842,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
 		public int DivTime;
 		public int[] EtPulses = new int[21];
 		public int[] WMeterPuls = new int[21];
-		public double[] ImpulseTime = new double[(int)Const.WMsCount + 1];
+		public double[] ImpulseTime = new double[Const.WMsCount + 1];
 		public double Ttime;
 		public double TimeRef;
 		public UInt32[] RegVStatus = new UInt32[10];
@@ -854,7 +854,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
 		public int ErrorRegVlv2;
 		public ulong Vstupy;
 		public float[] ValveSwitchTime = new float[8];
-		public Int16[] AnalogInput = new Int16[16];
+		public Int16[] AnalogInput = new Int16[Const.ADCsCount];
 		public int[] TemperatureRaw = new int[8];
 
 		private int[] lastPulses = new int[Const.WMsCount + 1];
@@ -879,7 +879,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
 			int sum = cumulativeSums[offset + MessageLen - 3] - cumulativeSums[offset];
 			// 303 - 5 = 298 does not fit in a byte, so the length byte is compared modulo 256,
 			// i.e. against 42.
-			bool result = data[offset] == 0x10
+			bool result = data[offset] == Const.STX
 				&& data[offset + 1] == 0x01
 				&& data[offset + 2] == ((MessageLen - 5) & 0xff)
 				&& data[offset + 3] == MessageCode
@@ -929,7 +929,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
 			StavDA[1] = Convert.ToInt32(GetUInt16(data, offs + 18));
 			Vstupy = GetUInt40(data, offs + 20);
 			Int16 tmp;
-			for (int i = 0; i < 16; i++)
+			for (int i = 0; i < Const.ADCsCount; i++)
 			{
 				tmp = GetInt16(data, offs + 25 + 2 * i);
 				// Analog inputs arrive in reverse order. The first word on the wire goes to

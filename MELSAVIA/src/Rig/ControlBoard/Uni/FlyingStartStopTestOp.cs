@@ -80,7 +80,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
             }
             // This stays null when the device is not a Diverter, even if withDiverter is true.
             diverter = ((withDiverter && devices.Diverter is Diverter) ? (devices.Diverter as Diverter) : null);
-            log.Debug((object)ToString());
+            log.Debug(ToString());
         }
 
         public void Start()
@@ -121,12 +121,12 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
                         // Both window edges are pulled 30% of the way toward the midpoint. For
                         // example, qFrom 10 and qTo 20 give a midpoint of 15 and edges of 11.5 and
                         // 18.5.
-                        double num2 = (qFrom + qTo) / 2.0;
-                        double num3 = 0.7 * qFrom + 0.3 * num2;
-                        double num4 = 0.7 * qTo + 0.3 * num2;
+                        double qMid = (qFrom + qTo) / 2.0;
+                        double qLo = 0.7 * qFrom + 0.3 * qMid;
+                        double qHi = 0.7 * qTo + 0.3 * qMid;
                         // Flow is passed as a fraction of nominal flow scaled to 2000. For
                         // example, 11.5 with a nominal flow of 25 gives 920.
-                        uniCB.SetFlow(isFromUI: false, regV.Idx1, 2000.0 * num3 / flowMeter.NominalFlow, 2000.0 * num4 / flowMeter.NominalFlow);
+                        uniCB.SetFlow(isFromUI: false, regV.Idx1, 2000.0 * qLo / flowMeter.NominalFlow, 2000.0 * qHi / flowMeter.NominalFlow);
                         // Only true when a diverter was requested. The diverter field is null when
                         // the device is not a Diverter, and it is still passed on here.
                         if (readDivTransition)

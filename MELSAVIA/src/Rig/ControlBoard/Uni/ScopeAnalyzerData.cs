@@ -30,7 +30,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
             int checkSum = cumulativeSums[offset + MessageLen - 3] - cumulativeSums[offset];
             // The frame must start with the fixed header bytes and this message code. The last two
             // bytes must carry the checksum, low byte first.
-            return rcvdData[offset    ] == 0x10 &&
+            return rcvdData[offset    ] == Const.STX &&
                    rcvdData[offset + 1] == 0x01 &&
                    rcvdData[offset + 2] == 0x04 &&
                    rcvdData[offset + 3] == MessageCode &&

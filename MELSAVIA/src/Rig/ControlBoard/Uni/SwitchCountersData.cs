@@ -22,7 +22,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
             // The checksum is taken from the prefix-sum difference, and the two trailing bytes
             // must hold it, low byte first.
             int checkSum = cumulativeSums[offset + MessageLen - 3] - cumulativeSums[offset];
-            return rcvdData[offset    ] == 0x10 &&
+            return rcvdData[offset    ] == Const.STX &&
                    rcvdData[offset + 1] == 0x01 &&
                    rcvdData[offset + 2] == 42 &&
                    rcvdData[offset + 3] == MessageCode &&

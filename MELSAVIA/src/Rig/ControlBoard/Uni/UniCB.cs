@@ -131,7 +131,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
         // DivResolution in bits 6–7, diverters minus one in bits 3–5, and regulating valves minus
         // four in the low bits. For example, 1 drain, Ms2 = 1, 2 diverters and 4 valves give
         // (1<<8)+(1<<6)+(1<<3)+0 = 328.
-        return (short)((int)((cbCfg.DrainValvesCount << 8) + (((int)DivResolution) << 6) + ((cbCfg.DivertersCount - 1) << 3) + cbCfg.RegValvesCount - 4));
+        return (short)((cbCfg.DrainValvesCount << 8) + (((int)DivResolution) << 6) + ((cbCfg.DivertersCount - 1) << 3) + cbCfg.RegValvesCount - 4);
       }
     }
 
@@ -371,7 +371,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
             {
               scopeAnalyzerData = ScopeAnalyzerData.GetData(rcvdData, pos);
               sb.Append(ScopeAnalyzerData.Caption());
-              pos += 1033;
+              pos += ScopeAnalyzerData.MessageLen;
               someDataReceived = true;
             }
             else if (GeneralData.FrameFitsData(rcvdData, cumulativeSums, rcvdBytesCount, pos))
@@ -379,21 +379,21 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
               isGeneralDataReceived = true;
               this.Data.UpdateData(rcvdData, pos, DivResolutionMs);
               sb.Append(GeneralData.Caption());
-              pos += 303;
+              pos += GeneralData.MessageLen;
               someDataReceived = true;
             }
             else if (SwitchCountersData.FrameFitsData(rcvdData, cumulativeSums, rcvdBytesCount, pos))
             {
               switchCounterData = SwitchCountersData.GetData(rcvdData, pos);
               sb.Append(SwitchCountersData.Caption());
-              pos += 303;
+              pos += SwitchCountersData.MessageLen;
               someDataReceived = true;
             }
             else if (DivTransitionData.FrameFitsData(rcvdData, cumulativeSums, rcvdBytesCount, pos))
             {
               divTransitionData = DivTransitionData.GetData(rcvdData, pos, DivResolutionMs);
               sb.Append(DivTransitionData.Caption());
-              pos += 255;
+              pos += DivTransitionData.MessageLen;
               someDataReceived = true;
             }
 
@@ -775,7 +775,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
     }
     public IOperation OpenStartValveOp(DateTimeBox openTimeStamp, FloatBox switchTime)
     {
-      return new MELSAVIA.Rig.BuiltIn.SetValvesOp((IControlBoard)this, true, devices, openTimeStamp, switchTime);
+      return new MELSAVIA.Rig.BuiltIn.SetValvesOp(this, true, devices, openTimeStamp, switchTime);
     }
     public IOperation CloseStartValveOp()
     {

@@ -21,7 +21,7 @@ namespace MELSAVIA.Rig.ControlBoard.Uni
         public byte[] GetMessage()
         {
             byte[] msg = new byte[PayloadLen + 5];
-            msg[0] = 0x10;
+            msg[0] = Const.STX;
             msg[1] = 1;
             msg[2] = (byte) PayloadLen;
             msg[3] = MessageCode;
