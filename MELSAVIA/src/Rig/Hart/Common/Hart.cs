@@ -146,9 +146,8 @@ namespace MELSAVIA.Rig.Hart.Common
             else
             {
                 telegramsToSend.Enqueue(message2);
-                string msg = Telegram.LogTelegram(
-                    string.Format("{0} - Enqueueing message ", Name), message, 0, -1);
-                log.Debug(msg);
+                log.Debug(Telegram.LogTelegram(
+                    string.Format("{0} - Enqueueing message ", Name), message, 0, -1));
             }
         }
 
@@ -161,9 +160,8 @@ namespace MELSAVIA.Rig.Hart.Common
             // simulation.
             lastSerialPortWrite = DateTime.Now;
 
-            string msg = Telegram.LogTelegram(
-                string.Format("{0} - Sending message ", Name), message, 0, -1);
-            log.Debug(msg);
+            log.Debug(Telegram.LogTelegram(
+                string.Format("{0} - Sending message ", Name), message, 0, -1));
         }
 
         private void ParseReceivedData()
@@ -198,7 +196,7 @@ namespace MELSAVIA.Rig.Hart.Common
                     // next byte.
                     if (preambLen >= 3 && realTelLen >= 4 &&
                         Telegram.VerifyTelegramChecksum(preambLen, receivedData) &&
-                        (receivedData[preambLen] == 0x06 || receivedData[preambLen] == 0x86) &&
+                        (receivedData[preambLen] == (byte)Mark.ShortFrameSlave2Master || receivedData[preambLen] == (byte)Mark.LongFrameSlave2Master) &&
                         (receivedData[preambLen + 1] & 0x80) == 0x80)
                     {
                         // parse data into messages  and store to message queues
@@ -206,32 +204,29 @@ namespace MELSAVIA.Rig.Hart.Common
                         for (int i = preambLen; i < bytesRead; i++)
                             message[i - preambLen] = receivedData[i];
 
-                        if (message[0] == 0x06)
+                        if (message[0] == (byte)Mark.ShortFrameSlave2Master)
                         {
                             // Example: a byte of 0x83 after 0x06 gives address 3, so the reply
                             // goes to receivedTelegrams[3].
                             int address = message[1] & 0x0F;
                             receivedTelegrams[address].Enqueue(message);
 
-                            string msg2 = string.Format("{0} - {1} address={2} preambLen={3} count={4}",
+                            log.Debug(string.Format("{0} - {1} address={2} preambLen={3} count={4}",
                                 Name, Telegram.LogTelegram("Valid telegram received: ", message, 0, -1),
-                                address, preambLen, receivedTelegrams[address].Count);
-                            log.Debug(msg2);
+                                address, preambLen, receivedTelegrams[address].Count));
                         }
                         else
                         {
                             // Long-address (0x86) telegrams are only logged, never queued.
-                            string msg3 = Telegram.LogTelegram(
-                                string.Format("{0} - Telegram with long address received ", Name), receivedData, 0, -1);
-                            log.Debug(msg3);
+                            log.Debug(Telegram.LogTelegram(
+                                string.Format("{0} - Telegram with long address received ", Name), receivedData, 0, -1));
                         }
                     }
                     else
                     {
                         // log data
-                        string msg = Telegram.LogTelegram(
-                            string.Format("{0} - Invalid data received ", Name), receivedData, 0, -1);
-                        log.Debug(msg);
+                        log.Debug(Telegram.LogTelegram(
+                            string.Format("{0} - Invalid data received ", Name), receivedData, 0, -1));
                     }
                 }
             }

@@ -54,7 +54,7 @@ namespace MELSAVIA.Rig.Modbus.TankSelector
                 doUnselect = false;
                 time = 1;
             }
-            else if (tankSelector.CurrentActivity == Activity.Idle || (int)tankSelector.CurrentActivity == 0)
+            else if (tankSelector.CurrentActivity == Activity.Idle || tankSelector.CurrentActivity == Activity.Unknown)
             {
                 SelectTankFromIdleState();
 

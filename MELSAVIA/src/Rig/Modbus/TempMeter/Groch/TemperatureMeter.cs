@@ -35,7 +35,7 @@ namespace MELSAVIA.Rig.Modbus.TempMeter.Groch
         /// Static, so all instances share it. Index = channel (0..7), and each value is an unsigned
         /// 16-bit count (0..65535). It stays at zero until the first valid telegram arrives.
         /// </summary>
-        private static int[] tempRaw = new int[8];
+        private static int[] tempRaw = new int[TempMeterCfg.ChannelsCount];
 
         public override string ToString()
         {
