@@ -32,7 +32,7 @@ namespace MELSAVIA.Rig.Danfoss.VLT2800
       this.label1 = new System.Windows.Forms.Label();
       this.baudRateLabel = new System.Windows.Forms.Label();
       this.baudRateTextBox = new System.Windows.Forms.TextBox();
-      this.partityLabel = new System.Windows.Forms.Label();
+      this.parityLabel = new System.Windows.Forms.Label();
       this.dataBitsLabel = new System.Windows.Forms.Label();
       this.dataBitsTextBox = new System.Windows.Forms.TextBox();
       this.stopBitsLabel = new System.Windows.Forms.Label();
@@ -89,14 +89,14 @@ namespace MELSAVIA.Rig.Danfoss.VLT2800
       this.baudRateTextBox.Size = new System.Drawing.Size(130, 20);
       this.baudRateTextBox.TabIndex = 8;
       // 
-      // partityLabel
+      // parityLabel
       // 
-      this.partityLabel.AutoSize = true;
-      this.partityLabel.Location = new System.Drawing.Point(29, 174);
-      this.partityLabel.Name = "partityLabel";
-      this.partityLabel.Size = new System.Drawing.Size(33, 13);
-      this.partityLabel.TabIndex = 9;
-      this.partityLabel.Text = "Parity";
+      this.parityLabel.AutoSize = true;
+      this.parityLabel.Location = new System.Drawing.Point(29, 174);
+      this.parityLabel.Name = "parityLabel";
+      this.parityLabel.Size = new System.Drawing.Size(33, 13);
+      this.parityLabel.TabIndex = 9;
+      this.parityLabel.Text = "Parity";
       // 
       // dataBitsLabel
       // 
@@ -297,14 +297,14 @@ namespace MELSAVIA.Rig.Danfoss.VLT2800
       this.Controls.Add(this.stopBitsLabel);
       this.Controls.Add(this.dataBitsTextBox);
       this.Controls.Add(this.dataBitsLabel);
-      this.Controls.Add(this.partityLabel);
+      this.Controls.Add(this.parityLabel);
       this.Controls.Add(this.baudRateTextBox);
       this.Controls.Add(this.baudRateLabel);
       this.Controls.Add(this.comPortNrTextBox);
       this.Controls.Add(this.label1);
       this.Name = "PumpCfgCtrl";
       this.Size = new System.Drawing.Size(400, 300);
-      this.Load += new System.EventHandler(this.AbbientCfgCtrl_Load);
+      this.Load += new System.EventHandler(this.PumpCfgCtrl_Load);
       this.ResumeLayout(false);
       this.PerformLayout();
 
@@ -316,7 +316,7 @@ namespace MELSAVIA.Rig.Danfoss.VLT2800
     private System.Windows.Forms.Label label1;
     private System.Windows.Forms.Label baudRateLabel;
     private System.Windows.Forms.TextBox baudRateTextBox;
-    private System.Windows.Forms.Label partityLabel;
+    private System.Windows.Forms.Label parityLabel;
     private System.Windows.Forms.Label dataBitsLabel;
     private System.Windows.Forms.TextBox dataBitsTextBox;
     private System.Windows.Forms.Label stopBitsLabel;

@@ -57,7 +57,7 @@ namespace MELSAVIA.Rig.Danfoss.VLT2800
       return (StopBits)(-1);
     }
 
-    private void AbbientCfgCtrl_Load(object sender, EventArgs e)
+    private void PumpCfgCtrl_Load(object sender, EventArgs e)
     {
       // Only pressure units among values 0 to 72 are listed. UpdateCfg scans the same range, so
       // both bounds must change together.

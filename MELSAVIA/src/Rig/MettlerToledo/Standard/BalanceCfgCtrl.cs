@@ -461,7 +461,7 @@ namespace MELSAVIA.Rig.MettlerToledo.Standard
             this.stopBitsLabel = new System.Windows.Forms.Label();
             this.dataBitsTextBox = new System.Windows.Forms.TextBox();
             this.dataBitsLabel = new System.Windows.Forms.Label();
-            this.partityLabel = new System.Windows.Forms.Label();
+            this.parityLabel = new System.Windows.Forms.Label();
             this.baudRateTextBox = new System.Windows.Forms.TextBox();
             this.baudRateLabel = new System.Windows.Forms.Label();
             this.comPortNrTextBox = new System.Windows.Forms.TextBox();
@@ -578,14 +578,14 @@ namespace MELSAVIA.Rig.MettlerToledo.Standard
             this.dataBitsLabel.TabIndex = 26;
             this.dataBitsLabel.Text = "Data Bits";
             // 
-            // partityLabel
+            // parityLabel
             // 
-            this.partityLabel.AutoSize = true;
-            this.partityLabel.Location = new System.Drawing.Point(26, 257);
-            this.partityLabel.Name = "partityLabel";
-            this.partityLabel.Size = new System.Drawing.Size(33, 13);
-            this.partityLabel.TabIndex = 24;
-            this.partityLabel.Text = "Parity";
+            this.parityLabel.AutoSize = true;
+            this.parityLabel.Location = new System.Drawing.Point(26, 257);
+            this.parityLabel.Name = "parityLabel";
+            this.parityLabel.Size = new System.Drawing.Size(33, 13);
+            this.parityLabel.TabIndex = 24;
+            this.parityLabel.Text = "Parity";
             // 
             // baudRateTextBox
             // 
@@ -850,7 +850,7 @@ namespace MELSAVIA.Rig.MettlerToledo.Standard
             this.Controls.Add(this.stopBitsLabel);
             this.Controls.Add(this.dataBitsTextBox);
             this.Controls.Add(this.dataBitsLabel);
-            this.Controls.Add(this.partityLabel);
+            this.Controls.Add(this.parityLabel);
             this.Controls.Add(this.baudRateTextBox);
             this.Controls.Add(this.baudRateLabel);
             this.Controls.Add(this.comPortNrTextBox);
@@ -873,7 +873,7 @@ namespace MELSAVIA.Rig.MettlerToledo.Standard
         private System.Windows.Forms.Label stopBitsLabel;
         private System.Windows.Forms.TextBox dataBitsTextBox;
         private System.Windows.Forms.Label dataBitsLabel;
-        private System.Windows.Forms.Label partityLabel;
+        private System.Windows.Forms.Label parityLabel;
         private System.Windows.Forms.TextBox baudRateTextBox;
         private System.Windows.Forms.Label baudRateLabel;
         private System.Windows.Forms.TextBox comPortNrTextBox;

@@ -31,7 +31,7 @@ namespace MELSAVIA.Rig.Modbus.TankSelector
             this.warmCoolingComboBox = new System.Windows.Forms.ComboBox();
             this.warmCoolingLabel = new System.Windows.Forms.Label();
             this.coldCoolingComboBox = new System.Windows.Forms.ComboBox();
-            this.coldCoolingabel = new System.Windows.Forms.Label();
+            this.coldCoolingLabel = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
             // parentNameLabel
@@ -159,21 +159,21 @@ namespace MELSAVIA.Rig.Modbus.TankSelector
             this.coldCoolingComboBox.Size = new System.Drawing.Size(173, 21);
             this.coldCoolingComboBox.TabIndex = 14;
             // 
-            // coldCoolingabel
+            // coldCoolingLabel
             // 
-            this.coldCoolingabel.AutoSize = true;
-            this.coldCoolingabel.Location = new System.Drawing.Point(28, 216);
-            this.coldCoolingabel.Name = "coldCoolingabel";
-            this.coldCoolingabel.Size = new System.Drawing.Size(94, 13);
-            this.coldCoolingabel.TabIndex = 13;
-            this.coldCoolingabel.Text = "Cold water cooling";
+            this.coldCoolingLabel.AutoSize = true;
+            this.coldCoolingLabel.Location = new System.Drawing.Point(28, 216);
+            this.coldCoolingLabel.Name = "coldCoolingLabel";
+            this.coldCoolingLabel.Size = new System.Drawing.Size(94, 13);
+            this.coldCoolingLabel.TabIndex = 13;
+            this.coldCoolingLabel.Text = "Cold water cooling";
             // 
             // TankSelectorCfgCtrl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.coldCoolingComboBox);
-            this.Controls.Add(this.coldCoolingabel);
+            this.Controls.Add(this.coldCoolingLabel);
             this.Controls.Add(this.warmCoolingComboBox);
             this.Controls.Add(this.warmCoolingLabel);
             this.Controls.Add(this.warmHeatingComboBox);
@@ -210,6 +210,6 @@ namespace MELSAVIA.Rig.Modbus.TankSelector
         private System.Windows.Forms.ComboBox warmCoolingComboBox;
         private System.Windows.Forms.Label warmCoolingLabel;
         private System.Windows.Forms.ComboBox coldCoolingComboBox;
-        private System.Windows.Forms.Label coldCoolingabel;
+        private System.Windows.Forms.Label coldCoolingLabel;
     }
 }

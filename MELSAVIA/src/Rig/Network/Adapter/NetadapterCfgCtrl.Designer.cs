@@ -90,7 +90,7 @@ namespace MELSAVIA.Rig.Network.Adapter
             this.Controls.Add(this.classNameLabel);
             this.Name = "NetadapterCfgCtrl";
             this.Size = new System.Drawing.Size(450, 300);
-            this.Load += new System.EventHandler(this.EntryFormCfgCtrl_Load);
+            this.Load += new System.EventHandler(this.NetadapterCfgCtrl_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 

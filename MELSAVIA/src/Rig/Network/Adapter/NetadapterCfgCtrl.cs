@@ -35,7 +35,7 @@ namespace MELSAVIA.Rig.Network.Adapter
 		/// Redraw reads config, so loading stops when the control has no parent form or no config
 		/// yet. The Config setter redraws once a config arrives.
 		/// </summary>
-		private void EntryFormCfgCtrl_Load(object sender, System.EventArgs e)
+		private void NetadapterCfgCtrl_Load(object sender, System.EventArgs e)
 		{
 			if (ParentForm == null) return;        
 

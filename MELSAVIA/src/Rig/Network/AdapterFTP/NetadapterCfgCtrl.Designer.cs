@@ -38,7 +38,7 @@ namespace MELSAVIA.Rig.Network.AdapterFTP
             this.textBoxFtpDir = new System.Windows.Forms.TextBox();
             this.label1 = new System.Windows.Forms.Label();
             this.btnDirSelect = new System.Windows.Forms.Button();
-            this.button1 = new System.Windows.Forms.Button();
+            this.setDefaultButton = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider1)).BeginInit();
             this.SuspendLayout();
             // 
@@ -110,21 +110,21 @@ namespace MELSAVIA.Rig.Network.AdapterFTP
             this.btnDirSelect.UseVisualStyleBackColor = true;
             this.btnDirSelect.Click += new System.EventHandler(this.btnDirSelect_Click);
             // 
-            // button1
+            // setDefaultButton
             // 
-            this.button1.Location = new System.Drawing.Point(465, 152);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(118, 39);
-            this.button1.TabIndex = 10;
-            this.button1.Text = "Set Default";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.setDefaultButton.Location = new System.Drawing.Point(465, 152);
+            this.setDefaultButton.Name = "setDefaultButton";
+            this.setDefaultButton.Size = new System.Drawing.Size(118, 39);
+            this.setDefaultButton.TabIndex = 10;
+            this.setDefaultButton.Text = "Set Default";
+            this.setDefaultButton.UseVisualStyleBackColor = true;
+            this.setDefaultButton.Click += new System.EventHandler(this.setDefaultButton_Click);
             // 
             // NetadapterCfgCtrl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(9F, 20F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.setDefaultButton);
             this.Controls.Add(this.btnDirSelect);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.textBoxFtpDir);
@@ -135,7 +135,7 @@ namespace MELSAVIA.Rig.Network.AdapterFTP
             this.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);
             this.Name = "NetadapterCfgCtrl";
             this.Size = new System.Drawing.Size(675, 462);
-            this.Load += new System.EventHandler(this.EntryFormCfgCtrl_Load);
+            this.Load += new System.EventHandler(this.NetadapterCfgCtrl_Load);
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider1)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -144,7 +144,7 @@ namespace MELSAVIA.Rig.Network.AdapterFTP
 
         #endregion
 
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button setDefaultButton;
         private System.Windows.Forms.Button btnDirSelect;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.ErrorProvider errorProvider1;

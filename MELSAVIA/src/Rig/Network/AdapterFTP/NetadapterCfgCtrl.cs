@@ -34,13 +34,13 @@ namespace MELSAVIA.Rig.Network.AdapterFTP
 			nameTextBox.Enabled = false;
 			textBoxFtpDir.Enabled = false;
 			btnDirSelect.Enabled = false;
-			button1.Enabled = false;
+			setDefaultButton.Enabled = false;
 		}
 
 		/// <summary>
 		/// Redraw reads config, so loading stops without a parent form or a config.
 		/// </summary>
-		private void EntryFormCfgCtrl_Load(object sender, EventArgs e)
+		private void NetadapterCfgCtrl_Load(object sender, EventArgs e)
 		{
 			if (ParentForm == null) return;
 
@@ -69,7 +69,7 @@ namespace MELSAVIA.Rig.Network.AdapterFTP
 			nameTextBox.Enabled = true;
 			textBoxFtpDir.Enabled = true;
 			btnDirSelect.Enabled = true;
-			button1.Enabled = true;
+			setDefaultButton.Enabled = true;
 		}
 
 		public CfgUpdateFlags VerifyCfg(ref string message)
@@ -113,7 +113,7 @@ namespace MELSAVIA.Rig.Network.AdapterFTP
 			}
 		}
 
-		private void button1_Click(object sender, EventArgs e)
+		private void setDefaultButton_Click(object sender, EventArgs e)
 		{
 			// This matches the default shown in label1. Only the text box changes here, and it is
 			// saved on UpdateCfg.

@@ -100,7 +100,7 @@ namespace MELSAVIA.Rig.Network.RestAPI
             this.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);
             this.Name = "RestApiCfgCtrl";
             this.Size = new System.Drawing.Size(675, 462);
-            this.Load += new System.EventHandler(this.EntryFormCfgCtrl_Load);
+            this.Load += new System.EventHandler(this.RestApiCfgCtrl_Load);
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider1)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();

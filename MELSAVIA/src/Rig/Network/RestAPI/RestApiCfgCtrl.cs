@@ -41,7 +41,7 @@ namespace MELSAVIA.Rig.Network.RestAPI
             textBoxFtpDir.Enabled = false;
         }
 
-        void EntryFormCfgCtrl_Load(object sender, EventArgs e)
+        void RestApiCfgCtrl_Load(object sender, EventArgs e)
         {
             // Nothing is drawn before the control is placed on a form and given a config.
             if (this.ParentForm == null)

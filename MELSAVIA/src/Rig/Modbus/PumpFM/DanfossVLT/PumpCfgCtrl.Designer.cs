@@ -192,7 +192,7 @@ namespace MELSAVIA.Rig.Modbus.PumpFM.DanfossVLT
             this.Controls.Add(this.componentNameLabel);
             this.Name = "PumpCfgCtrl";
             this.Size = new System.Drawing.Size(400, 250);
-            this.Load += new System.EventHandler(this.PressureMeterCfgCtrl_Load);
+            this.Load += new System.EventHandler(this.PumpCfgCtrl_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 

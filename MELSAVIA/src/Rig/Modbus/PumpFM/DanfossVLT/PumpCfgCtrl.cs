@@ -55,7 +55,7 @@ namespace MELSAVIA.Rig.Modbus.PumpFM.DanfossVLT
             InitializeComponent();
         }
 
-        private void PressureMeterCfgCtrl_Load(object sender, EventArgs e)
+        private void PumpCfgCtrl_Load(object sender, EventArgs e)
         {
             // The parent list is filled only from the dialog's entities, so a control hosted
             // elsewhere offers no parents and VerifyCfg rejects any parent name.

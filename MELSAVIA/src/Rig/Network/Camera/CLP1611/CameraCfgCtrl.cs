@@ -58,7 +58,7 @@ namespace MELSAVIA.Rig.Network.Camera.CLP1611
 		/// Only components whose factory is the network adapter factory become parent choices, so a
 		/// camera can only hang under an adapter.
 		/// </summary>
-		private void PumpCfgCtrl_Load(object sender, EventArgs e)
+		private void CameraCfgCtrl_Load(object sender, EventArgs e)
 		{
 			Localize();
 
@@ -382,7 +382,7 @@ namespace MELSAVIA.Rig.Network.Camera.CLP1611
 			this.Controls.Add(this.classNameLabel);
 			this.Name = "CameraCfgCtrl";
 			this.Size = new System.Drawing.Size(402, 254);
-			this.Load += new EventHandler(this.PumpCfgCtrl_Load);
+			this.Load += new EventHandler(this.CameraCfgCtrl_Load);
 			this.ResumeLayout(false);
 			this.PerformLayout();
 		}

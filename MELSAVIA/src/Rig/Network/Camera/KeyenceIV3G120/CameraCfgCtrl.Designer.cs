@@ -119,7 +119,7 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
             this.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);
             this.Name = "CameraCfgCtrl";
             this.Size = new System.Drawing.Size(603, 391);
-            this.Load += new System.EventHandler(this.PumpCfgCtrl_Load);
+            this.Load += new System.EventHandler(this.CameraCfgCtrl_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 

@@ -51,7 +51,7 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
             InitializeComponent();
         }
 
-        private void PumpCfgCtrl_Load(object sender, EventArgs e)
+        private void CameraCfgCtrl_Load(object sender, EventArgs e)
         {
             Localize();
             // Outside a ComponentParametersDlg the parent list stays empty and Load does not

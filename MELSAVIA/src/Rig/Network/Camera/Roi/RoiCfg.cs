@@ -142,7 +142,7 @@ namespace MELSAVIA.Rig.Network.Camera.Roi
         }
         #endregion
 
-		private void PumpCfgCtrl_Load(object sender, EventArgs e)
+		private void RoiCfgCtrl_Load(object sender, EventArgs e)
 		{
 			{
 				parent = this.ParentForm as ComponentParametersDlg;
@@ -339,7 +339,7 @@ namespace MELSAVIA.Rig.Network.Camera.Roi
             this.Controls.Add(this.classNameLabel);
             this.Name = "RoiCfgCtrl";
             this.Size = new System.Drawing.Size(500, 300);
-            this.Load += new System.EventHandler(this.PumpCfgCtrl_Load);
+            this.Load += new System.EventHandler(this.RoiCfgCtrl_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 

@@ -41,7 +41,7 @@ namespace MELSAVIA.Rig.Network.Camera.RoiForFixedStart
             InitializeComponent();
         }
 
-        private void PumpCfgCtrl_Load(object sender, EventArgs e)
+        private void RoiCfgCtrl_Load(object sender, EventArgs e)
         {
             // Outside a ComponentParametersDlg the combo boxes are not filled, so VerifyCfg will
             // reject any parent and any rotation.
@@ -322,7 +322,7 @@ namespace MELSAVIA.Rig.Network.Camera.RoiForFixedStart
             this.Controls.Add(this.classNameLabel);
             this.Name = "RoiCfgCtrl";
             this.Size = new Size(500, 300);
-            this.Load += new EventHandler(this.PumpCfgCtrl_Load);
+            this.Load += new EventHandler(this.RoiCfgCtrl_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

@@ -57,7 +57,7 @@ namespace MELSAVIA.Rig.Network.Camera.RoiForFixedStartKeyence
         {
             this.InitializeComponent();
         }
-        private void PumpCfgCtrl_Load(object sender, EventArgs e)
+        private void RoiCfgCtrl_Load(object sender, EventArgs e)
         {
             // The lists fill only when the panel is hosted in a ComponentParametersDlg. Otherwise
             // allValves stays null, and UpdateCfg would throw when it reads it.
@@ -320,7 +320,7 @@ namespace MELSAVIA.Rig.Network.Camera.RoiForFixedStartKeyence
             this.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);
             this.Name = "RoiCfgCtrl";
             this.Size = new System.Drawing.Size(750, 462);
-            this.Load += new System.EventHandler(this.PumpCfgCtrl_Load);
+            this.Load += new System.EventHandler(this.RoiCfgCtrl_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

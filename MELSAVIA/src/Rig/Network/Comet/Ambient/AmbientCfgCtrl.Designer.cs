@@ -132,7 +132,7 @@ namespace MELSAVIA.Rig.Network.Comet.Ambient
       this.Controls.Add(this.classNameLabel);
       this.Name = "AmbientCfgCtrl";
       this.Size = new System.Drawing.Size(400, 254);
-      this.Load += new System.EventHandler(this.AbbientCfgCtrl_Load);
+      this.Load += new System.EventHandler(this.AmbientCfgCtrl_Load);
       this.ResumeLayout(false);
       this.PerformLayout();
 

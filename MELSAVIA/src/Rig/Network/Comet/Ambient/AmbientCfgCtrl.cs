@@ -37,7 +37,7 @@ namespace MELSAVIA.Rig.Network.Comet.Ambient
       InitializeComponent();
     }
 
-    private void AbbientCfgCtrl_Load(object sender, EventArgs e)
+    private void AmbientCfgCtrl_Load(object sender, EventArgs e)
     {
       Localize();
 
