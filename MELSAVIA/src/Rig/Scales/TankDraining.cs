@@ -268,7 +268,7 @@ namespace MELSAVIA.Rig.Scales
         private static readonly ILog log = LogManager.GetLogger(typeof(WaitTankContainsMoreThenOp));
 
         private readonly ITankDraining tankDraining;
-        private float threshodLevel;
+        private float thresholdLevel;
         private bool conditionMet;
 
         // --- Function members ---------------------------------------------
@@ -282,7 +282,7 @@ namespace MELSAVIA.Rig.Scales
         public WaitTankContainsMoreThenOp(ITankDraining tankDraining, float thresholdLevel)
         {
             this.tankDraining = tankDraining;
-            this.threshodLevel = thresholdLevel;
+            this.thresholdLevel = thresholdLevel;
             log.Debug(ToString());
         }
 
@@ -290,14 +290,14 @@ namespace MELSAVIA.Rig.Scales
         {
             // Start re-evaluates and resets the latch, so a reused op does not carry over an
             // earlier result.
-            conditionMet = tankDraining.ContainsMoreThen(threshodLevel);
+            conditionMet = tankDraining.ContainsMoreThen(thresholdLevel);
         }
 
         public Event Run()
         {
             // Short-circuit keeps a met condition true even if the level later drops back below
             // the threshold.
-            conditionMet = conditionMet || tankDraining.ContainsMoreThen(threshodLevel);
+            conditionMet = conditionMet || tankDraining.ContainsMoreThen(thresholdLevel);
             return conditionMet ? Event.ConditionMet : Event.ConditionNotMet;
         }
 

@@ -16,8 +16,7 @@ namespace MELSAVIA.Rig.Modbus.TankSelector
             get
             {
                 // Skips the first 8 characters of the namespace.
-                var str = this.GetType().Namespace;
-                return str.Substring(8);
+                return this.GetType().Namespace.Substring(8);
             }
         }
 

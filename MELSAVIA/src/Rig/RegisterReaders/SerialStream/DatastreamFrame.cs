@@ -87,12 +87,12 @@ namespace MELSAVIA.Rig.RegisterReaders.SerialStream
 
 			
 			
-			bool flag1 = true;
-			bool flag2 = true;
-			bool flag3 = true;
+			bool volumeParsed = true;
+			bool timeParsed = true;
+			bool checkSumParsed = true;
 			
 			if (ff.VolumeFieldFormat == FieldFormat.HexadecimalWindow) {
-				flag1 = UInt32.TryParse(frame.Substring(ff.VolumeFieldStart, ff.VolumeFieldLength), NumberStyles.HexNumber, CultureInfo.CurrentCulture, out VolumeRaw);
+				volumeParsed = UInt32.TryParse(frame.Substring(ff.VolumeFieldStart, ff.VolumeFieldLength), NumberStyles.HexNumber, CultureInfo.CurrentCulture, out VolumeRaw);
 				// The parsed field holds only the low bits of a running counter; the high bits
 				// come from the previous extended value. The candidate is then moved by one wrap
 				// in whichever direction lands within the threshold of the last value, so a
@@ -106,12 +106,12 @@ namespace MELSAVIA.Rig.RegisterReaders.SerialStream
 					VolumeRawExt = tmpExt - ff.VolumeWrapIncrement;
 				else
 					VolumeRawExt = tmpExt;
-				if (flag1)
+				if (volumeParsed)
 					volumeRawExtLast = VolumeRawExt;
 			}
             if (ff.TimeFieldFormat == FieldFormat.HexadecimalWindow)
             {
-				flag2 = UInt32.TryParse(frame.Substring(ff.TimeFieldStart, ff.TimeFieldLength), NumberStyles.HexNumber, CultureInfo.CurrentCulture, out Timestamp);
+				timeParsed = UInt32.TryParse(frame.Substring(ff.TimeFieldStart, ff.TimeFieldLength), NumberStyles.HexNumber, CultureInfo.CurrentCulture, out Timestamp);
 				long tmpExt = (timestampExtLast & (long)ff.TimeWindowMask) | Timestamp;
 				if (Math.Abs(tmpExt - timestampExtLast) <= ff.TimeWrapThreshold)
 					TimestampExt = tmpExt;
@@ -121,7 +121,7 @@ namespace MELSAVIA.Rig.RegisterReaders.SerialStream
 					TimestampExt = tmpExt - ff.TimeWrapIncrement;
 				else
 					TimestampExt = tmpExt;
-				if (flag2)
+				if (timeParsed)
 					timestampExtLast = TimestampExt;
 			} else if (ff.TimeFieldFormat == FieldFormat.None) {
 				// With no time field, time is made from the frame index. For example, an increment
@@ -132,9 +132,9 @@ namespace MELSAVIA.Rig.RegisterReaders.SerialStream
 
 			// The two hex characters just before CR LF are parsed as the checksum. It is only
 			// checked to be hex, never compared with the data.
-			flag3 = byte.TryParse(frame.Substring(ff.FrameLength-4, 2), NumberStyles.HexNumber, CultureInfo.CurrentCulture, out CheckSum);
+			checkSumParsed = byte.TryParse(frame.Substring(ff.FrameLength-4, 2), NumberStyles.HexNumber, CultureInfo.CurrentCulture, out CheckSum);
 			// The non-short-circuit & keeps every flag; each parse has already run above anyway.
-			bool result = flag1 & flag2 & flag3;
+			bool result = volumeParsed & timeParsed & checkSumParsed;
 			Flags = (result) ? FrameFlags.OK : FrameFlags.InvalidFrame;
 			return result;
 		}

@@ -582,7 +582,7 @@ namespace MELSAVIA.Rig.RegisterReaders.SerialStream {
 					} else  {
 						// there is enough data;
 						if (datastreamFrames[datastreamFramesCount].UpdateFromString(sToBeParsed.Substring((endOfTelegramIx-ff.FrameLength+2), ff.FrameLength), ff, datastreamFramesCount, ref volumeRawExtLast, ref timestampExtLast)) {
-							OptoTelegramRreceived(datastreamFramesCount++, synchronized2);
+							OptoTelegramReceived(datastreamFramesCount++, synchronized2);
 							if (FrameReceivedHandler != null)
 								OnFrameReceived(this, new FrameReceivedEventArgs(sToBeParsed.Substring((endOfTelegramIx-ff.FrameLength+2), ff.FrameLength)));
 							synchronized2 = synchronized;	// to be sure to get this ..
@@ -619,7 +619,7 @@ namespace MELSAVIA.Rig.RegisterReaders.SerialStream {
 		private bool synchronized2;
 		private string partOfTelegram;
 
-		private void OptoTelegramRreceived(int currentIx, bool async) 
+		private void OptoTelegramReceived(int currentIx, bool async) 
 		{
 			frameIx = currentIx;
 			

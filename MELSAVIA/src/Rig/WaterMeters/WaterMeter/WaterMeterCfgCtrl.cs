@@ -37,7 +37,7 @@ namespace MELSAVIA.Rig.WaterMeters.WaterMeter
             {
                 // A config of some other type is stored as null, which makes Redraw do nothing and
                 // UpdateCfg return Error.
-                this.config = (IComponentCfg)value as WaterMeterCfg;
+                this.config = value as WaterMeterCfg;
                 this.Redraw();
             }
         }

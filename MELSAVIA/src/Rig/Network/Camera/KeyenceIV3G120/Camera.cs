@@ -96,7 +96,7 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
             }
             catch (Exception ex)
             {
-                log.Error((object)"CfgChangeHandler(...) failed", ex);
+                log.Error("CfgChangeHandler(...) failed", ex);
             }
         }
         public override void StartChangeHandler()
@@ -145,12 +145,12 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
                 this.CameraCfg.DebugLevel = useMjpeg ? Common.DebugMode.MJpegRtpCameraSim : Common.DebugMode.BmpFileCameraSim;
             else if (!useMjpeg)
             {
-                throw new Exception(string.Format("{0}={1}", (object)Resources.Strings.Address, (object)this.CameraCfg.HardwareAddress));
+                throw new Exception(string.Format("{0}={1}", Resources.Strings.Address, this.CameraCfg.HardwareAddress));
             }
 
             if (useMjpeg)
             {
-                MELSAVIA.UiBridge.Bridge.OnCameraInfo(this.cameraIdx, string.Format("{0}  s/n {1}", (object)this.Name, (object)this.CameraCfg.HardwareAddress));
+                MELSAVIA.UiBridge.Bridge.OnCameraInfo(this.cameraIdx, string.Format("{0}  s/n {1}", this.Name, this.CameraCfg.HardwareAddress));
                 // Initialize already starts one listener thread. Start creates another only when
                 // this one is no longer running.
                 StartRtpListener();
@@ -339,7 +339,7 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
                         // the next pass.
                         if (this.showOverlayRect && overlayThickness > 0)
                         {
-                            using (Graphics kct = Graphics.FromImage(loadedImage))
+                            using (Graphics graphics = Graphics.FromImage(loadedImage))
                             {
                                 // Ändra grön rektangel i bildtagningssteget
                                 if (rectangleWidth != this.overlayThickness)
@@ -348,7 +348,7 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
                                     // A new pen is made only when the thickness changes.
                                     UiThroughputBarPen = new Pen(Color.Green, rectangleWidth);
                                 }
-                                kct.DrawRectangle(UiThroughputBarPen, this.overlayRect);
+                                graphics.DrawRectangle(UiThroughputBarPen, this.overlayRect);
                             }
                         }
 
@@ -424,7 +424,7 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
         }
         public string ToString(int i)
         {
-            return string.Format("Name={0}, s/n={1}, Parent={2}", (object)this.Name, (object)this.HardwareAddress, (object)this.ParentName);
+            return string.Format("Name={0}, s/n={1}, Parent={2}", this.Name, this.HardwareAddress, this.ParentName);
         }
     }
 }

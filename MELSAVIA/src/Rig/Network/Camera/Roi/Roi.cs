@@ -229,7 +229,7 @@ namespace MELSAVIA.Rig.Network.Camera.Roi
             return NetCamera == null ? null : NetCamera.GrabImagesOp(new string[] { imageFileName }, false, true, ImageRotation.Rotations_0);
         }
 
-        private void UdatePulses()
+        private void UpdatePulses()
         {
             // Camera results are read only after a ROI has been detected and registered. Otherwise
             // the last cameraPulses and cameraTime stay in use.
@@ -251,7 +251,7 @@ namespace MELSAVIA.Rig.Network.Camera.Roi
         /// </summary>
         public void Start()
         {
-            UdatePulses();
+            UpdatePulses();
             Clear();
             volumeStart = WMVolume;
             timestampStart = WMTestTime;
@@ -262,7 +262,7 @@ namespace MELSAVIA.Rig.Network.Camera.Roi
         /// </summary>
         public Event Run()
         {
-            UdatePulses();
+            UpdatePulses();
             volumeEnd = WMVolume;
             timestampEnd = WMTestTime;
             return Event.ReadRegisterDone;

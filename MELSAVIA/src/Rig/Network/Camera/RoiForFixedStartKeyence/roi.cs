@@ -146,7 +146,7 @@ namespace MELSAVIA.Rig.Network.Camera.RoiForFixedStartKeyence
 
         public void Clear()
         {
-            log.DebugFormat("{0}:Clear()", (object)this.Name);
+            log.DebugFormat("{0}:Clear()", this.Name);
             this.beginWMState = 0.0;
             this.endWMState = 0.0;
         }
@@ -241,11 +241,11 @@ namespace MELSAVIA.Rig.Network.Camera.RoiForFixedStartKeyence
         }
         public override Common.IParamsProvider GetRuntimeProcParamsProvider()
         {
-            return (Common.IParamsProvider)this.ProcParams;
+            return this.ProcParams;
         }
         public override Common.IParamsProvider CreateProcParamsProvider()
         {
-            return (Common.IParamsProvider)new ProcedureParams(true);
+            return new ProcedureParams(true);
         }
         private RoiCfg()
         {
@@ -264,7 +264,7 @@ namespace MELSAVIA.Rig.Network.Camera.RoiForFixedStartKeyence
         }
         public string ToString(int i)
         {
-            return string.Format("{0} Camera={1} Trigger{2}", (object)this.Name, (object)this.ParentName, (object)this.triggerName);
+            return string.Format("{0} Camera={1} Trigger{2}", this.Name, this.ParentName, this.triggerName);
         }
     }
 }

@@ -28,9 +28,7 @@ namespace MELSAVIA.Rig.Network.Comet.Ambient
 
     public IComponentCfgCtrl GetControl(IList<Entities.Component> cmpntEntities)
     {
-      AmbientCfgCtrl ctrl = new AmbientCfgCtrl();
-
-      return ctrl;
+      return new AmbientCfgCtrl();
     }
 
     private AmbientCfg() : base() { }

@@ -46,7 +46,7 @@ namespace MELSAVIA.Rig.Network.RestAPI.facade
                         {
                             // A meter whose mapping fails adds a null, which is serialized as null
                             // in the array.
-                            waterMeterList.Add(toFacaseWaterMeter(batchResults.Batch.WaterMeters[i]));
+                            waterMeterList.Add(toFacadeWaterMeter(batchResults.Batch.WaterMeters[i]));
                         }
                     }
                 }
@@ -65,13 +65,13 @@ namespace MELSAVIA.Rig.Network.RestAPI.facade
             return "";
         }
 
-        private WaterMeter toFacaseWaterMeter(Results.Entities.WaterMeter meter)
+        private WaterMeter toFacadeWaterMeter(Results.Entities.WaterMeter meter)
         {
             try
             {
                 // OrderID and BoxId are always null and empty here; the entity has no values for
                 // them.
-                WaterMeter waterMeter = new WaterMeter
+                return new WaterMeter
                 {
                     WaterMeterID = meter.Id,
                     Passed = meter.Passed,
@@ -90,18 +90,16 @@ namespace MELSAVIA.Rig.Network.RestAPI.facade
                     YearOfProduction = meter.YearOfProduction,
                     OrderID = null,
                     BoxId = "",
-                    WaterMeterData = toFacaseWaterMeterData(meter.WaterMeterData),
+                    WaterMeterData = toFacadeWaterMeterData(meter.WaterMeterData),
                     Batch = toFacadeBatch(meter.Batch),
-                    TestResultsList = toFacasetoFacaseWaterMeterData(meter)
+                    TestResultsList = toFacadeTestResults(meter)
                 };
-
-                return waterMeter;
             }
             catch (Exception e)
             {
                 // Any exception in the nested mapping drops the whole meter, not just the part
                 // that failed.
-                log.Error("toFacaseWaterMeter()", e);
+                log.Error("toFacadeWaterMeter()", e);
                 return null;
             }
         }
@@ -151,7 +149,7 @@ namespace MELSAVIA.Rig.Network.RestAPI.facade
         /// <summary>
         /// A null entity gives null; enum and pressure values become their ToString text.
         /// </summary>
-        private WaterMeterData toFacaseWaterMeterData(Results.Entities.WaterMeterData meterWaterMeterData)
+        private WaterMeterData toFacadeWaterMeterData(Results.Entities.WaterMeterData meterWaterMeterData)
         {
             try
             {
@@ -191,12 +189,12 @@ namespace MELSAVIA.Rig.Network.RestAPI.facade
             }
             catch (Exception e)
             {
-                log.Error("toFacaseWaterMeterData()", e);
+                log.Error("toFacadeWaterMeterData()", e);
                 return null;
             }
         }
 
-        private List<TestResults> toFacasetoFacaseWaterMeterData(Results.Entities.WaterMeter meter)
+        private List<TestResults> toFacadeTestResults(Results.Entities.WaterMeter meter)
         {
             List<TestResults> testResultsList = new List<TestResults>();
             // Only tests with TestDone set are added; a meter with none gets an empty list, not
@@ -207,8 +205,7 @@ namespace MELSAVIA.Rig.Network.RestAPI.facade
                 {
                     // Each result is built from its entity only, so TestName stays null unless
                     // both TestRslt and TestData are present.
-                    TestResults testResults = new TestResults(meterTestRslt);
-                    testResultsList.Add(testResults);
+                    testResultsList.Add(new TestResults(meterTestRslt));
                 }
             }
             return testResultsList;
