@@ -11,8 +11,8 @@ namespace MELSAVIA.Rig.DataEntry.S620
         {
             get
             {
-                // Drops the first 8 characters of the namespace, so for example
-                // MELSAVIA.Rig.DataEntry.S620 becomes Rig.DataEntry.S620; renaming the namespace
+                // Drops the "MELSAVIA.Rig." prefix of the namespace, so for example
+                // MELSAVIA.Rig.DataEntry.S620 becomes DataEntry.S620; renaming the namespace
                 // root changes the stored class name.
                 return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); // MELSAVIA.Rig. namespace prefix
             }

@@ -4,7 +4,7 @@ using MELSAVIA.Rig.Generic;
 namespace MELSAVIA.Rig.DataEntry.Uni {
 	public class Factory : IComponentFactory {
         /// <summary>
-        /// Drops the first eight characters of the namespace to form the class name.
+        /// Drops the "MELSAVIA.Rig." prefix of the namespace to form the class name.
         /// </summary>
         public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
         public override string ToString() { return ClassName; }

@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.DataEntry.iPerl
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// Drops the first 8 characters of the namespace to form the name.
+        /// Drops the "MELSAVIA.Rig." prefix of the namespace to form the name.
         /// </summary>
         public String ClassName { get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 

@@ -7,8 +7,8 @@ namespace MELSAVIA.Rig.Modbus.Common;
 public class Factory : IComponentFactory {
 
   /// <summary>
-  /// Drops the first eight characters of the namespace, "MELSAVIA", so this yields
-  /// ".Rig.Modbus.Common" minus that prefix as the class name.
+  /// Drops the "MELSAVIA.Rig." prefix of the namespace, so this yields
+  /// "Modbus.Common" as the class name.
   /// </summary>
   public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 

@@ -29,7 +29,7 @@ namespace MELSAVIA.Rig.Modbus.WaterAnalyzer
 
 		public IComponentCfg DefaultConfig()
 		{
-			// The default name cuts 24 characters while ClassName cuts 8, so the default name is a
+			// The default name cuts 24 characters while ClassName cuts "MELSAVIA.Rig.", so the default name is a
 			// shorter tail of the namespace.
 			return new AnalyzerCfg(GetType().Namespace.Substring(24), this);
 		}

@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.Network.Adapter
 		{
 			get
 			{
-				// Cuts off the eight-character "MELSAVIA.Rig." prefix, leaving "Network.Adapter".
+				// Cuts off the "MELSAVIA.Rig." prefix, leaving "Network.Adapter".
 				return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 			}
 		}

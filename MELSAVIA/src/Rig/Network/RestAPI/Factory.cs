@@ -11,9 +11,9 @@ namespace MELSAVIA.Rig.Network.RestAPI
         {
             get
             {
-                // Substring(8) removes the first 8 chars of the namespace; for
-                // "MELSAVIA.Rig.Network.RestAPI" that gives "Rig.Network.RestAPI".
-                return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); // Chars "MELSAVIA.Rig.".Length == 8
+                // Substring("MELSAVIA.Rig.".Length) removes the first 13 chars of the namespace; for
+                // "MELSAVIA.Rig.Network.RestAPI" that gives "Network.RestAPI".
+                return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); // Chars "MELSAVIA.Rig.".Length == 13
             }
         }
 

@@ -7,7 +7,7 @@ namespace MELSAVIA.Rig.RegisterReaders.PulsesFromUniCB
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// Drops the first eight characters of the namespace, like the other factories.
+        /// Drops the "MELSAVIA.Rig." prefix of the namespace, like the other factories.
         /// </summary>
         public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 

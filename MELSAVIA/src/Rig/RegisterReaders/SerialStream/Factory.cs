@@ -7,9 +7,9 @@ namespace MELSAVIA.Rig.RegisterReaders.SerialStream {
 	public class Factory : IComponentFactory {
 		public string ClassName {
 			get {
-				// Drops the first 8 characters of the namespace.
+				// Drops the "MELSAVIA.Rig." prefix of the namespace.
 				// "MELSAVIA.Rig.RegisterReaders.SerialStream" gives
-				// ".Rig.RegisterReaders.SerialStream".
+				// "RegisterReaders.SerialStream".
 				return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 			}
 		}

@@ -7,9 +7,9 @@ namespace MELSAVIA.Rig.RegisterReaders.StandingStartStop {
 	public class Factory : IComponentFactory {
 		public string ClassName {
 			get {
-				// Drops the first 8 characters of the namespace.
+				// Drops the "MELSAVIA.Rig." prefix of the namespace.
 				// "MELSAVIA.Rig.RegisterReaders.StandingStartStop" gives
-				// ".Rig.RegisterReaders.StandingStartStop".
+				// "RegisterReaders.StandingStartStop".
 				return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 			}
 		}

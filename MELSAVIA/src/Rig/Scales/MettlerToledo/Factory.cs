@@ -10,8 +10,8 @@ namespace MELSAVIA.Rig.Scales.MettlerToledo
    {
       public string ClassName
       {
-         // Drops the first 8 characters of the namespace, the "MELSAVIA" prefix, so
-         // "MELSAVIA.Rig.Scales.MettlerToledo" gives ".Rig.Scales.MettlerToledo".
+         // Drops the first 13 characters of the namespace, the "MELSAVIA.Rig." prefix, so
+         // "MELSAVIA.Rig.Scales.MettlerToledo" gives "Scales.MettlerToledo".
          get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
       }
 

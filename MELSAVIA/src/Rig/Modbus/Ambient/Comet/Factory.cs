@@ -9,7 +9,7 @@ using GenericDevices;
 public class Factory : IComponentFactory {
 
   /// <summary>
-  /// Drops the "MELSAVIA" prefix of the namespace to give the class name, which parents and
+  /// Drops the "MELSAVIA.Rig." prefix of the namespace to give the class name, which parents and
   /// children match on.
   /// </summary>
   public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);

@@ -36,7 +36,7 @@ namespace MELSAVIA.Rig.Modbus.Cydaren.AdjustableScale
         /// </remarks>
         public override string ToString()
         {
-            // Returns the namespace with its first eight characters removed, as computed by
+            // Returns the namespace with its "MELSAVIA.Rig." prefix removed, as computed by
             // ClassName.
             return ClassName;
         }

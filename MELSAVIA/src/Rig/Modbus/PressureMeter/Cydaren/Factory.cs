@@ -39,7 +39,7 @@ namespace MELSAVIA.Rig.Modbus.PressureMeter.Cydaren
         /// </remarks>
         public override string ToString()
         {
-            // Returns the namespace with its first eight characters removed, as computed by
+            // Returns the namespace with its "MELSAVIA.Rig." prefix removed, as computed by
             // ClassName.
             return ClassName;
         }

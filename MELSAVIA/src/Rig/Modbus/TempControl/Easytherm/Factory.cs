@@ -8,7 +8,7 @@ namespace MELSAVIA.Rig.Modbus.TempControl.Easytherm
     {
         #region IComponentFactory
         /// <summary>
-        /// Drops the first eight characters of the namespace to get the class name used for
+        /// Drops the "MELSAVIA.Rig." prefix of the namespace to get the class name used for
         /// configuration lookups.
         /// </summary>
         public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);

@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.Modbus.TempControl.Novus
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// Drops the first eight characters of the namespace to form the class name, the same way
+        /// Drops the "MELSAVIA.Rig." prefix of the namespace to form the class name, the same way
         /// as the meter factory.
         /// </summary>
         public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }

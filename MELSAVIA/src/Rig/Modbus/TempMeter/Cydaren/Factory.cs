@@ -17,8 +17,8 @@ public class Factory : IComponentFactory
 	public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 
 	/// <summary>
-	/// The class name drops the first eight characters of the namespace, which is the namespace's
-	/// leading segment.
+	/// The class name drops the "MELSAVIA.Rig." prefix of the namespace, which is the namespace's
+	/// two leading segments.
 	/// </summary>
 	public override string ToString() { return ClassName; }
     /// <summary>

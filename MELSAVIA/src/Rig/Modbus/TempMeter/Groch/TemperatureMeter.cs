@@ -532,7 +532,7 @@ namespace MELSAVIA.Rig.Modbus.TempMeter.Groch
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// Drops the first eight characters of the namespace to form the class name. Renaming the
+        /// Drops the "MELSAVIA.Rig." prefix of the namespace to form the class name. Renaming the
         /// namespace changes the stored class name.
         /// </summary>
         public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }

@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.Network.Camera.CLP1611
 		{
 			get
 			{
-				// Drops the first eight characters of the namespace, which is the length of
+				// Drops the first thirteen characters of the namespace, which is the length of
 				// "MELSAVIA.Rig.", leaving "Network.Camera.CLP1611". This key must match what
 				// MelsaviaComponents uses to find the factory.
 				return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length);

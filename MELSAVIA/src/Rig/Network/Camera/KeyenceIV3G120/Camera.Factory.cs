@@ -6,8 +6,8 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// This drops the first eight characters of the namespace, so it starts at the dot after
-        /// MELSAVIA: ".Rig.Network.Camera.KeyenceIV3G120".
+        /// This drops the "MELSAVIA.Rig." prefix of the namespace, so it starts at the name after
+        /// Rig: "Network.Camera.KeyenceIV3G120".
         /// </summary>
         public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
         public override string ToString()

@@ -61,7 +61,7 @@ namespace MELSAVIA.Rig.Network.Camera.KeyenceIV3G120
 
         public override string ToString()
         {
-            // Substring(8) drops the first eight characters of the namespace in the log text.
+            // Substring("MELSAVIA.Rig.".Length) drops the "MELSAVIA.Rig." prefix of the namespace in the log text.
             return string.Format("{0}: Name={1}, Addr={2}", this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length), this.CameraCfg.Name, this.CameraCfg.HardwareAddress);
         }
 

@@ -9,8 +9,8 @@ namespace MELSAVIA.Rig.Network.Camera.Roi
     public class Factory :IComponentFactory
 	{
         /// <summary>
-        /// Drops the first 8 characters of the namespace. "MELSAVIA.Rig.Network.Camera.Roi" becomes
-        /// "Rig.Network.Camera.Roi".
+        /// Drops the "MELSAVIA.Rig." prefix of the namespace. "MELSAVIA.Rig.Network.Camera.Roi" becomes
+        /// "Network.Camera.Roi".
         /// </summary>
         public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 		public override string ToString() { return ClassName; }

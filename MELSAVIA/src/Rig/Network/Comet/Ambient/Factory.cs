@@ -7,7 +7,7 @@ namespace MELSAVIA.Rig.Network.Comet.Ambient
   {
     public string ClassName
     {
-      // Drops the first 8 characters of the namespace, the length of "MELSAVIA".
+      // Drops the first 13 characters of the namespace, the length of "MELSAVIA.Rig.".
       get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
     }
     public override string ToString()

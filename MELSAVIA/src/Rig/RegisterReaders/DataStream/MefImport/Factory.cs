@@ -8,7 +8,7 @@ namespace MELSAVIA.Rig.RegisterReaders.DataStream.MefImport
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// Same rule as the Reader factory: namespace minus its first 8 characters.
+        /// Same rule as the Reader factory: namespace minus its "MELSAVIA.Rig." prefix.
         /// </summary>
         public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 

@@ -7,7 +7,7 @@ namespace MELSAVIA.Rig.RegisterReaders.DataStream.Reader
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// ClassName is the namespace minus its first 8 characters, so it changes if the namespace
+        /// ClassName is the namespace minus its "MELSAVIA.Rig." prefix, so it changes if the namespace
         /// is renamed or moved.
         /// </summary>
         public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
