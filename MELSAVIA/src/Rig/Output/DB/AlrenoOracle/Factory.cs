@@ -9,8 +9,8 @@ namespace MELSAVIA.Rig.Output.DB.AlrenoOracle
 	public class Factory : IComponentFactory
 	{
 		/// <summary>
-		/// The name is the namespace with its first 8 characters dropped:
-		/// "Rig.Output.DB.AlrenoOracle".
+		/// The name is the namespace with its "MELSAVIA.Rig." prefix dropped:
+		/// "Output.DB.AlrenoOracle".
 		/// </summary>
 		public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 

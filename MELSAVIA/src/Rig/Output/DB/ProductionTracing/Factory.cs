@@ -7,8 +7,8 @@ using MELSAVIA.Rig.Generic;
 namespace MELSAVIA.Rig.Output.DB.ProductionTracing {
 	public class Factory : IComponentFactory {
 		/// <summary>
-		/// The name is the namespace with its first 8 characters dropped.
-		/// "MELSAVIA.Rig.Output.DB.ProductionTracing" gives ".Rig.Output.DB.ProductionTracing", so
+		/// The name is the namespace with its "MELSAVIA.Rig." prefix dropped.
+		/// "MELSAVIA.Rig.Output.DB.ProductionTracing" gives "Output.DB.ProductionTracing", so
 		/// moving the class renames it.
 		/// </summary>
 		public string ClassName {get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }}

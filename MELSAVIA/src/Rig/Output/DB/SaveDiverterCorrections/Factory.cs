@@ -6,8 +6,8 @@ namespace MELSAVIA.Rig.Output.DB.SaveDiverterCorrections
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// Drops the first eight characters of the namespace, so "MELSAVIA.Rig.Output..." yields
-        /// "Rig.Output.DB.SaveDiverterCorrections".
+        /// Drops the "MELSAVIA.Rig." prefix of the namespace, so "MELSAVIA.Rig.Output..." yields
+        /// "Output.DB.SaveDiverterCorrections".
         /// </summary>
         public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 

@@ -6,8 +6,8 @@ namespace MELSAVIA.Rig.Output.DB.SaveFlowmeterCorrections
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// Drops the first eight characters of the namespace, so "MELSAVIA.Rig.Output..." yields
-        /// "Rig.Output.DB.SaveFlowmeterCorrections".
+        /// Drops the "MELSAVIA.Rig." prefix of the namespace, so "MELSAVIA.Rig.Output..." yields
+        /// "Output.DB.SaveFlowmeterCorrections".
         /// </summary>
         public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
 

@@ -13,7 +13,7 @@ namespace MELSAVIA.Rig.Output.EventTriggers.Standard
     {
         #region Properties
         /// <summary>
-        /// The class name is the namespace with its first 8 characters removed. It depends on the
+        /// The class name is the namespace with its "MELSAVIA.Rig." prefix removed. It depends on the
         /// namespace text staying as it is.
         /// </summary>
         public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
@@ -33,7 +33,7 @@ namespace MELSAVIA.Rig.Output.EventTriggers.Standard
 
         public IComponentCfg DefaultConfig()
         {
-            // The default config name is the namespace with its first 15 characters removed.
+            // The default config name is the namespace with its "MELSAVIA.Rig.Output." prefix removed.
             return new TriggerCfg(GetType().Namespace.Substring("MELSAVIA.Rig.Output.".Length), this);
         }
 

@@ -13,7 +13,7 @@ namespace MELSAVIA.Rig.Output.EventTriggers.Teldafen
     public class Factory : IComponentFactory
         {
         /// <summary>
-        /// Drops the first eight characters of the namespace to form the class name.
+        /// Drops the "MELSAVIA.Rig." prefix of the namespace to form the class name.
         /// </summary>
         public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length);
         public override string ToString() { return ClassName; }

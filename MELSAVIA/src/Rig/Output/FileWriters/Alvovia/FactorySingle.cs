@@ -10,8 +10,8 @@ namespace MELSAVIA.Rig.Output.FileWriters.Alvovia
     {
         public string ClassName
         {
-            // Drops the first 8 characters of the namespace, e.g. "MELSAVIA.Rig.Output..." becomes
-            // "Rig.Output.FileWriters.Alvovia.Single".
+            // Drops the "MELSAVIA.Rig." prefix of the namespace, e.g. "MELSAVIA.Rig.Output..." becomes
+            // "Output.FileWriters.Alvovia.Single".
             get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".Single"; }
         }
 

@@ -11,9 +11,9 @@ namespace MELSAVIA.Rig.Output.FileWriters.Basic
 	public class FactoryCompound : IComponentFactory
 	{
 		/// <summary>
-		/// The first 8 characters of the namespace are dropped, so the namespace must be longer
+		/// The "MELSAVIA.Rig." prefix of the namespace is dropped, so the namespace must be longer
 		/// than that. For example, "MELSAVIA.Rig.Output.FileWriters.Basic" gives
-		/// "Rig.Output.FileWriters.Basic.Compound".
+		/// "Output.FileWriters.Basic.Compound".
 		/// </summary>
 		public string ClassName => GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".Compound";
 

@@ -23,7 +23,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Basic
 	public class FactorySingle : IComponentFactory
 	{
 		/// <summary>
-		/// Substring(8) drops the first eight characters of the namespace, so the class name starts
+		/// Substring("MELSAVIA.Rig.".Length) drops the "MELSAVIA.Rig." prefix of the namespace, so the class name starts
 		/// after that prefix.
 		/// </summary>
 		public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".Single"; } }

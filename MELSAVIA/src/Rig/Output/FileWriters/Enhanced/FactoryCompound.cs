@@ -14,7 +14,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Enhanced
 		#region Interfaces
 		#region IComponentFactory Members
 		/// <summary>
-		/// Substring(8) drops the first eight characters of the namespace, so the result depends on
+		/// Substring("MELSAVIA.Rig.".Length) drops the "MELSAVIA.Rig." prefix of the namespace, so the result depends on
 		/// the namespace keeping its current prefix length.
 		/// </summary>
 		public String ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".Compound"; } }

@@ -15,7 +15,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Enhanced
 
         #region IComponentFactory Members
         /// <summary>
-        /// Substring(8) drops the first eight characters of the namespace, so renaming its prefix
+        /// Substring("MELSAVIA.Rig.".Length) drops the "MELSAVIA.Rig." prefix of the namespace, so renaming its prefix
         /// changes this class name.
         /// </summary>
         public String ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".HeatMeters"; } }

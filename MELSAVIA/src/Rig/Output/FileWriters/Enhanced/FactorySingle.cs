@@ -15,7 +15,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Enhanced
 
         #region IComponentFactory Members
         /// <summary>
-        /// Substring(8) cuts the first eight characters of the namespace; the class name changes if
+        /// Substring("MELSAVIA.Rig.".Length) cuts the "MELSAVIA.Rig." prefix of the namespace; the class name changes if
         /// that prefix changes length.
         /// </summary>
         public String ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".Single"; } }

@@ -9,9 +9,9 @@ namespace MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter
 	{
 		public string ClassName { get
 		{
-			// Drops the first eight characters of the namespace, e.g.
+			// Drops the "MELSAVIA.Rig." prefix of the namespace, e.g.
 			// "MELSAVIA.Rig.Output.FileWriters.OneFilePerMeter" gives
-			// "Rig.Output.FileWriters.OneFilePerMeter.Single"; moving the class to another root
+			// "Output.FileWriters.OneFilePerMeter.Single"; moving the class to another root
 			// namespace changes this name.
 			return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".Single";
 		}}

@@ -11,7 +11,7 @@ namespace MELSAVIA.Rig.Output.FileWriters.Xml
     public class FactoryCompound : IComponentFactory
     {
         /// <summary>
-        /// Drops the first eight characters of the namespace, so the three writer factories in this
+        /// Drops the "MELSAVIA.Rig." prefix of the namespace, so the three writer factories in this
         /// namespace differ only by their suffix.
         /// </summary>
         public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length)+ ".Compound"; } }

@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.Output.Printers.Enhanced
     public class FactorySingle : IComponentFactory
     {
         /// <summary>
-        /// Drops the first eight characters of the namespace before adding the suffix, so the
+        /// Drops the "MELSAVIA.Rig." prefix of the namespace before adding the suffix, so the
         /// namespace must be at least that long.
         /// </summary>
         public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length)+ ".Single"; } }

@@ -62,7 +62,7 @@ namespace MELSAVIA.Rig.Output.Printers.MultiLabel
     /// <returns>Configuration entity for this component.</returns>
     public IComponentCfg DefaultConfig()
     {
-      // Default components are named from the namespace minus its first 15 characters, a shorter
+      // Default components are named from the namespace minus its "MELSAVIA.Rig.Output." prefix, a shorter
       // cut than ClassName takes.
       return new PrinterCfg(GetType().Namespace.Substring("MELSAVIA.Rig.Output.".Length), this);
     }

@@ -28,7 +28,7 @@ namespace MELSAVIA.Rig.Output.Printers.OnePerBatch
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// The class name is the namespace with its first 8 characters removed.
+        /// The class name is the namespace with its "MELSAVIA.Rig." prefix removed.
         /// </summary>
         public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
         public override string ToString()
@@ -45,7 +45,7 @@ namespace MELSAVIA.Rig.Output.Printers.OnePerBatch
         }
         public IComponentCfg DefaultConfig()
         {
-            // The default config's name is the namespace with its first 15 characters removed.
+            // The default config's name is the namespace with its "MELSAVIA.Rig.Output." prefix removed.
             return new PrinterCfg(GetType().Namespace.Substring("MELSAVIA.Rig.Output.".Length), this, MetersKind.Sxnn);
         }
         public IComponentCfg CmpntCfgFromCmpntEntity(Component component)

@@ -12,8 +12,8 @@ namespace MELSAVIA.Rig.Output.Printers.OnePerMeter
   public class FactoryCompound : IComponentFactory
   {
     /// <summary>
-    /// Substring(8) drops the first eight characters of the namespace, so ClassName breaks if the
-    /// namespace is shorter than eight characters.
+    /// Substring("MELSAVIA.Rig.".Length) drops the "MELSAVIA.Rig." prefix of the namespace, so ClassName breaks if the
+    /// namespace is shorter than that prefix.
     /// </summary>
     public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".Compound"; } }
     public override string ToString() { return ClassName; }

@@ -12,7 +12,7 @@ namespace MELSAVIA.Rig.Output.Printers.Zapiska
     {
         public string ClassName
         {
-            // Drops the first eight characters of the namespace, so the class name is its tail
+            // Drops the "MELSAVIA.Rig." prefix of the namespace, so the class name is its tail
             // plus ".HeatMeters".
             get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length) + ".HeatMeters"; }
         }
