@@ -39,7 +39,7 @@ namespace MELSAVIA.Rig.TestMethods.DiverterTest
 
         public IComponentCfg DefaultConfig()
         {
-            // Drops 20 characters of the namespace for the default config name.
+            // Drops the "MELSAVIA.Rig.TestMethods." prefix of the namespace for the default config name.
             return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 

@@ -42,7 +42,7 @@ namespace MELSAVIA.Rig.TestMethods.Dummy
 
         public IComponentCfg DefaultConfig()
         {
-            // Drops 20 characters of the namespace to get the default config name, so renaming the
+            // Drops the "MELSAVIA.Rig.TestMethods." prefix of the namespace to get the default config name, so renaming the
             // namespace changes this name.
             return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }

@@ -8,8 +8,8 @@ using MELSAVIA.Rig.Configs.NameOnly;
 namespace MELSAVIA.Rig.TestMethods.Evacuation
 {
     /// <summary>
-    /// Builds evacuation components and their configs; the config name is the namespace from
-    /// character 20 on.
+    /// Builds evacuation components and their configs; the config name is the namespace after
+    /// "MELSAVIA.Rig.TestMethods.".
     /// </summary>
     public class Factory : IComponentFactory
     {

@@ -177,7 +177,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval.Single
         /// <returns>The default configuration.</returns>
         public IComponentCfg DefaultConfig()
         {
-            // Drops twenty characters and the ".Single" suffix, so this method shares its config
+            // Drops the "MELSAVIA.Rig.TestMethods." prefix and the ".Single" suffix, so this method shares its config
             // name with its siblings. For example, "...FixedStartDeferredEval.Single" becomes
             // "...FixedStartDeferredEval".
             return new MELSAVIA.Rig.Configs.NameOnly.TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), this);

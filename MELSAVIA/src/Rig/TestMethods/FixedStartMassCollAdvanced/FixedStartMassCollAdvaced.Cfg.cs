@@ -186,7 +186,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced.Single
     {
         public override string ToString() { return ClassName; }
         /// <summary>
-        /// Drops the 8-character "MELSAVIA.Rig." prefix, e.g.
+        /// Drops the "MELSAVIA.Rig." prefix, e.g.
         /// "TestMethods.FixedStartMassCollAdvanced.Single".
         /// </summary>
         public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
@@ -194,7 +194,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollAdvanced.Single
         public IComponent DummyComponent() { return new Component(); }
         public IComponent GetComponent(IComponentCfg cfg, System.Collections.Generic.IList<IComponent> components) { return new Component(cfg); }
         /// <summary>
-        /// Drops the 20-character "MELSAVIA.Rig.TestMethods." prefix and the ".Single" suffix, so this
+        /// Drops the "MELSAVIA.Rig.TestMethods." prefix and the ".Single" suffix, so this
         /// method is named "FixedStartMassCollAdvanced".
         /// </summary>
         public IComponentCfg DefaultConfig() { return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), this); }

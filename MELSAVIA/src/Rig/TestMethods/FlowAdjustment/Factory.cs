@@ -31,7 +31,7 @@ namespace MELSAVIA.Rig.TestMethods.FlowAdjustment
     public IComponentCfg DefaultConfig()
     {
       // The default config name is the namespace without its "MELSAVIA.Rig.TestMethods." prefix characters, which differs
-      // from ClassName's 8-character cut.
+      // from ClassName's "MELSAVIA.Rig." cut.
       return new TestMethodCfg(this.GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
     }
 

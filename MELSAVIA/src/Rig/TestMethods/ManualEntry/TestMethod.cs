@@ -32,7 +32,7 @@ namespace MELSAVIA.Rig.TestMethods.ManualEntry
         }
 
         /// <summary>
-        /// Name comes from the namespace tail after 20 characters, so renaming the namespace
+        /// Name comes from the namespace tail after "MELSAVIA.Rig.TestMethods.", so renaming the namespace
         /// changes the stored config name.
         /// </summary>
         public Generic.IComponentCfg DefaultConfig()

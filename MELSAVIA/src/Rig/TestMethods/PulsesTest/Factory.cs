@@ -19,7 +19,7 @@ namespace MELSAVIA.Rig.TestMethods.PulsesTest
     public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components) => (IComponent) new TestMethod(cfg);
 
     /// <summary>
-    /// The default name drops 20 characters of the namespace; renaming the namespace changes the
+    /// The default name drops the "MELSAVIA.Rig.TestMethods." prefix of the namespace; renaming the namespace changes the
     /// stored config name.
     /// </summary>
     public IComponentCfg DefaultConfig() => (IComponentCfg) new TestMethodCfg(this.GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), (IComponentFactory) this);

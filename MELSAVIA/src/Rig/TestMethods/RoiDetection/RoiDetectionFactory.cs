@@ -10,8 +10,8 @@ namespace MELSAVIA.Rig.TestMethods.RoiDetection
         public string ClassName
         {
             // Drops the "MELSAVIA.Rig." prefix of the namespace; for
-            // "MELSAVIA.Rig.TestMethods.RoiDetection" this gives ".Rig.TestMethods.RoiDetection".
-            // Throws if the namespace is shorter than 8 characters.
+            // "MELSAVIA.Rig.TestMethods.RoiDetection" this gives "TestMethods.RoiDetection".
+            // Throws if the namespace is shorter than that prefix.
             get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
 

@@ -13,7 +13,7 @@ namespace MELSAVIA.Rig.TestMethods.SensitivityTest
     {
         /// <summary>
         /// This drops the "MELSAVIA.Rig." prefix of the namespace; the component's name in
-        /// DefaultConfig drops 20, so renaming the namespace changes both.
+        /// DefaultConfig drops "MELSAVIA.Rig.TestMethods.", so renaming the namespace changes both.
         /// </summary>
         public string ClassName { get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 

@@ -29,7 +29,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStart.Compound
         public IComponentCfg DefaultConfig()
         {
             // Unlike the single factory, no ".Single" suffix is removed, so the whole tail after
-            // character 20 is the name.
+            // "MELSAVIA.Rig.TestMethods." is the name.
             return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }
 

@@ -97,7 +97,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartAdvanced.Single
 
         public IComponentCfg DefaultConfig()
         {
-            // Takes the namespace from character 20 on and removes ".Single", so the default
+            // Takes the namespace after "MELSAVIA.Rig.TestMethods." and removes ".Single", so the default
             // config name matches the method folder rather than the single variant.
             return new TestMethodCfg(GetType().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length).Replace(".Single", ""), this);
         }

@@ -68,7 +68,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartTankCollection.Compound
 	public class Factory : IComponentFactory
 	{
 		/// <summary>
-		/// Drops "MELSAVIA", leaving "Rig.TestMethods.FixedStartTankCollection.Compound".
+		/// Drops "MELSAVIA.Rig.", leaving "TestMethods.FixedStartTankCollection.Compound".
 		/// </summary>
 		public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 

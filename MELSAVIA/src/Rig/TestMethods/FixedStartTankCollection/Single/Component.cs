@@ -73,7 +73,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartTankCollection.Single
 		/// <summary>
 		/// Drops the "MELSAVIA.Rig." prefix of the namespace. For
 		/// "MELSAVIA.Rig.TestMethods.FixedStartTankCollection.Single" that gives
-		/// "Rig.TestMethods.FixedStartTankCollection.Single".
+		/// "TestMethods.FixedStartTankCollection.Single".
 		/// </summary>
 		public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
 

@@ -40,8 +40,8 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartFirstRepetWithMassColl.HeatMeters
     {
 		public string ClassName
 		{
-			// Drops the "MELSAVIA.Rig." prefix of the namespace, which is the length of
-			// "MELSAVIA". Renaming the namespace changes the displayed class name.
+			// Drops the first 13 characters of the namespace, which is the length of
+			// "MELSAVIA.Rig.". Renaming the namespace changes the displayed class name.
 			get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
 		}
 

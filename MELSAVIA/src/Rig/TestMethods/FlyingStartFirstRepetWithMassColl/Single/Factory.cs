@@ -40,8 +40,8 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartFirstRepetWithMassColl.Single
     {
 		public string ClassName
 		{
-			// Drops the "MELSAVIA.Rig." prefix of the namespace, which is the length of
-			// "MELSAVIA". Renaming the namespace changes the class name shown in the settings
+			// Drops the first 13 characters of the namespace, which is the length of
+			// "MELSAVIA.Rig.". Renaming the namespace changes the class name shown in the settings
 			// panel.
 			get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
 		}

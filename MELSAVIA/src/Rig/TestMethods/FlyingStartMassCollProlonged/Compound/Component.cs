@@ -97,7 +97,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollProlonged.Compound {
 
         public IComponentCfg DefaultConfig ()
         {
-            // Name is the namespace past its 20th character; it must match Test.Method for the
+            // Name is the namespace past its "MELSAVIA.Rig.TestMethods." prefix; it must match Test.Method for the
             // parameter panel to show.
             return new TestMethodCfg (GetType ().Namespace.Substring("MELSAVIA.Rig.TestMethods.".Length), this);
         }

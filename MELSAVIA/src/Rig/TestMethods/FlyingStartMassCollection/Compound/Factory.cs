@@ -4,8 +4,8 @@ using MELSAVIA.Rig.Generic;
 namespace MELSAVIA.Rig.TestMethods.FlyingStartMassCollection.Compound
 {
     /// <summary>
-    /// Names for the combined method come from the namespace with fixed-length prefixes cut off, 8
-    /// characters for ClassName and 20 for the default config. Renaming the namespace changes both.
+    /// Names for the combined method come from the namespace with fixed-length prefixes cut off,
+    /// "MELSAVIA.Rig." for ClassName and "MELSAVIA.Rig.TestMethods." for the default config. Renaming the namespace changes both.
     /// </summary>
     public class Factory : IComponentFactory
     {

@@ -8,7 +8,7 @@ namespace MELSAVIA.Rig.TestMethods.FlyingStartTankCollection.Compound
     {
         public string ClassName
         {
-            // Takes off the first 8 namespace characters, so moving the namespace changes the
+            // Takes off the "MELSAVIA.Rig." namespace prefix, so moving the namespace changes the
             // registered class name.
             get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }

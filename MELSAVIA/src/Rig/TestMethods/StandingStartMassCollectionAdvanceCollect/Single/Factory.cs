@@ -10,7 +10,7 @@ namespace MELSAVIA.Rig.TestMethods.StandingStartMassCollectionAdvanceCollect.Sin
     {
         public string ClassName
         {
-            // The the "MELSAVIA.Rig." prefix of the namespace are cut off. The result must match the
+            // The "MELSAVIA.Rig." prefix of the namespace is cut off. The result must match the
             // stored class names, so moving the namespace changes it.
             get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
