@@ -6,8 +6,8 @@ namespace MELSAVIA.Rig.Various.CoverTest {
 
     // Provide Class name for component factory form dropdown list
     public string ClassName {
-      // Strips the first 8 characters of the namespace, so "MELSAVIA.Rig.Various.CoverTest"
-      // becomes "Rig.Various.CoverTest"; the namespace must keep that prefix length.
+      // Strips the "MELSAVIA.Rig." prefix of the namespace, so "MELSAVIA.Rig.Various.CoverTest"
+      // becomes "Various.CoverTest"; the namespace must keep that prefix length.
       get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
     }
 

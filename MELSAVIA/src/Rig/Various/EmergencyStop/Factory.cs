@@ -14,7 +14,7 @@ namespace MELSAVIA.Rig.Various.EmergencyStop
 
         public string ClassName
         {
-            // Skips the first 8 characters of the namespace to form the class name.
+            // Skips the "MELSAVIA.Rig." prefix of the namespace to form the class name.
             get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
         public override string ToString()

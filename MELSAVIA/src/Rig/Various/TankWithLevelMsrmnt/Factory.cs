@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.Various.TankWithLevelMsrmnt
     public class Factory : IComponentFactory
     {
         /// <summary>
-        /// Drops the first 8 characters of the namespace, so the class name changes whenever the
+        /// Drops the "MELSAVIA.Rig." prefix of the namespace, so the class name changes whenever the
         /// namespace prefix is renamed.
         /// </summary>
         public string ClassName => this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length);

@@ -8,8 +8,8 @@ namespace MELSAVIA.Rig.Various.Drawing.Knee
     {
         public string ClassName
         {
-            // Drops the first eight characters of the namespace, so for this class the name begins
-            // with ".Rig." rather than the full namespace.
+            // Drops the "MELSAVIA.Rig." prefix of the namespace, so for this class the name begins
+            // with "Various." rather than the full namespace.
             get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
         public override string ToString()

@@ -8,7 +8,7 @@ namespace MELSAVIA.Rig.Various.Drawing.Pipes
     {
         public string ClassName
         {
-            // Drops the first eight characters of the namespace, so the name begins with ".Rig.".
+            // Drops the "MELSAVIA.Rig." prefix of the namespace, so the name begins with "Various.".
             get { return this.GetType().Namespace.Substring("MELSAVIA.Rig.".Length); }
         }
         public override string ToString()
