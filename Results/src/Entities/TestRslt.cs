@@ -319,8 +319,8 @@ namespace Results.Entities
 		#region Kind of test method
 
 		/// <summary>
-		/// The class of the test method that ran the test (its namespace below MELSAVIA, e.g.
-		/// "Rig.TestMethods.FlyingStartMassCollection"), or the configured method name while the
+		/// The class of the test method that ran the test (its namespace below MELSAVIA.Rig, e.g.
+		/// "TestMethods.FlyingStartMassCollection"), or the configured method name while the
 		/// class is not set yet.
 		/// </summary>
 		private String MethodKind() => !String.IsNullOrEmpty(MethodClass) ? MethodClass : (TestData != null && TestData.Method != null ? TestData.Method : String.Empty);
