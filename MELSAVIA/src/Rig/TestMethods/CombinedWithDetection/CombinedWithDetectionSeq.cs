@@ -232,7 +232,7 @@ namespace MELSAVIA.Rig.TestMethods.CombinedWithDetection
             double tankMassFull = scale.Mass + test.Volume;
             // Drains before the run when asked, or when the expected end mass would reach 95 % of
             // scale capacity, e.g. 300 kg capacity trips at 285 kg.
-            if (test.DoDraining || tankMassFull >= scale.Capacity * Constants.TankFullFactor) // hard-coded "Full" 95% of capacity
+            if (test.DoDraining || tankMassFull >= scale.Capacity * Constants.TankFullFactor) // "Full" is 95% of capacity
             {
                 Event drainResult = DrainTheTank(scale, continuousMeasureOps);
                 if (drainResult == Event.UiCmdStop || drainResult == Event.Error)
