@@ -42,6 +42,25 @@ namespace Tests
         }
 
         [Fact]
+        public void OnePasswordIsStoredSaltedPerUserAndAnOlderUnsaltedRowStillMatches()
+        {
+            var alice = new User { UserName = "alice" };
+            var bob = new User { UserName = "bob" };
+            alice.SetPassword("secret1");
+            bob.SetPassword("secret1");
+            Assert.NotEqual(alice.Password, bob.Password);
+            Assert.True(alice.IsCorrectPassword("secret1"));
+            Assert.False(alice.IsCorrectPassword("secret2"));
+            alice.SetPassword("secret2");
+            Assert.True(alice.IsPasswordUsedInPast("secret1"));
+
+            // A row stored before the salted hash holds the hex SHA-512 of the password.
+            var carol = new User { UserName = "carol", Password = User.getHash("secret1") };
+            Assert.True(carol.IsCorrectPassword("secret1"));
+            Assert.False(carol.IsCorrectPassword("secret2"));
+        }
+
+        [Fact]
         public void EditRefusedForAShortPasswordStoresNothingWhenAnotherUserIsSaved()
         {
             Users.DB.DbType = DBType.MySQL;

@@ -141,10 +141,9 @@ namespace Config.Entities
     public virtual bool IsPasswordUsedInPast(string passwordCandidate)
     {
       // Only the current password and the two before it are checked; Password4 is not checked.
-      string enc_passwordCandidate = EncryptedPassword(passwordCandidate);
-      return (enc_passwordCandidate == Password ||
-      enc_passwordCandidate == Password2 ||
-      enc_passwordCandidate == Password3);
+      return (Users.Entities.User.PasswordMatches(Password, passwordCandidate) ||
+      Users.Entities.User.PasswordMatches(Password2, passwordCandidate) ||
+      Users.Entities.User.PasswordMatches(Password3, passwordCandidate));
     }
 
     /// <summary>returns true if password is to be recycled per software settings 
@@ -182,7 +181,7 @@ namespace Config.Entities
 
     private string EncryptedPassword(string password)
     {
-      return Users.Entities.User.getHash(password);
+      return Users.Entities.User.HashPassword(password);
     }
 
     private string legalizator;
@@ -192,7 +191,7 @@ namespace Config.Entities
       // A user with no stored password accepts only an empty or null input.
       if (String.IsNullOrEmpty(password) && String.IsNullOrEmpty(Password)) return true;
 
-      return Password == EncryptedPassword(password);
+      return Users.Entities.User.PasswordMatches(Password, password);
     }
 
     // encoded string

@@ -17,6 +17,8 @@ namespace Users.Entities
         private bool powerUser;
         private string legalizator;
         private DBSettings loadedFrom;      // The database the user was loaded from by its settings (not mapped)
+        private const string SaltedHashPrefix = "$pbkdf2-sha256$";     // Stored passwords of HashPassword
+        private const int SaltedHashIterations = 100000;
 
         public virtual int Id { get; protected set; }
         public virtual string UserName { get; set; }
@@ -148,9 +150,7 @@ namespace Users.Entities
 
         public virtual bool IsPasswordUsedInPast(string passwordCandidate)
         {
-            string pw = EncryptedPassword(passwordCandidate);
-
-            return pw == Password || pw == Password2 || pw == Password3;
+            return PasswordMatches(Password, passwordCandidate) || PasswordMatches(Password2, passwordCandidate) || PasswordMatches(Password3, passwordCandidate);
         }
 
         public virtual bool IsPasswordExpired()
@@ -174,7 +174,7 @@ namespace Users.Entities
 
         private string EncryptedPassword(string password)
         {
-            return getHash(password);
+            return HashPassword(password);
         }
 
         public virtual bool IsCorrectPassword(string password)
@@ -184,7 +184,7 @@ namespace Users.Entities
                 return true;
             }
 
-            return Password == EncryptedPassword(password);
+            return PasswordMatches(Password, password);
         }
 
         public virtual bool Authorize(ISession session, string userName, string password, GID[] requiredGroupMembership, Form currentForm)
@@ -317,6 +317,46 @@ namespace Users.Entities
         {
             CurrentUser.Restore(currentForm);
             CurrentUser.LastAuthorization = DateTime.Now;
+        }
+
+        // A password's salted, slow hash as it is stored: "$pbkdf2-sha256$<iterations>$<salt>$<hash>" (Base64)
+        public static string HashPassword(string password)
+        {
+            byte[] salt = new byte[16];
+
+            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+            {
+                rng.GetBytes(salt);
+            }
+
+            return SaltedHash(password, salt, SaltedHashIterations);
+        }
+
+        private static string SaltedHash(string password, byte[] salt, int iterations)
+        {
+            using (Rfc2898DeriveBytes pbkdf2 = new Rfc2898DeriveBytes(password, salt, iterations, HashAlgorithmName.SHA256))
+            {
+                return string.Format("{0}{1}${2}${3}", SaltedHashPrefix, iterations, Convert.ToBase64String(salt), Convert.ToBase64String(pbkdf2.GetBytes(32)));
+            }
+        }
+
+        // Whether the password gives the stored hash: the salted form of HashPassword, or the
+        // unsalted getHash of rows stored before it
+        public static bool PasswordMatches(string storedHash, string password)
+        {
+            if (string.IsNullOrEmpty(storedHash))
+            {
+                return false;
+            }
+
+            if (!storedHash.StartsWith(SaltedHashPrefix, StringComparison.Ordinal))
+            {
+                return storedHash == getHash(password);
+            }
+
+            string[] parts = storedHash.Substring(SaltedHashPrefix.Length).Split('$');
+
+            return parts.Length == 3 && SaltedHash(password, Convert.FromBase64String(parts[1]), int.Parse(parts[0])) == storedHash;
         }
 
         // the text to convert into 128-character sequence of hexadecimal digits
