@@ -41,6 +41,42 @@ namespace Tests
         }
 
         [Fact]
+        public void ACopiedVirtualBenchSequenceKeepsItsStepsWhenAStepIsEditedAfterTheSave()
+        {
+            string connectionString = TestDatabase.Create("melsavia_test_config");
+            Assert.True(FluentCommon.CreateEmptyConfigDB(DBType.MySQL, connectionString));
+            ISessionFactory factory = FluentCommon.CreateSessionFactory(DBKind.Config, DBType.MySQL, connectionString, false);
+            using (ISession session = factory.OpenSession())
+            using (ITransaction tx = session.BeginTransaction())
+            {
+                var sequence = new VirtualBenchSequence("Fill", 0);
+                sequence.VirtualBenchSteps.Add(new VirtualBenchStep(0, sequence));
+                session.Save(sequence);
+                tx.Commit();
+            }
+
+            using (ISession session = factory.OpenSession())
+            {
+                VirtualBenchSequence copy = session.QueryOver<VirtualBenchSequence>().SingleOrDefault().Clone();
+                copy.Name = "Fill copy";
+                using (ITransaction tx = session.BeginTransaction())
+                {
+                    session.Save(copy);
+                    tx.Commit();
+                }
+                copy.VirtualBenchSteps[0].Duration = 9;
+                using (ITransaction tx = session.BeginTransaction())
+                    tx.Commit();
+            }
+
+            using (ISession session = factory.OpenSession())
+            {
+                foreach (VirtualBenchSequence sequence in session.QueryOver<VirtualBenchSequence>().List())
+                    Assert.Single(sequence.VirtualBenchSteps);
+            }
+        }
+
+        [Fact]
         public void TestAndStepCompareEqualToTheirOwnExport()
         {
             var test = new Test("Q3", 1, null) { Method = "Flying", FeedingPath = "Tank", BenchPath = "Line 1",

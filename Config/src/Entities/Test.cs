@@ -810,7 +810,11 @@ namespace Config.Entities
          clone.Description = Description;
 
          foreach( TransitionStep current in TransitionSteps )
-            clone.TransitionSteps.Add( current.Clone() );
+         {
+            TransitionStep stepClone = current.Clone();
+            stepClone.TransitionSequence = clone;
+            clone.TransitionSteps.Add( stepClone );
+         }
 
          return clone;
       }

@@ -39,7 +39,9 @@ namespace Config.Entities
 
       foreach (VirtualBenchStep step in this.VirtualBenchSteps)
       {
-        theClone.VirtualBenchSteps.Add(step.Clone());
+        VirtualBenchStep stepClone = step.Clone();
+        stepClone.VirtualBenchSequence = theClone;
+        theClone.VirtualBenchSteps.Add(stepClone);
       }
 
       return theClone;
