@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Drawing;
 using Dirichlet.Numerics;
 using SchematicDrawing;
 using Xunit;
@@ -25,6 +26,32 @@ namespace Tests
             public int BitNr { get; set; }
             public bool Inverted { get; set; }
             public IList<GEdge> EdgesToSet { get; set; } = new List<GEdge>();
+        }
+
+        class CustomBmpItem : Item, IDrawingItemWithCustomBmp
+        {
+            public DrawingShape GetSampleBitmap() { return Filled(Color.Gray); }
+        }
+
+        static DrawingShape Filled(Color color)
+        {
+            var bmp = new Bitmap(20, 20);
+            using (Graphics g = Graphics.FromImage(bmp))
+                g.Clear(color);
+            return new DrawingShape(Shape.Tank, Sz.S, 2, 2, bmp: bmp);
+        }
+
+        [Fact]
+        public void AnItemAfterAHiddenOneIsDrawnWithItsOwnCustomBitmap()
+        {
+            var ctrl = new SchematicDrawingCtrl { Size = new Size(200, 200) };
+            ctrl.AddItem(new CustomBmpItem { Id = 1, Name = "T1", Shape = Shape.Tank, Sz = Sz.S });    // hidden: at 0, 0
+            ctrl.AddItem(new CustomBmpItem { Id = 2, Name = "T2", Shape = Shape.Tank, Sz = Sz.S, X = 100, Y = 100, LblX = 30 });
+            ctrl.CustomBitmaps = new[] { Filled(Color.Red), Filled(Color.Blue) };
+
+            var picture = new Bitmap(200, 200);
+            ctrl.DrawToBitmap(picture, new Rectangle(0, 0, 200, 200));
+            Assert.Equal(Color.Blue.ToArgb(), picture.GetPixel(100, 100).ToArgb());
         }
 
         [Fact]

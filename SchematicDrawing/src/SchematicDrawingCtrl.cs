@@ -691,7 +691,7 @@ namespace SchematicDrawing
                 {
                     if (item is IDrawingItemWithCustomBmp && customBitmaps != null && customBitmaps.Length > customBitmapIdx)
                     {
-                        Rectangle rc = DrawItem(e, item, customBitmaps[customBitmapIdx++]);
+                        Rectangle rc = DrawItem(e, item, customBitmaps[customBitmapIdx]);
                         ItemElementRectangles.Add(new ItemElementRect(item, Element.Body, rc));
                     }
                     else if (ds.HasImg)
@@ -700,6 +700,10 @@ namespace SchematicDrawing
                         ItemElementRectangles.Add(new ItemElementRect(item, Element.Body, rc));
                     }
                 }
+                // Advanced for every custom-bitmap item, including hidden ones, so later items
+                // stay aligned with their slots in customBitmaps.
+                if (item is IDrawingItemWithCustomBmp)
+                    ++customBitmapIdx;
             }
 
             // EditMode stuffs:
