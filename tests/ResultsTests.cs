@@ -49,6 +49,26 @@ namespace Tests
         }
 
         [Fact]
+        public void BackupOfABatchReadsBackEachMetersOwnType()
+        {
+            var procedure = new Procedure("Verification", 1) { Revision = 1, MetersKind = MetersKind.Single };
+            procedure.Tests.Add(new Test("Q3", 0, procedure) { Repeats = 1 });
+            procedure.UpdateTestInstances(new List<string>(), new List<string>());
+            var dn15 = new WaterMeterData { ProductName = "WM-15", DN = 15, Q3_Qn = 2.5 };
+            var dn20 = new WaterMeterData { ProductName = "WM-20", DN = 20, Q3_Qn = 4 };
+            BatchResults results = BatchResults.NewFromProcedure(9, 1, "Bench1", "", "", "", "", "",
+                "alice~Alice Smith~", 42, "1.0.0", procedure, new[] { dn15, dn20, dn20 }, new[] { 0, 0, 0 },
+                "", "", "", "", 998.2, 20, 1);
+
+            var buffer = new System.IO.MemoryStream();
+            results.WriteBinary(new System.IO.BinaryWriter(buffer));
+            buffer.Position = 0;
+            var restored = new BatchResults();
+            restored.ReadBinary(new System.IO.BinaryReader(buffer));
+            Assert.Equal(new[] { 2.5, 4, 4 }, restored.Batch.WaterMeters.Select(m => m.Q3_Qn()));
+        }
+
+        [Fact]
         public void LabelItemsPrintTheMetersValues()
         {
             WaterMeter meter = NewBatch(8).Batch.WaterMeters[0];

@@ -604,12 +604,13 @@ namespace Results.Entities
             writer.Write(Workflow != null ? Workflow : string.Empty);
             writer.Write(LastRecordIsNok);
             writer.Write(PrintLabel);
-            // Each distinct WaterMeterData is written in full only once per stream: the first
-            // meter that refers to it writes a true marker and the data and adds it to
-            // savedWMDatas, later meters sharing it write only false. A null savedWMDatas also
-            // gives false, so no type data is written at all.
+            // The stream's first WaterMeterData is written in full only once: the first meter
+            // that refers to it writes a true marker and the data and adds it to savedWMDatas,
+            // later meters sharing it write only false. Any other WaterMeterData is written in
+            // full by each meter, as the reader takes a false marker for the first one. A null
+            // savedWMDatas also gives false, so no type data is written at all.
             if (WaterMeterData != null && savedWMDatas != null && 
-                !savedWMDatas.Contains(WaterMeterData))
+                (savedWMDatas.Count == 0 || savedWMDatas[0] != WaterMeterData))
             {
                 writer.Write(true);
                 WaterMeterData.WriteBinary(writer);
@@ -687,11 +688,10 @@ namespace Results.Entities
             Workflow = reader.ReadString();
             LastRecordIsNok = reader.ReadBoolean();
             PrintLabel = reader.ReadBoolean();
-            // A false marker means the type data was written with an earlier meter, so the first
-            // entry of wmDatasRetrievedSoFar is taken. This matches the writer only when one
-            // WaterMeterData is shared by the whole stream; with several types, later meters still
-            // get the first one. With an empty or null list the meter is left with null
-            // WaterMeterData, and the forwarding getters below then throw.
+            // A false marker means the meter shares the stream's first type data, written with
+            // an earlier meter, so the first entry of wmDatasRetrievedSoFar is taken. With an
+            // empty or null list the meter is left with null WaterMeterData, and the forwarding
+            // getters above then throw.
             if (reader.ReadBoolean())
             {
                 WaterMeterData = new WaterMeterData();
