@@ -1,5 +1,8 @@
 using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using MELSAVIA;
 using MELSAVIA.Rig.DataEntry;
@@ -10,6 +13,7 @@ using Xunit;
 
 namespace Tests
 {
+    [Collection("Database")]
     public class DataEntryTests
     {
         static void Type(Form form, string name, string text)
@@ -128,6 +132,117 @@ namespace Tests
 
             int count = Enumerable.Range(0, cfg.ParamsCount()).Single(i => cfg.ParamName(i) == "Test start/end: Columns count");
             Assert.False(cfg.ValidateParam(count, "-1", out message));
+        }
+
+        /// <summary>
+        /// The main window the components open their forms on: a bare form of its type.
+        /// </summary>
+        static void BareMainWnd()
+        {
+            Program.MainWnd = (MELSAVIA.UI.MainWnd)FormatterServices.GetUninitializedObject(typeof(MELSAVIA.UI.MainWnd));
+            typeof(Form).GetConstructor(System.Type.EmptyTypes).Invoke(Program.MainWnd, null);
+            Assert.NotEqual(System.IntPtr.Zero, Program.MainWnd.Handle);
+        }
+
+        [Fact]
+        public void CombinedCycleEndFormHandsOnTheEnteredStatesAndFlows()
+        {
+            Data.SetData(2, 1, 1);
+            BareMainWnd();
+            try
+            {
+                var factory = new MELSAVIA.Rig.DataEntry.Combined.EntryFormFactory();
+                var cfg = (MELSAVIA.Rig.DataEntry.Combined.EntryFormCfg)factory.DefaultConfig();
+                cfg.ShowCycleEndForm = true;
+                var entry = (MELSAVIA.Rig.DataEntry.Combined.EntryForm)factory.GetComponent(cfg, new List<MELSAVIA.Rig.Generic.IComponent>());
+                entry.Initialize();
+                var meters = new List<WaterMeter> { new WaterMeter() };
+                MELSAVIA.Rig.IOperation op = entry.ShowCycleEndFormOp(meters);
+                op.Start();
+                Form form = Application.OpenForms.OfType<MELSAVIA.Rig.DataEntry.Combined.CycleEndForm>().Single();
+                Type(form, "mainState1TextBox", "1234");
+                Type(form, "auxState1TextBox", "56");
+                Type(form, "qRise1TextBox", "0.5");
+                Type(form, "qFall1TextBox", "0.75");
+                OkButton(form).PerformClick();
+
+                Assert.Equal(MELSAVIA.Rig.Event.ModelessFormClosed, op.Run());
+                Assert.Equal("1234", meters[0].EndState);
+                Assert.Equal("56", meters[0].EndStateAux);
+                Assert.Equal(0.5, meters[0].QRise);
+                Assert.Equal(0.75, meters[0].QFall);
+                Assert.Equal("1234", entry.WMCycleEndState(0));
+                Assert.Equal("56", entry.WMCycleEndState(1));
+            }
+            finally { Program.MainWnd = null; }
+        }
+
+        [Fact]
+        public void FactoriesOfFormsWithStartAndEndReadingsOfferTheFormTheyBuildAsTheirDummy()
+        {
+            var factories = new MELSAVIA.Rig.Generic.IComponentFactory[]
+            {
+                new MELSAVIA.Rig.DataEntry.Standard24.Factory(), new MELSAVIA.Rig.DataEntry.Standard12.Factory(),
+                new MELSAVIA.Rig.DataEntry.Standard6.Factory(), new MELSAVIA.Rig.DataEntry.Single.Factory(),
+                new MELSAVIA.Rig.DataEntry.Uni.Factory(),
+            };
+            foreach (var factory in factories)
+            {
+                var built = factory.GetComponent(factory.DefaultConfig(), new List<MELSAVIA.Rig.Generic.IComponent>());
+                Assert.IsType(built.GetType(), factory.DummyComponent());
+            }
+        }
+
+        [Fact]
+        public void IPerlFormMakesTheTracingOrderTheOperatorChoseCurrent()
+        {
+            var tracingFactory = new MELSAVIA.Rig.Output.DB.ProductionTracing.Factory();
+            var tracingCfg = (MELSAVIA.Rig.Output.DB.ProductionTracing.MonitoringCfg)tracingFactory.DefaultConfig();
+            tracingCfg.ConnStr = TestDatabase.Create("melsavia_test_tracing_orders");
+            tracingCfg.DebugLevel = Common.DebugMode.Off;
+            var tracing = (MELSAVIA.Rig.Output.DB.ProductionTracing.Tracing)tracingFactory.GetComponent(tracingCfg, new List<MELSAVIA.Rig.Generic.IComponent>());
+            tracing.Initialize();
+            var selected = new SharedDatabase.Entities.OrderInfo { POName = "PO-1", POState = 1, Workflow = "WF-1" };
+            using (NHibernate.ISession session = tracing.SessionFactory.OpenSession())
+            using (NHibernate.ITransaction tx = session.BeginTransaction())
+            {
+                session.Save(selected);
+                session.Save(new SharedDatabase.Entities.OrderInfo { POName = "PO-2", POState = 1, Workflow = "WF-2" });
+                tx.Commit();
+            }
+            // The form's picture of the flow direction, where the form looks for it.
+            string folder = Path.Combine(Path.GetTempPath(), "melsavia_test_iperl_" + System.Guid.NewGuid().ToString("N"));
+            string exeDir = Program.ExecutableDir;
+            Program.ExecutableDir = folder;
+            using (var picture = new Bitmap(1, 1)) picture.Save(string.Format(@"{0}\Pictures\forward_dir_left.jpg", folder));
+            Program.LocalSettings = new LocalSettings();
+            MELSAVIA.Rig.Sequences.ProcessData.TracingDB = tracing;
+            BareMainWnd();
+            Program.MainWnd.SelectedProcedure = new MELSAVIA.UI.ProcedureInfo(Common.ProcedureSelection.TracingPrdctnDB, 0, "PO-1", "", null, selected);
+            try
+            {
+                var cfg = (MELSAVIA.Rig.DataEntry.iPerl.EntryFormCfg)new MELSAVIA.Rig.DataEntry.iPerl.Factory().DefaultConfig();
+                cfg.Orders = MELSAVIA.Rig.DataEntry.iPerl.Orders.FromTracingDB;
+                using (var form = new MELSAVIA.Rig.DataEntry.iPerl.CycleBeginningForm(2, cfg, "PO-1"))
+                {
+                    form.Show();
+                    Type(form, "orderComboBox", "PO-2");
+                    OkButton(form).PerformClick();
+
+                    Assert.True(form.Completed);
+                    Assert.Equal("PO-2", form.PurchaseOrder);
+                    Assert.Equal("PO-2", Assert.IsType<SharedDatabase.Entities.OrderInfo>(MELSAVIA.Rig.Sequences.ProcessData.OrderInfo).POName);
+                }
+            }
+            finally
+            {
+                Program.MainWnd = null;
+                Program.ExecutableDir = exeDir;
+                MELSAVIA.Rig.Sequences.ProcessData.TracingDB = null;
+                MELSAVIA.Rig.Sequences.ProcessData.OrderInfo = null;
+                MELSAVIA.Rig.Sequences.ProcessData.WorkflowSummary = null;
+                File.Delete(string.Format(@"{0}\Pictures\forward_dir_left.jpg", folder));
+            }
         }
     }
 }

@@ -325,6 +325,23 @@ namespace MELSAVIA.Rig.DataEntry.Combined
                         }
                     }
                 }
+                else if (currentOp == CurrentOp.ShowFormAtCycleEnd)
+                {
+                    CycleEndForm ceForm = modelessDlg as CycleEndForm;
+                    if (ceForm != null)
+                    {
+                        for (int i = 0; i < Math.Min(ceForm.MainStateText.Length, waterMeters.Count); i++)
+                        {
+                            if (waterMeters[i] != null)
+                            {
+                                wmCycleEndState[2 * i] = waterMeters[i].EndState = ceForm.MainStateText[i];
+                                wmCycleEndState[2 * i + 1] = waterMeters[i].EndStateAux = ceForm.AuxStateText[i];
+                                waterMeters[i].QRise = ceForm.QRise[i];
+                                waterMeters[i].QFall = ceForm.QFall[i];
+                            }
+                        }
+                    }
+                }
                 resultSaved = true;
                 modelessDlg = null;
             }

@@ -27,9 +27,7 @@ namespace MELSAVIA.Rig.DataEntry.Single
 		/// </summary>
 		public IComponent DummyComponent()
 		{
-			// The dummy instance is an EntryFormNoStartEnd, while GetComponent builds an
-			// EntryForm.
-			return new EntryFormNoStartEnd();
+			return new EntryForm();
 		}
 
 		/// <summary>

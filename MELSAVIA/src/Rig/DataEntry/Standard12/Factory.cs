@@ -19,12 +19,9 @@ namespace MELSAVIA.Rig.DataEntry.Standard12
          return ClassName;
         }
 
-        /// <summary>
-        /// The dummy is the no-start-end variant, the same type FactoryNoStartEnd returns.
-        /// </summary>
         public IComponent DummyComponent()
         {
-            return new EntryFormNoStartEnd();
+            return new EntryForm();
         }
 
         public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)

@@ -18,10 +18,6 @@ namespace MELSAVIA.Rig.DataEntry.Standard12
         {
           return ClassName;
         }
-        /// <summary>
-        /// Same dummy type as Factory; only GetComponent and ClassName tell the two factories
-        /// apart.
-        /// </summary>
         public IComponent  DummyComponent()
         {
              return new EntryFormNoStartEnd();

@@ -22,8 +22,7 @@ namespace MELSAVIA.Rig.DataEntry.Standard24
 
 		public IComponent DummyComponent()
         {
-            // The dummy is an EntryFormNoStartEnd although GetComponent builds an EntryForm.
-            return new EntryFormNoStartEnd();
+            return new EntryForm();
         }
 
 

@@ -23,12 +23,11 @@ namespace MELSAVIA.Rig.DataEntry.Standard6
         }
 
         /// <summary>
-        /// The dummy is built with no config and is a different class from the one GetComponent
-        /// returns.
+        /// The dummy is built with no config.
         /// </summary>
         public IComponent DummyComponent()
         {
-            return new EntryFormNoStartEnd();
+            return new EntryForm();
         }
 
         public IComponent GetComponent(IComponentCfg cfg, IList<IComponent> components)

@@ -9,7 +9,7 @@ namespace MELSAVIA.Rig.DataEntry.Uni {
         public string ClassName { get { return GetType().Namespace.Substring("MELSAVIA.Rig.".Length); } }
         public override string ToString() { return ClassName; }
 
-        public IComponent DummyComponent() { return new EntryFormNoStartEnd(); }
+        public IComponent DummyComponent() { return new EntryForm(); }
         /// <summary>
         /// Creates EntryForm, not EntryFormNoStartEnd; FactoryNoStartEnd creates the latter.
         /// </summary>

@@ -251,9 +251,8 @@ namespace MELSAVIA.Rig.DataEntry.iPerl
                 {
                     using (var session = ProcessData.TracingDB.SessionFactory.OpenSession())
                     {
-                        // The query filters on the selected procedure's order name rather than on
-                        // newOrder; it succeeds only when exactly one row matches.
-                        var orders = session.QueryOver<OrderInfo>().Where(x => x.POName == Program.MainWnd.SelectedProcedure.OrderInfo.POName).List();   //order.POName was updated in workflow button click event handler
+                        // The order is taken only when exactly one row matches.
+                        var orders = session.QueryOver<OrderInfo>().Where(x => x.POName == newOrder.POName).List();
                         ProcessData.OrderInfo = orders.Count == 1 ? orders[0] : null;
                         ProcessData.WorkflowSummary = WorkflowSummary.ReadFromDB(orders.Count == 1 ? orders[0].Workflow : null, "test", session);
                         session.Close();
