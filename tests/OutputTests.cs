@@ -70,6 +70,42 @@ namespace Tests
         }
 
         [Fact]
+        public void ImageArchiverArchivesTheMetersImagesInBothDestinations()
+        {
+            string folder = Environment.CurrentDirectory;
+            string work = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "melsavia_test_archiver_" + Guid.NewGuid().ToString("N"))).FullName;
+            Environment.CurrentDirectory = work;
+            try
+            {
+                // As the grab-image step saves them: the images folder, the batch number, the meter position.
+                File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(@"C:\Melsavia\Images\", "14", "1")).FullName, "face.bmp"), "image");
+                var factory = new MELSAVIA.Rig.Output.FileWriters.ImageArchiver.Factory();
+                var cfg = (MELSAVIA.Rig.Output.FileWriters.ImageArchiver.ArchiverCfg)factory.DefaultConfig();
+                cfg.DestinationPath = "first/";
+                cfg.DestinationPath2 = "second/";
+                cfg.YearFolders = YearFolders.None;
+                cfg.MonthFolders = MonthFolders.None;
+                cfg.DayFolders = DayFolders.None;
+                cfg.ArchiveFormat = "{3}";
+
+                var archiver = (MELSAVIA.Rig.Output.FileWriters.ImageArchiver.Archiver)factory.GetComponent(cfg, new List<IComponent>());
+                Batch batch = ResultsTests.NewBatch(14).Batch;
+                IOperation op = archiver.ProcessResultsOp(batch);
+                op.Start();
+                Assert.Equal(Event.ResultsWritten, op.Run());
+
+                Assert.Equal("first/1", batch.WaterMeters[0].ArchivePath);
+                Assert.Equal("image", File.ReadAllText("first/1/face.bmp"));
+                Assert.Equal("image", File.ReadAllText("second/1/face.bmp"));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = folder;
+                Directory.Delete(work, true);
+            }
+        }
+
+        [Fact]
         public void ReportPrinterPrintsTheBatchOnTheBenchsPrinter()
         {
             // The printer is the PDF printer that .ci/printer installs: its pages land in ~/PDF.

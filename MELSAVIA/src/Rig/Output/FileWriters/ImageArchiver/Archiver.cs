@@ -189,9 +189,10 @@ namespace MELSAVIA.Rig.Output.FileWriters.ImageArchiver
         public void Start()
         {
             // Each destination is skipped when empty, so an empty second path writes nothing
-            // there.
-            MoveFilesToArchive(batch, writerCfg.DestinationPath);
-            MoveFilesToArchive(batch, writerCfg.DestinationPath2);
+            // there. The images are moved to the first destination and copied from there to the
+            // second.
+            MoveFilesToArchive(batch, writerCfg.DestinationPath, false);
+            MoveFilesToArchive(batch, writerCfg.DestinationPath2, !String.IsNullOrEmpty(writerCfg.DestinationPath));
         }
 
         public Event Run()
@@ -208,10 +209,10 @@ namespace MELSAVIA.Rig.Output.FileWriters.ImageArchiver
         #region Private methods
 
         /// <summary>
-        /// Directory.Move moves the images, so after the first destination succeeds the second
-        /// finds no source folder and only logs the failure.
+        /// Directory.Move moves the images; with copy set they are copied instead from the
+        /// meter's archive path, where the first destination put them, and that path is kept.
         /// </summary>
-        private void MoveFilesToArchive(Batch batch, string destination) 
+        private void MoveFilesToArchive(Batch batch, string destination, bool copy) 
         {
             if (batch == null || batch.WaterMeters == null || batch.WaterMeters.Count <= 0 || String.IsNullOrEmpty(destination))
                 return;
@@ -226,6 +227,14 @@ namespace MELSAVIA.Rig.Output.FileWriters.ImageArchiver
                     var oldImagesPath = Path.Combine(@"C:\Melsavia\Images\", batch.BatchNr.ToString(), wm.WMPosition.ToString());
                     try
                     {
+                        if (copy)
+                        {
+                            string[] files = Directory.GetFiles(wm.ArchivePath);
+                            string archivePath = Directory.CreateDirectory(GetArchivePath(destination, batch.StartTime, batch.EndTime, wm.WMPosition, wm.SerialNr)).FullName;
+                            foreach (string file in files)
+                                File.Copy(file, Path.Combine(archivePath, Path.GetFileName(file)));
+                            continue;
+                        }
                         wm.ArchivePath = GetArchivePath(destination, batch.StartTime, batch.EndTime, wm.WMPosition, wm.SerialNr);
                         // ArchivePath is set before the move, so it holds the target path even
                         // when the move fails.
