@@ -25,6 +25,10 @@ namespace MELSAVIA.Rig.Hart.Common
         /// </summary>
         private Queue<byte[]>[] receivedTelegrams;
         private Queue<byte[]> telegramsToSend;
+        /// <summary>
+        /// The start of a reply whose rest has not arrived yet; the next read appends to it.
+        /// </summary>
+        private byte[] pendingData;
 
         public override string ToString()
         {
@@ -58,6 +62,7 @@ namespace MELSAVIA.Rig.Hart.Common
         public override void Initialize()
         {
             telegramsToSend = new Queue<byte[]>();
+            pendingData = new byte[0];
             receivedTelegrams = new Queue<byte[]>[16];
             for (int i = 0; i < receivedTelegrams.Length; i++)
             {
@@ -172,13 +177,14 @@ namespace MELSAVIA.Rig.Hart.Common
 
             if (serialPort != null && serialPort.IsOpen)
             {
-                // Reads only what has arrived so far; a telegram split across two calls is judged
-                // as two separate chunks and both fail the checks.
+                // Reads what has arrived so far behind the start of a reply kept from the last call.
                 int bytesRead = serialPort.BytesToRead;
                 if (bytesRead > 0)
                 {
-                    byte[] receivedData = new byte[bytesRead];
-                    serialPort.Read(receivedData, 0, bytesRead);
+                    byte[] receivedData = new byte[pendingData.Length + bytesRead];
+                    Array.Copy(pendingData, receivedData, pendingData.Length);
+                    serialPort.Read(receivedData, pendingData.Length, bytesRead);
+                    bytesRead = receivedData.Length;
 
                     // find preamble
                     int preambLen = 0;
@@ -191,6 +197,17 @@ namespace MELSAVIA.Rig.Hart.Common
                     }
 
                     int realTelLen = bytesRead - preambLen;
+                    // A reply still arriving (its preamble alone, or fewer bytes than the delimiter,
+                    // address, command, byte count, data and checksum take) is kept for the next call.
+                    int addrLen = (realTelLen > 0 && receivedData[preambLen] == (byte)Mark.LongFrameSlave2Master) ? 5 : 1;
+                    if (realTelLen == 0 || (preambLen >= 3 && (realTelLen < addrLen + 3 ||
+                        realTelLen < addrLen + 4 + receivedData[preambLen + addrLen + 2])))
+                    {
+                        pendingData = receivedData;
+                        return;
+                    }
+                    pendingData = new byte[0];
+
                     // A chunk passes only with at least 3 preamble bytes, at least 4 bytes after
                     // them, a good checksum, a first byte of 0x06 or 0x86, and bit 7 set in the
                     // next byte.
