@@ -80,7 +80,7 @@ namespace MELSAVIA.Rig.Various.ErrorFlags
         /// Only fills the fields that link to the database. Flag and limit values keep their type
         /// defaults (all zero) until UpdateFromDbEntity or InitializeAll fills them.
         /// </summary>
-        public TestParams(Config.Entities.ComponentProcedure procedureParamsEntity, string componentName, Config.Entities.Test test)
+        public TestParams(Config.Entities.ComponentTest testParamsEntity, string componentName, Config.Entities.Test test)
         {
             this.testParamsEntity = testParamsEntity;
             this.componentName = componentName;
