@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
+using System.Windows.Forms;
 using Common;
 using Config;
 using Dirichlet.Numerics;
@@ -154,6 +156,89 @@ namespace Tests
             Assert.False(frame.UpdateFromString("7FZZ0000\r\n", ff, 1, ref volumeLast, ref timeLast));
             Assert.True(frame.UpdateFromString("81000000\r\n", ff, 2, ref volumeLast, ref timeLast));
             Assert.Equal(0x8100, frame.VolumeRawExt);
+        }
+
+        [Fact]
+        public void StatisticsRunClosesTheResultsSessionItOpens()
+        {
+            Results.DB.DbType = DBType.MySQL;
+            Results.DB.ConnectionString = TestDatabase.Create("melsavia_test_results");
+            Assert.True(Results.DB.CreateEmptyDB());
+            Results.DB.CreateSession().Dispose();
+            NHibernate.Stat.IStatistics statistics = Results.DB.SessionFactory.Statistics;
+            statistics.IsStatisticsEnabled = true;
+            var factory = new MELSAVIA.Rig.Various.StatisticsMonitoring.Factory();
+            var monitor = (MELSAVIA.Rig.GenericDevices.IStatisticsMonitoring)factory.GetComponent(factory.DefaultConfig(), null);
+
+            monitor.ProcessStatisticsOp(3).Start();
+
+            Assert.Equal(1, statistics.SessionOpenCount);
+            Assert.Equal(1, statistics.SessionCloseCount);
+        }
+
+        [Fact]
+        public void StatisticsAlertKeepsItsSubscriber()
+        {
+            Results.DB.DbType = DBType.MySQL;
+            Results.DB.ConnectionString = TestDatabase.Create("melsavia_test_results");
+            Assert.True(Results.DB.CreateEmptyDB());
+            Results.Entities.Batch batch = ResultsTests.NewBatch(3).Batch;
+            batch.TestRslts[0].MethodClass = "TestMethods.iPerlCommunication";
+            batch.WaterMeters[0].MeterTestRslts[0].Passed = false;
+            Assert.True(Results.DB.SaveNewBatch(batch));
+            Events.DB.DbType = DBType.MySQL;
+            Events.DB.ConnectionString = TestDatabase.Create("melsavia_test_events");
+            Assert.True(Events.DB.CreateEmptyDB());
+            using (ISession session = Events.DB.CreateSession())
+            using (ITransaction tx = session.BeginTransaction())
+            {
+                session.Save(new Events.Entities.Subscriber("Service", (long)SubscriberGroup.TestEng, "mail", ""));
+                tx.Commit();
+            }
+            // Head 1 failed the one meter of the iPerl batch: 100 % reaches the 20 % threshold.
+            MELSAVIA.Data.SetData(2, 0, 1);
+            var factory = new MELSAVIA.Rig.Various.StatisticsMonitoring.Factory();
+            ((MELSAVIA.Rig.GenericDevices.IStatisticsMonitoring)factory.GetComponent(factory.DefaultConfig(), null)).ProcessStatisticsOp(3).Start();
+
+            using (ISession session = Events.DB.CreateSession())
+            {
+                var evnt = session.QueryOver<Events.Entities.Event>().List().Single();
+                Assert.Equal("Príliš veľa chýb hlavice č. 1", evnt.Message);
+                Assert.Single(evnt.Subscribers);
+            }
+        }
+
+        [Fact]
+        public void LargeMessageBoxShowsTheRequestedColourOnItsPanels()
+        {
+            using (var form = new MELSAVIA.Rig.Operations.LargeMessageBoxForm("Check the meters", Color.LightSteelBlue))
+            {
+                var split = (SplitContainer)form.Controls.Find("splitContainer1", true).Single();
+                Assert.Equal(Color.LightSteelBlue, split.Panel1.BackColor);
+                Assert.Equal(Color.LightSteelBlue, split.Panel2.BackColor);
+            }
+        }
+
+        [Fact]
+        public void UniRegValveIsInPlaceOnlyOnceItsPositionIsWithinTheLimits()
+        {
+            IComponentCfg board = MelsaviaComponents.CmpntFactoryFromClassName("ControlBoard.Uni").DefaultConfig();
+            board.DebugLevel = DebugMode.Simulation;
+            IComponentCfg valve = new MELSAVIA.Rig.Uni.RegValve.Factory().DefaultConfig();
+            valve.ParentName = board.Name;
+            MELSAVIA.Rig.Sequences.SequenceBase.FlowMeters?.Clear();
+            StateMachine.InitializeBoardEtc(new[] { board.CreateDbEntity(), valve.CreateDbEntity() }.ToList());
+            StateMachine.InitializeDevices();
+            var uniCB = (UniCB)MelsaviaComponents.FindComponent(board.Name);
+            IOperation op = ((MELSAVIA.Rig.Uni.RegValve.RegValve)MelsaviaComponents.FindComponent(valve.Name)).SetRegValvePositionOp(40, 60, 60000);
+            op.Start();
+
+            // Valve 1 (ADC 100 closed, 500 open) is regulated by its DAC but still at 20 %.
+            uniCB.Data.RegVStatus[0] = 3;
+            uniCB.Data.AnalogInput[0] = 180;
+            Assert.Equal(Event.None, op.Run());
+            uniCB.Data.AnalogInput[0] = 300;
+            Assert.Equal(Event.PositionReached, op.Run());
         }
     }
 }

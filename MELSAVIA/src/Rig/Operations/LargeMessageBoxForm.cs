@@ -24,7 +24,7 @@ namespace MELSAVIA.Rig.Operations {
 			Localize();
 
 			messageLabel.Text = message;
-			this.BackColor = backgroundColor;
+			this.BackColor = splitContainer1.Panel1.BackColor = splitContainer1.Panel2.BackColor = backgroundColor;
 
 			Bitmap bitmap = new Bitmap(1, 1);
 			Graphics graphics = Graphics.FromImage(bitmap);

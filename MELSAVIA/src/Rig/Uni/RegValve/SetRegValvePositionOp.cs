@@ -90,7 +90,12 @@ namespace MELSAVIA.Rig.Uni.RegValve {
           throw new Exception("Reg.valve state: uniCB.Status.RegVStatus==2 => incorrect regulation mode initiated!!");
         }
         
-        // regulValveState == RegValveState.DacValueRegul 
+        // regulValveState == RegValveState.DacValueRegul: the valve must also lie within the
+        // limits (a negative high limit means no upper bound).
+        double pos = regValveUni.Position;
+        if (pos < pctLo || (pctHi >= 0 && pos > pctHi)) {
+          return Event.None;
+        }
         isFinished = true;
         return Event.PositionReached;
       }

@@ -122,10 +122,11 @@ namespace MELSAVIA.Rig.Various.StatisticsMonitoring
                 batchesCnt[wmPos] = batchesErrorsCnt[wmPos] = 0;
             try
             {
-                var session = Results.DB.CreateSession();
-                int minCountAtLeast10 = 0;
-                do
+                using (var session = Results.DB.CreateSession())
                 {
+                    int minCountAtLeast10 = 0;
+                    do
+                    {
                         // Reset on every pass so a skipped batch never satisfies the exit test.
                         minCountAtLeast10 = 0;
 
@@ -168,7 +169,8 @@ namespace MELSAVIA.Rig.Various.StatisticsMonitoring
                             if (atLeastOneCountIsUpdated)
                                 batchCounter++;
                         }
-                } while ((minCountAtLeast10 < BETWEEN_BATCHES_COUNT) && (batchNr > 0 && batchCounter < 20));
+                    } while ((minCountAtLeast10 < BETWEEN_BATCHES_COUNT) && (batchNr > 0 && batchCounter < 20));
+                }
             } catch (Exception ex)
             {
                 // A query failure keeps the counts gathered so far, and evaluation continues with
@@ -193,25 +195,28 @@ namespace MELSAVIA.Rig.Various.StatisticsMonitoring
             {
                 try
                 {
-                    var eventsSession = global::Events.DB.CreateSession();
-                    global::Events.DB.LoadSubscribers(eventsSession);
-                    // Same test as above, repeated to raise one event per offending head.
-                    for (int wmPos = 0; wmPos < Data.WMsCount; ++wmPos)
+                    using (var eventsSession = global::Events.DB.CreateSession())
                     {
-                        if (batchesCnt[wmPos] > 0 && threshold > 0.0f
-                            && (float) batchesErrorsCnt[wmPos] / (float) batchesCnt[wmPos] >= threshold)
+                        global::Events.DB.LoadSubscribers(eventsSession);
+                        // Same test as above, repeated to raise one event per offending head.
+                        for (int wmPos = 0; wmPos < Data.WMsCount; ++wmPos)
                         {
-                            // The percent in the text uses integer division, so 3 failures of 7
-                            // shows 42%.
-                            UiBridge.Bridge.TriggerEvent(
-                                eventsSession,
-                                statisticsCfg.EventSource,
-                                Common.EventClass.Attention,
-                                Common.Severity.High,
-                                string.Format("Príliš veľa chýb hlavice č. {0}", wmPos + 1),
-                                string.Format("Percento chýb je {0}%", 100*batchesErrorsCnt[wmPos] / batchesCnt[wmPos]),
-                                Common.SubscriberGroup.TestEng);
+                            if (batchesCnt[wmPos] > 0 && threshold > 0.0f
+                                && (float) batchesErrorsCnt[wmPos] / (float) batchesCnt[wmPos] >= threshold)
+                            {
+                                // The percent in the text uses integer division, so 3 failures of 7
+                                // shows 42%.
+                                UiBridge.Bridge.TriggerEvent(
+                                    eventsSession,
+                                    statisticsCfg.EventSource,
+                                    Common.EventClass.Attention,
+                                    Common.Severity.High,
+                                    string.Format("Príliš veľa chýb hlavice č. {0}", wmPos + 1),
+                                    string.Format("Percento chýb je {0}%", 100*batchesErrorsCnt[wmPos] / batchesCnt[wmPos]),
+                                    Common.SubscriberGroup.TestEng);
+                            }
                         }
+                        eventsSession.Flush();
                     }
                 }
                 catch (Exception ex)
