@@ -22,6 +22,9 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
 		public bool UseWebService;
 		public string BaseUrl;
 		public string RelativeUrl;
+		// The web service login; a stored config without them keeps these values.
+		public string LoginUser = "ReadUser";
+		public string LoginPassword = "<password>";
 		public bool UseLocalDB;
 		public string ProcedureName;
 		public string ProcedureNameAlt1;
@@ -32,7 +35,7 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
 		public IComponentCfgCtrl GetControl(IList<Config.Entities.Component> cmpntEntities) { return new FromHistoryCfgCtrl(); }
 		/// <summary>
 		/// This private constructor is used by XmlSerializer when loading, and it leaves all fields
-		/// at their type defaults.
+		/// but the login at their type defaults.
 		/// </summary>
 		private FromHistoryCfg() : base() { }
 

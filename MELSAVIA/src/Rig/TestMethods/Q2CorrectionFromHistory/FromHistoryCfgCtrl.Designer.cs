@@ -18,6 +18,10 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
 		private System.Windows.Forms.Label relativeUrlLabel;
 		private System.Windows.Forms.TextBox baseUrlTextBox;
 		private System.Windows.Forms.Label baseUrlLabel;
+		private System.Windows.Forms.TextBox loginUserTextBox;
+		private System.Windows.Forms.Label loginUserLabel;
+		private System.Windows.Forms.TextBox loginPasswordTextBox;
+		private System.Windows.Forms.Label loginPasswordLabel;
 
 		private void InitializeComponent()
 		{
@@ -37,12 +41,16 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
 			this.relativeUrlLabel = new System.Windows.Forms.Label();
 			this.baseUrlTextBox = new System.Windows.Forms.TextBox();
 			this.baseUrlLabel = new System.Windows.Forms.Label();
+			this.loginUserTextBox = new System.Windows.Forms.TextBox();
+			this.loginUserLabel = new System.Windows.Forms.Label();
+			this.loginPasswordTextBox = new System.Windows.Forms.TextBox();
+			this.loginPasswordLabel = new System.Windows.Forms.Label();
 			this.SuspendLayout();
 			// 
 			// procedureNameTextBox
 			// 
 			this.procedureNameTextBox.Enabled = false;
-			this.procedureNameTextBox.Location = new System.Drawing.Point(165, 176);
+			this.procedureNameTextBox.Location = new System.Drawing.Point(165, 222);
 			this.procedureNameTextBox.Name = "procedureNameTextBox";
 			this.procedureNameTextBox.Size = new System.Drawing.Size(217, 20);
 			this.procedureNameTextBox.TabIndex = 10;
@@ -50,7 +58,7 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
 			// procedureNameLabel
 			// 
 			this.procedureNameLabel.AutoSize = true;
-			this.procedureNameLabel.Location = new System.Drawing.Point(40, 179);
+			this.procedureNameLabel.Location = new System.Drawing.Point(40, 225);
 			this.procedureNameLabel.Name = "procedureNameLabel";
 			this.procedureNameLabel.Size = new System.Drawing.Size(85, 13);
 			this.procedureNameLabel.TabIndex = 9;
@@ -60,7 +68,7 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
 			// 
 			this.useLocalDBCheckBox.AutoSize = true;
 			this.useLocalDBCheckBox.Enabled = false;
-			this.useLocalDBCheckBox.Location = new System.Drawing.Point(13, 155);
+			this.useLocalDBCheckBox.Location = new System.Drawing.Point(13, 201);
 			this.useLocalDBCheckBox.Name = "useLocalDBCheckBox";
 			this.useLocalDBCheckBox.Size = new System.Drawing.Size(129, 17);
 			this.useLocalDBCheckBox.TabIndex = 8;
@@ -107,7 +115,7 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
 			// procedureNameAlt1TextBox
 			// 
 			this.procedureNameAlt1TextBox.Enabled = false;
-			this.procedureNameAlt1TextBox.Location = new System.Drawing.Point(165, 199);
+			this.procedureNameAlt1TextBox.Location = new System.Drawing.Point(165, 245);
 			this.procedureNameAlt1TextBox.Name = "procedureNameAlt1TextBox";
 			this.procedureNameAlt1TextBox.Size = new System.Drawing.Size(217, 20);
 			this.procedureNameAlt1TextBox.TabIndex = 12;
@@ -115,7 +123,7 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
 			// procedureNameAlt1Label
 			// 
 			this.procedureNameAlt1Label.AutoSize = true;
-			this.procedureNameAlt1Label.Location = new System.Drawing.Point(40, 202);
+			this.procedureNameAlt1Label.Location = new System.Drawing.Point(40, 248);
 			this.procedureNameAlt1Label.Name = "procedureNameAlt1Label";
 			this.procedureNameAlt1Label.Size = new System.Drawing.Size(106, 13);
 			this.procedureNameAlt1Label.TabIndex = 11;
@@ -124,7 +132,7 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
 			// procedureNameAlt2TextBox
 			// 
 			this.procedureNameAlt2TextBox.Enabled = false;
-			this.procedureNameAlt2TextBox.Location = new System.Drawing.Point(165, 222);
+			this.procedureNameAlt2TextBox.Location = new System.Drawing.Point(165, 268);
 			this.procedureNameAlt2TextBox.Name = "procedureNameAlt2TextBox";
 			this.procedureNameAlt2TextBox.Size = new System.Drawing.Size(217, 20);
 			this.procedureNameAlt2TextBox.TabIndex = 14;
@@ -132,7 +140,7 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
 			// procedureNameAlt2Label
 			// 
 			this.procedureNameAlt2Label.AutoSize = true;
-			this.procedureNameAlt2Label.Location = new System.Drawing.Point(40, 225);
+			this.procedureNameAlt2Label.Location = new System.Drawing.Point(40, 271);
 			this.procedureNameAlt2Label.Name = "procedureNameAlt2Label";
 			this.procedureNameAlt2Label.Size = new System.Drawing.Size(106, 13);
 			this.procedureNameAlt2Label.TabIndex = 13;
@@ -142,7 +150,7 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
 			// 
 			this.useDefaultValuesCheckBox.AutoSize = true;
 			this.useDefaultValuesCheckBox.Enabled = false;
-			this.useDefaultValuesCheckBox.Location = new System.Drawing.Point(13, 258);
+			this.useDefaultValuesCheckBox.Location = new System.Drawing.Point(13, 304);
 			this.useDefaultValuesCheckBox.Name = "useDefaultValuesCheckBox";
 			this.useDefaultValuesCheckBox.Size = new System.Drawing.Size(126, 17);
 			this.useDefaultValuesCheckBox.TabIndex = 15;
@@ -183,8 +191,47 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
 			this.baseUrlLabel.TabIndex = 4;
 			this.baseUrlLabel.Text = "Base URL";
 			// 
+			// loginUserTextBox
+			// 
+			this.loginUserTextBox.Enabled = false;
+			this.loginUserTextBox.Location = new System.Drawing.Point(120, 142);
+			this.loginUserTextBox.Name = "loginUserTextBox";
+			this.loginUserTextBox.Size = new System.Drawing.Size(262, 20);
+			this.loginUserTextBox.TabIndex = 17;
+			// 
+			// loginUserLabel
+			// 
+			this.loginUserLabel.AutoSize = true;
+			this.loginUserLabel.Location = new System.Drawing.Point(40, 145);
+			this.loginUserLabel.Name = "loginUserLabel";
+			this.loginUserLabel.Size = new System.Drawing.Size(55, 13);
+			this.loginUserLabel.TabIndex = 16;
+			this.loginUserLabel.Text = "Login user";
+			// 
+			// loginPasswordTextBox
+			// 
+			this.loginPasswordTextBox.Enabled = false;
+			this.loginPasswordTextBox.Location = new System.Drawing.Point(120, 165);
+			this.loginPasswordTextBox.Name = "loginPasswordTextBox";
+			this.loginPasswordTextBox.Size = new System.Drawing.Size(262, 20);
+			this.loginPasswordTextBox.TabIndex = 19;
+			this.loginPasswordTextBox.UseSystemPasswordChar = true;
+			// 
+			// loginPasswordLabel
+			// 
+			this.loginPasswordLabel.AutoSize = true;
+			this.loginPasswordLabel.Location = new System.Drawing.Point(40, 168);
+			this.loginPasswordLabel.Name = "loginPasswordLabel";
+			this.loginPasswordLabel.Size = new System.Drawing.Size(53, 13);
+			this.loginPasswordLabel.TabIndex = 18;
+			this.loginPasswordLabel.Text = "Password";
+			// 
 			// FromHistoryCfgCtrl
 			// 
+			this.Controls.Add(this.loginPasswordTextBox);
+			this.Controls.Add(this.loginPasswordLabel);
+			this.Controls.Add(this.loginUserTextBox);
+			this.Controls.Add(this.loginUserLabel);
 			this.Controls.Add(this.relativeUrlTextBox);
 			this.Controls.Add(this.relativeUrlLabel);
 			this.Controls.Add(this.baseUrlTextBox);
@@ -202,7 +249,7 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
 			this.Controls.Add(this.nameLabel);
 			this.Controls.Add(this.classNameLabel);
 			this.Name = "FromHistoryCfgCtrl";
-			this.Size = new System.Drawing.Size(400, 300);
+			this.Size = new System.Drawing.Size(400, 346);
 			this.ResumeLayout(false);
 			this.PerformLayout();
 		}

@@ -56,6 +56,8 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
 			useWebServiceCheckBox.Checked = config.UseWebService;
 			baseUrlTextBox.Text = config.BaseUrl;
 			relativeUrlTextBox.Text = config.RelativeUrl;
+			loginUserTextBox.Text = config.LoginUser;
+			loginPasswordTextBox.Text = config.LoginPassword;
 			useLocalDBCheckBox.Checked = config.UseLocalDB;
 			procedureNameTextBox.Text = config.ProcedureName;
 			procedureNameAlt1TextBox.Text = config.ProcedureNameAlt1;
@@ -72,6 +74,8 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
 			useWebServiceCheckBox.Enabled = true;
 			baseUrlTextBox.Enabled = true;
 			relativeUrlTextBox.Enabled = true;
+			loginUserTextBox.Enabled = true;
+			loginPasswordTextBox.Enabled = true;
 			useLocalDBCheckBox.Enabled = true;
 			procedureNameTextBox.Enabled = true;
 			procedureNameAlt1TextBox.Enabled = true;
@@ -103,6 +107,8 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
 			flags |= UpdateDifferent(ref config.UseWebService, useWebServiceCheckBox.Checked, CfgUpdateFlags.UPDATED | CfgUpdateFlags.SAVE);
 			flags |= UpdateDifferent(ref config.BaseUrl, baseUrlTextBox.Text, CfgUpdateFlags.UPDATED | CfgUpdateFlags.SAVE);
 			flags |= UpdateDifferent(ref config.RelativeUrl, relativeUrlTextBox.Text, CfgUpdateFlags.UPDATED | CfgUpdateFlags.SAVE);
+			flags |= UpdateDifferent(ref config.LoginUser, loginUserTextBox.Text, CfgUpdateFlags.UPDATED | CfgUpdateFlags.SAVE);
+			flags |= UpdateDifferent(ref config.LoginPassword, loginPasswordTextBox.Text, CfgUpdateFlags.UPDATED | CfgUpdateFlags.SAVE);
 			flags |= UpdateDifferent(ref config.UseLocalDB, useLocalDBCheckBox.Checked, CfgUpdateFlags.UPDATED | CfgUpdateFlags.SAVE);
 			flags |= UpdateDifferent(ref config.ProcedureName, procedureNameTextBox.Text, CfgUpdateFlags.UPDATED | CfgUpdateFlags.SAVE);
 			flags |= UpdateDifferent(ref config.ProcedureNameAlt1, procedureNameAlt1TextBox.Text, CfgUpdateFlags.UPDATED | CfgUpdateFlags.SAVE);

@@ -95,8 +95,8 @@ namespace MELSAVIA.Rig.TestMethods.Q2CorrectionFromHistory
             {
                 RestClient.GetQ2PreCorrectionClient client = new RestClient.GetQ2PreCorrectionClient(cfg.BaseUrl);
                 client.GetToken(
-                    "ReadUser",
-                    "<password>",
+                    cfg.LoginUser,
+                    cfg.LoginPassword,
                     "https://login.example/Core/api/v1/Locations/1/Login2"
                     ).Wait();
                 // .Wait() and .Result block until the request completes. A failure arrives wrapped

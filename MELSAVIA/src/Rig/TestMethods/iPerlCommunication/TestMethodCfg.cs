@@ -8,8 +8,8 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication
 {
     /// <summary>
     /// Configuration of the iPerl communication method: where the Q2 pre-corrections come from
-    /// (the web service with its URLs, else the local backup) and how many failed iPerl checks stop
-    /// the batch. The activity of each test is in its iPerlCommunicationParams.
+    /// (the web service with its URLs and login, else the local backup) and how many failed iPerl
+    /// checks stop the batch. The activity of each test is in its iPerlCommunicationParams.
     /// </summary>
     public class TestMethodCfg : ComponentCfgBase, IComponentCfg, IParamsProvider
     {
@@ -18,7 +18,9 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication
             "Use web service for Q2 pre-corrections",
             "Web service base URL",
             "Q2 pre-corrections relative URL ({0} = WM type)",
-            "iPerl check errors to stop"
+            "iPerl check errors to stop",
+            "Web service login user",
+            "Web service login password"
         };
 
         public static XmlSerializer Serializer = XmlSerializer.FromTypes(new System.Type[] { typeof(TestMethodCfg) })[0];
@@ -78,6 +80,8 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication
         public string BaseUrl { get; set; }
         public string RelativeUrl { get; set; }
         public int IperlCheckErrorsToStop { get; set; }
+        public string LoginUser { get; set; }
+        public string LoginPassword { get; set; }
 
         public void InitializeAll()
         {
@@ -85,6 +89,8 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication
             BaseUrl = string.Empty;
             RelativeUrl = "{0}";
             IperlCheckErrorsToStop = 1;
+            LoginUser = "<username>";
+            LoginPassword = "<password>";
         }
 
         public string ParamName(int i)
@@ -114,6 +120,8 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication
                 case 1: return BaseUrl;
                 case 2: return RelativeUrl;
                 case 3: return IperlCheckErrorsToStop.ToString();
+                case 4: return LoginUser;
+                case 5: return LoginPassword;
             }
             // Any other index, such as -1 used by the component's ToString, gives a one-line summary.
             return string.Format("{0}: UseWebService = {1} BaseUrl = '{2}'", Name, UseWebService, BaseUrl);
@@ -127,6 +135,8 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication
                 case 1: BaseUrl = strValue; return CfgUpdateFlags.CfgChanged;
                 case 2: RelativeUrl = strValue; return CfgUpdateFlags.CfgChanged;
                 case 3: IperlCheckErrorsToStop = int.Parse(strValue); return CfgUpdateFlags.CfgChanged;
+                case 4: LoginUser = strValue; return CfgUpdateFlags.CfgChanged;
+                case 5: LoginPassword = strValue; return CfgUpdateFlags.CfgChanged;
             }
             return CfgUpdateFlags.NoUpdate;
         }
@@ -141,6 +151,8 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication
                     break;
                 case 1:
                 case 2:
+                case 4:
+                case 5:
                     return true;
                 case 3:
                     int val;
@@ -160,6 +172,8 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication
             prms.BaseUrl = BaseUrl;
             prms.RelativeUrl = RelativeUrl;
             prms.IperlCheckErrorsToStop = IperlCheckErrorsToStop;
+            prms.LoginUser = LoginUser;
+            prms.LoginPassword = LoginPassword;
         }
 
         public IParamsProvider Clone()

@@ -342,7 +342,7 @@ namespace MELSAVIA.Rig.TestMethods.iPerlCommunication {
 				GetQ2PreCorrectionClient client = new GetQ2PreCorrectionClient(cfg.BaseUrl);
 				// This blocks until the token is received. A failure here surfaces as an exception
 				// and ends in the catch below with zero corrections.
-				client.GetToken("<username>", "<password>", "https://corrections.example/Core/api/v1/Locations/1/Login2").Wait();
+				client.GetToken(cfg.LoginUser, cfg.LoginPassword, "https://corrections.example/Core/api/v1/Locations/1/Login2").Wait();
 				// RelativeUrl is a format string. Its {0} placeholder receives the meter type.
 				Q2PreCorrection Q2PreCorrReq = client.GetQ2Correction(string.Format(cfg.RelativeUrl, wmType)).Result;
 				if (Q2PreCorrReq != null && Q2PreCorrReq.AreDataCalculated) {
