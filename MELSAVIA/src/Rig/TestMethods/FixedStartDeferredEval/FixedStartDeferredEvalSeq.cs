@@ -503,9 +503,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval
                     if (res.Contains(Event.Error))
                     {
                         error = Event.Error;
-                        // Camera failures only break out of the loop; the run goes on and the
-                        // error is kept unless overwritten later.
-                        break;
+                        goto labelEnd;
                     }
                     if (TestAndLogUiCmdStop(test, res))
                     {
@@ -794,12 +792,12 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartDeferredEval
                     if (res.Contains(Event.Error))
                     {
                         error = Event.Error;
-                        break;
+                        goto labelEnd;
                     }
                     if (TestAndLogUiCmdStop(test, res))
                     {
                         error = Event.UiCmdStop;
-                        break;
+                        goto labelEnd;
                     }
                 } while (res.Contains(Event.CameraBusy));
             }

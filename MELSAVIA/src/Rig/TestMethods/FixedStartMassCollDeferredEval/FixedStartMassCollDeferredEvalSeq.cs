@@ -585,9 +585,7 @@ namespace MELSAVIA.Rig.TestMethods.FixedStartMassCollDeferredEval
                     if (events.Contains(Event.Error))
                     {
                         eventToReturn = Event.Error;
-                        // Camera failures only break the wait. The run continues with whatever
-                        // images were produced.
-                        break;
+                        goto ret;
                     }
                     if (TestAndLogUiCmdStop(test, events))
                     {
@@ -917,7 +915,7 @@ ret2:
                     if (events.Contains(Event.Error))
                     {
                         eventToReturn = Event.Error;
-                        break;
+                        goto ret;
                     }
                     if (TestAndLogUiCmdStop(test, events))
                     {
