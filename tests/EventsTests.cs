@@ -104,5 +104,22 @@ namespace Tests
             using (ISession session = MELSAVIA.DB.CreateSession())
                 Assert.Single(session.QueryOver<CustomEvent>().List());
         }
+
+        /// <summary>
+        /// The events of a day of the calendar, of the same rank, are listed in the order of their
+        /// dates: a daily reminder from January before one from February, though on a later day.
+        /// </summary>
+        [Fact]
+        public void CalendarListsTheEventsOfADayInTheOrderOfTheirDates()
+        {
+            using (var calendar = new CalendarCtrl())
+            {
+                calendar.AddEvent(new CustomEvent(new DateTime(2024, 2, 1, 8, 0, 0), "Check the scale") { Frequency = Frequency.Daily });
+                calendar.AddEvent(new CustomEvent(new DateTime(2024, 1, 20, 8, 0, 0), "Check the filters") { Frequency = Frequency.Daily });
+                var events = (List<ICalendarEvent>)typeof(CalendarCtrl).GetMethod("EventsOfDay", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(calendar, new object[] { new DateTime(2024, 3, 5) });
+                Assert.Equal(new[] { "Check the filters", "Check the scale" }, events.Select(e => e.Title));
+            }
+        }
     }
 }

@@ -8,9 +8,8 @@ namespace MELSAVIA.UI.Calendar
     class EventComparer : IComparer<ICalendarEvent>
     {
         /// <summary>
-        /// Rank orders first, then the date is compared by day, then month, then year, so the 1st
-        /// of a later month sorts before the 2nd of an earlier one. The final Rank compare always
-        /// returns 0 at that point.
+        /// Rank orders first, then the date is compared by year, then month, then day. The final
+        /// Rank compare always returns 0 at that point.
         /// </summary>
         public int Compare(ICalendarEvent x, ICalendarEvent y)
         {
@@ -18,7 +17,7 @@ namespace MELSAVIA.UI.Calendar
             if (result != 0)
                 return result;
 
-            result = x.Date.Day.CompareTo(y.Date.Day);
+            result = x.Date.Year.CompareTo(y.Date.Year);
             if (result != 0)
                 return result;
 
@@ -26,7 +25,7 @@ namespace MELSAVIA.UI.Calendar
             if (result != 0)
                 return result;
 
-            result = x.Date.Year.CompareTo(y.Date.Year);
+            result = x.Date.Day.CompareTo(y.Date.Day);
             if (result != 0)
                 return result;
 
