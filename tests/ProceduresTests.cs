@@ -167,5 +167,52 @@ namespace Tests
             using (ISession session = DB.CreateSession())
                 Assert.Equal(new[] { 2.5, 2.5, 2.5 }, session.QueryOver<Test>().OrderBy(t => t.ItemNr).Asc.List().Select(t => t.Qtg));
         }
+
+        /// <summary>
+        /// A value copied down the water meters' parameters is shown only in the rows whose meter
+        /// takes it: a row that refuses it keeps showing the value its meter keeps.
+        /// </summary>
+        [Fact]
+        public void ValueCopiedDownTheWaterMetersParametersShowsWhatEachMeterKeeps()
+        {
+            TestDatabase.CreateBenchConfig("melsavia_test_procedures");
+            var factory = MELSAVIA.Rig.MelsaviaComponents.CmpntFactoryFromClassName("WaterMeter");
+            var procedure = new Procedure("Verification", 0) { Revision = 1, ProcedureState = ProcedureState.NotApproved };
+            using (ISession session = DB.CreateSession())
+            using (ITransaction tx = session.BeginTransaction())
+            {
+                for (int i = 1; i <= 2; i++)
+                {
+                    var cfg = factory.DefaultConfig();
+                    cfg.Name = "WM" + i;
+                    session.Save(cfg.CreateDbEntity());
+                    procedure.MoreParams.Add(new MELSAVIA.Rig.WaterMeters.WaterMeter.ProcParams(true) { ErrLimHiQ = 4 - i }.ToDbEntity(cfg.Name, procedure));
+                }
+                tx.Commit();
+            }
+
+            // A right click on meter 1's "Err.lim. Hi Q" cell, its question answered Yes.
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    form.DialogResult = DialogResult.Yes;
+            };
+            using (var dlg = new ProcedureDlg(procedure, new List<string>(), ProcedureDlg.Mode.Unlocked, null))
+            {
+                dlg.Show();
+                var ctrl = ProcessRunTests.Descendants(dlg).OfType<ProcedureParamsCtrl>().Single();
+                ((TabControl)dlg.Controls.Find("tabControl", true).Single()).SelectedTab = (TabPage)ctrl.Parent;
+                var list = ProcessRunTests.Descendants(ctrl).OfType<ListView>().Single();
+                int column = list.Columns.Cast<ColumnHeader>().Single(c => c.Text == "Err.lim. Hi Q").Index;
+                Rectangle cell = list.Items[0].SubItems[column].Bounds;
+                timer.Start();
+                typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Right, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0) });
+                timer.Dispose();
+                Assert.Equal(ctrl.CmpntsParams[1].ToString(column - 2), list.Items[1].SubItems[column].Text);
+                dlg.Close();
+            }
+        }
     }
 }

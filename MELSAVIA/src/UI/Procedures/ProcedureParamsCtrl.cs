@@ -175,16 +175,15 @@ namespace MELSAVIA.UI.Procedures
                     // reached, so only rows below it are written.
                     if (valueText != null && item.SubItems.Count > column)
                     {
-                        item.SubItems[column].Text = valueText;
-                        item.SubItems[column].BackColor = valueColor;
                         int paramIx = column - nrFixedColumns;
                         string mess;
-                        // The cell text and colour change even when validation fails. In that case
-                        // only the provider is left unchanged, so the grid can show a value that
-                        // was never applied.
+                        // A row whose provider refuses the value keeps its old cell text, so the
+                        // grid shows only values that were applied.
                         if ((item.Tag as IParamsProvider).ValidateParam(paramIx, valueText, out mess))
                         {
                             (item.Tag as IParamsProvider).UpdateParam(paramIx, valueText);
+                            item.SubItems[column].Text = valueText;
+                            item.SubItems[column].BackColor = valueColor;
                         }
                     }
                     else if (item == e.Item)

@@ -195,15 +195,15 @@ namespace MELSAVIA.UI.Procedures
                             // Rows with fewer cells than col are left alone.
                             if (item.SubItems.Count > col)
                             {
-                                item.SubItems[col].Text = text;
-                                item.SubItems[col].BackColor = backColor;
-
                                 string valueNotValidMessage;
                                 IParamsProvider provider = item.Tag as IParamsProvider;
-                                // A provider is updated only when it accepts the value.
+                                // A provider is updated only when it accepts the value; otherwise
+                                // the cell keeps its old text.
                                 if (provider != null && provider.ValidateParam(ix, text, out valueNotValidMessage))
                                 {
                                     provider.UpdateParam(ix, text);
+                                    item.SubItems[col].Text = text;
+                                    item.SubItems[col].BackColor = backColor;
                                 }
                             }
                         }
