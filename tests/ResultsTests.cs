@@ -6,6 +6,7 @@ using Config.Entities;
 using Results;
 using Results.Entities;
 using Results.Forms;
+using MELSAVIA.UI.ResultsMI;
 using Xunit;
 
 namespace Tests
@@ -93,6 +94,28 @@ namespace Tests
             typeof(Control).GetMethod("OnMouseDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                 .Invoke(caption, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0) });
             Assert.Equal(1, position);
+        }
+
+        /// <summary>
+        /// In the previous results opened to fix a batch, a row's Fix button hands its batch to
+        /// the dialog, which closes to have it fixed.
+        /// </summary>
+        [Fact]
+        public void FixButtonOfAPreviousResultHandsItsBatchToTheDialog()
+        {
+            DB.DbType = DBType.MySQL;
+            DB.ConnectionString = TestDatabase.Create("melsavia_test_previous_results");
+            Assert.True(DB.CreateEmptyDB());
+            MELSAVIA.Program.LocalSettings = new MELSAVIA.LocalSettings();
+            using (var dlg = new PreviousResultsDlg(PreviousResultsMode.Fix))
+            {
+                dlg.Show();
+                var row = new PreviousResultCtrl(dlg, 7, System.DateTime.Now, System.DateTime.Now, "1.0.0", "Verification", "", 1, 0, false, PreviousResultsMode.Fix);
+                Control fix = row.Controls.Find("sendReloadButton", false).Single();
+                typeof(Control).GetMethod("OnMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(fix, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                Assert.Equal(DialogResult.Cancel, dlg.DialogResult);
+            }
         }
     }
 }

@@ -104,8 +104,7 @@ namespace MELSAVIA.UI.ResultsMI {
       }
 
       private void sendReloadButton_MouseClick(object sender, MouseEventArgs e) {
-         // Checked before the mode tests so that Show always prints; Fix reaches none of the
-         // branches below and the click does nothing here.
+         // Checked before the mode tests so that Show always prints.
          if (sendBtnIsPrint) {
             parent.OnPrint(this, new PreviousResultIdEventArgs(BatchNr, SerialNrs));
             return;
@@ -118,6 +117,9 @@ namespace MELSAVIA.UI.ResultsMI {
          }
          if (mode == PreviousResultsMode.Reload) {
             this.parent.OnReload(this, new PreviousResultIdEventArgs(BatchNr, SerialNrs));
+         }
+         if (mode == PreviousResultsMode.Fix) {
+            this.parent.OnReloadAndFix(this, new PreviousResultIdEventArgs(BatchNr, SerialNrs));
          }
       }
 
