@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using MELSAVIA.Resources;
 using MELSAVIA.Rig.GenericDevices;
@@ -285,11 +286,15 @@ namespace MELSAVIA.UI.Procedures.TestWizard
 			}
 			try
 			{
-				// The search always uses the numeric ID field, even when the material code option
-				// is selected. A non-numeric ID throws here and ends in the catch path.
-				this.WMTypeId = Int32.Parse(this.idWZTypTextBox.Text);
+				// The ID option searches the numeric ID; the material code option searches the type
+				// whose material number is the code. A non-numeric ID or an unknown code throws and
+				// ends in the catch path.
+				if (this.idWZTypRadioButton.Checked)
+					this.WMTypeId = Int32.Parse(this.idWZTypTextBox.Text);
 				OracleConnection alrenoMelsaviaConnection = new OracleConnection("Data Source=ORACLEDB.example; User Id=<user>; Password=<password>;");
 				alrenoMelsaviaConnection.Open();
+				if (this.materialCodeRadioButton.Checked)
+					this.WMTypeId = VtWztypSd.Read(alrenoMelsaviaConnection, true).First(x => x.Materialnr == this.materialCodeTextBox.Text).IdWztyp;
 
 				string selectedItemName;
 				VtWztypSd wz;
