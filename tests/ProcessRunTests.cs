@@ -81,6 +81,43 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// The main window's progress bar of a test that completes done and without error flags
+        /// shows it passed.
+        /// </summary>
+        [Fact]
+        public void ProgressBarOfATestDoneWithoutErrorFlagsShowsPassed()
+        {
+            var procedure = new Procedure("Verification", 1) { Revision = 1 };
+            Test test = new Test("Q3", 0, procedure) { Repeats = 1 };
+            procedure.Tests.Add(test);
+            procedure.UpdateTestInstances(new List<string>(), new List<string>());
+            System.Type bridge = typeof(MELSAVIA.Program).Assembly.GetType("MELSAVIA.UiBridge.Bridge");
+            var events = new[] { "ProcedureSelectedHandler", "TestSelectedHandler", "TestProgressHandler", "TestCompletedHandler", "ProcedureCompletedHandler" }
+                .Select(n => bridge.GetField(n, BindingFlags.NonPublic | BindingFlags.Static)).ToList();
+            var handlersBefore = events.Select(f => f.GetValue(null)).ToList();
+            var panel = new FlowLayoutPanel();
+            MELSAVIA.Program.MainWnd = (MELSAVIA.UI.MainWnd)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(MELSAVIA.UI.MainWnd));
+            typeof(Form).GetConstructor(System.Type.EmptyTypes).Invoke(MELSAVIA.Program.MainWnd, null);
+            try
+            {
+                new MELSAVIA.UI.TestProgressControls(panel);
+                // As the sequences tell the main window, through the bridge.
+                bridge.GetMethod("OnProcedureSelected").Invoke(null, new object[] { this, new ProcedureSelectedEventArgs(procedure) });
+                bridge.GetMethod("OnTestSelected").Invoke(null, new object[] { this, new TestSelectedEventArgs(test, 1, null, null, null, null, null) });
+                bridge.GetMethod("OnTestCompleted").Invoke(null, new object[] { this, new TestCompletedEventArgs("Q3", new TestRslt { TestDone = true }) });
+
+                Assert.Equal(MELSAVIA.UI.TestProgressCtrl.Result.Passed, panel.Controls.OfType<MELSAVIA.UI.TestProgressCtrl>().Single().TestResult);
+            }
+            finally
+            {
+                for (int i = 0; i < events.Count; i++)
+                    events[i].SetValue(null, handlersBefore[i]);
+                MELSAVIA.Program.MainWnd = null;
+                panel.Dispose();
+            }
+        }
+
         /// <summary>Every control below the given one, at any depth.</summary>
         internal static IEnumerable<Control> Descendants(Control parent)
         {

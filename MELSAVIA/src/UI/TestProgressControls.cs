@@ -185,9 +185,9 @@ namespace MELSAVIA.UI
         {
             if (currentProgress != null)
             {
-                // Every completion sets the current bar's result to Failed, whatever the arguments
-                // carry.
-                currentProgress.TestResult = TestProgressCtrl.Result.Failed;
+                // A test done without error flags shows Passed; any other completion shows Failed.
+                currentProgress.TestResult = args.TestRslt != null && args.TestRslt.TestDone && args.TestRslt.ErrorFlags == 0
+                    ? TestProgressCtrl.Result.Passed : TestProgressCtrl.Result.Failed;
             }
         }
 
