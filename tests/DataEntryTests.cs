@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Runtime.Serialization;
 using System.Windows.Forms;
 using MELSAVIA;
 using MELSAVIA.Rig.DataEntry;
@@ -134,21 +133,11 @@ namespace Tests
             Assert.False(cfg.ValidateParam(count, "-1", out message));
         }
 
-        /// <summary>
-        /// The main window the components open their forms on: a bare form of its type.
-        /// </summary>
-        static void BareMainWnd()
-        {
-            Program.MainWnd = (MELSAVIA.UI.MainWnd)FormatterServices.GetUninitializedObject(typeof(MELSAVIA.UI.MainWnd));
-            typeof(Form).GetConstructor(System.Type.EmptyTypes).Invoke(Program.MainWnd, null);
-            Assert.NotEqual(System.IntPtr.Zero, Program.MainWnd.Handle);
-        }
-
         [Fact]
         public void CombinedCycleEndFormHandsOnTheEnteredStatesAndFlows()
         {
             Data.SetData(2, 1, 1);
-            BareMainWnd();
+            TestMethodsMiscTests.BareMainWnd();
             try
             {
                 var factory = new MELSAVIA.Rig.DataEntry.Combined.EntryFormFactory();
@@ -217,7 +206,7 @@ namespace Tests
             using (var picture = new Bitmap(1, 1)) picture.Save(string.Format(@"{0}\Pictures\forward_dir_left.jpg", folder));
             Program.LocalSettings = new LocalSettings();
             MELSAVIA.Rig.Sequences.ProcessData.TracingDB = tracing;
-            BareMainWnd();
+            TestMethodsMiscTests.BareMainWnd();
             Program.MainWnd.SelectedProcedure = new MELSAVIA.UI.ProcedureInfo(Common.ProcedureSelection.TracingPrdctnDB, 0, "PO-1", "", null, selected);
             try
             {

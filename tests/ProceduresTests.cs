@@ -17,6 +17,32 @@ namespace Tests
     [Collection("Database")]
     public class ProceduresTests
     {
+        /// <summary>
+        /// Runs the action with each question it asks answered Yes.
+        /// </summary>
+        static void AnsweringYes(System.Action action)
+        {
+            using (var timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                        form.DialogResult = DialogResult.Yes;
+                };
+                timer.Start();
+                action();
+            }
+        }
+
+        /// <summary>
+        /// A right click on the list's cell.
+        /// </summary>
+        static void RightClick(ListView list, Rectangle cell)
+        {
+            typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Right, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0) });
+        }
+
         [Fact]
         public void EditedProcedureShowsItsEarlierRevisionInHistory()
         {
@@ -60,12 +86,6 @@ namespace Tests
             }
 
             // Only the procedures from a profile shown; B removed, its question answered Yes.
-            var timer = new Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                    form.DialogResult = DialogResult.Yes;
-            };
             using (var dlg = new ProceduresDlg())
             {
                 dlg.Show();
@@ -74,9 +94,7 @@ namespace Tests
                 profiles.Text = profiles.Items[2].ToString();
                 var list = (ListView)ctrl.Controls.Find("listViewEx", true).Single();
                 list.Items[0].Selected = true;
-                timer.Start();
-                ctrl.RemoveSelected();
-                timer.Dispose();
+                AnsweringYes(ctrl.RemoveSelected);
             }
 
             using (ISession session = DB.CreateSession())
@@ -138,23 +156,14 @@ namespace Tests
             procedure.Tests.Add(new Test("Q3", 2, procedure) { Qtg = 0.1 });
 
             // A right click on Q1's Qtg cell in Metrology I, its question answered Yes, then OK.
-            var timer = new Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                    form.DialogResult = DialogResult.Yes;
-            };
             using (var dlg = new ProcedureDlg(procedure, new List<string>(), ProcedureDlg.Mode.Unlocked, null))
             {
                 dlg.Show();
                 ((TabControl)dlg.Controls.Find("tabControl", true).Single()).SelectedIndex = 2;
                 var list = (ListView)dlg.Controls.Find("metrology1ListViewEx", true).Single();
                 Rectangle cell = list.Items[0].SubItems[(int)ProcedureDlg.MtrlgyClmn.Qtg].Bounds;
-                timer.Start();
-                typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Right, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0) });
+                AnsweringYes(() => RightClick(list, cell));
                 ((Button)dlg.Controls.Find("okButton", true).Single()).PerformClick();
-                timer.Dispose();
                 Assert.Equal(DialogResult.OK, dlg.DialogResult);
             }
             using (ISession session = DB.CreateSession())
@@ -192,12 +201,6 @@ namespace Tests
             }
 
             // A right click on meter 1's "Err.lim. Hi Q" cell, its question answered Yes.
-            var timer = new Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                    form.DialogResult = DialogResult.Yes;
-            };
             using (var dlg = new ProcedureDlg(procedure, new List<string>(), ProcedureDlg.Mode.Unlocked, null))
             {
                 dlg.Show();
@@ -206,10 +209,7 @@ namespace Tests
                 var list = ProcessRunTests.Descendants(ctrl).OfType<ListView>().Single();
                 int column = list.Columns.Cast<ColumnHeader>().Single(c => c.Text == "Err.lim. Hi Q").Index;
                 Rectangle cell = list.Items[0].SubItems[column].Bounds;
-                timer.Start();
-                typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Right, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0) });
-                timer.Dispose();
+                AnsweringYes(() => RightClick(list, cell));
                 Assert.Equal(ctrl.CmpntsParams[1].ToString(column - 2), list.Items[1].SubItems[column].Text);
                 dlg.Close();
             }

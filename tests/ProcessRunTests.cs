@@ -97,8 +97,7 @@ namespace Tests
                 .Select(n => bridge.GetField(n, BindingFlags.NonPublic | BindingFlags.Static)).ToList();
             var handlersBefore = events.Select(f => f.GetValue(null)).ToList();
             var panel = new FlowLayoutPanel();
-            MELSAVIA.Program.MainWnd = (MELSAVIA.UI.MainWnd)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(MELSAVIA.UI.MainWnd));
-            typeof(Form).GetConstructor(System.Type.EmptyTypes).Invoke(MELSAVIA.Program.MainWnd, null);
+            TestMethodsMiscTests.BareMainWnd();
             try
             {
                 new MELSAVIA.UI.TestProgressControls(panel);

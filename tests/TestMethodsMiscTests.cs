@@ -73,16 +73,23 @@ namespace Tests
         }
 
         /// <summary>
+        /// The main window the sequences and components open their forms on: a bare form of its type.
+        /// </summary>
+        internal static void BareMainWnd()
+        {
+            Program.MainWnd = (MELSAVIA.UI.MainWnd)FormatterServices.GetUninitializedObject(typeof(MELSAVIA.UI.MainWnd));
+            typeof(Form).GetConstructor(Type.EmptyTypes).Invoke(Program.MainWnd, null);
+            Assert.NotEqual(IntPtr.Zero, Program.MainWnd.Handle);
+        }
+
+        /// <summary>
         /// The bench of StartFamiliesTests with the meter's pulses on input 1 (6 over the test),
         /// read by its RegisterReaders.PulsesFromUniCB (1 pulse/l), and its WaterMeter component;
         /// a compound meter's two meters read the same input.
         /// </summary>
         static IList<MeterTestRslt> Run(string methodClass, bool pressOk, MetersKind kind = MetersKind.Single)
         {
-            // The main window the sequences open their forms on: a bare form of its type.
-            Program.MainWnd = (MELSAVIA.UI.MainWnd)FormatterServices.GetUninitializedObject(typeof(MELSAVIA.UI.MainWnd));
-            typeof(Form).GetConstructor(Type.EmptyTypes).Invoke(Program.MainWnd, null);
-            Assert.NotEqual(IntPtr.Zero, Program.MainWnd.Handle);
+            BareMainWnd();
             try
             {
                 return StartFamiliesTests.Run(methodClass, StartFamiliesTests.Replay(8, 6, 30),
